@@ -1,0 +1,568 @@
+using System;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
+
+using CyreZo;
+using ClientInterfaces;
+using ClientInterfaces.ClientAPI;
+using ClientInterfaces.Status;
+using LanguageHandler;
+using GUIFuncLib;
+using GUIFuncLib.Status;
+using CyreZo.MyProfiles;
+using CommonInterfaces;
+using CommonInterfaces.Communication;
+using CommonInterfaces.TelephonyControl;
+using GUIFuncLib.Diagnostics;
+using GUIFuncLib.Connectivity;
+
+namespace CyreZo
+{
+    public partial class FrmConnectivity : MDIClientForm
+    {
+        #region Add Profile operations
+
+
+        void OnAddProfileMenuClick(object sender, EventArgs e)
+        {
+            bool ret = true;
+            Profile newprofile = null;
+            bool added = false;
+            bool forcestd = true;
+            string paramstandard = "";
+
+            try
+            {
+                if (m_contextNetworkType == NetworkType.WLAN             ||
+                    m_contextNetworkType == NetworkType.GPRS             ||
+                    m_contextNetworkType == NetworkType.EGPRS            ||
+                    m_contextNetworkType == NetworkType.WCDMA            ||
+                    m_contextNetworkType == NetworkType.DIALUP 
+                   )
+                {
+                    try
+                    {
+                        GUIContext.NetworkHandler.StopScanning();
+
+                        switch (m_contextNetworkType)
+                        {
+                            case NetworkType.WLAN:
+                                newprofile = new WLANProfile();
+                                try
+                                {
+                                    if(((WLANNetwork)m_contextNetwork).Extension != null)
+                                            paramstandard = ((NetworkExtension1)m_contextNetwork.Extension).ServiceProvider;
+                                }
+                                catch (Exception err)
+                                {
+                                    err.ToString();
+                                }
+                                newprofile.Name = "ZMWLAN_" + m_contextNetworkName;
+                                newprofile.Extension = new ProfileExtension1();
+                                if (paramstandard.Trim() != "")
+                                    ((ProfileExtension1)newprofile.Extension).ServiceProvider = paramstandard;
+                                else 
+                                    ((ProfileExtension1)newprofile.Extension).ServiceProvider = "";
+                                    
+                                ((WLANProfile)newprofile).GeneralInformation.SSID = m_contextNetworkName;
+                                ((WLANProfile)newprofile).IsLocationProfile = false;
+                                added = false;
+                                forcestd = true;
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ADD, NetworkType.WLAN, ref newprofile, ref added, ref forcestd))
+                                {
+                                    if (!added)
+                                    {
+
+                                        GetMaxProfileOrderNo();
+                                        ((WLANProfile)newprofile).ProfileOrderNo = ++maxProfileOrderNo;
+                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString(), newprofile, true);
+                                        if (forcestd)
+                                            GUIContext.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        else
+                                            GUIContext.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                    }
+                                }
+                                else
+                                    ret = false;
+
+                                break;
+
+                            case NetworkType.DIALUP:
+                                 if (createDialUpProfile())
+                                    ret = true;
+                                 else
+                                    ret = false;
+                                break;
+                            case NetworkType.EGPRS:
+                                newprofile = new Gen25NetworkProfile();
+                                newprofile.Name = "ZMDIAL_" + m_contextNetworkName;
+                                if (newprofile.Extension == null)
+                                {
+                                    newprofile.Extension = new ProfileExtension1();
+                                    ((ProfileExtension1)newprofile.Extension).ServiceProvider = "";
+                                }
+                                added = false;
+                                forcestd = true;
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ADD, NetworkType.EGPRS, ref newprofile, ref added, ref forcestd))
+                                {
+                                    if (!added)
+                                    {
+                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString(), newprofile, true);
+                                        if (forcestd)
+                                            GUIContext.ProfilesMgr.setStdProfile("EDGE", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        else
+                                            GUIContext.ProfilesMgr.unsetStdProfile("EDGE", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                    }
+                                }
+                                else
+                                    ret = false;
+                                break;
+                            case NetworkType.GPRS:
+                                newprofile = new Gen25NetworkProfile();
+                                newprofile.Name = "ZMGen25_" + m_contextNetworkName;
+                                if (newprofile.Extension == null)
+                                {
+                                    newprofile.Extension = new ProfileExtension1();
+                                    ((ProfileExtension1)newprofile.Extension).ServiceProvider = "";
+                                }
+                                added = false;
+                                forcestd = true;
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ADD, NetworkType.GPRS, ref newprofile, ref added, ref forcestd))
+                                {
+                                    if (!added)
+                                    {
+                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString(), newprofile, true);
+                                        if (forcestd)
+                                            GUIContext.ProfilesMgr.setStdProfile("GPRS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        else
+                                            GUIContext.ProfilesMgr.unsetStdProfile("GPRS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                    }
+                                }
+                                else
+                                    ret = false;
+                                break;
+                            case NetworkType.WCDMA:
+                                newprofile = new Gen3NetworkProfile();
+                                newprofile.Name = "ZMDIAL_" + m_contextNetworkName;
+                                if (newprofile.Extension == null)
+                                {
+                                    newprofile.Extension = new ProfileExtension1();
+                                    ((ProfileExtension1)newprofile.Extension).ServiceProvider = "";
+                                }
+                                added = false;
+                                forcestd = true;
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ADD, NetworkType.WCDMA, ref newprofile, ref added, ref forcestd))
+                                {
+                                    if (!added)
+                                    {
+                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString(), newprofile, true);
+                                        if (forcestd)
+                                            GUIContext.ProfilesMgr.setStdProfile("UMTS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        else
+                                            GUIContext.ProfilesMgr.unsetStdProfile("UMTS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                    }
+                                }
+                                else
+                                    ret = false;
+                                break;
+                            default:
+                                break;
+                        }
+
+                    }
+                    finally
+                    {
+                        if (ret)
+                        {
+                            OnRefreshGridInfo(false);
+                        }
+                    }
+                }
+            }
+            catch (Exception err)
+            {
+                GUIContext.AppBugsHandler.Log(err, "CyreZo");
+            }
+
+        }
+
+
+        #endregion
+
+        #region Edit profile operations
+
+
+        void OnEditProfileMenuClick(object sender, EventArgs e)
+        {
+            bool ret = true;
+            Profile newprofile = null;
+            bool added = false;
+            bool forcestd = true;
+            string paramstandard = "";
+
+            try
+            {
+                if (m_contextNetworkType == NetworkType.WLAN ||
+                    m_contextNetworkType == NetworkType.GPRS ||
+                    m_contextNetworkType == NetworkType.EGPRS ||
+                    m_contextNetworkType == NetworkType.WCDMA ||
+                    m_contextNetworkType == NetworkType.DIALUP
+                   )
+                {
+                    GUIContext.NetworkHandler.StopScanning();
+                    switch (m_contextNetworkType)
+                    {
+                        case NetworkType.WLAN:
+                            newprofile = getWLANProfile(m_contextNetworkName);
+                            if (newprofile != null)
+                            {
+                                added = false;
+                                forcestd = true;
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd))
+                                {
+                                    GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString(), newprofile, true);
+                                    if (forcestd)
+                                        GUIContext.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                    else
+                                        GUIContext.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml");
+                                    string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml";
+                                    GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                }
+                                else
+                                    ret = false;
+                            }
+                            break;
+                        case NetworkType.DIALUP:
+                            newprofile = getDIALUPProfileExist(m_contextNetworkName);
+                            if (newprofile != null)
+                            {
+                                added = false;
+                                forcestd = true;
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd))
+                                {
+                                    GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString(), newprofile, true);
+                                    if (forcestd)
+                                        GUIContext.ProfilesMgr.setStdProfile(NetworkType.DIALUP .ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                    else
+                                        GUIContext.ProfilesMgr.unsetStdProfile(NetworkType.DIALUP.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml");
+                                    string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml";
+                                    GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                }
+                                else
+                                    ret = false;
+                            }
+                            break;
+                        case NetworkType.EGPRS:
+                            paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.EGPRS.ToString());
+                            if (paramstandard != "")
+                            {
+                                newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                if (newprofile != null)
+                                {
+                                    added = false;
+                                    forcestd = true;
+                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.EGPRS, ref newprofile, ref added, ref forcestd))
+                                    {
+                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString(), newprofile, true);
+                                        if (forcestd)
+                                            GUIContext.ProfilesMgr.setStdProfile("EDGE", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        else
+                                            GUIContext.ProfilesMgr.unsetStdProfile("EDGE", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.EDIT, profilefile, profilefile, newprofile);
+                                    }
+                                    else
+                                        ret = false;
+                                }
+                            }
+                            break;
+                        case NetworkType.GPRS:
+                            paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
+                            if (paramstandard != "")
+                            {
+                                newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                if (newprofile != null)
+                                {
+                                    added = false;
+                                    forcestd = true;
+                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.GPRS, ref newprofile, ref added, ref forcestd))
+                                    {
+                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString(), newprofile, true);
+                                        if (forcestd)
+                                            GUIContext.ProfilesMgr.setStdProfile("GPRS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        else
+                                            GUIContext.ProfilesMgr.unsetStdProfile("GPRS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.EDIT, profilefile, profilefile, newprofile);
+                                    }
+                                    else
+                                        ret = false;
+                                }
+                            }
+                            break;
+                        case NetworkType.WCDMA:
+                            paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.WCDMA.ToString());
+                            if (paramstandard != "")
+                            {
+                                newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
+                                if (newprofile != null)
+                                {
+                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.WCDMA, ref newprofile, ref added, ref forcestd))
+                                    {
+                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString(), newprofile, true);
+                                        if (forcestd)
+                                            GUIContext.ProfilesMgr.setStdProfile("UMTS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        else
+                                            GUIContext.ProfilesMgr.unsetStdProfile("UMTS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.EDIT, profilefile, profilefile, newprofile);
+                                    }
+                                }
+                                else
+                                    ret = false;
+                            }
+                            break;
+                        default:
+                            break;
+                    }
+
+                    if (ret)
+                    {
+                        if (GUIContext.NetworkHandler.CurrentBookMarkNetwork == NetworkType.NONE)
+                            OnRefreshGridInfo(false);
+                        else
+                            refershBookMarkNetwork(GUIContext.NetworkHandler.CurrentBookMarkNetwork);
+                    }
+                }
+            }
+            catch (Exception err)
+            {
+                GUIContext.AppBugsHandler.Log(err, "CyreZo");
+            }
+
+
+        }
+
+
+        #endregion
+
+        #region View profile operations
+
+        void OnViewProfileMenuClick(object sender, EventArgs e)
+        {
+
+            Profile newprofile = null;
+            bool added = false;
+            bool forcestd = true;
+            string paramstandard = "";
+
+            try
+            {
+                if (m_contextNetworkType == NetworkType.WLAN ||
+                    m_contextNetworkType == NetworkType.GPRS ||
+                    m_contextNetworkType == NetworkType.EGPRS ||
+                    m_contextNetworkType == NetworkType.WCDMA ||
+                    m_contextNetworkType == NetworkType.DIALUP
+                   )
+                {
+                    try
+                    {
+                        GUIContext.NetworkHandler.StopScanning();
+                        switch (m_contextNetworkType)
+                        {
+                            case NetworkType.WLAN:
+                                newprofile = getWLANProfile(m_contextNetworkName);
+
+                                if (newprofile != null)
+                                {
+                                    added = false;
+                                    forcestd = true;
+                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd);
+
+                                }
+                                break;
+                            case NetworkType.DIALUP:
+                                newprofile = getDIALUPProfileExist(m_contextNetworkName);
+
+                                if (newprofile != null)
+                                {
+                                    added = false;
+                                    forcestd = true;
+                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd);
+
+                                }
+                                break;
+                            case NetworkType.EGPRS:
+                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.EGPRS.ToString());
+                                if (paramstandard != "")
+                                {
+                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                    if (newprofile != null)
+                                    {
+                                        added = false;
+                                        forcestd = true;
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.EGPRS, ref newprofile, ref added, ref forcestd);
+                                    }
+                                }
+                                break;
+                            case NetworkType.GPRS:
+                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
+                                if (paramstandard != "")
+                                {
+                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                    if (newprofile != null)
+                                    {
+                                        added = false;
+                                        forcestd = true;
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.GPRS, ref newprofile, ref added, ref forcestd);
+                                    }
+                                }
+                                break;
+                            case NetworkType.WCDMA:
+                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.WCDMA.ToString());
+                                if (paramstandard != "")
+                                {
+                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
+                                    if (newprofile != null)
+                                    {
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.WCDMA, ref newprofile, ref added, ref forcestd);
+                                    }
+                                }
+                                break;
+                            default:
+                                break;
+                        }
+
+                    }
+                    finally
+                    {
+                        GUIContext.NetworkHandler.StartScanning();
+                    }
+
+                }
+            }
+            catch (Exception err)
+            {
+                GUIContext.AppBugsHandler.Log(err, "CyreZo");
+            }
+
+        }
+
+        bool OnViewProfilePropertieClick(object sender, EventArgs e)
+        {
+
+            bool ret = false;
+            Profile newprofile = null;
+            bool added = false;
+            bool forcestd = true;
+            string paramstandard = "";
+
+            try
+            {
+                if (m_selectedNetworkType == NetworkType.WLAN ||
+                    m_selectedNetworkType == NetworkType.GPRS ||
+                    m_selectedNetworkType == NetworkType.EGPRS ||
+                    m_selectedNetworkType == NetworkType.WCDMA ||
+                    m_selectedNetworkType == NetworkType.DIALUP
+                   )
+                {
+                    try
+                    {
+                        GUIContext.NetworkHandler.StopScanning();
+
+                        switch (m_selectedNetworkType)
+                        {
+                            case NetworkType.WLAN:
+                                newprofile = getWLANProfile(m_selectedNetworkName);
+
+                                if (newprofile != null)
+                                {
+                                    added = false;
+                                    forcestd = true;
+                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd);
+                                    ret = true;
+                                }
+                                break;
+                            case NetworkType.DIALUP:
+                                newprofile = getDIALUPProfileExist(m_selectedNetworkName);
+
+                                if (newprofile != null)
+                                {
+                                    added = false;
+                                    forcestd = true;
+                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd);
+                                    ret = true;
+                                }
+                                break;
+                            case NetworkType.EGPRS:
+                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.EGPRS.ToString());
+                                if (paramstandard != "")
+                                {
+                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                    if (newprofile != null)
+                                    {
+                                        added = false;
+                                        forcestd = true;
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.EGPRS, ref newprofile, ref added, ref forcestd);
+                                        ret = true;
+                                    }
+                                }
+                                break;
+                            case NetworkType.GPRS:
+                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
+                                if (paramstandard != "")
+                                {
+                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                    if (newprofile != null)
+                                    {
+                                        added = false;
+                                        forcestd = true;
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.GPRS, ref newprofile, ref added, ref forcestd);
+                                        ret = true;
+                                    }
+                                }
+                                break;
+                            case NetworkType.WCDMA:
+                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.WCDMA.ToString());
+                                if (paramstandard != "")
+                                {
+                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
+                                    if (newprofile != null)
+                                    {
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.WCDMA, ref newprofile, ref added, ref forcestd);
+                                        ret = true;
+                                    }
+                                }
+                                break;
+                            default:
+                                break;
+                        }
+                    }
+                    finally
+                    {
+                        GUIContext.NetworkHandler.StartScanning();
+                    }
+                }
+            }
+            catch (Exception err)
+            {
+                GUIContext.AppBugsHandler.Log(err, "CyreZo");
+            }
+
+            return ret;
+        }
+
+
+
+
+        #endregion
+    }
+}
