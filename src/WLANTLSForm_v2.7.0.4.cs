@@ -4,13 +4,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
-using ZMQuickLib;
 using System.Reflection;
-using DiagReports;
 
-using CyreZo;
-using GUIFuncLib;
-using CommonInterfaces;
 
 
 namespace CyreZo

@@ -12,18 +12,6 @@ using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
-using Genuine;
-using Genuine.CommonInterfaces;
-using Genuine.ClientInterfaces;
-using Genuine.CriticalData;
-using Genuine.CustomGUIElements;
-using Genuine.DeviceHandling;
-using Genuine.DomainObjects;
-using Genuine.EventHandling;
-using Genuine.GUIFuncLib;
-using Genuine.ServiceConfiguration;
-using Genuine.UtilityHandling;
-using ZafariGUILib;
 
 namespace CyreZo
 {

@@ -4,11 +4,7 @@ using System.Windows.Forms;
 using System.Resources;
 using Microsoft.Win32;
 using System.Threading;
-using LanguageHandler;
-using CyreZo;
-using GUIFuncLib;
 using Infragistics.Win.UltraWinGrid;
-using GUIPlugin;
 
 namespace CyreZo
 {

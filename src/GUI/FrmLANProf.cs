@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
-using ZMUtilities;
 using System.IO;
 
 namespace CyreZo

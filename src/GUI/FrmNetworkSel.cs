@@ -1,11 +1,9 @@
-using ServerCommLib;
 using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using ZMUtilities;
 namespace CyreZo
 {
     public class FrmNetworkSel : RoundForm

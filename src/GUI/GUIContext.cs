@@ -10,21 +10,6 @@ using System.Diagnostics;
 using System.Text;
 using System.Text.RegularExpressions;
 
-using AppDataHandler;
-using BugsHandler;
-using EncDecHandler;
-using ZafariGUILib;
-using LanguageHandler;
-using ZMUtilities;
-using GUIFuncLib;
-using ServiceInterfaces;
-using ServerCommLib;
-using DotNetMagicLocal;
-using SystemManagement;
-using SSIDHoppingPlugin;
-using ClientInterfaces;
-using LansatoMAP;
-using GlobalResources;
 using Microsoft.Win32;
 
 namespace CyreZo

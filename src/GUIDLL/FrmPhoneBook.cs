@@ -3,12 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using AppDataHandler;
-using CommonInterfaces;
-using ClientInterfaces;
-using ServerCommLib;
-using EncDecHandler;
-using GUIFuncLib;
 using Crownwood.DotNetMagic.Menus;
 using System.Text.RegularExpressions;
 namespace CyreZo

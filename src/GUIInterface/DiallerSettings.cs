@@ -2,15 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using AppDataHandlerLib;
-using LanguageHandlerLib;
-using GUIFuncLib;
-using ServiceInterfaces;
-using BugsHandler;
-using EncDecHandler;
-using CommonInterfaces;
 
-using ClientInterfaces;
 namespace CyreZo
 {
 	/// <summary>

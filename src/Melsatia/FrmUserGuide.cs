@@ -4,9 +4,6 @@ namespace CyreZo
     using System.Drawing;
     using System.Windows.Forms;
 
-    using Common;
-    using CommonInterfaces;
-    using LanguageHandler; 
 
 	/// <summary>
 	/// Summary description for UserGuide.

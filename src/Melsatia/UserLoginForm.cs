@@ -6,17 +6,7 @@ namespace CyreZo
     using System.Windows.Forms;
     using System.ServiceProcess;
 
-    using ZMGUILib;
-    using GUIFuncLib;
-    using GUISkypePlugIn;
 
-    using Common;
-    using ClientAppIntf;
-    using CommonInterfaces;
-    using ServerCommLib;
-    using LanguageHandler;
-    using EncDecHandler;
-    using AppDataHandler;
 
 	public class FrmUpdAvailable : ZMGUILib.RoundForm
 	{

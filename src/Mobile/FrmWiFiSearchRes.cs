@@ -5,10 +5,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Text;
 using System.Windows.Forms;
-using GUIFuncLib;
-using CommonInterfaces;
-using GUIFuncLib.DataHandler;
-using MobileWiFiFinder.Resources;
 
 namespace CyreZo 
 {

@@ -2,16 +2,9 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 
-using GUIFuncLib;
-using EncDecHandler;
-using ServerCommLib;
-using LanguageHandler;
-using CommonInterfaces;
 using Infragistics.Win;
 using Infragistics.Win.Layout;
 using Infragistics.Win.UltraWinGrid;
-using GUISkypePlugin;
-using BugsHandler;
 
 namespace CyreZo
 {

@@ -4,8 +4,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Resources;
 using System.ComponentModel;
-using CyreZo.Common;
-using CyreZo.ClientInterfaces;
 
 namespace CyreZo
 {

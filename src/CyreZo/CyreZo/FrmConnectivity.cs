@@ -4,11 +4,7 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 
-using EncDecHandler;
-using SMUI= SystemManagement.UI;
-using ClientInterfaces;
 using Infragistics.Win.UltraWinGrid;
-using ZafariGUICommonLib;
 
 namespace CyreZo
 {

@@ -8,9 +8,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Menus;
-using GUIStringConstants;
-using ClientHandler;
-using MobileClientInterface;
 using System.ServiceProcess;
 
 #endregion

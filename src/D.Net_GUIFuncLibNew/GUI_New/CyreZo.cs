@@ -9,16 +9,6 @@ using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Forms;
 using Crownwood.DotNetMagic.Menus;
 using Microsoft.Win32;
-using ManageApplicationPreferences;
-using BugsHandlerLocal;
-using WMIDataHandlerLocal;
-using GUISkypePlugin;
-using ServerCommHandlerLocal;
-using COMPluginHandler;
-using CyreZo;
-using ZMUtilDll;
-using ManageXmlFiles;
-using ManageLanguage;
 
 namespace CyreZo
 {

@@ -7,14 +7,6 @@ using System.IO;
 
 using System.Reflection;
 
-using ZMWlanDataType;
-using GUIFuncLib;
-using LanguageHandler;
-using EncDecHandler;
-using DataHandler;
-using ServiceInterfaces;
-using Common;
-using CommonInterfaces;
 using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Docking;
 

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Docking;
-using ProfilesMgmt;
 
 
 	namespace CyreZo

@@ -11,14 +11,6 @@ using Microsoft.Win32;
 using Infragistics.Win.UltraWinGrid;
 using AxSHDocVw;
 
-using ZMUtilities;
-using BugsHandler;
-using ZAppDataHandler;
-using LanguageHandler;
-using XmlSettingsHandler;
-using GUIFuncLib;
-using GuiSkinHandling;
-using ServerComm;
 
 namespace CyreZo
 {

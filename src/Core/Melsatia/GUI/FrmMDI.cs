@@ -5,21 +5,7 @@ using System.ServiceProcess;
 using System.Threading;
 using System.Windows.Forms;
 
-using SystemManagement;
-using GUIFuncLib;
-using CommonInterfaces;
-using ClientInterfaces;
-using GUIPluginsViewer;
-using BugsHandler;
-using EncDecHandler;
-using GUIFuncLib.DataHandler;
-using GUISkypePlugin;
-using GUIBatterySaverPlugin;
-using AppDataHandler;
-using ServiceInterfaces;
-using DotNetMagicLocal.Docking;
 using Infragistics.Win.Misc;
-using ServerCommLib;
 using Infragistics.Win;
 
 namespace CyreZo

@@ -5,9 +5,6 @@ using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
-using DataServicesLib;
-using Langauges;
-using Common;
 
 namespace CyreZo
 {

@@ -6,10 +6,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using System.Security.Principal;
-using CyreZo.ToolkitTheme;
-using CyreZoDC;
-using ZMCommandLib;
-using ZMServices;
 namespace CyreZo
 {
 	#region frmCyreZoMDI

@@ -9,11 +9,6 @@ using System.Data;
 using System.ServiceProcess;
 using System.IO;
 
-using ZMUtilities;
-using DataHandlerLib;
-using TypeDefinations;
-using GUIFuncLib;
-using ClientInterfaces;
 using Crownwood.DotNetMagic.Common;
 #endregion
 

@@ -4,11 +4,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Security.Cryptography.X509Certificates;
 
-using GUIFuncLib;
-using GUIPluginLib;
-using VPNConfigLib;
 
-using DeviceLib;
 using Crownwood.DotNetMagic.Menus;
 using System.ServiceProcess;
 

@@ -5,15 +5,8 @@ using System.Threading;
 using System.IO;
 using System.Reflection;
 
-using ClientInterfaces;
 
-using ZMDataHandler;
-using ZMServiceHandler;
-using ZMServiceConstants;
-using ZMCoreUtilities;
 
-using PluginHandler;
-using CommonInterfaces;
 
 namespace CyreZo
 {

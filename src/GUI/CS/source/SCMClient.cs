@@ -10,12 +10,7 @@ using System.Runtime.Remoting.Channels.Ipc;
 using System.Runtime.Remoting.Messaging;
 using System.Threading;
 
-using ClientInterfaces;
-using GUI;
 
-using ZMDataHandler;
-using ZMServiceHandler;
-using ZMServiceConstants;
 
 namespace CyreZo
 {

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Threading;
 using System.ServiceProcess;
-using ZMDataHandler;
 
 namespace CyreZo
 {

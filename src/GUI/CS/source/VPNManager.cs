@@ -1,7 +1,5 @@
 using System;
 using System.Diagnostics;
-using ZMDataHandler;
-using ClientInterfaces;
 using System.IO;
 
 namespace CyreZo

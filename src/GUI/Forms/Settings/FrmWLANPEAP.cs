@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Reflection;
 using Crownwood.DotNetMagic.Controls;
-using GUIFuncLib;
 
 namespace CyreZo
 {

@@ -5,7 +5,6 @@ namespace CyreZo
 	using System.Xml;
 	using System.Collections;
 	using System.IO;
-	using GUIFuncLib;
 
 	/// <summary>
 	/// Summary description for frmSupportedDevices.

@@ -7,14 +7,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Security;
 using System.Security.Principal;
-using AppDataHandler;
-using ZMUtilities;
-using GUIFuncLib;
-using LanguageHandler;
-using CommonInterfaces;
-using ClientInterfaces;
-using ServiceInterfaces;
-using ServerCommLib;
 using Microsoft.Win32;
 
 #endregion using

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using ZMQFunctions;
 using System.ComponentModel;
 using System.Windows.Forms;
 

@@ -4,13 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
 using Crownwood.DotNetMagic.Controls;
-using DataHandlingLibrary;
-using GUIFuncLib;
-using LanguageHandler;
-using ZMUtilities;
-using ZMPreferences;
-using BugsHandler;
-using PreferenceHandling;
 
 
 namespace CyreZo

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlTypes;
-using Flexterm.WindowsForms;
 using System.Xml;
 using System.Data;
 using System.IO;

@@ -1,4 +1,3 @@
-using MauiImageLib;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinToolTip;
@@ -8,16 +7,6 @@ using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 
-using AppDataHandler;
-using BugsHandler;
-using ClientInterfaces;
-using CommonInterfaces;
-using EncDecHandler;
-using GUIFuncLib;
-using LanguageHandler;
-using ServiceInterfaces;
-using MelsatiaGUILib;
-using SkyApi;
 
 using System;
 using System.ServiceProcess;

@@ -15,48 +15,20 @@ using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Common;
 using Infragistics.Win.UltraWinGrid;
 
-using ZMUtilities;
 
-using CyreZo.CommonFiles ;
 
-using BugsHandler;
 
-using AppSettingsHandler;
-using DataSettingsHandler;
 
-using NetworkTypeSpace;
 
-using DevicesPlugin ;
-using GUIPlugin ;
 
-using CyreZo.StoreTheme;
 
-using CyreZo.ToolKit.LAN.GUI;
-using CyreZo.ToolKit.LAN.DataHandler;
 
-using CyreZo.Messaging.VoIP.GUI ;
 
-using ConnectionPlugin;
-using ConnectionPlugin.ZMPreferences.MelsatiaPreferences;
 
-using GUIFuncLib;
 
-using GUIPluginAPIs;
 
-using AppDataHandler ;
-using ControlsUtilities;
 
-using DataHandlerLib ;
-using DataHandlerLib.SimInterfaces;
-using DataHandlerLib.ClientInterfaces;
-using DataHandlerLib.ServiceInterfaces;
-using DataHandlerLib.AppInterfaces ;
-using DataHandlerLib.Connection_Utilities;
-using DataHandlerLib.Messaging.Plugin;
-using DataHandlerLib.Messaging.Infra;
 
-using CommonInterfaces;
-using EncDecHandler ;
 
 namespace CyreZo
     {

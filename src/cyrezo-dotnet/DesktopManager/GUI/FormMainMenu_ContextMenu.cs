@@ -2,19 +2,6 @@ using System;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 
-using CyreZo;
-using ClientInterfaces;
-using ClientInterfaces.ClientAPI;
-using ClientInterfaces.Status;
-using LanguageHandler;
-using GUIFuncLib;
-using GUIFuncLib.Status;
-using CyreZo.MyProfiles;
-using CommonInterfaces;
-using CommonInterfaces.Communication;
-using CommonInterfaces.TelephonyControl;
-using GUIFuncLib.Diagnostics;
-using GUIFuncLib.Connectivity;
 
 namespace CyreZo
 {

@@ -1,10 +1,7 @@
-using CommonInterfaces;
-using ServiceInterfaces;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Menus;
-using ServerCommLib;
 
 
 namespace CyreZo

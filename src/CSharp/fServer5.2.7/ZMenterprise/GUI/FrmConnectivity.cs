@@ -5,18 +5,9 @@ using System.Windows.Forms;
 using System.Timers;
 using System.Net.Sockets;
 using System.Threading;
-using ZMPreferences;
-using Preferences;
-using GUIFuncLib;
-using Common;
-using NetworkHandler;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using GUISkypePluginClass;
-using WinLayout;
-using WLANAPIWrapper;
 using System.Linq;
-using EventAppHandler;
 
 
 namespace CyreZo

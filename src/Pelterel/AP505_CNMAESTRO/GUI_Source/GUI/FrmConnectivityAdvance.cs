@@ -1,24 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using NativeWifi;
-using WifiProfile = NativeWifi.Profile;
-using Common;
-using LanguageHandler;
-using ServiceProfileLib;
-using ZafariGUILib;
-using CommonInterfaces;
-using GUIFuncLib;
-using DataHandler = GUIFuncLib.DataHandler;
-using NetworkLib;
-using BugsHandler;
-using ServerCommLib;
 using System.Xml.Serialization;
 using System.Management;
-using ServiceInterfaces;
-using GuiServiceLib;
-using CommonGUIClasses;
-using ZMUtilities;
 
 namespace CyreZo
 {

@@ -11,27 +11,8 @@ using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Controls;
-using ZafariGUIControls;
-using DeviceAccess;
 using Infragistics.Win.UltraWinGrid;
 using AxSHDocVw;
-using ZafariGUIPlugin;
-using AppDataHandler;
-using ServerCommLib;
-using LanguageHandler;
-using GUIFuncLib;
-using ZafariGUILib;
-using CommonInterfaces;
-using SystemManagement;
-using ZMUtilities;
-using ZafariGUIPlugin.PluginInterfaces;
-using ClientInterfaces;
-using DotNetMagicLocal;
-using ServiceInterfaces;
-using GUISkypePlugin;
-using BugsHandler;
-using EncDecHandler;
-using GUILayout;
 
 
 namespace CyreZo

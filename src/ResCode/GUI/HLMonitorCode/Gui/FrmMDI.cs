@@ -6,23 +6,14 @@ using System.Threading;
 using System.Reflection;
 using System.Security.Principal;
 #if !VistaSmartDialer
-using SmartDialer;
 #endif
 using System.Drawing;
 using Infragistics.Win.UltraWinGrid;
-using MobilityMgrConnection;
 using Infragistics.Win;
 using Microsoft.Win32;
-using ZAFARIGUILib;
-using GUIFuncLib;
-using AppDataHandler;
-using CommonInterfaces;
-using ClientInterfaces;
-using CyreZo;
 using Crownwood.DotNetMagic.Forms;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Menus;
-using MelsatiaGUILib;
 namespace CyreZo
 {
     /// <summary>

@@ -8,19 +8,9 @@ using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Commands;
 using Crownwood.DotNetMagic.Common;
 using System.Threading;
-using DMDataCache;
-using ZMDynaMenu;
 using System.Xml.XPath;
 
 
-using GUIFuncLib;
-using AppBugsHandler;
-using AppPrefHandler;
-using AppDataHandler;
-using SMSHandler;
-using USBHandler;
-using DeviceManager;
-using Common;
 using System.Security;
 using System.ServiceProcess;
 using System.IO;
@@ -28,8 +18,6 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Serialization.Formatters;
 using System.Xml.Serialization;
-using CyreZo;
-using GUISkypePlugin;
 
 
 namespace CyreZo

@@ -3,9 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using AppBugsHandler;
-using Bugs.MyException;
-using GUIFuncLib;
 namespace CyreZo
 {
 	/// <summary>

@@ -2,12 +2,8 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BugsHandler;
 
 using Infragistics.Win.UltraWinGrid;
-using AppDataHandler;
-using LanguageHandler;
-using GUISkypePlugin;
 namespace CyreZo
 {
 	/// <summary>

@@ -8,17 +8,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using Microsoft.Win32;
-using GUILib;
-using DataLib;
 using System.IO;
-using AppDataHandler;
-using BugsHandler;
-using EncDecHandler;
-using CommonInterfaces;
-using LanguageHandler;
-using ServerCommLib;
-using ServiceInterfaces;
-using ZMUtilities;
 using System.Runtime.Remoting.Lifetime;
 
 using Infragistics.Win.UltraWinTree;

@@ -10,13 +10,10 @@ using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Common;
 
 // For some BugsHandler severity enums
-using ServiceInterfaces;
 
 using System.ServiceProcess;
 using System.Security.Principal;
 
-using CyreZo;
-using ClientInterfaces;using AppContainers;
 
 
 

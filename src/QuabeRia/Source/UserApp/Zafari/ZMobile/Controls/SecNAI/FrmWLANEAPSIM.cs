@@ -6,7 +6,6 @@ namespace CyreZo
     using System.Windows.Forms;
     using System.Reflection;
 
-    using ZAODWI;
 
 	/// <summary>
     /// Summary description for FrmWLANEAPSIM.
