@@ -30,11 +30,11 @@ namespace CyreZo
 		private static PluginsThread plgThread;
 		private static ServiceThread srvThread;
 		private static SkinResources skinRef;
-		private static LanguageHandler.LanguageHandler langMgrRef;
-		private static AppDataHandler.AppDataHandler dataHandler;
+		private static LanguageHandler langMgrRef;
+		private static AppDataHandler dataHandler;
 		private static ZMEdition edition;		
 		private static OEMCard oemFlag;
-		private static BugsHandler.BugsHandler bugHandler;
+		private static BugsHandler bugHandler;
 		private static BinaryDataTable m_objBDT;
 		private static bool m_blnSearchContinue;
 		private static WiFiUniqueValuesType m_objUValues;
@@ -44,7 +44,7 @@ namespace CyreZo
 		private static bool firstTimeHide;
 
 
-		private ZafariPrefs zafariprefs;
+		private MelsatiaPrefs zafariprefs;
         public static System.Windows.Forms.NotifyIcon notifyIcon;
 
 		#region Interop calls
@@ -82,7 +82,7 @@ namespace CyreZo
 		/// <summary>
 		/// Gets a reference to BugsHandler instance.
 		/// </summary>
-		internal static BugsHandler.BugsHandler AppBugsHandler
+		internal static BugsHandler AppBugsHandler
 		{
 			get { return bugHandler; }
 		}
@@ -107,7 +107,7 @@ namespace CyreZo
 		/// <summary>
 		/// Gets currently active language manager instance.
 		/// </summary>
-		internal static LanguageHandler.LanguageHandler ActiveLang
+		internal static LanguageHandler ActiveLang
 		{
 			get	{ return langMgrRef; }
 		}
@@ -115,7 +115,7 @@ namespace CyreZo
 		/// <summary>
 		/// Gets a reference to application data handler class instance.
 		/// </summary>
-		internal static AppDataHandler.AppDataHandler DataHandler
+		internal static AppDataHandler DataHandler
 		{
 			get	{ return dataHandler; }
 		}
@@ -123,7 +123,7 @@ namespace CyreZo
 		/// <summary>
 		/// Gets the current Zafari Edition.
 		/// </summary>
-		internal static ZMEdition ZafariEdition
+		internal static ZMEdition MelsatiaEdition
 		{
 			get	{ return edition; }
 		}
@@ -131,7 +131,7 @@ namespace CyreZo
 		/// <summary>
 		/// Gets the OEM Flag set for Zafari.
 		/// </summary>
-		internal static OEMCard ZafariOEMCard
+		internal static OEMCard MelsatiaOEMCard
 		{
 			get	{ return oemFlag; }
 		}
@@ -182,6 +182,7 @@ namespace CyreZo
 		internal static NetworkManager NetworkHandler
 		{
 			get	{ return networkManager; }
+			set	{ networkManager = value; }
 		}
 		#endregion GUIContext Properties
 
@@ -201,26 +202,26 @@ namespace CyreZo
                     GUIContext.notifyIcon.Visible = true;
                 }
 
-				zafariprefs = new ZafariPrefs();
-				dataHandler = AppDataHandler.AppDataHandler.Instance;
+				zafariprefs = new MelsatiaPrefs();
+				dataHandler = AppDataHandler.Instance;
 				dataHandler.PathOfData = Application.StartupPath;
 				bool blnEnableLog = dataHandler.ZMToolkitPreferences.EnableLog;
 				
 				// Instantiate Bugs Handler.
-				bugHandler = BugsHandler.BugsHandler.Instance;
-				BugsHandler.BugsHandler.EncryptLogs = false;	// Do not encrypt GUI logs.
-				EncDecHandler.EncDecHandler.Instance.Open(Path.GetDirectoryName(Application.ExecutablePath), false);
-				BugsHandler.BugsHandler.LogEnabled = blnEnableLog;
-				BugsHandler.BugsHandler.DebugTrace = true;
-				BugsHandler.BugsHandler.UIVersion = GUIFuncLib.GUIFuncLib.getZMVersion();
+				bugHandler = BugsHandler.Instance;
+				BugsHandler.EncryptLogs = false;	// Do not encrypt GUI logs.
+				EncDecHandler.Instance.Open(Path.GetDirectoryName(Application.ExecutablePath), false);
+				BugsHandler.LogEnabled = blnEnableLog;
+				BugsHandler.DebugTrace = true;
+				BugsHandler.UIVersion = GUIFuncLib.getZMVersion();
 				// Set log file path.
-				BugsHandler.BugsHandler.LogFilePath = Path.Combine(Path.Combine(Application.StartupPath, "Logs"), GUIFuncLib.GUIFuncLib.getLogFileName(dataHandler.ZMToolkitPreferences.LogFrequency, DateTime.Today));
+				BugsHandler.LogFilePath = Path.Combine(Path.Combine(Application.StartupPath, "Logs"), GUIFuncLib.getLogFileName(dataHandler.ZMToolkitPreferences.LogFrequency, DateTime.Today));
                 // delete logs
-                BugsHandler.BugsHandler.Instance.DeleteLogs(AppDataHandler.AppDataHandler.Instance.ZMPreferences.ZafariPreferences.PurgeDuration);
+                BugsHandler.Instance.DeleteLogs(AppDataHandler.Instance.ZMPreferences.MelsatiaPreferences.PurgeDuration);
                 
                 LogTargetCollection locTargets = null;
-				locTargets = BugsHandler.BugsHandler.Targets;
-				if (AppDataHandler.AppDataHandler.Instance.ZMPreferences.ZafariPreferences.EnableLogs)
+				locTargets = BugsHandler.Targets;
+				if (AppDataHandler.Instance.ZMPreferences.MelsatiaPreferences.EnableLogs)
 				{
 					locTargets.EnableTargets(LogTargets.ConsoleError);
 					locTargets.EnableTargets(LogTargets.File);
@@ -250,7 +251,7 @@ namespace CyreZo
 				// Else close Zafari GUI.
 				if (skinRef != null)
 					{
-						GUIFuncLib.GUIFuncLib.SetModuleReferences();
+						GUIFuncLib.SetModuleReferences();
 						splashForm = new FrmSplash();
 						splashForm.Closed += new EventHandler(onSplashFormClosed);
 						// Default scan interval of 3 seconds.
@@ -260,7 +261,7 @@ namespace CyreZo
 						// Prepare Plugins.
 						mdiForm.loadGUIPlugins();
                         //read the preferences
-                        if (GUIFuncLib.GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+                        if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
                             splashForm.TopMost = true;
                         
 						splashForm.Show();
@@ -384,7 +385,7 @@ namespace CyreZo
 		/// </summary>
 		private void loadGUIElements()
 		{
-			langMgrRef = LanguageHandler.LanguageHandler.Instance;
+			langMgrRef = LanguageHandler.Instance;
 			System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(dataHandler.CriticalDetails.GUILanguage);
 			langMgrRef.SelectedCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
 			
@@ -455,7 +456,7 @@ namespace CyreZo
 			splashForm.Dispose();
 			if (! FirstTimeHide && mdiForm != null)
             {
-                if (GUIFuncLib.GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+                if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
                     mdiForm.TopMost = true;
                 mdiForm.Show();
 			}
@@ -497,7 +498,7 @@ namespace CyreZo
 			} 
 			catch(Exception exc) 
 			{ 
-				GUIFuncLib.GUIFuncLib.ActiveBugsHandler.Log( exc , "CyreZo"); 
+				GUIFuncLib.ActiveBugsHandler.Log( exc , "CyreZo"); 
 			} 
 		} 
 		
@@ -518,7 +519,7 @@ namespace CyreZo
 			} 
 			catch(Exception exc) 
 			{ 
-				GUIFuncLib.GUIFuncLib.ActiveBugsHandler.Log(exc , "CyreZo"); 
+				GUIFuncLib.ActiveBugsHandler.Log(exc , "CyreZo"); 
 			} 
 		} 
 		
@@ -545,7 +546,7 @@ namespace CyreZo
 			} 
 			catch(Exception exc) 
 			{ 
-				GUIFuncLib.GUIFuncLib.ActiveBugsHandler.Log(exc , "CyreZo"); 
+				GUIFuncLib.ActiveBugsHandler.Log(exc , "CyreZo"); 
 				return null; 
 			} 
 		} 

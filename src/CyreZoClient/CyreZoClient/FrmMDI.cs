@@ -122,7 +122,7 @@ namespace CyreZo
 			//Minimized height changed to 'ToolBar height + ShortCut Bar height'
 			MinimizedHeight = this.DockPadding.Top + menuControlMDI.Height + this.flexPanelToolbar.Height + this.flexPanelStatusbar.Height;
 
-			this.WindowStateChanged += new Crownwood.DotNetMagic.Controls.RoundFormStateChangedHandler(this.FrmMDI_WindowStateChanged);
+			this.WindowStateChanged += new RoundFormStateChangedHandler(this.FrmMDI_WindowStateChanged);
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.AllowResize = false;
 			this.ShowResizeBorder = false;
@@ -166,7 +166,7 @@ namespace CyreZo
 
 			m_blnClosing = m_blnMovingSubToolbar = m_blnDown = m_blnActivated = false;
 			m_tmrSendSMS = new System.Threading.Timer(new System.Threading.TimerCallback(this.onSendSMS),null,INT_SMS_CHECK_DURATION,INT_SMS_CHECK_DURATION); 
-			m_enCurConType = NetworkType.Unknown;
+			m_enCurConType = NetworkType.None;
 			this.tmrConnection.Tick +=new EventHandler(tmrConnection_Tick);
 			this.tmrStartApp.Tick += new EventHandler(tmrStartApp_Tick);
 			m_intUnreadmails = 0;
@@ -186,7 +186,7 @@ namespace CyreZo
 			cellularCardRemoved = false;
 			wlanCardRemoved = false;
 
-			if (GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+			if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 				this.TopMost = true;
 
 			menuControlMDI.BackgroundImage = GUIContext.ActiveSkin.IMAGES_BACK_TITLEBAR;
@@ -226,10 +226,10 @@ namespace CyreZo
 			//1.Call Handlers of registered events.
 			try
 			{
-				if (OnNetworkEventOccurred_EVENT != null)
+				if (NetworkEventOccurred != null)
 				{
 					// And asynchronous call to each method on the invocation list.
-					foreach (Delegate delg in OnNetworkEventOccurred_EVENT.GetInvocationList())
+					foreach (Delegate delg in NetworkEventOccurred.GetInvocationList())
 						((NetworkSpecDelegate)delg).BeginInvoke(netType,code, argument1, argument2, argument3, null, null);
 				}
 
@@ -346,15 +346,15 @@ namespace CyreZo
 		{
 			try
 			{
-				if (GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+				if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 					this.TopMost = true;
 				else
 					this.TopMost = false;
 
-				if (OnPreferencesChanged_EVENT != null)
+				if (PreferencesChanged != null)
 				{
 					// A synchronous call to each method on the invocation list.
-					foreach (Delegate delg in OnPreferencesChanged_EVENT.GetInvocationList())
+					foreach (Delegate delg in PreferencesChanged.GetInvocationList())
 						((ActivityOccurredDelegate)delg).Invoke(code,message);
 				}
 
@@ -375,10 +375,10 @@ namespace CyreZo
 		{
 			try
 			{
-				if (OnProfileInfoUpdated_EVENT != null)
+				if (ProfileInfoUpdated != null)
 				{
 					// A synchronous call to each method on the invocation list.
-					foreach (Delegate delg in OnProfileInfoUpdated_EVENT.GetInvocationList())
+					foreach (Delegate delg in ProfileInfoUpdated.GetInvocationList())
 						((ProfileInfoUpdateDelegate)delg).Invoke(currentAct, sourcePath, targetPath, targetProfile);
 				}
 			}
@@ -398,7 +398,7 @@ namespace CyreZo
 		{
 			try
 			{
-				string[] dnetworks = GUIFuncLib.GetDataNetworks(NetworkType.WWAN,NetworkType.Unknown);
+				string[] dnetworks = GUIFuncLib.GetDataNetworks(NetworkType.WWAN,NetworkType.None);
 					
 				for(int i = 0; i < dnetworks.Length; i++)
 				{
@@ -419,7 +419,7 @@ namespace CyreZo
 		{
 			try
 			{
-				string[] dnetworks = GUIFuncLib.GetDataNetworks(NetworkType.WWAN,NetworkType.Unknown);
+				string[] dnetworks = GUIFuncLib.GetDataNetworks(NetworkType.WWAN,NetworkType.None);
 					
 				for(int i = 0; i < dnetworks.Length; i++)
 				{
@@ -447,8 +447,8 @@ namespace CyreZo
 				m_blnDisconnecting = true;
 				this.enableDisableFormControls(false);
 	    		
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.Information,"Disconnecting ConType " + m_enCurConType.ToString(), "");
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.Information,"Disconnecting ConNet " + m_enConnectedNetwork.ToString(), "");
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Disconnecting ConType " + m_enCurConType.ToString(), "");
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Disconnecting ConNet " + m_enConnectedNetwork.ToString(), "");
 				if(m_enCurConType != m_enConnectedNetwork )
 					m_enCurConType = m_enConnectedNetwork ;
 
@@ -484,14 +484,14 @@ namespace CyreZo
 				{
 					System.Windows.Forms.Application.DoEvents();
 					if(SCMClient.Instance.IsConnected)
-						SCMClient.Instance.SendMessageToSCM(SCM.Messages.SCMMessageCode.Disconnect,"CyreZo");
+						SCMClient.Instance.SendMessageToSCM(SCMMessageCode.Disconnect,"CyreZo");
 					System.Windows.Forms.Application.DoEvents();
 					
 					m_objProfile = null;
-					m_enCurConType = NetworkType.Unknown;
+					m_enCurConType = NetworkType.None;
 					
 					//Disconnect VPN.
-					GUIContext.AppBugsHandler.Log(LogInfoLevel.Information,"Dissconnecting Corporate Network.","CyreZo");
+					GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Dissconnecting Corporate Network.","CyreZo");
 					this.DisconnectCorporateNetwork();
 
 
@@ -546,7 +546,7 @@ namespace CyreZo
             try
             {
                 // Check for host files
-                if (m_ISInternetPubConnection && connectprofile.Name.ToUpper() != GUIFuncLib.BackIconProfileName.ToUpper() && GUIContext.DataHandler.GeneralPreferences.HostExclusionsEnabled)
+                if (m_ISInternetPubConnection && connectprofile.Name.ToUpper() != GUIFuncLib.BackIconProfileName.ToUpper() && GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.HostExclusionsEnabled)
                 {
                     PerformPluginAct((int)PluginActionTypes.SmartClient, new object[] { SmartQueryEnums.HostFileState.ToString(), string.Empty, connectprofile });
                     if (GUIFuncLib.BlnSmartClientCheck)
@@ -578,7 +578,7 @@ namespace CyreZo
 			string devType;		
 			bool connResult=false;
 			System.Type profileType = typeof(Profile);
-			NetworkType connectionType = NetworkType.Unknown;
+			NetworkType connectionType = NetworkType.None;
 
 			try
 			{
@@ -589,20 +589,20 @@ namespace CyreZo
 				//Get connection type                
 				profileType = typeof(Profile);
 				devType = "";
-				connectionType = NetworkType.Unknown;
+				connectionType = NetworkType.None;
 				if(imgButton25G.Caption == GUIContext.ActiveLang.getString(Common.GPRS))
 				{
 					devType = "GPRS";
 					profileType = typeof(Gen25NetworkProfile);
-					objDevPlugin = GUIFuncLib.GetActivePlugin(NetworkType.NTGPRS);
-					connectionType = NetworkType.NTGPRS;
+					objDevPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GPRS);
+					connectionType = NetworkType.GPRS;
 				}
 				else if(imgButton25G.Caption == GUIContext.ActiveLang.getString(Common.UMTS))
 				{
 					devType = "UMTS";
 					profileType = typeof(Gen3NetworkProfile);
-					objDevPlugin = GUIFuncLib.GetActivePlugin(NetworkType.NTUMTS);
-					connectionType = NetworkType.NTUMTS;
+					objDevPlugin = GUIFuncLib.GetActivePlugin(NetworkType.UMTS);
+					connectionType = NetworkType.UMTS;
 				}
 				
 				if (objDevPlugin == null || devType.Trim().Length == 0 )
@@ -705,7 +705,7 @@ namespace CyreZo
 			Profile curProfile;
 			string devType;		
 			System.Type profileType = typeof(Profile);
-			NetworkType connectionType = NetworkType.Unknown;
+			NetworkType connectionType = NetworkType.None;
 
 			try
 			{
@@ -717,20 +717,20 @@ namespace CyreZo
 				//Get connection type                
 				profileType = typeof(Profile);
 				devType = "";
-				connectionType = NetworkType.Unknown;
+				connectionType = NetworkType.None;
 				if(imgButton25G.Caption == GUIContext.ActiveLang.getString(Common.GPRS))
 				{
 					devType = "GPRS";
 					profileType = typeof(Gen25NetworkProfile);
-					objDevPlugin = GUIFuncLib.GetActivePlugin(NetworkType.NTGPRS);
-					connectionType = NetworkType.NTGPRS;
+					objDevPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GPRS);
+					connectionType = NetworkType.GPRS;
 				}
 				else if(imgButton25G.Caption == GUIContext.ActiveLang.getString(Common.UMTS))
 				{
 					devType = "UMTS";
 					profileType = typeof(Gen3NetworkProfile);
-					objDevPlugin = GUIFuncLib.GetActivePlugin(NetworkType.NTUMTS);
-					connectionType = NetworkType.NTUMTS;
+					objDevPlugin = GUIFuncLib.GetActivePlugin(NetworkType.UMTS);
+					connectionType = NetworkType.UMTS;
 				}
 				
 				if (objDevPlugin == null || devType.Trim().Length == 0 )
@@ -821,7 +821,7 @@ namespace CyreZo
 			((LANProfile)lanProfile).TCPIPInformation.DNSInformation.AutoDNSEnabled = true;
 			((LANProfile)lanProfile).TCPIPInformation.WINSInformation.AutoWINSEnabled = true;
 
-			return lanProfile.ValidateProfile(lanProfile);
+			return Profile.ValidateProfile(lanProfile);
 		}
 
 		/// <summary>

@@ -40,20 +40,20 @@ namespace CyreZo
 				typeName = "WLAN";
 				profileType = typeof(WLANProfile);
 				
-				objPlgWLAN = GUIFuncLib.GetActivePlugin(NetworkType.WLAN_Network);
+				objPlgWLAN = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
 				if(objPlgWLAN == null || typeName.Trim().Length==0)
 					throw new ZMException(10000, "No active plugin found for " + typeName + ".");
 				
 				//2.Attempt connect with the Profiles collection
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG_INFO,"Calling Non - Broadcast connect", "CyreZo");
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug,"Calling Non - Broadcast connect", "CyreZo");
 				Profile selectedWLANProfile;
 				IsConnected = ((IConnectionExtension)objPlgWLAN).Connect(connectProfiles, out selectedWLANProfile);
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG_INFO,"Callback Non - Broadcast connect" + IsConnected.ToString(), "CyreZo");
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug,"Callback Non - Broadcast connect" + IsConnected.ToString(), "CyreZo");
 
 				if(IsConnected)
 				{
 					m_objProfile = (Profile)selectedWLANProfile;
-					m_enCurConType = NetworkType.WLAN_Network;
+					m_enCurConType = NetworkType.WLAN;
 					outOfraneInfo.IsNonbroadcastssid = true;
 				}
 				else
@@ -65,12 +65,12 @@ namespace CyreZo
 			}				
 			catch(Exception e)
 			{
-                onConnectionError(NetworkType.WLAN_Network, "", 0);
+                onConnectionError(NetworkType.WLAN, "", 0);
                 GUIContext.AppBugsHandler.Log(e, "CyreZo");
 			}
             finally
             {
-                if (m_lanNetwork == LANStatus.LAN_Connected)
+                if (m_lanNetwork == LANStatus.Connected)
                 {
                     notifyIconMDI.Icon = GUIContext.ActiveSkin.IMAGES_CONNECTED;
                     notifyIconMDI.Text = GUIContext.ActiveLang.getString(Common.WLAN_Connected);
@@ -98,13 +98,13 @@ namespace CyreZo
 				Type profileType = typeof(Profile);
 				Profile profile;
 				string typeName = "";	
-				NetworkType networkType = NetworkType.Undefined;
+				NetworkType networkType = NetworkType.None;
 				
 				typeName = "DIALUP";
 				profileType = typeof(DialupProfile);
 
-                objPlgDUN = GUIFuncLib.GetActivePlugin(NetworkType.Dialup_Network);
-                networkType = NetworkType.Dialup_Network;
+                objPlgDUN = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
+                networkType = NetworkType.DIALUP;
 				if(objPlgDUN == null || typeName.Trim().Length==0)
 					throw new ZMException(10000, "No active plugin found for " + typeName + ".");
 				
@@ -138,7 +138,7 @@ namespace CyreZo
                 }
 
                 string msg = GUIContext.ActiveLang.getString(Common.ErrorWhileCon) + " " + error + ": " + GUIContext.ActiveLang.getString(DUNError.getString(error));
-                onConnectionError(NetworkType.Dialup_Network, msg, error,(Profile) m_objProfile);
+                onConnectionError(NetworkType.DIALUP, msg, error,(Profile) m_objProfile);
                 enableDisableFormControls(true);
                 GUIContext.AppBugsHandler.Log(e, "CyreZo");
 			}
@@ -161,13 +161,13 @@ namespace CyreZo
                 Type profileType = typeof(Profile);
                 Profile profile;
                 string typeName = "";
-                NetworkType networkType = NetworkType.Undefined;
+                NetworkType networkType = NetworkType.None;
 
                 typeName = "DIALUP";
                 profileType = typeof(DialupProfile);
 
-                objPlgDUN = GUIFuncLib.GetActivePlugin(NetworkType.Dialup_Network);
-                networkType = NetworkType.Dialup_Network;
+                objPlgDUN = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
+                networkType = NetworkType.DIALUP;
                 if (objPlgDUN == null || typeName.Trim().Length == 0)
                     throw new ZMException(10000, "No active plugin found for " + typeName + ".");
 
@@ -202,7 +202,7 @@ namespace CyreZo
                 }
 
                 string msg = GUIContext.ActiveLang.getString(Common.ErrorWhileCon) + " " + error + ": " + GUIContext.ActiveLang.getString(DUNError.getString(error));
-                onConnectionErrorOccurred(NetworkType.Dialup_Network, msg, error, targetProfile);
+                onConnectionErrorOccurred(NetworkType.DIALUP, msg, error, targetProfile);
                 enableDisableFormControls(true);
                 GUIContext.NetworkHandler.ResumeScanning();
                 GUIContext.AppBugsHandler.Log(e, "CyreZo");
@@ -228,13 +228,13 @@ namespace CyreZo
                 Type profileType = typeof(Profile);
                 Profile profile;
                 string typeName = "";
-                NetworkType networkType = NetworkType.Undefined;
+                NetworkType networkType = NetworkType.None;
 
                 typeName = "DIALUP";
                 profileType = typeof(DialupProfile);
 
-                objPlgDUN = GUIFuncLib.GetActivePlugin(NetworkType.Dialup_Network);
-                networkType = NetworkType.Dialup_Network;
+                objPlgDUN = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
+                networkType = NetworkType.DIALUP;
                 if (objPlgDUN == null || typeName.Trim().Length == 0)
                     throw new ZMException(10000, "No active plugin found for " + typeName + ".");
 
@@ -244,7 +244,7 @@ namespace CyreZo
 
                 m_objProfile = profile;
                 // Call Intel Ctoid method here.
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Connecting to Intel Ctoid .", "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Connecting to Intel Ctoid .", "CyreZo");
 
                 object[] answer = PerformPluginAct(11105, new object[2] { MauiQuerryEnums.ConnectDialup.ToString(), profile.Name });
                 if (answer != null)
@@ -274,7 +274,7 @@ namespace CyreZo
                 }
 
                 string msg = GUIContext.ActiveLang.getString(Common.ErrorWhileCon) + " " + error + ": " + GUIContext.ActiveLang.getString(DUNError.getString(error));
-                onConnectionError(NetworkType.Dialup_Network, msg, error);
+                onConnectionError(NetworkType.DIALUP, msg, error);
                 enableDisableFormControls(true);
                 GUIContext.NetworkHandler.ResumeScanning(); 
                 GUIContext.AppBugsHandler.Log(e, "CyreZo");
@@ -338,13 +338,13 @@ namespace CyreZo
 								networkSessions[nett].TypeOfNetwork = nett;
 								switch(nett)
 								{
-									case NetworkType.EDGE_Network:
-									case NetworkType.GPRS_Network:
-									case NetworkType.Dialup_Network:
+									case NetworkType.EDGE:
+									case NetworkType.GPRS:
+									case NetworkType.DIALUP:
 										networkSessions[nett].VolumeUnit = "Bytes";
 										break;
-									case NetworkType.LAN_Network:
-									case NetworkType.WLAN_Network:
+									case NetworkType.LAN:
+									case NetworkType.WLAN:
 										networkSessions[nett].VolumeUnit = "Packets";
 										break;
 								}
@@ -502,12 +502,12 @@ namespace CyreZo
                 indicatorTicker.ScrollDirection = ZMScrollDirection.Horizontal;
                 indicatorTicker.Caption = "Connectivity screen selected. ";
 
-                this.TopMost = GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop;
+                this.TopMost = GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
                 Application.DoEvents();
 
                 m_objFrmConnectivity = new FrmConnectivity();
 
-                if (GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+                if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
                     m_objFrmConnectivity.TopMost = true;
 
                 ShowMDIClient(m_objFrmConnectivity);
@@ -531,11 +531,11 @@ namespace CyreZo
             bool redirectStatus = false;
             try
             {
-                if (!IsConnected && m_lanNetwork == LANStatus.LAN_Default
+                if (!IsConnected && m_lanNetwork == LANStatus.Disconnected
                     && wlanNetworks == null && m_gprsNetwork == null && m_edgeNetwork == null &&
                     m_umtsNetwork == null && m_cdmaNetwork == null)
                 {
-                    stdProfilePath = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.Dialup_Network.ToString());
+                    stdProfilePath = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.DIALUP.ToString());
                     if (stdProfilePath != "")
                     {
                         try
@@ -624,7 +624,7 @@ namespace CyreZo
         /// <param name="arguments">Arguments to perform the action.</param>
         /// <returns>Array of the objects as result of action.</returns>
         /// <exception cref="ApplicationException">Plugin does not support, throws an exception.</exception>
-        public object[] PerformPluginAct(int actCode, object[] arguments)
+        public object[] PerformPluginAct(int actCode, params object[] arguments)
         {
             int i;
             object[] objResult = null;
@@ -738,7 +738,7 @@ namespace CyreZo
                         try
                         {
                             frmPhoneBookUpdate objPBUpdatefrm = new frmPhoneBookUpdate();
-                            if (GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+                            if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
                                 objPBUpdatefrm.TopMost = true;
 
                             objPBUpdatefrm.ShowDialog(this);
@@ -750,7 +750,7 @@ namespace CyreZo
                     case MainPluginActs.ACT_CONNECTIVITY_SCREEN:
                         try
                         {
-                            SCMClient.Instance.SendMessageToSCM(SCMMessageCode.ChangeStatusVisibility,GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.EnableAutoUpdates);
+                            SCMClient.Instance.SendMessageToSCM(SCMMessageCode.ChangeStatusVisibility,GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.EnableAutoUpdates);
                             openConnectivityForm();
                         }
                         catch (Exception)
@@ -794,19 +794,19 @@ namespace CyreZo
                             else
                             {
                                 bestConnectionName = "No Tunnel Found";
-                                GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG_INFO,"Couldn't found best connection - Cannot connect to Intel's network", "MAUI");
+                                GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug,"Couldn't found best connection - Cannot connect to Intel's network", "MAUI");
                             }
                             if (m_objFrmConnectivity != null)
                                 m_objFrmConnectivity.setBestConnection(TunnelName);
                             
                             //FETCH USER PREFERNCES FOR ANY ACTION
-                            if (GUIContext.DataHandler.ZMPreferences.ZafariPreferences.AutoConnectToVPN)
+                            if (GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AutoConnectToVPN)
                             {
                                 if (tryingToConnectToVPN) // return if already auto connecting
                                     break;
                                 if (data[0] != null && data[0].ToString().Trim() != "")
                                 {
-                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Auto Connecting to Intel's Network via " + TunnelName, "CyreZo");
+                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Auto Connecting to Intel's Network via " + TunnelName, "CyreZo");
                                     PerformPluginAct(11105, new object[1] { VPNQueryEnums.autoConnect.ToString() });
                                     lock (this)
                                     {
@@ -814,7 +814,7 @@ namespace CyreZo
                                     }
                                 }
                                 else
-                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Auto Connection not possible.", "CyreZo");
+                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Auto Connection not possible.", "CyreZo");
                             }
                         }
                         break;
@@ -845,7 +845,7 @@ namespace CyreZo
 
                             changeIntelIndidcatorStatus(isVPNConnected);
 
-                            if (m_lanNetwork == LANStatus.LAN_Connected)
+                            if (m_lanNetwork == LANStatus.Connected)
                                 menuItemDisconnect.Enabled = true;
                         }
                         else if (!Boolean.Parse(data[0].ToString()))
@@ -882,7 +882,7 @@ namespace CyreZo
                         
                         if (data != null && data.Length > 0)
                         {
-                            DevicePlugin objPlgDUN = GUIFuncLib.GetActivePlugin(NetworkType.Dialup_Network);
+                            DevicePlugin objPlgDUN = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
                             MAUIConnectionArgs mauiConStatus = (MAUIConnectionArgs)data[0];
                             // Checking current status of dialup connection.
                             if (mauiConStatus.ConnectionStatus == 10202)
@@ -901,7 +901,7 @@ namespace CyreZo
                                     m_objFrmConnectivity.TryingToConnect(false);
                                 }
                                 changeIntelIndidcatorStatus(isMauiDialupConnection);
-                                OnConnectionStateChanged(NetworkType.Dialup_Network
+                                OnConnectionStateChanged(NetworkType.DIALUP
                                  , 10202, "Intel Dialup network connection successful.");
                             }
                             else
@@ -921,7 +921,7 @@ namespace CyreZo
                                         m_objFrmConnectivity.EnableDisableVPNControls();
                                     }
                                     changeIntelIndidcatorStatus(isMauiDialupConnection);
-                                    OnConnectionStateChanged(NetworkType.Dialup_Network
+                                    OnConnectionStateChanged(NetworkType.DIALUP
                                          , 10204, "Intel Dialup network disconnection successful.");
                                 }
                         }
@@ -1053,7 +1053,7 @@ namespace CyreZo
             try
             {
                 networks = null;
-                if (typeOfNetwork == NetworkType.WLAN_Network)
+                if (typeOfNetwork == NetworkType.WLAN)
                 {
                     available = (wlanNetworks == null ? false : true);
                     networks = wlanNetworks;
@@ -1061,27 +1061,27 @@ namespace CyreZo
                 else
                 {
                     DevicePlugin devPlugin;
-                    if (typeOfNetwork == NetworkType.GPRS_Network)
+                    if (typeOfNetwork == NetworkType.GPRS)
                     {
-                        devPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GPRS_Network);
+                        devPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GPRS);
                         if (devPlugin != null)
                         {
                             if (((INetworkState)devPlugin).ActiveState == NetworkStateType.InRange)
                                 available = true;
                         }
                     }
-                    else if (typeOfNetwork == NetworkType.EDGE_Network)
+                    else if (typeOfNetwork == NetworkType.EDGE)
                     {
-                        devPlugin = GUIFuncLib.GetActivePlugin(NetworkType.EDGE_Network);
+                        devPlugin = GUIFuncLib.GetActivePlugin(NetworkType.EDGE);
                         if (devPlugin != null)
                         {
                             if (((INetworkState)devPlugin).ActiveState == NetworkStateType.InRange)
                                 available = true;
                         }
                     }
-                    else if (typeOfNetwork == NetworkType.UMTS_Network)
+                    else if (typeOfNetwork == NetworkType.UMTS)
                     {
-                        devPlugin = GUIFuncLib.GetActivePlugin(NetworkType.UMTS_Network);
+                        devPlugin = GUIFuncLib.GetActivePlugin(NetworkType.UMTS);
                         if (devPlugin != null)
                         {
                             if (((INetworkState)devPlugin).ActiveState == NetworkStateType.InRange)
@@ -1112,12 +1112,12 @@ namespace CyreZo
 			
 			try
 			{
-				if(typeOfNetwork == NetworkType.WLAN_Network)
+				if(typeOfNetwork == NetworkType.WLAN)
 				{
 					objFrmWLANConfig = new FrmWLANConfig(profile);
 					objFrmWLANConfig.IsBookmark = IsBookmarkProfile;
                     objFrmWLANConfig.ConProfileCaption = conProfCaption;
-					if (GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+					if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 						objFrmWLANConfig.TopMost = true;
 					returnValue = objFrmWLANConfig.ShowDialog(this);
 					if(returnValue == DialogResult.OK)
@@ -1127,12 +1127,12 @@ namespace CyreZo
 						setAsDefault = objFrmWLANConfig.SetAsDefault;
 					}
 				}
-				else if(typeOfNetwork == NetworkType.Dialup_Network)
+				else if(typeOfNetwork == NetworkType.DIALUP)
 				{
                     objFrmWLANConfig = new FrmWLANConfig(profile);
 					objFrmWLANConfig.IsBookmark = IsBookmarkProfile;
                     objFrmWLANConfig.ConProfileCaption = conProfCaption;
-					if (GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+					if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 						objFrmWLANConfig.TopMost = true;
 					returnValue = objFrmWLANConfig.ShowDialog(this);
 					if(returnValue == DialogResult.OK)

@@ -24,7 +24,6 @@ namespace CyreZo
         private delegate void ActivationDelegate();
         private delegate void ConnectVPNDelegate(int intTimeout);
         private delegate void ConnectVPNViaProfileDelegate(VPNConnectionType enType);
-        private delegate void UnsentSessionLogs(GUISessionLog objCurrentSessionLog);
 
         private static FrmMDI m_CurrentForm = null;
         private static bool m_boolShuttingDown = false;

@@ -22,8 +22,8 @@ namespace CyreZo
             {
                 if (m_contextNetworkType == NetworkType.WLAN             ||
                     m_contextNetworkType == NetworkType.GPRS             ||
-                    m_contextNetworkType == NetworkType.EGPRS            ||
-                    m_contextNetworkType == NetworkType.WCDMA            ||
+                    m_contextNetworkType == NetworkType.EDGE            ||
+                    m_contextNetworkType == NetworkType.UMTS            ||
                     m_contextNetworkType == NetworkType.DIALUP 
                    )
                 {
@@ -55,20 +55,20 @@ namespace CyreZo
                                 ((WLANProfile)newprofile).IsLocationProfile = false;
                                 added = false;
                                 forcestd = true;
-                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ADD, NetworkType.WLAN, ref newprofile, ref added, ref forcestd))
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.New, NetworkType.WLAN, ref newprofile, ref added, ref forcestd))
                                 {
                                     if (!added)
                                     {
 
                                         GetMaxProfileOrderNo();
                                         ((WLANProfile)newprofile).ProfileOrderNo = ++maxProfileOrderNo;
-                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString(), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                         else
-                                            GUIContext.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml";
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                     }
                                 }
                                 else
@@ -82,7 +82,7 @@ namespace CyreZo
                                  else
                                     ret = false;
                                 break;
-                            case NetworkType.EGPRS:
+                            case NetworkType.EDGE:
                                 newprofile = new Gen25NetworkProfile();
                                 newprofile.Name = "ZMDIAL_" + m_contextNetworkName;
                                 if (newprofile.Extension == null)
@@ -92,17 +92,17 @@ namespace CyreZo
                                 }
                                 added = false;
                                 forcestd = true;
-                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ADD, NetworkType.EGPRS, ref newprofile, ref added, ref forcestd))
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.New, NetworkType.EDGE, ref newprofile, ref added, ref forcestd))
                                 {
                                     if (!added)
                                     {
-                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString(), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.ProfilesMgr.setStdProfile("EDGE", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("EDGE", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                         else
-                                            GUIContext.ProfilesMgr.unsetStdProfile("EDGE", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml";
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("EDGE", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                     }
                                 }
                                 else
@@ -118,23 +118,23 @@ namespace CyreZo
                                 }
                                 added = false;
                                 forcestd = true;
-                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ADD, NetworkType.GPRS, ref newprofile, ref added, ref forcestd))
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.New, NetworkType.GPRS, ref newprofile, ref added, ref forcestd))
                                 {
                                     if (!added)
                                     {
-                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString(), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.ProfilesMgr.setStdProfile("GPRS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("GPRS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                         else
-                                            GUIContext.ProfilesMgr.unsetStdProfile("GPRS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml";
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("GPRS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                     }
                                 }
                                 else
                                     ret = false;
                                 break;
-                            case NetworkType.WCDMA:
+                            case NetworkType.UMTS:
                                 newprofile = new Gen3NetworkProfile();
                                 newprofile.Name = "ZMDIAL_" + m_contextNetworkName;
                                 if (newprofile.Extension == null)
@@ -144,17 +144,17 @@ namespace CyreZo
                                 }
                                 added = false;
                                 forcestd = true;
-                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ADD, NetworkType.WCDMA, ref newprofile, ref added, ref forcestd))
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.New, NetworkType.UMTS, ref newprofile, ref added, ref forcestd))
                                 {
                                     if (!added)
                                     {
-                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString(), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.ProfilesMgr.setStdProfile("UMTS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("UMTS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                         else
-                                            GUIContext.ProfilesMgr.unsetStdProfile("UMTS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml";
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("UMTS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                     }
                                 }
                                 else
@@ -199,8 +199,8 @@ namespace CyreZo
             {
                 if (m_contextNetworkType == NetworkType.WLAN ||
                     m_contextNetworkType == NetworkType.GPRS ||
-                    m_contextNetworkType == NetworkType.EGPRS ||
-                    m_contextNetworkType == NetworkType.WCDMA ||
+                    m_contextNetworkType == NetworkType.EDGE ||
+                    m_contextNetworkType == NetworkType.UMTS ||
                     m_contextNetworkType == NetworkType.DIALUP
                    )
                 {
@@ -213,15 +213,15 @@ namespace CyreZo
                             {
                                 added = false;
                                 forcestd = true;
-                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd))
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd))
                                 {
-                                    GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString(), newprofile, true);
+                                    GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString(), newprofile, true);
                                     if (forcestd)
-                                        GUIContext.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                     else
-                                        GUIContext.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml");
-                                    string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml";
-                                    GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                        GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml");
+                                    string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml";
+                                    GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                 }
                                 else
                                     ret = false;
@@ -233,38 +233,38 @@ namespace CyreZo
                             {
                                 added = false;
                                 forcestd = true;
-                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd))
+                                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd))
                                 {
-                                    GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString(), newprofile, true);
+                                    GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString(), newprofile, true);
                                     if (forcestd)
-                                        GUIContext.ProfilesMgr.setStdProfile(NetworkType.DIALUP .ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.DIALUP .ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                     else
-                                        GUIContext.ProfilesMgr.unsetStdProfile(NetworkType.DIALUP.ToString(), GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml");
-                                    string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml";
-                                    GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ADD, profilefile, profilefile, newprofile);
+                                        GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.DIALUP.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml");
+                                    string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml";
+                                    GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                 }
                                 else
                                     ret = false;
                             }
                             break;
-                        case NetworkType.EGPRS:
-                            paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.EGPRS.ToString());
+                        case NetworkType.EDGE:
+                            paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.EDGE.ToString());
                             if (paramstandard != "")
                             {
-                                newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
                                 if (newprofile != null)
                                 {
                                     added = false;
                                     forcestd = true;
-                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.EGPRS, ref newprofile, ref added, ref forcestd))
+                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.EDGE, ref newprofile, ref added, ref forcestd))
                                     {
-                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString(), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.ProfilesMgr.setStdProfile("EDGE", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("EDGE", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                         else
-                                            GUIContext.ProfilesMgr.unsetStdProfile("EDGE", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EGPRS.ToString() + @"\" + newprofile.Name + ".xml";
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.EDIT, profilefile, profilefile, newprofile);
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("EDGE", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Edit, profilefile, profilefile, newprofile);
                                     }
                                     else
                                         ret = false;
@@ -272,45 +272,45 @@ namespace CyreZo
                             }
                             break;
                         case NetworkType.GPRS:
-                            paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
+                            paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
                             if (paramstandard != "")
                             {
-                                newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
                                 if (newprofile != null)
                                 {
                                     added = false;
                                     forcestd = true;
-                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.GPRS, ref newprofile, ref added, ref forcestd))
+                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.GPRS, ref newprofile, ref added, ref forcestd))
                                     {
-                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString(), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.ProfilesMgr.setStdProfile("GPRS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("GPRS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                         else
-                                            GUIContext.ProfilesMgr.unsetStdProfile("GPRS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml";
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.EDIT, profilefile, profilefile, newprofile);
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("GPRS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Edit, profilefile, profilefile, newprofile);
                                     }
                                     else
                                         ret = false;
                                 }
                             }
                             break;
-                        case NetworkType.WCDMA:
-                            paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.WCDMA.ToString());
+                        case NetworkType.UMTS:
+                            paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.UMTS.ToString());
                             if (paramstandard != "")
                             {
-                                newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
+                                newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
                                 if (newprofile != null)
                                 {
-                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.EDIT, NetworkType.WCDMA, ref newprofile, ref added, ref forcestd))
+                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.UMTS, ref newprofile, ref added, ref forcestd))
                                     {
-                                        GUIContext.ProfilesMgr.SaveProfile(GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString(), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.ProfilesMgr.setStdProfile("UMTS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("UMTS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
                                         else
-                                            GUIContext.ProfilesMgr.unsetStdProfile("UMTS", GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WCDMA.ToString() + @"\" + newprofile.Name + ".xml";
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.EDIT, profilefile, profilefile, newprofile);
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("UMTS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml");
+                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Edit, profilefile, profilefile, newprofile);
                                     }
                                 }
                                 else
@@ -323,7 +323,7 @@ namespace CyreZo
 
                     if (ret)
                     {
-                        if (GUIContext.NetworkHandler.CurrentBookMarkNetwork == NetworkType.NONE)
+                        if (GUIContext.NetworkHandler.CurrentBookMarkNetwork == NetworkType.None)
                             OnRefreshGridInfo(false);
                         else
                             refershBookMarkNetwork(GUIContext.NetworkHandler.CurrentBookMarkNetwork);
@@ -355,8 +355,8 @@ namespace CyreZo
             {
                 if (m_contextNetworkType == NetworkType.WLAN ||
                     m_contextNetworkType == NetworkType.GPRS ||
-                    m_contextNetworkType == NetworkType.EGPRS ||
-                    m_contextNetworkType == NetworkType.WCDMA ||
+                    m_contextNetworkType == NetworkType.EDGE ||
+                    m_contextNetworkType == NetworkType.UMTS ||
                     m_contextNetworkType == NetworkType.DIALUP
                    )
                 {
@@ -372,7 +372,7 @@ namespace CyreZo
                                 {
                                     added = false;
                                     forcestd = true;
-                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd);
+                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd);
 
                                 }
                                 break;
@@ -383,44 +383,44 @@ namespace CyreZo
                                 {
                                     added = false;
                                     forcestd = true;
-                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd);
+                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd);
 
                                 }
                                 break;
-                            case NetworkType.EGPRS:
-                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.EGPRS.ToString());
+                            case NetworkType.EDGE:
+                                paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.EDGE.ToString());
                                 if (paramstandard != "")
                                 {
-                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                    newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
                                     if (newprofile != null)
                                     {
                                         added = false;
                                         forcestd = true;
-                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.EGPRS, ref newprofile, ref added, ref forcestd);
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.EDGE, ref newprofile, ref added, ref forcestd);
                                     }
                                 }
                                 break;
                             case NetworkType.GPRS:
-                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
+                                paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
                                 if (paramstandard != "")
                                 {
-                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                    newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
                                     if (newprofile != null)
                                     {
                                         added = false;
                                         forcestd = true;
-                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.GPRS, ref newprofile, ref added, ref forcestd);
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.GPRS, ref newprofile, ref added, ref forcestd);
                                     }
                                 }
                                 break;
-                            case NetworkType.WCDMA:
-                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.WCDMA.ToString());
+                            case NetworkType.UMTS:
+                                paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.UMTS.ToString());
                                 if (paramstandard != "")
                                 {
-                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
+                                    newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
                                     if (newprofile != null)
                                     {
-                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.WCDMA, ref newprofile, ref added, ref forcestd);
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.UMTS, ref newprofile, ref added, ref forcestd);
                                     }
                                 }
                                 break;
@@ -456,8 +456,8 @@ namespace CyreZo
             {
                 if (m_selectedNetworkType == NetworkType.WLAN ||
                     m_selectedNetworkType == NetworkType.GPRS ||
-                    m_selectedNetworkType == NetworkType.EGPRS ||
-                    m_selectedNetworkType == NetworkType.WCDMA ||
+                    m_selectedNetworkType == NetworkType.EDGE ||
+                    m_selectedNetworkType == NetworkType.UMTS ||
                     m_selectedNetworkType == NetworkType.DIALUP
                    )
                 {
@@ -474,7 +474,7 @@ namespace CyreZo
                                 {
                                     added = false;
                                     forcestd = true;
-                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd);
+                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd);
                                     ret = true;
                                 }
                                 break;
@@ -485,46 +485,46 @@ namespace CyreZo
                                 {
                                     added = false;
                                     forcestd = true;
-                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd);
+                                    GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd);
                                     ret = true;
                                 }
                                 break;
-                            case NetworkType.EGPRS:
-                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.EGPRS.ToString());
+                            case NetworkType.EDGE:
+                                paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.EDGE.ToString());
                                 if (paramstandard != "")
                                 {
-                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                    newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
                                     if (newprofile != null)
                                     {
                                         added = false;
                                         forcestd = true;
-                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.EGPRS, ref newprofile, ref added, ref forcestd);
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.EDGE, ref newprofile, ref added, ref forcestd);
                                         ret = true;
                                     }
                                 }
                                 break;
                             case NetworkType.GPRS:
-                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
+                                paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString());
                                 if (paramstandard != "")
                                 {
-                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
+                                    newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen25NetworkProfile));
                                     if (newprofile != null)
                                     {
                                         added = false;
                                         forcestd = true;
-                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.GPRS, ref newprofile, ref added, ref forcestd);
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.GPRS, ref newprofile, ref added, ref forcestd);
                                         ret = true;
                                     }
                                 }
                                 break;
-                            case NetworkType.WCDMA:
-                                paramstandard = GUIContext.ProfilesMgr.getStdProfile(NetworkType.WCDMA.ToString());
+                            case NetworkType.UMTS:
+                                paramstandard = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.UMTS.ToString());
                                 if (paramstandard != "")
                                 {
-                                    newprofile = GUIContext.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
+                                    newprofile = GUIContext.DataHandler.ProfilesMgr.LoadProfile(paramstandard, typeof(Gen3NetworkProfile));
                                     if (newprofile != null)
                                     {
-                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.VIEW, NetworkType.WCDMA, ref newprofile, ref added, ref forcestd);
+                                        GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.View, NetworkType.UMTS, ref newprofile, ref added, ref forcestd);
                                         ret = true;
                                     }
                                 }
