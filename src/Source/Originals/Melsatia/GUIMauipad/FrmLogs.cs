@@ -78,7 +78,7 @@ namespace CyreZo
             #region ZMB ADDEDBit - 26 - 05 - 07
             
             //Event Sunscripted to view all infolevel
-            GUIContext.AppBugsHandler.InfoLogged += new BugsHandler.LogEvent(AppBugsHandler_InfoLogged);
+            GUIContext.AppBugsHandler.InfoLogged += new LogEvent(AppBugsHandler_InfoLogged);
 
             #endregion
             this.Closing += new CancelEventHandler(this.FrmLogs_Closing);
@@ -230,7 +230,7 @@ namespace CyreZo
             this.zmAdvanceDataGrid1.DisplayLayout.Override.AllowAddNew = Infragistics.Win.UltraWinGrid.AllowAddNew.No;
             this.zmAdvanceDataGrid1.DisplayLayout.Override.AllowColMoving = Infragistics.Win.UltraWinGrid.AllowColMoving.WithinGroup;
             this.zmAdvanceDataGrid1.DisplayLayout.Override.AllowColSizing = Infragistics.Win.UltraWinGrid.AllowColSizing.Free;
-            this.zmAdvanceDataGrid1.DisplayLayout.Override.AllowColSwapping = Infragistics.Win.UltraWinGrid.AllowColSwapping.WithinGroups;
+            this.zmAdvanceDataGrid1.DisplayLayout.Override.AllowColSwapping = Infragistics.Win.UltraWinGrid.AllowColSwapping.WithinGroup;
             this.zmAdvanceDataGrid1.DisplayLayout.Override.AllowDelete = Infragistics.Win.DefaultableBoolean.False;
             this.zmAdvanceDataGrid1.DisplayLayout.Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.False;
             this.zmAdvanceDataGrid1.DisplayLayout.Override.AllowUpdate = Infragistics.Win.DefaultableBoolean.False;
@@ -427,7 +427,7 @@ namespace CyreZo
         //UNSUBSCRIBE FOR OFOR ON FORM CLOSING
         private void FrmLogs_Closing(object sender, CancelEventArgs e)
         {
-            GUIContext.AppBugsHandler.InfoLogged -= new BugsHandler.LogEvent(AppBugsHandler_InfoLogged);
+            GUIContext.AppBugsHandler.InfoLogged -= new LogEvent(AppBugsHandler_InfoLogged);
         }
 #endregion
         
