@@ -1,0 +1,81 @@
+// The remoting object between the program and the ZMSCM service.
+// The service publishes one at tcp://localhost:20000/SCMServer; SCMClient gets a proxy to it
+// (Activator.GetObject) and hands it a handler of its own (RegisterClient) that the service calls back.
+using System;
+using System.Collections;
+
+namespace CyreZo
+{
+	public class ServerCommHandler : MarshalByRefObject
+	{
+		private NotificationDelegate messageHandler = null;
+		private ArrayList clients = new ArrayList();
+
+		public ServerCommHandler()
+		{
+		}
+
+		/// <summary>A handler whose messages go to messageHandler (on the program's side: SCMClient.OnServerEventOccurred).</summary>
+		public ServerCommHandler(NotificationDelegate messageHandler)
+		{
+			this.messageHandler = messageHandler;
+		}
+
+		/// <summary>Lives as long as its process: no lease.</summary>
+		public override object InitializeLifetimeService()
+		{
+			return null;
+		}
+
+		/// <summary>Delivers a message to the owner of this handler.</summary>
+		public virtual void SendMessage(SCMMessageCode messageCode, object messageValue)
+		{
+			if (messageHandler != null)
+				messageHandler(messageCode, messageValue);
+		}
+
+		/// <summary>Delivers a message to the owner of this handler and returns its answer.</summary>
+		public virtual object SendSyncMessage(SCMMessageCode messageCode, object messageValue)
+		{
+			SendMessage(messageCode, messageValue);
+			return null;
+		}
+
+		/// <summary>Keeps the handler of a program so that the service can call it back.</summary>
+		public virtual void RegisterClient(ServerCommHandler client)
+		{
+			if (client == null)
+				return;
+			lock (clients)
+			{
+				if (!clients.Contains(client))
+					clients.Add(client);
+			}
+		}
+
+		/// <summary>Sends a message to every registered program; drops the ones that no longer answer.
+		/// Returns how many got it.</summary>
+		public int NotifyClients(SCMMessageCode messageCode, object messageValue)
+		{
+			ArrayList current;
+			int delivered = 0;
+			lock (clients)
+				current = new ArrayList(clients);
+
+			foreach (ServerCommHandler client in current)
+			{
+				try
+				{
+					client.SendMessage(messageCode, messageValue);
+					delivered++;
+				}
+				catch (Exception)
+				{
+					lock (clients)
+						clients.Remove(client);
+				}
+			}
+			return delivered;
+		}
+	}
+}
