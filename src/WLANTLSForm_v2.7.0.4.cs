@@ -104,7 +104,7 @@ namespace CyreZo
 
 			// enable settings
 			imgButtonSel.Enabled = radbtnMatchExact.Enabled = radbtnDomainEnd.Enabled = txtSpecCert.Enabled = false;
-			if (m_enAction == UserAction.Edit_Profile)
+			if (m_enAction == UserAction.Edit)
 			{
 				radbtnSmartCard.Enabled = radbtnClientCert.Enabled = false;
 				txtUserName.Enabled = flexComboBoxCertIssuer.Enabled = flexComboBoxCerificate.Enabled = false;
@@ -623,7 +623,7 @@ namespace CyreZo
 					txtUserName.Enabled= flexComboBoxCerificate.Enabled = true;
 
 					// see user mode
-					if(objWLANSec.AuthenticationDetails.CredentialsMode == Dot1XCredMode.SavedCredentials)
+					if(objWLANSec.AuthenticationDetails.CredentialsMode == Dot1XCredMode.UseNewCreds)
 						txtUserName.Text = ((WLANAuthenticationTLS)(objWLANSec.AuthenticationDetails)).UserCredentials.UserName.ToString();
 					// first load user related certs
 					if(((WLANAuthenticationTLS)(objWLANSec.AuthenticationDetails)).CertificateStore.ToString() == CertificateSystemStore.UserStore.ToString())
@@ -650,7 +650,7 @@ namespace CyreZo
 					txtUserName.Enabled= flexComboBoxCerificate.Enabled = true;
 					
 					// see user mode
-					if(objWLANSec.AuthenticationDetails.CredentialsMode == Dot1XCredMode.SavedCredentials)
+					if(objWLANSec.AuthenticationDetails.CredentialsMode == Dot1XCredMode.UseNewCreds)
 						txtUserName.Text = ((WLANAuthenticationTLS)(objWLANSec.AuthenticationDetails)).UserCredentials.UserName.ToString();
 					//Get Certificate Storage
 					GUIFuncLib.FindByValueInFlexCombo(flexComboBoxCerificate, ((CertificateSystemStore)(((WLANAuthenticationTLS)(objWLANSec.AuthenticationDetails)).CertificateStore)).ToString(), true);
@@ -787,7 +787,7 @@ namespace CyreZo
 				{
 					if (txtUserName.Text.Trim() != "")
 					{
-						objWLANSec.AuthenticationDetails.CredentialsMode = Dot1XCredMode.SavedCredentials;
+						objWLANSec.AuthenticationDetails.CredentialsMode = Dot1XCredMode.UseNewCreds;
 						if (flexComboBoxCerificate.SelectedItem != null)
 							((WLANAuthenticationTLS)(objWLANSec.AuthenticationDetails)).CertificateStore = (CertificateSystemStore)Enum.Parse(
 								typeof(CertificateSystemStore),

@@ -74,13 +74,13 @@ namespace CyreZo
 		private ArrayList guiPlugins = new ArrayList();
 		private bool isPluginButton;
 		private CriticalData.ConnectionDetail structConnectionDetail;
-		private Genuine.CustomGUIElements.Network[] wlanNetworks = null;
+		private Network[] wlanNetworks = null;
 		private Network[] locaterNetworks = null;
-		private Genuine.CustomGUIElements.Network m_gprsNetwork = null;
-		private Genuine.CustomGUIElements.Network m_edgeNetwork = null;
-		private Genuine.CustomGUIElements.Network m_umtsNetwork = null;
-		private Genuine.CustomGUIElements.Network m_cdmaNetwork = null;
-		private Genuine.CustomGUIElements.Network m_btNetwork = null;
+		private Network m_gprsNetwork = null;
+		private Network m_edgeNetwork = null;
+		private Network m_umtsNetwork = null;
+		private Network m_cdmaNetwork = null;
+		private Network m_btNetwork = null;
 		private bool m_dunNetwork = false;
 		private LANStatus m_lanNetwork = LANStatus.Disconnected;
 		private bool isinternetconnected;
@@ -344,7 +344,7 @@ namespace CyreZo
 			get
 			{
 				return (m_enConnectedNetwork != NetworkType.None &&
-							m_enConnectedNetwork != NetworkType.Unknown &&
+							m_enConnectedNetwork != NetworkType.None &&
 							m_enConnectedNetwork != NetworkType.None &&
 							m_enConnectedNetwork != NetworkType.Connected);                        
 			}
@@ -381,7 +381,7 @@ namespace CyreZo
 				bool blnRadio = false; DevicePlugin objActPlugin;
 				try
 				{
-					objActPlugin = GUIFuncLib.GUIFuncLib.GetActivePlugin(NetworkType.LAN);
+					objActPlugin = GUIFuncLib.GetActivePlugin(NetworkType.LAN);
 					if (objActPlugin != null) blnRadio = ((IRadio)objActPlugin).Enabled; else blnRadio = false;
 				}
 				catch (Exception ex) { GUIContext.AppBugsHandler.Log(ex, "CyreZo"); }
@@ -520,12 +520,12 @@ namespace CyreZo
 			}
 		}
 
-		internal Genuine.CustomGUIElements.Network[] ScannedAPs
+		internal Network[] ScannedAPs
 		{
 			get { return wlanNetworks; }
 		}
 
-		public Genuine.CustomGUIElements.LANStatus ScannedLAN
+		public LANStatus ScannedLAN
 		{
 			get
 			{
@@ -533,22 +533,22 @@ namespace CyreZo
 			}
 		}
 
-		internal Genuine.CustomGUIElements.Network ScannedBT
+		internal Network ScannedBT
 		{
 			get { return this.m_btNetwork; }
 		}
 
-		internal Genuine.CustomGUIElements.Network ScannedGPRS
+		internal Network ScannedGPRS
 		{
 			get { return this.m_gprsNetwork; }
 		}
 
-		internal Genuine.CustomGUIElements.Network ScannedEDGE
+		internal Network ScannedEDGE
 		{
 			get { return this.m_edgeNetwork; }
 		}
 
-		internal Genuine.CustomGUIElements.Network ScannedUMTS
+		internal Network ScannedUMTS
 		{
 			get { return this.m_umtsNetwork; }
 		}
@@ -558,7 +558,7 @@ namespace CyreZo
 			get { return this.m_dunNetwork; }
 		}
 
-		internal Genuine.CustomGUIElements.Network ScannedCDMA
+		internal Network ScannedCDMA
 		{
 			get { return this.m_cdmaNetwork; }
 		}

@@ -246,12 +246,12 @@ namespace CyreZo
                 imgButtonRefresh.Enabled = false;
                 imgButtonUseDialup.Enabled = false;
                 dgNetworks.Enabled = false;
-                if ((ZMConnectState)imgButtonConnectNetwork.Tag == ZMConnectState.CON_Stat_Connect)
+                if ((ZMConnectState)imgButtonConnectNetwork.Tag == ZMConnectState.NotConnected)
                 {
                     if (!GUIContext.Instance.MainForm.IsConnected)
                         connectViaPlugin();
                 }
-                else if ((ZMConnectState)imgButtonConnectNetwork.Tag == ZMConnectState.CON_Stat_Disconnect)
+                else if ((ZMConnectState)imgButtonConnectNetwork.Tag == ZMConnectState.Connected)
                 {
                     if (GUIContext.Instance.MainForm.IsConnected)
                     {

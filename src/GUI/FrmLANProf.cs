@@ -476,7 +476,7 @@ namespace CyreZo
             }
             else
             {
-                if (m_enAction == UserAction.Duplicate || (m_enAction == UserAction.Edit && m_strOrigProfName != txtProfName.Text.Trim()))
+                if (m_enAction == UserAction.New || (m_enAction == UserAction.Edit && m_strOrigProfName != txtProfName.Text.Trim()))
                     if (File.Exists(Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath,
                         "UserDefined"), NetworkType.LAN.ToString()), txtProfName.Text.Trim() + ".xml")))
                     {

@@ -10,7 +10,7 @@ namespace CyreZo
 	/// <summary>
     /// Phone book for viewing, adding, editing and deleting contacts
 	/// </summary>
-	public class FrmPhoneBook : GUIFuncLib.MDIClientForm
+	public class FrmPhoneBook : MDIClientForm
 	{
 		#region Constants
         const string strFolderName					= "CyreZo";
@@ -105,7 +105,7 @@ namespace CyreZo
 			this.PanelExportContact.DrawImage = null;
 			this.PanelExportContact.Location = new System.Drawing.Point(254, 55);
 			this.PanelExportContact.Name = "PanelExportContact";
-			this.PanelExportContact.PanelShape = FlexPanelShape.Normal;
+			this.PanelExportContact.PanelShape = FlexPanelShape.Rectangle;
 			this.PanelExportContact.Size = new System.Drawing.Size(494, 307);
 			this.PanelExportContact.TabIndex = 4;
 			// 
@@ -162,7 +162,7 @@ namespace CyreZo
 			this.PanelContactTree.DrawImage = null;
 			this.PanelContactTree.Location = new System.Drawing.Point(17, 55);
 			this.PanelContactTree.Name = "PanelContactTree";
-			this.PanelContactTree.PanelShape = FlexPanelShape.Normal;
+			this.PanelContactTree.PanelShape = FlexPanelShape.Rectangle;
 			this.PanelContactTree.Size = new System.Drawing.Size(232, 307);
 			this.PanelContactTree.TabIndex = 3;
 			// 

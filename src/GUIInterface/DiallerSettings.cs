@@ -78,15 +78,15 @@ namespace CyreZo
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.lblLoginId = new MelsatiaGUILib.ZMLabel();
-			this.lblPassword = new MelsatiaGUILib.ZMLabel();
-			this.lblDomain = new MelsatiaGUILib.ZMLabel();
-			this.txtLoginId = new MelsatiaGUILib.ZMTextBox();
-			this.txtPassword = new MelsatiaGUILib.ZMTextBox();
-			this.txtDomain = new MelsatiaGUILib.ZMTextBox();
+			this.lblLoginId = new ZMLabel();
+			this.lblPassword = new ZMLabel();
+			this.lblDomain = new ZMLabel();
+			this.txtLoginId = new ZMTextBox();
+			this.txtPassword = new ZMTextBox();
+			this.txtDomain = new ZMTextBox();
 			this.imgButtonCancel = new ImgButton();
 			this.imgButtonOk = new ImgButton();
-			this.lblServiceProvider = new MelsatiaGUILib.ZMLabel();
+			this.lblServiceProvider = new ZMLabel();
 			this.flexComboBoxServiceProvider = new FlexComboBox();
 			this.SuspendLayout();
 			// 

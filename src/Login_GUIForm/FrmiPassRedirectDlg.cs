@@ -8,9 +8,9 @@ namespace CyreZo
 {
 	public class FrmiPassRedirectDlg : RoundForm
 	{
-		private MelsatiaGUILib.ImgButton imgButtonCancel;
+		private ImgButton imgButtonCancel;
 		private System.Windows.Forms.Label lblMessage;
-		private MelsatiaGUILib.ImgButton imgButtonOK;
+		private ImgButton imgButtonOK;
 
 		/// <summary>
 		/// Required designer variable.
@@ -60,9 +60,9 @@ namespace CyreZo
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.imgButtonCancel = new MelsatiaGUILib.ImgButton();
+			this.imgButtonCancel = new ImgButton();
 			this.lblMessage = new System.Windows.Forms.Label();
-			this.imgButtonOK = new MelsatiaGUILib.ImgButton();
+			this.imgButtonOK = new ImgButton();
 			this.SuspendLayout();
 			// 
 			// imgButtonCancel

@@ -8,17 +8,17 @@ namespace CyreZo
 
 
 
-	public class FrmUpdAvailable : ZMGUILib.RoundForm
+	public class FrmUpdAvailable : RoundForm
 	{
-		private ZMGUILib.ZMLabel lblCaption;
-		private ZMGUILib.ZMPanel pnlOuter;
-		private ZMGUILib.ZMPanel pnlInner;
-		private ZMGUILib.ImgButton imgButtonDownload;
-		private ZMGUILib.FlexComboBox flexComboBoxReminder;
+		private ZMLabel lblCaption;
+		private ZMPanel pnlOuter;
+		private ZMPanel pnlInner;
+		private ImgButton imgButtonDownload;
+		private FlexComboBox flexComboBoxReminder;
 		
 		System.Collections.ArrayList updates;
-		private ZMGUILib.ZMLabel lblReminder;
-		private ZMGUILib.ImgButton imgButtonRemind;
+		private ZMLabel lblReminder;
+		private ImgButton imgButtonRemind;
 		private System.Windows.Forms.Timer tmrTimeout;
 		private System.ComponentModel.IContainer components;
 		private bool activated = false;
@@ -28,31 +28,31 @@ namespace CyreZo
 		{
 			InitializeComponent();
 
-			this.Text = GUIContext.ActiveLang.getString(Common.Common.AutoUpdates);
+			this.Text = GUIContext.ActiveLang.getString(Common.AutoUpdates);
 			
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.FrmUpdAvailable_Closing);
 
-			GUIFuncLib.GUIFuncLib.initDialogImages(this, true);
+			GUIFuncLib.initDialogImages(this, true);
 
-			if (GUIFuncLib.GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
+			if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 				this.TopMost = true;
 
 			//Setting all objects as per skins and language
 			lblCaption.Font = GUIContext.ActiveSkin.FONTS_DATA;
 			lblCaption.ForeColor = GUIContext.ActiveSkin.COLORS_FORE_MESSAGE_TEXT;
-			lblCaption.Text = GUIContext.ActiveLang.getString(Common.Common.AutoUpdateAvailable);
-			imgButtonDownload.Caption = GUIContext.ActiveLang.getString(Common.Common.DownLoad);
-			imgButtonRemind.Caption = GUIContext.ActiveLang.getString(Common.Common.Remind);
+			lblCaption.Text = GUIContext.ActiveLang.getString(Common.AutoUpdateAvailable);
+			imgButtonDownload.Caption = GUIContext.ActiveLang.getString(Common.DownLoad);
+			imgButtonRemind.Caption = GUIContext.ActiveLang.getString(Common.Remind);
 
 			//Buttons Title font color & background Color initialization Fuction call
-			GUIFuncLib.GUIFuncLib.initImgButton28(imgButtonDownload);
-			GUIFuncLib.GUIFuncLib.initImgButton28(imgButtonRemind);
+			GUIFuncLib.initImgButton28(imgButtonDownload);
+			GUIFuncLib.initImgButton28(imgButtonRemind);
 
 			this.imgButtonDownload.Click += new System.EventHandler(this.imgButtonDownload_Click);
 			this.imgButtonRemind.Click += new System.EventHandler(this.imgButtonRemind_Click);
 			
-			lblReminder.Text = GUIContext.ActiveLang.getString(Common.Common.Remind);
-			GUIFuncLib.GUIFuncLib.initCombo(flexComboBoxReminder);
+			lblReminder.Text = GUIContext.ActiveLang.getString(Common.Remind);
+			GUIFuncLib.initCombo(flexComboBoxReminder);
 			fillCombo();
 			updates = newUpdates;
 
@@ -85,13 +85,13 @@ namespace CyreZo
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.lblCaption = new ZMGUILib.ZMLabel();
-			this.pnlOuter = new ZMGUILib.ZMPanel();
-			this.pnlInner = new ZMGUILib.ZMPanel();
-			this.imgButtonDownload = new ZMGUILib.ImgButton();
-			this.flexComboBoxReminder = new ZMGUILib.FlexComboBox();
-			this.lblReminder = new ZMGUILib.ZMLabel();
-			this.imgButtonRemind = new ZMGUILib.ImgButton();
+			this.lblCaption = new ZMLabel();
+			this.pnlOuter = new ZMPanel();
+			this.pnlInner = new ZMPanel();
+			this.imgButtonDownload = new ImgButton();
+			this.flexComboBoxReminder = new FlexComboBox();
+			this.lblReminder = new ZMLabel();
+			this.imgButtonRemind = new ImgButton();
 			this.tmrTimeout = new System.Windows.Forms.Timer(this.components);
 			this.pnlOuter.SuspendLayout();
 			this.SuspendLayout();
@@ -102,7 +102,7 @@ namespace CyreZo
 			this.lblCaption.Name = "lblCaption";
 			this.lblCaption.Size = new System.Drawing.Size(504, 32);
 			this.lblCaption.TabIndex = 4;
-            this.lblCaption.Text = GUIContext.ActiveLang.getString(Common.Common.Label_UpdatesAvailable);
+            this.lblCaption.Text = GUIContext.ActiveLang.getString(Common.Label_UpdatesAvailable);
 			// 
 			// pnlOuter
 			// 
@@ -150,7 +150,7 @@ namespace CyreZo
 			this.flexComboBoxReminder.HorizontalItemMargin = 0;
 			this.flexComboBoxReminder.ImageWidth = 0;
 			this.flexComboBoxReminder.IndicatorColor = System.Drawing.Color.Black;
-			this.flexComboBoxReminder.ItemSelectionMode = ZMGUILib.FlexListBoxSelMode.ItemSelectMode;
+			this.flexComboBoxReminder.ItemSelectionMode = FlexListBoxSelMode.SingleSelection;
 			this.flexComboBoxReminder.Location = new System.Drawing.Point(384, 96);
 			this.flexComboBoxReminder.Name = "flexComboBoxReminder";
 			this.flexComboBoxReminder.Size = new System.Drawing.Size(136, 23);
@@ -163,7 +163,7 @@ namespace CyreZo
 			this.lblReminder.Name = "lblReminder";
 			this.lblReminder.Size = new System.Drawing.Size(136, 24);
 			this.lblReminder.TabIndex = 16;
-			this.lblReminder.Text = GUIContext.ActiveLang.getString(Common.Common.Label_RemindMe);
+			this.lblReminder.Text = GUIContext.ActiveLang.getString(Common.Label_RemindMe);
 			this.lblReminder.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 			// 
 			// imgButtonRemind
@@ -206,10 +206,10 @@ namespace CyreZo
 		{
 			try
 			{
-                this.flexComboBoxReminder.Items.Add(new ZMGUILib.FlexListItem(GUIContext.ActiveLang.getString(Common.Common.OneHour), (36000000000).ToString(), null));
-                this.flexComboBoxReminder.Items.Add(new ZMGUILib.FlexListItem(GUIContext.ActiveLang.getString(Common.Common.OneDay), (864000000000).ToString(), null));
-                this.flexComboBoxReminder.Items.Add(new ZMGUILib.FlexListItem(GUIContext.ActiveLang.getString(Common.Common.OneWeek), (6048000000000).ToString(), null));
-                GUIFuncLib.GUIFuncLib.FindByTextInFlexCombo(flexComboBoxReminder, GUIContext.ActiveLang.getString(Common.Common.OneHour), true);
+                this.flexComboBoxReminder.Items.Add(new FlexListItem(GUIContext.ActiveLang.getString(Common.OneHour), (36000000000).ToString(), null));
+                this.flexComboBoxReminder.Items.Add(new FlexListItem(GUIContext.ActiveLang.getString(Common.OneDay), (864000000000).ToString(), null));
+                this.flexComboBoxReminder.Items.Add(new FlexListItem(GUIContext.ActiveLang.getString(Common.OneWeek), (6048000000000).ToString(), null));
+                GUIFuncLib.FindByTextInFlexCombo(flexComboBoxReminder, GUIContext.ActiveLang.getString(Common.OneHour), true);
 			}
 			catch(Exception ex)
 			{
@@ -251,13 +251,13 @@ namespace CyreZo
 			{
 				string strSize = (update.SizeofFile/1024).ToString();
 				
-				lblSize.Text = strSize + " " + GUIContext.ActiveLang.getString(Common.Common.KB);
+				lblSize.Text = strSize + " " + GUIContext.ActiveLang.getString(Common.KB);
 			}
 			else
 			{
 				string strSize = update.SizeofFile.ToString();
 				
-				lblSize.Text = strSize + " " + GUIContext.ActiveLang.getString(Common.Common.Bytes);
+				lblSize.Text = strSize + " " + GUIContext.ActiveLang.getString(Common.Bytes);
 			}
 			if(update.PriorityOfUpdate == UpdatePriority.upCritical)
 				lblSize.ForeColor = System.Drawing.Color.Red;
@@ -347,7 +347,7 @@ namespace CyreZo
 		{
 			try
 			{
-				ZMGUILib.FlexListItem flsel = (ZMGUILib.FlexListItem)this.flexComboBoxReminder.SelectedItem;
+				FlexListItem flsel = (FlexListItem)this.flexComboBoxReminder.SelectedItem;
 				if( flsel != null)
 				{
 					GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Update notification response remind.", "CyreZo");
@@ -360,7 +360,7 @@ namespace CyreZo
 					this.Close();
 				}
                 else
-                    DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.Common.SelectReminderDuration), this, MessageBoxButtons.OK, MessageBoxIcon.Information, 5000);
+                    DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.SelectReminderDuration), this, MessageBoxButtons.OK, MessageBoxIcon.Information, 5000);
 			}
 			catch(Exception ex)
 			{

@@ -8,6 +8,15 @@ namespace CyreZo
     // the grid refresh, the VPN tunnel text and the hand cursor over its buttons.
     public partial class FrmConnectivity
     {
+        /// <summary>
+        /// The layouts of the networks grid that setDisplayLayout draws.
+        /// </summary>
+        private enum GridLayout
+        {
+            Default = 0,
+            Bookmark = 1
+        }
+
         internal string VPNRecommendedTunnel
         {
             get { return m_recommendedTunnel; }
@@ -43,6 +52,17 @@ namespace CyreZo
                 flexInfoPanelTop.Enabled = true;
                 this.Cursor = Cursors.Default;
             }
+        }
+
+        /// <summary>
+        /// The LAN media came or went: the list is built again.
+        /// </summary>
+        internal void OnMediaStateChanged(NetworkType network, int code, string message)
+        {
+            if (this.InvokeRequired)
+                this.BeginInvoke(new MethodInvoker(delegate { OnRefreshGridInfo(false); }));
+            else
+                OnRefreshGridInfo(false);
         }
 
         /// <summary>

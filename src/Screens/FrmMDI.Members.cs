@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace CyreZo
 {
@@ -64,6 +66,18 @@ namespace CyreZo
         private void showRestartIPSECServices()
         {
             System.Diagnostics.Process.Start("net", "start PolicyAgent");
+        }
+
+        /// <summary>
+        /// A client screen takes the place of the container panel, in the coordinates of the MDI area.
+        /// </summary>
+        private Rectangle OnGetDimensions(MDIClientForm client)
+        {
+            Rectangle area = flexPanelContainer.Bounds;
+            foreach (Control ctl in this.Controls)
+                if (ctl is MdiClient)
+                    area.Location = ctl.PointToClient(flexPanelContainer.Parent.PointToScreen(area.Location));
+            return area;
         }
 
         private ConnectionStatus getCurrentConnectionStatus()

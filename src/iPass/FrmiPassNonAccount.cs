@@ -32,7 +32,7 @@ namespace CyreZo
 			this.InitializeComponent();
 
 			// Set the Window Shapes
-			this.MdiClientFormShape = MDIClientFormShape.ClientRectangle;
+			this.MdiClientFormShape = MDIClientFormShape.Rectangular;
 			this.ClientRegionColor = Color.White;
 
 			// Set the Backgound Color
@@ -98,14 +98,14 @@ namespace CyreZo
 		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
-			this.flexPanelLeft = new MelsatiaGUILib.flexInfoArcPanel();
+			this.flexPanelLeft = new flexInfoArcPanel();
 			this.pboxLocator = new System.Windows.Forms.PictureBox();
 			this.pboxPaying = new System.Windows.Forms.PictureBox();
 			this.lblLocatorDesc = new System.Windows.Forms.Label();
 			this.lblLocator = new System.Windows.Forms.Label();
 			this.lblPayingDesc = new System.Windows.Forms.Label();
 			this.lblPaying = new System.Windows.Forms.Label();
-			this.flexPanelRight = new MelsatiaGUILib.flexInfoArcPanel();
+			this.flexPanelRight = new flexInfoArcPanel();
 			this.pbox2 = new System.Windows.Forms.PictureBox();
 			this.pbox3 = new System.Windows.Forms.PictureBox();
 			this.pbox1 = new System.Windows.Forms.PictureBox();

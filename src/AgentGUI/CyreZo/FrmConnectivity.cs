@@ -311,7 +311,7 @@ namespace CyreZo
                 if (GUIContext.Instance.MainForm.IsConnected || GUIContext.Instance.MainForm.IsAssociated)
                 {
                     imgButtonUseDialup.Enabled = false;
-                    if (GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIAL)
+                    if (GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIALUP)
                     {
                         imgButtonRefresh.Enabled = false;
                     }
@@ -372,12 +372,12 @@ namespace CyreZo
                 isDataDevDefaultProfile = false;
                 isProfileDefault = true;
 
-                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.ActionCreate, NetworkType.DIAL, ref selectedProfile, ref isDataDevDefaultProfile, ref isProfileDefault))
+                if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.New, NetworkType.DIALUP, ref selectedProfile, ref isDataDevDefaultProfile, ref isProfileDefault))
                 {
                     if (!isDataDevDefaultProfile)
                     {
                         //Save the Profile ourselves - making note that this is the first save to disk
-                        GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(Path.Combine((Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined")), NetworkType.DIAL.ToString()), (Profile)selectedProfile, true);
+                        GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(Path.Combine((Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined")), NetworkType.DIALUP.ToString()), (Profile)selectedProfile, true);
 
                         //Add user generated dial-up entries to the phonebook right away
                         if (m_contextDialupServiceProvider.ToUpper() == "INTEL")
@@ -405,13 +405,13 @@ namespace CyreZo
                         profileCreated = true;
 
                         if (isProfileDefault)
-                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("DIALUP", Path.Combine(Path.Combine(Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIAL.ToString()), selectedProfile.Name + ".xml"), "UserDefined");
+                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("DIALUP", Path.Combine(Path.Combine(Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIALUP.ToString()), selectedProfile.Name + ".xml"), "UserDefined");
                         else
-                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("DIALUP", Path.Combine(Path.Combine(Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIAL.ToString()), selectedProfile.Name + ".xml"));
+                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("DIALUP", Path.Combine(Path.Combine(Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIALUP.ToString()), selectedProfile.Name + ".xml"));
 
                         //Notify to AppUI that the profile has been created
-                        string newFilePath = Path.Combine(Path.Combine(Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIAL.ToString()), selectedProfile.Name + ".xml");
-                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.ActionCreate, newFilePath, newFilePath, (Profile)selectedProfile);
+                        string newFilePath = Path.Combine(Path.Combine(Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIALUP.ToString()), selectedProfile.Name + ".xml");
+                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, newFilePath, newFilePath, (Profile)selectedProfile);
                     }
                 }
                 else

@@ -40,7 +40,7 @@ namespace CyreZo
             ClientRegionColor = Color.White;
             BackColor = ActiveSkin.COLORS_FILL_NEW_PANEL_BACKGROUND;
             //Set the Caption Properties
-            MdiCaptionProperty = MDIClientCaptionProperty.CaptionWanted;
+            MdiCaptionProperty = MDIClientCaptionProperty.ImageText;
             CaptionBackgroundColor = ActiveSkin.COLORS_FILL_PANEL_HEADER_BACKGROUND;
             CaptionImage = ActiveSkin.IMAGES_IPASS_ACCOUNT_HEADER;
             CaptionTextColor = Color.Black;
@@ -86,7 +86,7 @@ namespace CyreZo
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.flexPanelLeft = new MelsatiaGUILib.flexInfoArcPanel();
+            this.flexPanelLeft = new flexInfoArcPanel();
             this.lblVisit1 = new System.Windows.Forms.Label();
             this.pctBoxGA = new System.Windows.Forms.PictureBox();
             this.lblGA = new System.Windows.Forms.Label();
@@ -100,7 +100,7 @@ namespace CyreZo
             this.lblLocator = new System.Windows.Forms.Label();
             this.lblPayingDesc = new System.Windows.Forms.Label();
             this.lblPaying = new System.Windows.Forms.Label();
-            this.flexPanelRight = new MelsatiaGUILib.flexInfoArcPanel();
+            this.flexPanelRight = new flexInfoArcPanel();
             this.lblVisit2 = new System.Windows.Forms.Label();
             this.lblResetPwd = new System.Windows.Forms.Label();
             this.LinkLabel1 = new System.Windows.Forms.LinkLabel();

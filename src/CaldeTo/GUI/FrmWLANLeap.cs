@@ -248,9 +248,9 @@ namespace CyreZo
 					(BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.Instance), null, 
 					m_objProf, null));
 
-				if(objSecInfo.AuthenticationDetails.CredentialsMode == Dot1XCredMode.PROMPT_USER)
+				if(objSecInfo.AuthenticationDetails.CredentialsMode == Dot1XCredMode.Prompt)
 					radbtnPromptUser.Checked = true;
-				else if(objSecInfo.AuthenticationDetails.CredentialsMode == Dot1XCredMode.USE_FOLLOWING_CREDS)
+				else if(objSecInfo.AuthenticationDetails.CredentialsMode == Dot1XCredMode.UseNewCreds)
 				{
 					radbtnUseSpecUser.Checked = true;
 					txtUserName.Text = ((WLANAuthenticationLEAP)objSecInfo.AuthenticationDetails).UserCredentials.UserName;
@@ -278,14 +278,14 @@ namespace CyreZo
 
 				if(radbtnPromptUser.Checked)
 				{
-					objSecInfo.AuthenticationDetails.CredentialsMode = Dot1XCredMode.PROMPT_USER;
+					objSecInfo.AuthenticationDetails.CredentialsMode = Dot1XCredMode.Prompt;
 					((WLANAuthenticationLEAP)objSecInfo.AuthenticationDetails).UserCredentials.UserName = "";
 					((WLANAuthenticationLEAP)objSecInfo.AuthenticationDetails).UserCredentials.Password = "";
 					((WLANAuthenticationLEAP)objSecInfo.AuthenticationDetails).UserCredentials.Domain = "";
 				}
 				else if(radbtnUseSpecUser.Checked)
 				{
-					objSecInfo.AuthenticationDetails.CredentialsMode = Dot1XCredMode.USE_FOLLOWING_CREDS;
+					objSecInfo.AuthenticationDetails.CredentialsMode = Dot1XCredMode.UseNewCreds;
 					((WLANAuthenticationLEAP)objSecInfo.AuthenticationDetails).UserCredentials.UserName = (txtUserName.Text.Trim());
 					((WLANAuthenticationLEAP)objSecInfo.AuthenticationDetails).UserCredentials.Password = (txtPassword.Text.Trim());
 					((WLANAuthenticationLEAP)objSecInfo.AuthenticationDetails).UserCredentials.Domain = (txtDomain.Text.Trim());

@@ -118,7 +118,7 @@ namespace CyreZo
 			this.panel2.Name = "panel2";
 			this.panel2.Size = new System.Drawing.Size(440, 368);
 			this.panel2.TabIndex = 7;
-			this.panel2.PanelShape = FlexPanelShape.Rectancle;
+			this.panel2.PanelShape = FlexPanelShape.Rectangle;
 			// 
 			// dgConnProfile
 			// 
@@ -177,7 +177,7 @@ namespace CyreZo
 				dt.Columns.Add("Profile", System.Type.GetType("System.String"));
 
 				System.Data.DataRow dr;
-				string[] arr_networks = GUIFuncLib.GetDataNetworks(NetworkType.NA, NetworkType.NA);
+				string[] arr_networks = GUIFuncLib.GetDataNetworks(NetworkType.Any, NetworkType.Any);
 				
 				for(int i =0;i<arr_networks.Length;i++)
 				{

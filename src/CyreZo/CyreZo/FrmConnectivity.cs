@@ -51,9 +51,9 @@ namespace CyreZo
                     }
                 }
                 else
-                    m_contextNetworkType = NetworkType.NONE;
+                    m_contextNetworkType = NetworkType.None;
                 else
-                    m_contextNetworkType = NetworkType.NONE; 
+                    m_contextNetworkType = NetworkType.None; 
             }
             catch (Exception ex)
             {
@@ -151,7 +151,7 @@ namespace CyreZo
 
                                 string currentFileName = Path.Combine(Path.Combine(Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), networktype.ToString()), aProfile.Name + ".xml");
 
-                                GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Add, currentFileName, currentFileName, aProfile);
+                                GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, currentFileName, currentFileName, aProfile);
                             }
                             else if (aProfile.Extension != null)
                                 ((ProfileExtension1)aProfile.Extension).OneTimeConnection = true;
@@ -207,7 +207,7 @@ namespace CyreZo
 
                                 string currentFileName = Path.Combine(Path.Combine(Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), networktype.ToString()), aProfile.Name + ".xml");
 
-                                GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Add, currentFileName, currentFileName, aProfile);
+                                GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, currentFileName, currentFileName, aProfile);
                             }
                             else if (aProfile.Extension != null)
                                 ((ProfileExtension1)aProfile.Extension).OneTimeConnection = true;
@@ -280,13 +280,13 @@ namespace CyreZo
                                             ((WLANProfile)aProfile).SecurityInformation.NetworkAuthentication = WLANAuthMode.NONE;
                                             ((WLANProfile)aProfile).SecurityInformation.WPASecurityInformation = new WLANWPASecurityInfo();
                                             ((WLANProfile)aProfile).SecurityInformation.WPASecurityInformation.KeyValue = "";
-                                            ((WLANProfile)aProfile).SecurityInformation.WPASecurityInformation.TypeOfKey = WLANKeyType.None;
+                                            ((WLANProfile)aProfile).SecurityInformation.WPASecurityInformation.TypeOfKey = WLANKeyType.passphrase;
 
                                             ((WLANProfile)aProfile).EncryptionInformation = new WLANEncryptionInfo();
                                             ((WLANProfile)aProfile).EncryptionInformation.Key = "";
-                                            ((WLANProfile)aProfile).EncryptionInformation.KeyIndex = WLANKeyIndex.Key1;
-                                            ((WLANProfile)aProfile).EncryptionInformation.KeySize = WLANKeySize.KeySize_ASCII;
-                                            ((WLANProfile)aProfile).EncryptionInformation.KeyType = WLANKeyType.None;
+                                            ((WLANProfile)aProfile).EncryptionInformation.KeyIndex = WLANKeyIndex.index1;
+                                            ((WLANProfile)aProfile).EncryptionInformation.KeySize = WLANKeySize.wepKeySize_64;
+                                            ((WLANProfile)aProfile).EncryptionInformation.KeyType = WLANKeyType.passphrase;
 
                                             GUIFuncLib.ActiveBugsHandler.TraceMessage("ConnectViaPlugin Profile :" + aProfile.Name + " Network : " + networktype.ToString());
 
@@ -312,16 +312,16 @@ namespace CyreZo
                                             ((WLANProfile)aProfile).SecurityInformation.NetworkAuthentication = WLANAuthMode.NONE;
                                             ((WLANProfile)aProfile).SecurityInformation.WPASecurityInformation = new WLANWPASecurityInfo();
                                             ((WLANProfile)aProfile).SecurityInformation.WPASecurityInformation.KeyValue = "";
-                                            ((WLANProfile)aProfile).SecurityInformation.WPASecurityInformation.TypeOfKey = WLANKeyType.None;
+                                            ((WLANProfile)aProfile).SecurityInformation.WPASecurityInformation.TypeOfKey = WLANKeyType.passphrase;
 
                                             ((WLANProfile)aProfile).EncryptionInformation = new WLANEncryptionInfo();
                                             ((WLANProfile)aProfile).EncryptionInformation.Key = "";
-                                            ((WLANProfile)aProfile).EncryptionInformation.KeyIndex = WLANKeyIndex.Key1;
-                                            ((WLANProfile)aProfile).EncryptionInformation.KeySize = WLANKeySize.KeySize_ASCII;
-                                            ((WLANProfile)aProfile).EncryptionInformation.KeyType = WLANKeyType.None;
+                                            ((WLANProfile)aProfile).EncryptionInformation.KeyIndex = WLANKeyIndex.index1;
+                                            ((WLANProfile)aProfile).EncryptionInformation.KeySize = WLANKeySize.wepKeySize_64;
+                                            ((WLANProfile)aProfile).EncryptionInformation.KeyType = WLANKeyType.passphrase;
 
                                             FrmWepKey dlg = new FrmWepKey();
-                                            if (GUIContext.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+                                            if (GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
                                                 dlg.TopMost = true;
 
                                             dlg.ShowDialog(this);
@@ -368,7 +368,7 @@ namespace CyreZo
                         availableProfiles =  getProfiles(NetworkType.WLAN, "Intel");
                         if (availableProfiles != null && availableProfiles.Length > 0)
                         {
-                            Array.Sort(availableProfiles, new Zafari.ProfilePriorityComparer(new string[] { "Priority" },
+                            Array.Sort(availableProfiles, new ProfilePriorityComparer(new string[] { "Priority" },
                                                                                             new bool[] { false }));
                             GUIFuncLib.ActiveBugsHandler.Log(LogInfoLevel.Info, "Retrieving Non-broadcast SSID...", "CyreZo");
                             Application.DoEvents();
@@ -476,7 +476,7 @@ namespace CyreZo
 
         private void connectViaPlugin()
         {
-            if (m_seletedNetworkProfile == ProfileType.User)
+            if (m_seletedNetworkProfile == ProfileType.UserDefined)
             {
                 if (m_selectedNetworkType == NetworkType.GPRS || m_selectedNetworkType == NetworkType.EDGE || m_selectedNetworkType == NetworkType.UMTS)
                 {
@@ -497,7 +497,7 @@ namespace CyreZo
                 imgButtonRefresh.Enabled = false;
                 imgButtonUseDialup.Enabled = false;
 
-                if (m_selectedNetworkType == NetworkType.NONE || m_selectedNetworkType == NetworkType.ALL)
+                if (m_selectedNetworkType == NetworkType.None || m_selectedNetworkType == NetworkType.Any)
                     return;
                 bDialIntelType = false;
                 DevicePlugin devicePlugin = GUIFuncLib.GetActivePlugin(m_selectedNetworkType);
@@ -543,7 +543,7 @@ namespace CyreZo
                 if (profileCollection != null && profileCollection.Length > 0)
                 {
                     GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Found " + profileCollection.Length.ToString() + " intel profiles.", "CyreZo");
-                    Array.Sort(profileCollection, new Zafari.ProfilePriorityComparer(new string[] { "Priority" },
+                    Array.Sort(profileCollection, new ProfilePriorityComparer(new string[] { "Priority" },
                                                                                             new bool[] { false }));
                     GUIFuncLib.ActiveBugsHandler.Log(LogInfoLevel.Info, "Retrieving Non-broadcast SSID...", "CyreZo");
                     Application.DoEvents();

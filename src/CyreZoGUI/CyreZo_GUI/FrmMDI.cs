@@ -579,7 +579,7 @@ namespace CyreZo
 				GUIContext.ActiveSkin.IMAGES_NOTIFICATION_IMAGE;
 
 			notificationWindow.ClockState =
-				ZMNotificatioWindow.ClockStates.Inactive;
+				ZMNotificatioWindow.ClockStates.None;
 		
 			notificationWindow.Notify(" ", text);
 

@@ -73,7 +73,7 @@ namespace CyreZo
 			m_locCurrDialupNet = null;			
 			m_locBroadNet = null;			
 			m_locCurrBroadNet = null;
-			m_lanCurrNet =  LANStatus.None;
+			m_lanCurrNet =  LANStatus.Disconnected;
 			m_wlanCurrNet = null;
 			m_gprsCurrNet = null;
 			m_edgeCurrNet = null;
@@ -131,7 +131,7 @@ namespace CyreZo
                     m_locCurrBroadNet = null;
 
                     drwNetRecord = m_dtNetworks.NewRow();
-                    drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.Lan);
+                    drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.LAN);
                     drwNetRecord["Secured"] = onSecuredImagePaint(false);
                     drwNetRecord["RSSI"] = onRssiImagePaint(-1);
                     drwNetRecord["IsBookMarked"] = onBookMarkImagePaint(false);
@@ -147,23 +147,23 @@ namespace CyreZo
 					drwNetRecord["ProfileType"] = ProfileType.Normal;
 					drwNetRecord["ProfileLocation"] = "";
 					ntwType = new LANNetwork();
-					ntwType.TypeOfNetwork = NetworkType.Lan;
+					ntwType.TypeOfNetwork = NetworkType.LAN;
 					ntwType.VolumeUnit = "Packets";
 					ntwType.State = NetworkStateType.Closed;
 					drwNetRecord["NetworkRef"] = ntwType;
 
-					drwNetRecord["NetworkType"] = NetworkType.Lan;
+					drwNetRecord["NetworkType"] = NetworkType.LAN;
 					drwNetRecord["Priority"] = 1; //LAN Always Top
 					m_dtNetworks.Rows.Add(drwNetRecord);
     				GUIFuncLib.ActiveBugsHandler.Log(LogInfoLevel .Info ,"LAN Network found.", "CyreZo");
                 }
-				else if (m_lanNet == LANStatus.LanConnected)
+				else if (m_lanNet == LANStatus.Connected)
 				{
 					m_currentBookMarkNetwork = NetworkType.None; //not opreational while LAN is scanning. 
                     m_locBroadNet = null;
                     m_locCurrBroadNet = null;
 					drwNetRecord = m_dtNetworks.NewRow();
-					drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.Lan);
+					drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.LAN);
 					drwNetRecord["Secured"] = onSecuredImagePaint(false);
 					drwNetRecord["RSSI"] = onRssiImagePaint(-1);
 					drwNetRecord["IsBookMarked"] = onBookMarkImagePaint(false);
@@ -176,12 +176,12 @@ namespace CyreZo
 					drwNetRecord["ProfileType"] = ProfileType.Normal;
 					drwNetRecord["ProfileLocation"] = "";
 					ntwType = new LANNetwork();
-					ntwType.TypeOfNetwork = NetworkType.Lan;
+					ntwType.TypeOfNetwork = NetworkType.LAN;
 					ntwType.VolumeUnit = "Packets";
 					ntwType.State = NetworkStateType.Closed;
 					drwNetRecord["NetworkRef"] = ntwType;
 
-					drwNetRecord["NetworkType"] = NetworkType.Lan;
+					drwNetRecord["NetworkType"] = NetworkType.LAN;
 					drwNetRecord["Priority"] = 1; //LAN Always Top
 					m_dtNetworks.Rows.Add(drwNetRecord);
 					GUIFuncLib.ActiveBugsHandler.Log(LogInfoLevel .Info, "LAN Network found.", "CyreZo");
@@ -219,7 +219,7 @@ namespace CyreZo
 					{
 						strMacAddr = string.Empty;
 						strConnectedMacAddress = string.Empty;
-						ntwType = ((INetworkSelection)GUIFuncLib.GetActivePlugin(NetworkType.Wlan)).Selected;
+						ntwType = ((INetworkSelection)GUIFuncLib.GetActivePlugin(NetworkType.WLAN)).Selected;
 						if(ntwType != null)
 						{
 							strMacAddr = ((WLANNetwork)ntwType).MACAddress;
@@ -242,7 +242,7 @@ namespace CyreZo
 
 							drwNetRecord = m_dtNetworks.NewRow();
 
-							drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.Wlan);
+							drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.WLAN);
 							drwNetRecord["Secured"] = onSecuredImagePaint(ntwrApn.IsSecured);
 
 							if(ntwrApn.SignalStrength >= SignalStrengthType.Strongest && m_isAllSignalStrengthVeryLow == true)
@@ -303,7 +303,7 @@ namespace CyreZo
 							}
 							drwNetRecord["NetworkRef"] = ntwrApn;
 
-							drwNetRecord["NetworkType"] = NetworkType.Wlan;
+							drwNetRecord["NetworkType"] = NetworkType.WLAN;
 							drwNetRecord["Priority"] = 5;									
 							m_dtNetworks.Rows.Add(drwNetRecord);
 						}
@@ -372,8 +372,8 @@ namespace CyreZo
 					drwNetRecord["Priority"] = 4; 
 
 					strCurrNetName = string.Empty;
-					if((GUIContext .Instance .MainForm .ConnectedNetwork == NetworkType .Gprs || 
-						GUIContext .Instance .MainForm .ConnectedNetwork == NetworkType .Edge) )
+					if((GUIContext .Instance .MainForm .ConnectedNetwork == NetworkType .GPRS || 
+						GUIContext .Instance .MainForm .ConnectedNetwork == NetworkType .EDGE) )
 					{                   
 						dpg = GUIFuncLib.GetActivePlugin(gen25Ntw.TypeOfNetwork);
 						if(dpg != null)
@@ -466,7 +466,7 @@ namespace CyreZo
 
 
 					strCurrNetName = string.Empty;
-					if(GUIContext .Instance .MainForm .ConnectedNetwork == NetworkType .Umts )
+					if(GUIContext .Instance .MainForm .ConnectedNetwork == NetworkType .UMTS )
 					{                   
 						dpg = GUIFuncLib.GetActivePlugin(gen3Ntw.TypeOfNetwork);
 						if(dpg != null)
@@ -550,7 +550,7 @@ namespace CyreZo
 					drwNetRecord["Priority"] = 3;
 
 					strCurrNetName = string.Empty;
-					if(GUIContext .Instance .MainForm .ConnectedNetwork == NetworkType .Cdma )
+					if(GUIContext .Instance .MainForm .ConnectedNetwork == NetworkType .CDMA )
 					{                   
 						dpg = GUIFuncLib.GetActivePlugin(cdmaNet.TypeOfNetwork);
 						if(dpg != null)
@@ -609,10 +609,10 @@ namespace CyreZo
 					GUIFuncLib.ActiveBugsHandler.Log(LogInfoLevel.Info ,"Locator Dialup Network found.", "CyreZo");
 					strConnectedNetName = strNetName = string.Empty;
 					m_currentBookMarkNetwork = NetworkType.None; //during Dialup Dosen't support Booking Preferances.
-                    if (GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.Dialup &&
+                    if (GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIALUP &&
                         GUIContext.Instance.MainForm.IsConnected)
                     {
-                        dpg = GUIFuncLib.GetActivePlugin(NetworkType.Dialup);
+                        dpg = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
                         if (dpg != null)
 							strConnectedNetName =((DialupProfile) GUIContext.Instance.MainForm.CurrentProfile).DialupInformation.Phone ;
                     }
@@ -621,7 +621,7 @@ namespace CyreZo
 					{
 						ntwDialup= m_locDialupNet[intNetCounter];						
 						drwNetRecord = m_dtNetworks.NewRow();
-						drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.Dialup); 
+						drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.DIALUP); 
 						drwNetRecord["Secured"] = onSecuredImagePaint(false);
 						drwNetRecord["RSSI"] = onRssiImagePaint(-1);						
 						strNetName = ((NetworkExtension1)ntwDialup.Extension).NetworkName;
@@ -633,7 +633,7 @@ namespace CyreZo
 							drwNetRecord["ServiceProvider"] = ((NetworkExtension1)ntwDialup.Extension).ServiceProvider;
 							strServiceProvider = ((NetworkExtension1)ntwDialup.Extension).ServiceProvider;
 						}
-						else if(profType == ProfileType.User)
+						else if(profType == ProfileType.UserDefined)
 						{
 							drwNetRecord["ServiceProvider"] = strServiceProvider;
 							drwNetRecord["IsBookMarked"] = onBookMarkImagePaint(true);
@@ -659,7 +659,7 @@ namespace CyreZo
 
 						drwNetRecord["NetworkRef"] = ntwDialup;
 
-						drwNetRecord["NetworkType"] = NetworkType.Dialup;
+						drwNetRecord["NetworkType"] = NetworkType.DIALUP;
 						drwNetRecord["Priority"] = 1; 
 						m_dtNetworks.Rows.Add(drwNetRecord);
 					}
@@ -695,7 +695,7 @@ namespace CyreZo
 					m_isAllSignalStrengthVeryLow = false;
                 }
 
-				else if (m_lanNet == LANStatus.LanConnected)
+				else if (m_lanNet == LANStatus.Connected)
 				{
 					refreshCounterFlags();
                     if (GUIContext.Instance.MainForm.IsConnected)
@@ -710,7 +710,7 @@ namespace CyreZo
                     createLANrow();
 					m_isAllSignalStrengthVeryLow = false;
 				}
-				else if(m_lanNet  == LANStatus.None)
+				else if(m_lanNet  == LANStatus.Disconnected)
 				{
 					if (m_locDialupNet == null)
 					{
@@ -739,46 +739,46 @@ namespace CyreZo
 				{
 					if (m_lanNet != m_lanCurrNet)
 					{
-						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.Lan);
+						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.LAN);
 						m_lanCurrNet = m_lanNet;
 					}
 					else if (m_locDialupNet != m_locCurrDialupNet)
 					{
 						if (m_locDialupNet != null)
-							GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 1, NetworkType.Dialup);
+							GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 1, NetworkType.DIALUP);
 						else
 							GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0);
 						m_locCurrDialupNet = m_locDialupNet;
 					}
 					else if (m_gprsNet != m_gprsCurrNet && m_locDialupNet == null)
 					{
-						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.Gprs);
+						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.GPRS);
 						m_gprsCurrNet = m_gprsNet;
 					}
 					else if (m_gprsNet != null && ((Gen25Network)m_gprsNet).SignalStrength != m_cellulerRssi && m_locDialupNet == null)
 					{
-						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.Gprs);
+						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.GPRS);
 						m_cellulerRssi = ((Gen25Network)m_gprsNet).SignalStrength;
 					}
 					else if (m_edgeNet != m_edgeCurrNet && m_locDialupNet == null)
 					{
-						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.Edge);
+						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.EDGE);
 						m_edgeCurrNet = m_edgeNet;
 					}
 					else if (m_umtsNet != m_umtsCurrNet && m_locDialupNet == null)
 					{
-						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.Umts);
+						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.UMTS);
 						m_umtsCurrNet = m_umtsNet;
 					}
 					else if (m_cdmaNet != m_cdmaCurrNet && m_locDialupNet == null)
 					{
-						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.Cdma);
+						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.CDMA);
 						m_cdmaCurrNet = m_cdmaNet;
 					}
                     else if (!objWLANComparer.CompareArray(m_wlanNet, m_wlanCurrNet) && m_locDialupNet == null)
                     {
                         m_wlanCurrNet = m_wlanNet;
-						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.Wlan);
+						GUIContext.Instance.MainForm.ConnectivityOptions.ShowNetworks(m_dtNetworks, 0, NetworkType.WLAN);
                         m_wlanCurrNet = m_wlanNet;                        
                     }
 					else if (m_locBroadNet != m_locCurrBroadNet && m_locDialupNet == null)
@@ -799,7 +799,7 @@ namespace CyreZo
 				{
 					m_CountNoNetwork = 0;
 					m_CountLowSignel = 0;
-					m_lanCurrNet = LANStatus.None;
+					m_lanCurrNet = LANStatus.Disconnected;
 					m_wlanCurrNet = null;
 					m_gprsCurrNet = null;
 					m_edgeCurrNet = null;
@@ -845,11 +845,11 @@ namespace CyreZo
 			try
 			{
 				StopScanning();
-				if(netType == NetworkType.Dialup)
+				if(netType == NetworkType.DIALUP)
 				{
 					try
 					{
-						m_currentBookMarkNetwork = NetworkType.Dialup;
+						m_currentBookMarkNetwork = NetworkType.DIALUP;
 						m_arrProfilesNetwork = getDialupBookMarkProfile();
 						if(m_arrProfilesNetwork != null)
 						{
@@ -880,7 +880,7 @@ namespace CyreZo
 			Thread.Sleep(500);
 			if(fullRefresh)
 			{
-				if( !GUIContext .Instance .MainForm .IsConnected || GUIContext .Instance .MainForm.ConnectedNetwork != NetworkType.Dialup	)
+				if( !GUIContext .Instance .MainForm .IsConnected || GUIContext .Instance .MainForm.ConnectedNetwork != NetworkType.DIALUP	)
 					m_locDialupNet = null;
 				m_locBroadNet = null;
 			}			
@@ -1064,7 +1064,7 @@ namespace CyreZo
 		{
 			try
 			{
-				m_lanCurrNet = LANStatus.None;
+				m_lanCurrNet = LANStatus.Disconnected;
 				m_wlanCurrNet = null;
 				m_gprsCurrNet = null;
 				m_edgeCurrNet = null;
@@ -1286,25 +1286,25 @@ namespace CyreZo
 			{
 				switch(colData)
 				{
-					case NetworkType.Wlan :
+					case NetworkType.WLAN :
 						objTransportImage = GUIContext .ActiveSkin .IMAGES_WIFI1;
 						break;
-					case NetworkType.Lan :
+					case NetworkType.LAN :
 						objTransportImage = Image .FromFile(Path .Combine(Path .Combine(Path .Combine(Path .Combine(Application .StartupPath,"Skins"),"Default"),"Images"),"lan.png")); 
 						break;
-					case NetworkType.Dialup :
+					case NetworkType.DIALUP :
 						objTransportImage = Image .FromFile(Path .Combine(Path .Combine(Path .Combine(Path .Combine(Application .StartupPath,"Skins"),"Default"),"Images"),"dial.png")); 
 						break;
-					case NetworkType.Cdma :
+					case NetworkType.CDMA :
 						objTransportImage = GUIContext .ActiveSkin .IMAGES_EVDO;
 						break;
-					case NetworkType.Umts :
+					case NetworkType.UMTS :
 						objTransportImage = GUIContext .ActiveSkin .IMAGES_UMTS;
 						break;
-					case NetworkType.Edge :
+					case NetworkType.EDGE :
 						objTransportImage = GUIContext .ActiveSkin .IMAGES_EDGE;
 						break;
-					case NetworkType.Gprs :
+					case NetworkType.GPRS :
 						objTransportImage = Image.FromFile(Path.Combine(Path.Combine(Path.Combine(Path.Combine(Application.StartupPath, "Skins"), "Default"), "Images"), "gprs.png"));
 						break;
 					default:
@@ -1330,7 +1330,7 @@ namespace CyreZo
 			{
 				switch(colData)
 				{
-					case NetworkType.Lan :
+					case NetworkType.LAN :
 						if(GUIContext .Instance .MainForm .IsIntelCampus == true)
 						{
 							objTransportImage = GUIContext .ActiveSkin .IMAGES_STAR_5; // Lan Preferred [1]  
@@ -1342,7 +1342,7 @@ namespace CyreZo
 							intPriority = 3;
 						}
 						break;
-					case NetworkType.Wlan :
+					case NetworkType.WLAN :
 						if(additionalData.ToUpper() == "INTEL")
 						{
 							objTransportImage = GUIContext .ActiveSkin .IMAGES_STAR_5; // SSID Match - Preferred [2]
@@ -1359,19 +1359,19 @@ namespace CyreZo
 							intPriority = 8;
 						}
 						break;
-					case NetworkType.Umts :
+					case NetworkType.UMTS :
 						objTransportImage = GUIContext .ActiveSkin .IMAGES_STAR_3; // Non Preferred [5]
 						intPriority = 5;
 						break;
-					case NetworkType.Edge :
+					case NetworkType.EDGE :
 						objTransportImage = GUIContext .ActiveSkin .IMAGES_STAR_3; // Non Preferred [5]
 						intPriority = 5;
 						break;
-					case NetworkType.Gprs :
+					case NetworkType.GPRS :
 						objTransportImage = GUIContext .ActiveSkin .IMAGES_STAR_3; // Non Preferred [5]
 						intPriority = 5;
 						break;
-					case NetworkType.Dialup :
+					case NetworkType.DIALUP :
 						if(additionalData.ToUpper() == "INTEL")
 						{
 							objTransportImage = GUIContext .ActiveSkin .IMAGES_STAR_2; // Preferred [7]
@@ -1519,7 +1519,7 @@ namespace CyreZo
 							if(((WLANProfile)prfTemp).GeneralInformation.SSID == strSsid)
 							{
 								blnFound = true;
-								profType = ProfileType.Predefined;
+								profType = ProfileType.PreDefined;
 								strLocation = arrFiles[counter];		
 								if(prfTemp .Extension != null)
 									serviceProvider = ((ProfileExtension1)prfTemp.Extension).ServiceProvider;
@@ -1545,7 +1545,7 @@ namespace CyreZo
 							{
 								blnFound = true;
 								if(((ProfileExtension1)prfTemp .Extension).IsBookmarkProfile  )
-									profType = ProfileType.User;
+									profType = ProfileType.UserDefined;
 								else
 									profType = ProfileType.UserDefined;
 								strLocation = arrFiles[counter];
@@ -1592,7 +1592,7 @@ namespace CyreZo
 							if(((DialupProfile)prfTemp).DialupInformation.Phone == strPhone)
 							{
 								blnFound = true;
-								profType = ProfileType.Predefined;
+								profType = ProfileType.PreDefined;
 								strLocation = arrFiles[counter];
 								if(prfTemp .Extension != null)
 									serviceProvider = ((ProfileExtension1)prfTemp .Extension).ServiceProvider;
@@ -1618,7 +1618,7 @@ namespace CyreZo
 							{
 								blnFound = true;
 								if(((ProfileExtension1)prfTemp .Extension).IsBookmarkProfile  )
-									profType = ProfileType.User;
+									profType = ProfileType.UserDefined;
 								else
 									profType = ProfileType.UserDefined;
 								strLocation = arrFiles[counter];
@@ -1659,7 +1659,7 @@ namespace CyreZo
 					{
 						blnFound = true;
 						if(strProfileType == "PreDefined")
-							profType = ProfileType.Predefined;
+							profType = ProfileType.PreDefined;
 						else
 							profType = ProfileType.UserDefined;
 						strLocation = strPath;
@@ -1693,7 +1693,7 @@ namespace CyreZo
                     {
                         blnFound = true;
                         if (strProfileType == "PreDefined")
-                            profType = ProfileType.Predefined;
+                            profType = ProfileType.PreDefined;
                         else
                             profType = ProfileType.UserDefined;
                         strLocation = strPath;
@@ -1715,7 +1715,7 @@ namespace CyreZo
 			Profile prfTemp = null;
 			try
 			{   
-				strPath = GUIFuncLib.DataHandler.ProfilesMgr.getStdProfile(NetworkType.Edge.ToString());
+				strPath = GUIFuncLib.DataHandler.ProfilesMgr.getStdProfile(NetworkType.EDGE.ToString());
 				if(strPath != "")
 				{
 					prfTemp = GUIFuncLib.DataHandler.ProfilesMgr.LoadProfile(strPath, typeof(Gen25NetworkProfile));
@@ -1735,7 +1735,7 @@ namespace CyreZo
 			Profile prfTemp = null;
 			try
 			{   
-				strPath = GUIFuncLib.DataHandler.ProfilesMgr.getStdProfile(NetworkType.Umts.ToString());
+				strPath = GUIFuncLib.DataHandler.ProfilesMgr.getStdProfile(NetworkType.UMTS.ToString());
 				if(strPath != "")
 				{
 					prfTemp = GUIFuncLib.DataHandler.ProfilesMgr.LoadProfile(strPath, typeof(Gen3NetworkProfile));
@@ -1806,10 +1806,10 @@ namespace CyreZo
 				DataRow drwNetRecord = null;
 				string strServiceProvider;
 				DevicePlugin dpg;
-			    if (GUIContext.Instance.MainForm .ConnectedNetwork == NetworkType.Dialup &&
+			    if (GUIContext.Instance.MainForm .ConnectedNetwork == NetworkType.DIALUP &&
                     GUIContext .Instance.MainForm .IsConnected)
 			    {
-                    dpg = GUIFuncLib.GetActivePlugin(NetworkType.Dialup);
+                    dpg = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
 				    if(dpg != null)
 						strConnectedNetName =((DialupProfile) GUIContext.Instance.MainForm.CurrentProfile) .DialupInformation.Phone ;
 			    }
@@ -1820,7 +1820,7 @@ namespace CyreZo
 					try
 					{
 						arrNetworks[counter] = new DialupNetwork();
-						arrNetworks[counter].TypeOfNetwork = NetworkType.Dialup; 
+						arrNetworks[counter].TypeOfNetwork = NetworkType.DIALUP; 
 						arrNetworks[counter].VolumeUnit = Common.KB;
 						arrNetworks[counter].State = NetworkStateType.Closed;
 						arrNetworks[counter].Extension = new NetworkExtension1();
@@ -1831,7 +1831,7 @@ namespace CyreZo
 						((NetworkExtension1)arrNetworks[counter].Extension).UserName = ((DialupProfile)arrProfiles[counter]).UserCredentials.UserName;
 
 						drwNetRecord = m_dtNetworks.NewRow();
-						drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.Dialup);
+						drwNetRecord["Transport"] = onTransportImagePaint(NetworkType.DIALUP);
 						drwNetRecord["Secured"] = onSecuredImagePaint(false);
 						drwNetRecord["RSSI"] = onRssiImagePaint(-1);
 			
@@ -1843,7 +1843,7 @@ namespace CyreZo
 							strServiceProvider = "";
 						drwNetRecord["ServiceProvider"] = strServiceProvider;
 						
-						drwNetRecord["ProfileType"] = ProfileType.User;
+						drwNetRecord["ProfileType"] = ProfileType.UserDefined;
 						drwNetRecord["ProfileLocation"] = "";
 
 						if(strNetName != string.Empty && strNetName == strConnectedNetName)
@@ -1859,7 +1859,7 @@ namespace CyreZo
 
 						drwNetRecord["NetworkRef"] = arrNetworks[counter];
 
-						drwNetRecord["NetworkType"] = NetworkType.Dialup;
+						drwNetRecord["NetworkType"] = NetworkType.DIALUP;
 						drwNetRecord["Priority"] = 1; 
 						m_dtNetworks.Rows.Add(drwNetRecord);                      
 					}

@@ -200,7 +200,7 @@ namespace CyreZo
 						{
 						
 							ArrayList Profiles = (ArrayList) ((object[])objReadXMLRes)[0];
-							GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG,  "Found WLAN Intel Profiles to Import.", "CyreZo");
+							GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug,  "Found WLAN Intel Profiles to Import.", "CyreZo");
 							ImportProfiles(Profiles, "WLAN");
 						}
 						catch (Exception cfEx)
@@ -214,7 +214,7 @@ namespace CyreZo
 						{
 						
 							ArrayList Profiles = (ArrayList) ((object[])objReadXMLRes)[0];
-							GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG,  "Found WLAN Intel Profiles to Import.", "CyreZo");
+							GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug,  "Found WLAN Intel Profiles to Import.", "CyreZo");
 							ImportProfiles(Profiles, "WLAN");
 						}
 						catch (Exception cfEx)
@@ -226,7 +226,7 @@ namespace CyreZo
 						{
 						
 							ArrayList Profiles = (ArrayList) ((object[])objReadXMLRes)[1];
-							GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG,  "Found Dialup Intel Profiles to Import.", "CyreZo");
+							GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug,  "Found Dialup Intel Profiles to Import.", "CyreZo");
 							ImportProfiles(Profiles, "DIALUP");
 						}
 						catch (Exception cfEx)
@@ -248,7 +248,7 @@ namespace CyreZo
 		{
 			if(objResult.IsCompleted)
 			{
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.INFORM,  "All Intel Profiles imported successfully", "CyreZo");
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,  "All Intel Profiles imported successfully", "CyreZo");
 				this.menuCommandCheckForLocatorUpdates.Enabled = true;
 			}
 		}

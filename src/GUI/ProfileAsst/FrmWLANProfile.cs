@@ -85,7 +85,7 @@ namespace CyreZo
 			this.DialogResult=DialogResult.Cancel;
 			this.Text = strCaption + " " + GUIContext.ActiveLang.getString(Common.WLAN)+" "+GUIContext.ActiveLang.getString(Common.Profile);		
 			
-			GUIFuncLib.GUIFuncLib.initDialogImages(this,true,"Profile Manager",50,this.Height - 65);
+			GUIFuncLib.initDialogImages(this,true,"Profile Manager",50,this.Height - 65);
 			
 			this.Tag = (bool)false;
 						
@@ -95,17 +95,17 @@ namespace CyreZo
 		
 			imgButtonCisco.Caption = GUIContext.ActiveLang.getString(Common.CiscoOptions) + "..." ;
 			
-			GUIFuncLib.GUIFuncLib.initImgButton28(imgButtonOk);
-			GUIFuncLib.GUIFuncLib.initImgButton28(imgButtonCancel);
-			GUIFuncLib.GUIFuncLib.initImgButton28(imgButtonMore);
-			GUIFuncLib.GUIFuncLib.initImgButton28(imgButtonCisco);
+			GUIFuncLib.initImgButton28(imgButtonOk);
+			GUIFuncLib.initImgButton28(imgButtonCancel);
+			GUIFuncLib.initImgButton28(imgButtonMore);
+			GUIFuncLib.initImgButton28(imgButtonCisco);
 				
-			GUIFuncLib.GUIFuncLib.initCombo(flexComboBoxNetAuth);
-			GUIFuncLib.GUIFuncLib.initCombo(flexComboBoxEncryption);
-			GUIFuncLib.GUIFuncLib.initCombo(flexComboBoxAuthType);
-			GUIFuncLib.GUIFuncLib.initCombo(flexComboBoxEncLevel);
-			GUIFuncLib.GUIFuncLib.initCombo(flexComboBoxKeyIndex);
-			GUIFuncLib.GUIFuncLib.initCombo(flexComboBoxKeyType);
+			GUIFuncLib.initCombo(flexComboBoxNetAuth);
+			GUIFuncLib.initCombo(flexComboBoxEncryption);
+			GUIFuncLib.initCombo(flexComboBoxAuthType);
+			GUIFuncLib.initCombo(flexComboBoxEncLevel);
+			GUIFuncLib.initCombo(flexComboBoxKeyIndex);
+			GUIFuncLib.initCombo(flexComboBoxKeyType);
 			
 			this.tbpgEncryption.Title = GUIContext.ActiveLang.getString(Common.Encryption);	
 			this.tbpgEncryption.ToolTip = GUIContext.ActiveLang.getString(Common.EncryptionRelSettings);
@@ -271,7 +271,7 @@ namespace CyreZo
 			this.chkOpenLanding.Name = "chkOpenLanding";
 			this.chkOpenLanding.Size = new System.Drawing.Size(272, 40);
 			this.chkOpenLanding.TabIndex = 14;
-            this.chkOpenLanding.Text = GUIFuncLib.GUIFuncLib.ActiveLang.getString(Common.CheckBtn_OpenLandingPage);
+            this.chkOpenLanding.Text = GUIFuncLib.ActiveLang.getString(Common.CheckBtn_OpenLandingPage);
 			// grpbxOpMode
 			this.grpbxOpMode.Controls.Add(this.radbtnAdHoc);
 			this.grpbxOpMode.Controls.Add(this.radbtnInfra);
@@ -280,14 +280,14 @@ namespace CyreZo
 			this.grpbxOpMode.Size = new System.Drawing.Size(448, 64);
 			this.grpbxOpMode.TabIndex = 4;
 			this.grpbxOpMode.TabStop = false;
-			this.grpbxOpMode.Text = GUIFuncLib.GUIFuncLib.ActiveLang.getString(Common.OpMode);
+			this.grpbxOpMode.Text = GUIFuncLib.ActiveLang.getString(Common.OpMode);
 			// radbtnAdHoc
 			this.radbtnAdHoc.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 			this.radbtnAdHoc.Location = new System.Drawing.Point(224, 32);
 			this.radbtnAdHoc.Name = "radbtnAdHoc";
 			this.radbtnAdHoc.Size = new System.Drawing.Size(184, 24);
 			this.radbtnAdHoc.TabIndex = 1;
-			this.radbtnAdHoc.Text = GUIFuncLib.GUIFuncLib.ActiveLang.getString(Common.Ad_Hoc);
+			this.radbtnAdHoc.Text = GUIFuncLib.ActiveLang.getString(Common.Ad_Hoc);
 			// radbtnInfra
 			this.radbtnInfra.Checked = true;
 			this.radbtnInfra.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -296,7 +296,7 @@ namespace CyreZo
 			this.radbtnInfra.Size = new System.Drawing.Size(184, 24);
 			this.radbtnInfra.TabIndex = 0;
 			this.radbtnInfra.TabStop = true;
-			this.radbtnInfra.Text = GUIFuncLib.GUIFuncLib.ActiveLang.getString(Common.Infrastructure);
+			this.radbtnInfra.Text = GUIFuncLib.ActiveLang.getString(Common.Infrastructure);
 			// txtSSID
 			this.txtSSID.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.txtSSID.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -311,7 +311,7 @@ namespace CyreZo
 			this.lblSSID.Name = "lblSSID";
 			this.lblSSID.Size = new System.Drawing.Size(136, 16);
 			this.lblSSID.TabIndex = 2;
-			this.lblSSID.Text =  GUIFuncLib.GUIFuncLib.ActiveLang.getString(Common.SSID);
+			this.lblSSID.Text =  GUIFuncLib.ActiveLang.getString(Common.SSID);
 			// txtProfName
 			this.txtProfName.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.txtProfName.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -658,8 +658,8 @@ namespace CyreZo
 		
 				if(objSecInfo != null)
 				{
-					GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxNetAuth,objSecInfo.NetworkAuthentication.ToString(),true);
-					GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxEncryption,objSecInfo.DataEncryption.ToString(),true);
+					GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxNetAuth,objSecInfo.NetworkAuthentication.ToString(),true);
+					GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxEncryption,objSecInfo.DataEncryption.ToString(),true);
 					this.chk8021x.Checked = objSecInfo.Is8021xEnabled;
 
 					if(m_objProf.Extension != null)
@@ -670,15 +670,15 @@ namespace CyreZo
 						this.chkWindowsAuth.Checked = ((ProfileExtension1)m_objProf.Extension).IsWindowsAuthEnabled;
 					}
 
-					GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxAuthType,objSecInfo.AuthenticationType.ToString(),true);
+					GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxAuthType,objSecInfo.AuthenticationType.ToString(),true);
 				}
 
 				WLANEncryptionInfo objEncInfo = (WLANEncryptionInfo)m_objProf.GetType().InvokeMember("EncryptionInformation",BindingFlags.Instance | BindingFlags.GetProperty | BindingFlags.Public,null,m_objProf,null);
 				if(objEncInfo != null)
 				{
-					GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxEncLevel,objEncInfo.KeySize.ToString(),true);
-					GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxKeyIndex,objEncInfo.KeyIndex.ToString(),true);
-					GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxKeyType,objEncInfo.KeyType.ToString(),true);
+					GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxEncLevel,objEncInfo.KeySize.ToString(),true);
+					GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxKeyIndex,objEncInfo.KeyIndex.ToString(),true);
+					GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxKeyType,objEncInfo.KeyType.ToString(),true);
 				}
 				
 				this.txtEncKey.DataBindings.Add("Text",m_objProf,"EncryptionInformation.Key");
@@ -911,17 +911,17 @@ namespace CyreZo
 			{
 				int index = -1;
 
-				GUIFuncLib.GUIFuncLib.FillComboWithEnum(flexComboBoxNetAuth,typeof(WLANAuthMode));
-				index = GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxNetAuth,WLANAuthMode.WPA_None.ToString(),false);
+				GUIFuncLib.FillComboWithEnum(flexComboBoxNetAuth,typeof(WLANAuthMode));
+				index = GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxNetAuth,WLANAuthMode.WPA_None.ToString(),false);
 				if (index > -1)
                     this.flexComboBoxNetAuth.Items.RemoveAt(index);
-				index = GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxNetAuth,WLANAuthMode.WPA2_None.ToString(),false);
+				index = GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxNetAuth,WLANAuthMode.WPA2_None.ToString(),false);
 				if (index > -1)
 					this.flexComboBoxNetAuth.Items.RemoveAt(index);
 
-				GUIFuncLib.GUIFuncLib.FillComboWithEnum(flexComboBoxEncLevel,typeof(WLANKeySize));
-				GUIFuncLib.GUIFuncLib.FillComboWithEnum(flexComboBoxKeyIndex,typeof(WLANKeyIndex));
-				GUIFuncLib.GUIFuncLib.FillComboWithEnum(flexComboBoxKeyType,typeof(WLANKeyType));
+				GUIFuncLib.FillComboWithEnum(flexComboBoxEncLevel,typeof(WLANKeySize));
+				GUIFuncLib.FillComboWithEnum(flexComboBoxKeyIndex,typeof(WLANKeyIndex));
+				GUIFuncLib.FillComboWithEnum(flexComboBoxKeyType,typeof(WLANKeyType));
 			}
 			catch(Exception ex)
 			{
@@ -955,7 +955,7 @@ namespace CyreZo
 			if( e.DesiredType != typeof(object))
 				return;
 
-			GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxNetAuth,e.Value.ToString(),true);
+			GUIFuncLib.FindByValueInFlexCombo(this.flexComboBoxNetAuth,e.Value.ToString(),true);
 		}
 
 		private void OnNetworkAuthenticationParse(object sender,ConvertEventArgs e)
@@ -976,7 +976,7 @@ namespace CyreZo
 		{			
 			try
 			{
-				DevicePlugin plugin = GUIFuncLib.GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
+				DevicePlugin plugin = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
 				if(plugin != null)
 				{
 					if(plugin.SelectedDevice.Name.IndexOf("2100") >= 0 &&
@@ -1332,7 +1332,7 @@ namespace CyreZo
 			this.chkWindowsAuth.Checked = this.chkWindowsAuth.Enabled = false;
 			this.imgButtonMore.Enabled = this.flexComboBoxAuthType.Enabled = this.chk8021x.Checked;
 			
-			GUIFuncLib.GUIFuncLib.FindByValueInFlexCombo(flexComboBoxAuthType,WLANAuthType.None.ToString(),true);
+			GUIFuncLib.FindByValueInFlexCombo(flexComboBoxAuthType,WLANAuthType.None.ToString(),true);
 
 			checkIfWEPApplicable();
 		}
@@ -1507,7 +1507,7 @@ namespace CyreZo
 							objSecInfo.AuthenticationType = WLANAuthType.Gtc;
 							objSecInfo.AuthenticationDetails = new WLANAuthenticationEAPSIM();
 							((WLANAuthenticationEAPSIM)objSecInfo.AuthenticationDetails).PasswordMode = Dot1XPasswdMode.enterPassword;	
-							((WLANAuthenticationEAPSIM)objSecInfo.AuthenticationDetails).CredentialsMode = Dot1XCredMode.alwaysPrompt;
+							((WLANAuthenticationEAPSIM)objSecInfo.AuthenticationDetails).CredentialsMode = Dot1XCredMode.Prompt;
 							m_objProf.GetType().InvokeMember("SecurityInformation",BindingFlags.Instance | BindingFlags.SetProperty | BindingFlags.Public,null,m_objProf,new object[]{objSecInfo});
 						}
 						frm = new FrmWLANEAPSIM(m_objProf,m_enAction);
@@ -1562,7 +1562,7 @@ namespace CyreZo
 			
 				if(frm != null)
 				{
-					if(GUIFuncLib.GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
+					if(GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 						frm.TopMost = true;
 
 					dr = frm.ShowDialog(this);
@@ -1580,7 +1580,7 @@ namespace CyreZo
 		private void imgButtonCisco_Click(object sender, System.EventArgs e)
 		{
 			FrmCiscoExt frmExt = new FrmCiscoExt(m_objProf,m_enAction);
-			if(GUIFuncLib.GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
+			if(GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 				frmExt.TopMost = true;
 
 			DialogResult dr = frmExt.ShowDialog(this);

@@ -174,16 +174,16 @@ using Crownwood.DotNetMagic.Docking;
 
 				objProfMgr = GUIContext.DataHandler.ProfilesMgr;
 
-				strProfs = objProfMgr.getLocationProfiles(Locations.enHome, true, STR_SEP);
-				addProfMenus(strProfs, Locations.enHome, this.popmnuHome, "H");
+				strProfs = objProfMgr.getLocationProfiles(Locations.HOME, true, STR_SEP);
+				addProfMenus(strProfs, Locations.HOME, this.popmnuHome, "H");
 				this.imgButtonHome.Enabled = this.popmnuHome.MenuCommands.Count > 0;
 
-				strProfs = objProfMgr.getLocationProfiles(Locations.enOffice, true, STR_SEP);
-				addProfMenus(strProfs, Locations.enOffice, this.popmnuOffice, "O");
+				strProfs = objProfMgr.getLocationProfiles(Locations.OFFICE, true, STR_SEP);
+				addProfMenus(strProfs, Locations.OFFICE, this.popmnuOffice, "O");
 				this.imgButtonOffice.Enabled = this.popmnuOffice.MenuCommands.Count > 0;
 
-				strProfs = objProfMgr.getLocationProfiles(Locations.enRoaming, true, STR_SEP);
-				addProfMenus(strProfs, Locations.enRoaming, this.popmnuRoaming, "R");
+				strProfs = objProfMgr.getLocationProfiles(Locations.ROAMING, true, STR_SEP);
+				addProfMenus(strProfs, Locations.ROAMING, this.popmnuRoaming, "R");
 				this.imgButtonRoaming.Enabled = this.popmnuRoaming.MenuCommands.Count > 0;
 
 			}
@@ -252,18 +252,18 @@ using Crownwood.DotNetMagic.Docking;
 
 				if((PopupMenu)((MenuCommand)sender).Tag == this.popmnuHome) 
 				{
-					objProfMgr.setDefaultLocationProfile(Locations.enHome, arrCurrLocProfs[0]);
-					GUIContext.DataHandler.WriteKey("KeyLastLocation", Locations.enHome.ToString());
+					objProfMgr.setDefaultLocationProfile(Locations.HOME, arrCurrLocProfs[0]);
+					GUIContext.DataHandler.WriteKey("KeyLastLocation", Locations.HOME.ToString());
 				}
 				else if((PopupMenu)((MenuCommand)sender).Tag == this.popmnuOffice) 
 				{
-					objProfMgr.setDefaultLocationProfile(Locations.enOffice, arrCurrLocProfs[0]);
-					GUIContext.DataHandler.WriteKey("KeyLastLocation", Locations.enOffice.ToString());
+					objProfMgr.setDefaultLocationProfile(Locations.OFFICE, arrCurrLocProfs[0]);
+					GUIContext.DataHandler.WriteKey("KeyLastLocation", Locations.OFFICE.ToString());
 				}
 				else if((PopupMenu)((MenuCommand)sender).Tag == this.popmnuRoaming) 
 				{
-					objProfMgr.setDefaultLocationProfile(Locations.enRoaming, arrCurrLocProfs[0]);
-					GUIContext.DataHandler.WriteKey("KeyLastLocation", Locations.enRoaming.ToString());
+					objProfMgr.setDefaultLocationProfile(Locations.ROAMING, arrCurrLocProfs[0]);
+					GUIContext.DataHandler.WriteKey("KeyLastLocation", Locations.ROAMING.ToString());
 				}
 
 				GUIContext.DataHandler.UpdateGUIDataFile();

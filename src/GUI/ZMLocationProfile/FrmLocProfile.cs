@@ -715,7 +715,7 @@ namespace CyreZo
 			for(int i = 0; i < strBearers.Length; i++)
 			{
 				if(strBearers[i] == NetworkType.Local.ToString() || strBearers[i] == NetworkType.REMOTE.ToString()
-					|| strBearers[i] == NetworkType.Message.ToString() || strBearers[i] == NetworkType.NONE.ToString())
+					|| strBearers[i] == NetworkType.Message.ToString() || strBearers[i] == NetworkType.None.ToString())
 					continue;
 				else // add bearer name in the combo
 				{

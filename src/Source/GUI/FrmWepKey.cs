@@ -36,9 +36,9 @@ namespace CyreZo
 			m_Wepkey = "";
 
 			//default value
-			m_KeySize = WLANKeySize.BITS_64;
-			m_KeyType = WLANKeyType.ASCII_TEXT;
-			m_KeyIndex = WLANKeyIndex.KEY_ONE;
+			m_KeySize = WLANKeySize.wepKeySize_64;
+			m_KeyType = WLANKeyType.passphrase;
+			m_KeyIndex = WLANKeyIndex.index1;
 
 
 			txtEncKey.Text = "";

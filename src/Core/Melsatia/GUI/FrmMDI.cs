@@ -32,18 +32,18 @@ namespace CyreZo
 					if( !setAsDefault )
 						( ( Control ) frmProf ).Tag = "NoStd";
 
-					if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+					if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 
 					result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 				}
-				else if( typeOfNetwork == NetworkType.Dialup )
+				else if( typeOfNetwork == NetworkType.DIALUP )
 				{
 					frmProf = new FrmDialupProf(profile, UserAction.New, GUIContext.ActiveLang.getString( Common.New ) );
 
 					if( !setAsDefault )
 						( ( Control ) frmProf ).Tag = "NoStd";
 
-					frmProf.TopMost = ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
+					frmProf.TopMost = GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
 					result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 				}
 				else if( ( typeOfNetwork == NetworkType.GPRS ) || ( typeOfNetwork == NetworkType.UMTS ) )
@@ -53,7 +53,7 @@ namespace CyreZo
 					if( !setAsDefault )
 						( ( Control ) frmProf ).Tag = "NoStd";
 
-					frmProf.TopMost = ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
+					frmProf.TopMost = GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
 					result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 				}
 				else if( typeOfNetwork == NetworkType.CDMA )
@@ -63,7 +63,7 @@ namespace CyreZo
 					if( !setAsDefault )
 						( ( Control ) frmProf ).Tag = "NoStd";
 
-					frmProf.TopMost = ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
+					frmProf.TopMost = GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
 					result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 				}
 				else if( typeOfNetwork == NetworkType.LAN )
@@ -73,7 +73,7 @@ namespace CyreZo
 					((LANProfile)profile).Extension.IsBookmarkProfile = true;
 					((FrmLANProf)frmProf).EnableDisableBookmark(true);
 
-					frmProf.TopMost = ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
+					frmProf.TopMost = GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
 					result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 				}
 
@@ -110,7 +110,7 @@ namespace CyreZo
 						if( !setAsDefault )
 							( ( Control ) frmProf ).Tag = "NoStd";
 
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 
@@ -118,17 +118,17 @@ namespace CyreZo
 					else if( action == UserAction.Edit )
 					{
 						Form frmProf = new FrmWLANProf(profile, UserAction.Edit, GUIContext.ActiveLang.getString( Common.Edit ) );
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 					else if( action == UserAction.View )
 					{
 						Form frmProf = new FrmWLANProf(profile, UserAction.View, GUIContext.ActiveLang.getString( Common.View ) );
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 				}
-				else if( typeOfNetwork == NetworkType.Dialup )
+				else if( typeOfNetwork == NetworkType.DIALUP )
 				{
 					if( action == UserAction.New )
 					{
@@ -137,20 +137,20 @@ namespace CyreZo
 						if( !setAsDefault )
 							( ( Control ) frmProf ).Tag = "NoStd";
 
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 					else if( action == UserAction.Edit )
 					{
 						Form frmProf = new FrmDialupProf(profile, UserAction.Edit, GUIContext.ActiveLang.getString( Common.Edit ) );
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 					else if( action == UserAction.View )
 					{
 						Form frmProf = new FrmDialupProf(profile, UserAction.View, GUIContext.ActiveLang.getString( Common.View ) );
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 				}
@@ -163,19 +163,19 @@ namespace CyreZo
 						if( !setAsDefault )
 							( ( Control ) frmProf ).Tag = "NoStd";
 
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 					else if( action == UserAction.Edit )
 					{
 						Form frmProf = new FrmGPRSProf( profile, UserAction.Edit, GUIContext.ActiveLang.getString( Common.Edit ), typeOfNetwork.ToString() );
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 					else if( action == UserAction.View )
 					{
 						Form frmProf = new FrmGPRSProf( profile, UserAction.View, GUIContext.ActiveLang.getString( Common.View ), typeOfNetwork.ToString() );
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 				}
@@ -188,19 +188,19 @@ namespace CyreZo
 						if( !setAsDefault )
 							( ( Control ) frmProf ).Tag = "NoStd";
 
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 					else if( action == UserAction.Edit )
 					{
 						Form frmProf = new FrmGPRSProf( profile, UserAction.Edit, GUIContext.ActiveLang.getString( Common.Edit ), typeOfNetwork.ToString() );
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 					else if( action == UserAction.View )
 					{
 						Form frmProf = new FrmGPRSProf( profile, UserAction.View, GUIContext.ActiveLang.getString( Common.View ), typeOfNetwork.ToString() );
-						if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
 				}
@@ -232,19 +232,19 @@ namespace CyreZo
 				if( typeOfNetwork == NetworkType.WLAN )
 				{
                     Form frmProf = new FrmWLANProf(profile, UserAction.View, GUIContext.ActiveLang.getString(Common.View));
-					if (ZMPreferences.MelsatiaPreferences.AlwaysOnTop) frmProf.TopMost = true;
+					if (GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop) frmProf.TopMost = true;
 					result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 				}
-				if( typeOfNetwork == NetworkType.Dialup )
+				if( typeOfNetwork == NetworkType.DIALUP )
 				{
 					Form frmProf = new FrmDialupProf(profile, UserAction.View, GUIContext.ActiveLang.getString( Common.View ) );
-					if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+					if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 					result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 				}
 				if( typeOfNetwork == NetworkType.LAN )
 				{
                     Form frmProf = new FrmLANProf(profile, UserAction.View, GUIContext.ActiveLang.getString(Common.View));
-					if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
+					if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 					result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 				}
 
@@ -280,7 +280,7 @@ namespace CyreZo
                 {
                     returnValue = ConnectWLANNetwork(profile);
                 }
-                else if (typeOfNetwork == NetworkType.Dialup)
+                else if (typeOfNetwork == NetworkType.DIALUP)
                 {
                     returnValue = ConnectDialupNetwork(profile);
                 }
@@ -366,7 +366,7 @@ namespace CyreZo
 			{
 				if( mdiDialog != null )
 				{
-					mdiDialog.TopMost = ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
+					mdiDialog.TopMost = GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
 					mdiDialog.ShowDialog( this );
 				}
 			}
@@ -440,7 +440,7 @@ namespace CyreZo
                     isDeviceEvent = false;
                 }
 
-				if( ZMPreferences.MelsatiaPreferences.AlwaysOnTop )
+				if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop )
 					this.TopMost = true;
 
                 GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Events hooking with device plugins.", "CyreZo");
@@ -473,7 +473,7 @@ namespace CyreZo
                 
                 if (isDeviceEvent)
                 {
-                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Normal, "Resume Network Scanning..", "CyreZo");
+                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Resume Network Scanning..", "CyreZo");
                     NetworkManager.Instance.ResumeScanning();
                 }
 
@@ -533,12 +533,12 @@ namespace CyreZo
 					removeNotification.Show();	
 					Application.DoEvents();
 
-					GUIContext.AppBugsHandler.Log(LogInfoLevel.Normal,"Disabling MDI form controls for start device removal.","CyreZo");
+					GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Disabling MDI form controls for start device removal.","CyreZo");
 					enableDisableFormControls(false);
 
 					if( m_objFrmConnectivity != null )
 					{
-						GUIContext.AppBugsHandler.Log(LogInfoLevel.Normal,"Disabling connectivity form controls for start device removal.","CyreZo");
+						GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Disabling connectivity form controls for start device removal.","CyreZo");
 						m_objFrmConnectivity.EnableConnctivityOption(false);
 					}
 					
@@ -584,7 +584,7 @@ namespace CyreZo
 					hookToPluginsEvents();
 					hookToDeviceRelatedEvents();
 
-					GUIContext.AppBugsHandler.Log(LogInfoLevel.Normal,"Enabling MDI form controls after complete device removal.","CyreZo");
+					GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Enabling MDI form controls after complete device removal.","CyreZo");
 					enableDisableFormControls( true );
 					EnableNotificationMenus();
 					

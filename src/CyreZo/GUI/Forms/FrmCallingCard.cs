@@ -29,13 +29,13 @@ namespace CyreZo
 			InitializeComponent();
 
 			GUIFuncLib.initDialogImages((RoundForm)this, true, "", 50, this.Height);
-			this.Text		= GUIContext.ActiveLang.getString(Common.Common.FormTitle_CallingCards);			
+			this.Text		= GUIContext.ActiveLang.getString(Common.FormTitle_CallingCards);			
 			this.lblDialSequence.Font	= GUIContext.ActiveSkin.FONTS_DATA;
-			this.lblDialSequence.Text	= GUIContext.ActiveLang.getString(Common.Common.Label_DialSequence);
+			this.lblDialSequence.Text	= GUIContext.ActiveLang.getString(Common.Label_DialSequence);
 			this.lblPIN.Font				= GUIContext.ActiveSkin.FONTS_DATA;
-			this.lblPIN.Text				= GUIContext.ActiveLang.getString(Common.Common.Label_PIN);
-			this.imgButtonOk.Caption		= GUIContext.ActiveLang.getString(Common.Common.Ok);
-			this.imgButtonCancel.Caption	= GUIContext.ActiveLang.getString(Common.Common.Cancel);
+			this.lblPIN.Text				= GUIContext.ActiveLang.getString(Common.Label_PIN);
+			this.imgButtonOk.Caption		= GUIContext.ActiveLang.getString(Common.Ok);
+			this.imgButtonCancel.Caption	= GUIContext.ActiveLang.getString(Common.Cancel);
 			this.imgButtonSymbols.Caption   = "Symbols";
 			GUIFuncLib.initImgButton28(this.imgButtonOk);
 			GUIFuncLib.initImgButton28(this.imgButtonCancel);
@@ -87,7 +87,7 @@ namespace CyreZo
 			this.lblPIN.Name = "lblPIN";
 			this.lblPIN.Size = new System.Drawing.Size(23, 16);
 			this.lblPIN.TabIndex = 16;
-			this.lblPIN.Text = GUIFuncLib.ActiveLang.getString(Common.Common.Label_PIN);
+			this.lblPIN.Text = GUIFuncLib.ActiveLang.getString(Common.Label_PIN);
 			// 
 			// txtDialSeqence
 			// 
@@ -107,7 +107,7 @@ namespace CyreZo
 			this.lblDialSequence.Name = "lblDialSequence";
 			this.lblDialSequence.Size = new System.Drawing.Size(78, 16);
 			this.lblDialSequence.TabIndex = 14;
-			this.lblDialSequence.Text = GUIContext.ActiveLang.getString(Common.Common.Label_DialSequence);
+			this.lblDialSequence.Text = GUIContext.ActiveLang.getString(Common.Label_DialSequence);
 			// 
 			// imgButtonCancel
 			// 
@@ -230,13 +230,13 @@ namespace CyreZo
 			{
 				if (this.txtDialSeqence.Text.Trim().Length == 0)
 				{
-					DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.Common.EnterDialSequence), this, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.EnterDialSequence), this, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					this.txtDialSeqence.Focus();
 				}
 					
 				else if (this.txtPIN.Text.Trim().Length == 0)
 				{
-					DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.Common.EnterPin), this, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.EnterPin), this, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					this.txtPIN.Focus();
 				}
 					

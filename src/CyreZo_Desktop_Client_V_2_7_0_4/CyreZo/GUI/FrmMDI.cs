@@ -63,7 +63,7 @@ namespace CyreZo
                             this.m_enConnectedNetwork == NetworkType.EDGE ||
                             this.m_enConnectedNetwork == NetworkType.SatelitteSerial ||
                             this.m_enConnectedNetwork == NetworkType.UMTS ||
-                            this.m_enConnectedNetwork == NetworkType.Dialup ||
+                            this.m_enConnectedNetwork == NetworkType.DIALUP ||
                             this.m_enConnectedNetwork == NetworkType.HSDPA 
                         )
                     {
@@ -128,7 +128,7 @@ namespace CyreZo
 
                         foreach (object sKey in objNetTypes.Keys)
                         {
-                            if (m_enConnectedNetwork == NetworkType.Unknown || this.m_blnDisconnecting == true)
+                            if (m_enConnectedNetwork == NetworkType.None || this.m_blnDisconnecting == true)
                                 break;
                             NetworkType enKey = (NetworkType)Enum.Parse(typeof(NetworkType), sKey.ToString(), true);
 
@@ -145,7 +145,7 @@ namespace CyreZo
                                         objSessionEnd = new SessionEndData();
 
                                         objSessionLog = objGUISessionLogs.Sessions[(int)iKey];
-                                        if (m_enConnectedNetwork == NetworkType.Unknown || this.m_blnDisconnecting == true)
+                                        if (m_enConnectedNetwork == NetworkType.None || this.m_blnDisconnecting == true)
                                             break;
                                         
                                         if (objSessionLog != null && objSessionLog != objCurrentSessionLog && !objSessionLog.Logged)
@@ -195,7 +195,7 @@ namespace CyreZo
                                                 }
 
 
-                                                if (m_enConnectedNetwork == NetworkType.Unknown || this.m_blnDisconnecting == true)
+                                                if (m_enConnectedNetwork == NetworkType.None || this.m_blnDisconnecting == true)
                                                     break; 
 
                                                 #region Sending End of Session logging
@@ -224,7 +224,7 @@ namespace CyreZo
                                                 }
                                                 #endregion
 
-                                                if (m_enConnectedNetwork == NetworkType.Unknown || this.m_blnDisconnecting == true)
+                                                if (m_enConnectedNetwork == NetworkType.None || this.m_blnDisconnecting == true)
                                                     break;
                                             }
                                             catch (Exception exc)
@@ -257,7 +257,7 @@ namespace CyreZo
             {
                 saveSessions(false);
 
-                if (intFailedCount > 0 && this.m_enConnectedNetwork != NetworkType.Unknown && this.m_blnDisconnecting == false)
+                if (intFailedCount > 0 && this.m_enConnectedNetwork != NetworkType.None && this.m_blnDisconnecting == false)
                 {
                     if (++m_intUnsentLogTries < 10)
                         this.checkForUnsentLogs(objCurrentSessionLog);
@@ -273,7 +273,7 @@ namespace CyreZo
             {
                 DevicePlugin objSelectedPlugin = GUIFuncLib.GetActivePlugin(m_enConnectedNetwork);
                 if (this.m_enConnectedNetwork == NetworkType.EDGE ||
-                    this.m_enConnectedNetwork == NetworkType.Dialup ||
+                    this.m_enConnectedNetwork == NetworkType.DIALUP ||
                     this.m_enConnectedNetwork == NetworkType.UMTS ||
                     this.m_enConnectedNetwork == NetworkType.HSDPA 
                     )
@@ -287,10 +287,10 @@ namespace CyreZo
                     this.m_enConnectedNetwork == NetworkType.HSDPA 
                     )
                     objSessionProfile.Network = ((Gen25NetworkProfile)objSelectedPlugin.ZMProfile).NetworkInformation.APN;
-                else if (this.m_enConnectedNetwork == NetworkType.Dialup || this.m_enConnectedNetwork == NetworkType.SatelitteSerial)
+                else if (this.m_enConnectedNetwork == NetworkType.DIALUP || this.m_enConnectedNetwork == NetworkType.SatelitteSerial)
                 {
                     objSessionProfile.Network = objSelectedPlugin.ZMProfile.Name;
-                    if (this.m_enConnectedNetwork == NetworkType.Dialup)
+                    if (this.m_enConnectedNetwork == NetworkType.DIALUP)
                         objSessionProfile.Phone = ((DialupProfile)objSelectedPlugin.ZMProfile).DialupInformation.Phone;
                 }
                 else if (this.m_enConnectedNetwork == NetworkType.WLAN)
@@ -559,7 +559,7 @@ namespace CyreZo
             {
                 if (m.Msg == 0x0011)// WM_QUERYENDSESSION
                 {
-                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Session Ending due to system restart/shutdown", "CyreZo");
+                    GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Session Ending due to system restart/shutdown", "CyreZo");
                     m_boolShuttingDown = true;
                     menuItemExit_Click(null, null);
                     return;
@@ -580,7 +580,7 @@ namespace CyreZo
                     switch (m.WParam.ToInt32())
                     {
                         case 0x0000: // PBT_APMQUERYSUSPEND
-                            GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Power state change request...", "CyreZo");    
+                            GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Power state change request...", "CyreZo");    
                             if (GUIContext.DataHandler.ZMPreferences.HibernatePreferences.PowerManagement == PowerMgmtPrefs.Standby)
                             {
                                 #region Disable functionality on hibernation
@@ -615,8 +615,8 @@ namespace CyreZo
 
                                 if (this.IsConnected && this.ConnectedNetwork  != NetworkType.SatelitteSerial)
                                 {
-                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Disconnecting Current Connection..." + this.ConnectedNetwork.ToString(), "CyreZo");
-                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Skipping Disconnection for" + this.ConnectedNetwork.ToString(), "CyreZo");
+                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Disconnecting Current Connection..." + this.ConnectedNetwork.ToString(), "CyreZo");
+                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Skipping Disconnection for" + this.ConnectedNetwork.ToString(), "CyreZo");
 
                                     if (this.IsConnected && this.ConnectedNetwork != NetworkType.WLAN)
                                         Disconnect();
@@ -625,7 +625,7 @@ namespace CyreZo
                                 IsHibernationActivated = true;
 
 
-                                NetworkType enNetworkType = NetworkType.Unknown;
+                                NetworkType enNetworkType = NetworkType.None;
                                 objSelectedPlugin = GUIFuncLib.GetActivePlugin(NetworkType.EDGE);
                                 enNetworkType = NetworkType.EDGE;
 
@@ -645,23 +645,23 @@ namespace CyreZo
                                 if (objSelectedPlugin != null)
                                 {
                                     ispluginunloadcompleted = false;
-                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Stopping device plugins threads...for GPRS (If Present)", "CyreZo");
+                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Stopping device plugins threads...for GPRS (If Present)", "CyreZo");
                                     GUIContext.ThreadOfPlugins.StopPluginsThread(enNetworkType, objSelectedPlugin.SelectedDevice.Name);
 
                                     while (!ispluginunloadcompleted)
                                     {
-                                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Forcefully trying to unload device plug-ins.", "CyreZo");
+                                        GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Forcefully trying to unload device plug-ins.", "CyreZo");
                                         Application.DoEvents();
                                     }
 
                                     this.checkSettingsMenu(false);
 
-                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Successfully Plugins unloaded and devices closed...", "CyreZo");
+                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Successfully Plugins unloaded and devices closed...", "CyreZo");
                                     Thread.Sleep(10000);//Hibernation thread will sleep for 10 secs.
                                 }
 
 
-                                GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Allowing Power Change request...", "CyreZo");
+                                GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Allowing Power Change request...", "CyreZo");
                                 CloseForegroundWindows();
 
                                 PluginsManager.Instance.DeInitializeDeviceMonitor();
@@ -673,7 +673,7 @@ namespace CyreZo
                             }
                             else
                             {
-                                GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Denying Power Change request...", "CyreZo");
+                                GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Denying Power Change request...", "CyreZo");
                                 m.Result = new IntPtr(0x424D5144);    // BROADCAST_QUERY_DENY
                             }
                             break;
@@ -707,8 +707,8 @@ namespace CyreZo
                                     if (GUIContext.ServiceExists("WZCSVC"))
                                         GUIContext.StopService("WZCSVC");
 
-                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Resuming from Hibernation/Standby...", "CyreZo");
-                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Main, "Disabling Connectivity options screen...", "CyreZo");
+                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Resuming from Hibernation/Standby...", "CyreZo");
+                                    GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Disabling Connectivity options screen...", "CyreZo");
                                     MTUSettings.IgnoreMTUSetting = false;
                                     notifyIconMDI.Visible = true;
                                     notifyIconMDI.Text = GUIFuncLib.getZMVersion();

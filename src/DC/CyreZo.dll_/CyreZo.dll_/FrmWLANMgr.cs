@@ -199,7 +199,7 @@ namespace CyreZo
 		{
 			try
 			{
-				DevicePlugin plgDevice = GUIFuncLib.GetActivePlugin(NetworkType.Wireless);
+				DevicePlugin plgDevice = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
 				if(plgDevice != null && plgDevice.GetType().GetInterface(typeof(IConnection).Name) != null)
 					(plgDevice as IConnection).ConnectionStateChanged+=new StateChangedDelegate(this.onConnectionStateChanged);
 				this.imgButtonRemoveProf.Click += new System.EventHandler(this.imgButtonRemoveProf_Click);
@@ -222,7 +222,7 @@ namespace CyreZo
 		{
 			try
 			{
-				DevicePlugin plgDevice = GUIFuncLib.GetActivePlugin(NetworkType.Wireless);
+				DevicePlugin plgDevice = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
 				if(plgDevice != null && plgDevice.GetType().GetInterface(typeof(IConnection).Name) != null)
 					(plgDevice as IConnection).ConnectionStateChanged-=new StateChangedDelegate(this.onConnectionStateChanged);
 				this.imgButtonRemoveProf.Click -= new System.EventHandler(this.imgButtonRemoveProf_Click);
@@ -426,7 +426,7 @@ namespace CyreZo
 				
 					if(isExplicitOneTime)
 					{
-						objform = new FrmWLANProf(objWLANProfile, UserAction.Create, GUIContext.ActiveLang.getString(Common.New));
+						objform = new FrmWLANProf(objWLANProfile, UserAction.New, GUIContext.ActiveLang.getString(Common.New));
 						objform.Tag = "NoStd"; //On one time connection, there is no standard profile
 						if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 							objform.TopMost = true;
@@ -457,7 +457,7 @@ namespace CyreZo
 								else
 									GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("WLAN",Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"),"WLAN"),objWLANProfile.Name + ".xml"));
 
-								GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.Create,Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"),"WLAN"),objWLANProfile.Name + ".xml"),
+								GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.New,Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"),"WLAN"),objWLANProfile.Name + ".xml"),
 									Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"),"WLAN"),objWLANProfile.Name + ".xml"),
 									objWLANProfile);
 								getProfiles();
@@ -491,7 +491,7 @@ namespace CyreZo
 			try
 			{
 				objWLANProfile = new WLANProfile();
-				objform = new FrmWLANProf(objWLANProfile, UserAction.Create, GUIContext.ActiveLang.getString(Common.New));
+				objform = new FrmWLANProf(objWLANProfile, UserAction.New, GUIContext.ActiveLang.getString(Common.New));
 				if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
 					objform.TopMost = true;
 				res = objform.ShowDialog((IWin32Window)GUIContext.Instance.MainForm);
@@ -505,7 +505,7 @@ namespace CyreZo
 						GUIContext.DataHandler.ProfilesMgr.setStdProfile("WLAN",Path.Combine(strDataDir,objWLANProfile.Name+".xml"), "UserDefined");
 					else
 						GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("WLAN",Path.Combine(strDataDir,objWLANProfile.Name + ".xml"));
-					GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.Create,Path.Combine(strDataDir,objWLANProfile.Name+".xml"),Path.Combine(strDataDir,objWLANProfile.Name + ".xml"), objWLANProfile);
+					GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.New,Path.Combine(strDataDir,objWLANProfile.Name+".xml"),Path.Combine(strDataDir,objWLANProfile.Name + ".xml"), objWLANProfile);
 					dr = m_dtProfiles.NewRow();
 					dr["ProfileName"] = objWLANProfile.Name;
 					dr["Network"] = (objWLANProfile as WLANProfile).GeneralInformation.SSID;
@@ -550,7 +550,7 @@ namespace CyreZo
 					}
 				}
 
-				objform = new FrmWLANProf(objWLANProfile, UserAction.Modify, GUIContext.ActiveLang.getString(Common.Edit));
+				objform = new FrmWLANProf(objWLANProfile, UserAction.Edit, GUIContext.ActiveLang.getString(Common.Edit));
 				strOldProfilePath = m_strCurProfilePath;
 
 				if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
@@ -568,7 +568,7 @@ namespace CyreZo
 						GUIContext.DataHandler.ProfilesMgr.setStdProfile("WLAN",Path.Combine(strProfDataDir,objWLANProfile.Name+".xml"), "UserDefined");
 					else
 						GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("WLAN",Path.Combine(strProfDataDir,objWLANProfile.Name + ".xml"));
-					GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.Modify,strOldProfilePath,Path.Combine(strProfDataDir,objWLANProfile.Name + ".xml"), objWLANProfile);
+					GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.Edit,strOldProfilePath,Path.Combine(strProfDataDir,objWLANProfile.Name + ".xml"), objWLANProfile);
 
 					dr = m_dtProfiles.Rows[m_intRowIndex];
 					dr["ProfileName"] = objWLANProfile.Name;
@@ -808,9 +808,9 @@ namespace CyreZo
 			try
 			{
 				string opMode = (string)(m_dtNetworks.Rows[row][column]);
-				if(opMode == WLANOpMode.Mode_Ad_Hoc.ToString())
+				if(opMode == WLANOpMode.AdHoc.ToString())
 					imgPaint = icons[12];
-				else if(opMode == WLANOpMode.Mode_Infrastructure.ToString())
+				else if(opMode == WLANOpMode.Infrastructure.ToString())
 					imgPaint = icons[11];
 			}
 			catch(Exception ee)
@@ -860,8 +860,8 @@ namespace CyreZo
 		{
 			try
 			{
-				if(GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.Wireless)
-					onConnectionStateChanged(NetworkType.Wireless, StatusCode.BEARER_CONNECT,"Already connected.");
+				if(GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.WLAN)
+					onConnectionStateChanged(NetworkType.WLAN, StatusCode.BEARER_CONNECT,"Already connected.");
 				else 
 					onConnectionStateChanged(NetworkType.None, StatusCode.BEARER_DISCONNECT,"Not connected.");
 			}
@@ -1247,7 +1247,7 @@ namespace CyreZo
 				{
 					try
 					{
-						DevicePlugin plgDevice = GUIFuncLib.GetActivePlugin(NetworkType.Wireless);
+						DevicePlugin plgDevice = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
 						Network objNetwork = null;
 						if(plgDevice != null && plgDevice.GetType().GetInterface(typeof(INetworkSelection).Name)!=null)
 							objNetwork = (plgDevice as INetworkSelection).Selected;
@@ -1286,7 +1286,7 @@ namespace CyreZo
 			{
 				imgButtonConnect.Enabled = GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.LAN ||
 					GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.None ||
-					GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.Dialup;
+					GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIALUP;
 			}
 		}
 		private void onNetworksAutoScanned(Network[] networks, int code, string message)

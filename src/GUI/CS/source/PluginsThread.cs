@@ -72,19 +72,19 @@ namespace CyreZo
 					"CyreZo");
 
 				//open 3G device
-				openPluginDevice(oPMgr, NetworkType.TYPE_3G, false);
+				openPluginDevice(oPMgr, NetworkType.UMTS, false);
 
 				//open Ethernet device
-				openPluginDevice(oPMgr, NetworkType.TYPE_ETHERNET, false);
+				openPluginDevice(oPMgr, NetworkType.LAN, false);
 
 				//open GSM device
-				openPluginDevice(oPMgr, NetworkType.TYPE_GSM, false);
+				openPluginDevice(oPMgr, NetworkType.GPRS, false);
 
 				//open Infothinc device
-				openPluginDevice(oPMgr, NetworkType.TYPE_INFOTINCACCESSCARD, false);
+				openPluginDevice(oPMgr, NetworkType.INFOTINCACCESSCARD, false);
 
 				//open WLAN device
-				openPluginDevice(oPMgr, NetworkType.TYPE_WLAN, true);
+				openPluginDevice(oPMgr, NetworkType.WLAN, true);
 
 				GUIContext.AppBugsHandler.Log(LogInfoLevel.LogTraceInfo, "Plugins load completed", 
 					"CyreZo");
@@ -199,15 +199,15 @@ namespace CyreZo
 			GUIContext.AppBugsHandler.Log(LogInfoLevel.LogTraceInfo, "Closing Device Plugins",
 				"CyreZo");
 
-			closePluginDevice(plgMgr, NetworkType.TYPE_ETHERNET);
+			closePluginDevice(plgMgr, NetworkType.LAN);
 
-			closePluginDevice(plgMgr, NetworkType.TYPE_3G);
+			closePluginDevice(plgMgr, NetworkType.UMTS);
 
-			closePluginDevice(plgMgr, NetworkType.TYPE_GSM);
+			closePluginDevice(plgMgr, NetworkType.GPRS);
 
-			closePluginDevice(plgMgr, NetworkType.TYPE_INFOTINCACCESSCARD);
+			closePluginDevice(plgMgr, NetworkType.INFOTINCACCESSCARD);
 
-			closePluginDevice(plgMgr, NetworkType.TYPE_WLAN);
+			closePluginDevice(plgMgr, NetworkType.WLAN);
 
 			GUIContext.AppBugsHandler.Log(LogInfoLevel.LogTraceInfo, "All device plugins closed.",
 				"CyreZo");

@@ -55,6 +55,7 @@ namespace CyreZo
                     GUIContext.StartService("ZMSCMService");
                 else
                     GUIContext.AppBugsHandler.Log(LogInfoLevel.LogTraceInfo, "SCM Service not found.", "CyreZo");
+                SCMClient.Instance.Connect();
             }
             catch(Exception exc)
             {
@@ -64,6 +65,7 @@ namespace CyreZo
 
 		private void disconnectSCM()
 		{
+			SCMClient.Instance.Disconnect();
 		}
 
 		private void beginServices()

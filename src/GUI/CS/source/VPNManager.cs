@@ -46,7 +46,7 @@ namespace CyreZo
 		private void onConnectionStateChanged(int code, string message)
 		{
 			if(stateChangedHandler != null)
-				stateChangedHandler(NetworkType.TYPE_VPN, code, message);
+				stateChangedHandler(NetworkType.VPN, code, message);
 		}
 		#endregion
 		#region Public Functions

@@ -38,7 +38,7 @@ namespace CyreZo
 		private ImgButton imgButtonOk;
 		private ZMRadioButton radbtnPromptUser;
 		private ZMRadioButton radbtnUseSpecUser;
-		private ZafariPrefs zafariprefs;
+		private MelsatiaPrefs zafariprefs;
 
 		private Profile m_objProf;
 		private UserAction m_enAction;
@@ -48,7 +48,7 @@ namespace CyreZo
 		{
 			InitializeComponent();
 
-			this.zafariprefs = new ZafariPrefs();
+			this.zafariprefs = new MelsatiaPrefs();
 
 			m_objProf = objProf;
 			m_enAction = enAction;
@@ -343,7 +343,7 @@ namespace CyreZo
 			this.flexComboBoxAuthProt.HorizontalItemMargin = 0;
 			this.flexComboBoxAuthProt.ImageWidth = 0;
 			this.flexComboBoxAuthProt.IndicatorColor = System.Drawing.Color.Black;
-			this.flexComboBoxAuthProt.ItemSelectionMode = FlexListBoxSelMode.Default;
+			this.flexComboBoxAuthProt.ItemSelectionMode = FlexListBoxSelMode.SingleSelection;
 			this.flexComboBoxAuthProt.Location = new System.Drawing.Point(208, 16);
 			this.flexComboBoxAuthProt.Name = "flexComboBoxAuthProt";
 			this.flexComboBoxAuthProt.Size = new System.Drawing.Size(240, 23);
@@ -454,7 +454,7 @@ namespace CyreZo
 			this.flexComboBoxCertIssuer.HorizontalItemMargin = 0;
 			this.flexComboBoxCertIssuer.ImageWidth = 0;
 			this.flexComboBoxCertIssuer.IndicatorColor = System.Drawing.Color.Black;
-			this.flexComboBoxCertIssuer.ItemSelectionMode = FlexListBoxSelMode.Default;
+			this.flexComboBoxCertIssuer.ItemSelectionMode = FlexListBoxSelMode.SingleSelection;
 			this.flexComboBoxCertIssuer.Location = new System.Drawing.Point(184, 24);
 			this.flexComboBoxCertIssuer.Name = "flexComboBoxCertIssuer";
 			this.flexComboBoxCertIssuer.Size = new System.Drawing.Size(280, 23);
@@ -936,7 +936,7 @@ namespace CyreZo
 				FrmDigCerts objFrm = new FrmDigCerts("MY");
 				if(m_objCert != null)
 					objFrm.SelectedCertificate = m_objCert;
-				if ( GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop ) objFrm.TopMost = true;
+				if ( GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) objFrm.TopMost = true;
 				objFrm.ShowDialog(this);
 			}
 			catch(Exception Exc)

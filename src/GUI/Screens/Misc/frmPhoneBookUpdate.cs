@@ -69,7 +69,7 @@ namespace CyreZo
             DevicePlugin plugin;
             plugin = GUIFuncLib.GetActivePlugin(typeof(ISIM));
             if (plugin != null)
-                lblSimUpdate.Enabled = flexButtonSimUpdate.Enabled = plugin.IsReady && ((ISIM)plugin).SIMStatus.getStatus(SIMStateType.SIM_Pres)
+                lblSimUpdate.Enabled = flexButtonSimUpdate.Enabled = plugin.IsReady && ((ISIM)plugin).SIMStatus.getStatus(SIMStateType.SIM)
                     && !(GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.EVDO || GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.FIU_LDU);
             else
                 lblSimUpdate.Enabled = flexButtonSimUpdate.Enabled = false;

@@ -252,7 +252,7 @@ namespace CyreZo
 					}
                     
 					// Create WLAN profile...
-                    FrmWLANProf frmWLANProf = new FrmWLANProf(m_objProfile, UserAction.Add, GUIContext.ActiveLang.getString(Common.New));
+                    FrmWLANProf frmWLANProf = new FrmWLANProf(m_objProfile, UserAction.New, GUIContext.ActiveLang.getString(Common.New));
                     frmProf = frmWLANProf;
                     if (this.radbtnOneTime.Checked)
                         frmWLANProf.Tag = "NoStd";
@@ -277,7 +277,7 @@ namespace CyreZo
 					}
                     
 					// Create DIALUP profile...
-                    FrmDialupProf frmDUPProf = new FrmDialupProf(m_objProfile, UserAction.Add, GUIContext.ActiveLang.getString(Common.New));
+                    FrmDialupProf frmDUPProf = new FrmDialupProf(m_objProfile, UserAction.New, GUIContext.ActiveLang.getString(Common.New));
                     frmProf = frmDUPProf;
                     if (this.radbtnOneTime.Checked)
                         frmDUPProf.Tag = "NoStd";

@@ -160,7 +160,7 @@ namespace CyreZo
 
 			/// check
 			/// if action is to view then disable some of the controls
-			if (m_enAction == UserAction.PROFILE_ACTION_VIEW)
+			if (m_enAction == UserAction.View)
 			{
 				flexComboBoxAuthProt.Enabled = false;
 				radbtnPromptUser.Enabled = 
@@ -639,9 +639,9 @@ namespace CyreZo
 				WLANSecurityInfo objwlsi = (WLANSecurityInfo)m_objProf.GetType().InvokeMember("SecurityInformation",System.Reflection.BindingFlags.Public|System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetProperty,null,m_objProf,null);
 
 				GUIFuncLib.FindByValueInFlexCombo(flexComboBoxAuthProt,((WLANAuthenticationTTLS)objwlsi.AuthenticationDetails).TunnelAuthentication.ToString(),true);
-				if (objwlsi.AuthenticationDetails.CredentialsMode == Dot1XCredMode.MODE_USERPROMPT)
+				if (objwlsi.AuthenticationDetails.CredentialsMode == Dot1XCredMode.Prompt)
 					radbtnPromptUser.Checked = true;
-				else if (objwlsi.AuthenticationDetails.CredentialsMode == Dot1XCredMode.MODE_PRESET_USERCREDS)
+				else if (objwlsi.AuthenticationDetails.CredentialsMode == Dot1XCredMode.UseNewCreds)
 				{
 					radbtnUseSpecUser.Checked = true;
 					txtUserName.Text = 
@@ -758,14 +758,14 @@ namespace CyreZo
 
 				if (radbtnPromptUser.Checked)
 				{
-					objwlsi.AuthenticationDetails.CredentialsMode = Dot1XCredMode.MODE_USERPROMPT;
+					objwlsi.AuthenticationDetails.CredentialsMode = Dot1XCredMode.Prompt;
 					((WLANAuthenticationTLS)(WLANAuthenticationTTLS)objwlsi.AuthenticationDetails).UserCredentials.UserName = "";
 					((WLANAuthenticationTLS)(WLANAuthenticationTTLS)objwlsi.AuthenticationDetails).UserCredentials.Password = "";
 					((WLANAuthenticationTLS)(WLANAuthenticationTTLS)objwlsi.AuthenticationDetails).UserCredentials.Domain = "";
 				}
 				else if (radbtnUseSpecUser.Checked)
 				{
-					objwlsi.AuthenticationDetails.CredentialsMode = Dot1XCredMode.MODE_PRESET_USERCREDS;
+					objwlsi.AuthenticationDetails.CredentialsMode = Dot1XCredMode.UseNewCreds;
 					((WLANAuthenticationTLS)(WLANAuthenticationTTLS)objwlsi.AuthenticationDetails).UserCredentials.UserName = txtUserName.Text.Trim();
 					((WLANAuthenticationTLS)(WLANAuthenticationTTLS)objwlsi.AuthenticationDetails).UserCredentials.Password = txtPassword.Text.Trim();
 					((WLANAuthenticationTLS)(WLANAuthenticationTTLS)objwlsi.AuthenticationDetails).UserCredentials.Domain = txtDomain.Text.Trim();

@@ -112,7 +112,7 @@ namespace CyreZo
 			Infragistics.Win.Appearance appearance13 = new Infragistics.Win.Appearance();
 			Infragistics.Win.Appearance appearance14 = new Infragistics.Win.Appearance();
 			Infragistics.Win.Appearance appearance15 = new Infragistics.Win.Appearance();
-			this.panelCardsList = new Flexterm.WindowsForms.flexInfoArcPanel();
+			this.panelCardsList = new flexInfoArcPanel();
 			this.grdUpdates = new ZMAdvanceDataGrid();
 			this.lblCaption = new System.Windows.Forms.Label();
 			this.btnClose = new ImgButton();

@@ -174,7 +174,7 @@ namespace CyreZo
             if (unsupportedCardDetected)
                 return;
 			activeNetPlugin = GUIFuncLib.GetActivePlugin(typeof(ISIM));
-			activeNetPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GSM);
+			activeNetPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GPRS);
 			if(activeNetPlugin != null)
 			{
 				if(!((ISIM)activeNetPlugin).SIMStatus.getStatus(SIMStateType.SIM))
@@ -247,11 +247,11 @@ namespace CyreZo
 		/* This method checks for enabling wlan radio menu, fetches wlan radio plugin*/
 		private void CheckWLANRadio()
 		{
-			GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Fetching WLAN Device Plugin","CyreZo");
+			GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Fetching WLAN Device Plugin","CyreZo");
             DevicePlugin plugin = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
 			if(plugin !=null)
 			{
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Setting WLAN Radio","CyreZo");
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Setting WLAN Radio","CyreZo");
 																		
 				if(m_lanNetwork == LANStatus.WirelessLAN
 					|| m_lanNetwork == LANStatus.Activating)
@@ -265,7 +265,7 @@ namespace CyreZo
 			}
 			else
 			{
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "WLAN Device Plugin not found","CyreZo");
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "WLAN Device Plugin not found","CyreZo");
 				menuCommandWLANRadio.Enabled = false;
 			}
 		}
@@ -313,9 +313,9 @@ namespace CyreZo
 			string windowTextName = windowtext.szText;
 			if ( windowTextName.Length==0 )
 				return true;
-			GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Closing Window Captioned " + windowTextName,"CyreZo");
+			GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Closing Window Captioned " + windowTextName,"CyreZo");
 			GUIWin32Lib.SendMessage( hwnd, 0x112, (int)GUIWin32Lib.SYSCOMMAND.SC_CLOSE, IntPtr.Zero );
-			GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Closed Window Captioned " + windowTextName,"CyreZo");
+			GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Closed Window Captioned " + windowTextName,"CyreZo");
 			return true;
 		}
 		#endregion

@@ -114,7 +114,7 @@ namespace CyreZo
                 DevicePlugin actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.CDMA);
 
                 if (actPlugin == null)
-                    actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GSM);
+                    actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GPRS);
 
                 if (actPlugin == null)
                     return;
@@ -138,7 +138,7 @@ namespace CyreZo
         {
             try
             {
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Applying wlan radio " + ((newstate) ? "On" : "Off"), "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Applying wlan radio " + ((newstate) ? "On" : "Off"), "CyreZo");
 
                 DevicePlugin actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
 
@@ -146,12 +146,12 @@ namespace CyreZo
 
                 ((IRadio)actPlugin).Enabled = newstate;
 
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Successfully changed WLAN radio state " + ((newstate) ? "on" : "off"), "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Successfully changed WLAN radio state " + ((newstate) ? "on" : "off"), "CyreZo");
             }
             #region Catch Exceptions
             catch (Exception ex)
             {
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Fail to change WLAN radio state to " + ((newstate) ? "on" : "off") + ""  , "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Fail to change WLAN radio state to " + ((newstate) ? "on" : "off") + ""  , "CyreZo");
                 GUIContext.AppBugsHandler.Log(ex, "CyreZo");
             }
             #endregion
@@ -166,17 +166,17 @@ namespace CyreZo
                 if (actPlugin == null) return false;
                 if (((IRadio)actPlugin).Enabled == newstate) return false;
 
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Applying wlan radio " + ((newstate) ? "On" : "Off"), "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Applying wlan radio " + ((newstate) ? "On" : "Off"), "CyreZo");
 
                 ((IRadio)actPlugin).Enabled = newstate;
                 wlanRadioStateChanged = true;
 
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Successfully changed WLAN radio state " + ((newstate) ? "on" : "off"), "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Successfully changed WLAN radio state " + ((newstate) ? "on" : "off"), "CyreZo");
             }
             #region Catch Exceptions
             catch (Exception ex)
             {
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Fail to change WLAN radio state to " + ((newstate) ? "on" : "off") + "", "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Fail to change WLAN radio state to " + ((newstate) ? "on" : "off") + "", "CyreZo");
                 GUIContext.AppBugsHandler.Log(ex, "CyreZo");
             }
             #endregion
@@ -187,30 +187,30 @@ namespace CyreZo
         {
             try
             {
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Appliying cellular radio " + ((newstate) ? "On" : "Off"), "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Appliying cellular radio " + ((newstate) ? "On" : "Off"), "CyreZo");
                 DevicePlugin actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.CDMA);
 
                 if (actPlugin == null)
                 {
-                    actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GSM);
+                    actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.GPRS);
                     if (actPlugin == null)
-                        actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.WMAX);
+                        actPlugin = GUIFuncLib.GetActivePlugin(NetworkType.WIMAX);
                 }
 
                 if(actPlugin == null) return ;
 
                 if (!newstate && IsConnected)
-                    if (ConnectedNetwork == NetworkType.CDMA || ConnectedNetwork == NetworkType.WMAX || ConnectedNetwork == NetworkType.GSM)
+                    if (ConnectedNetwork == NetworkType.CDMA || ConnectedNetwork == NetworkType.WIMAX || ConnectedNetwork == NetworkType.GPRS)
                         Disconnect();
 
                 ((IRadio) actPlugin).Enabled = newstate;
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Successfully changed cellular radio state " + ((newstate) ? "on" : "off"), "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Successfully changed cellular radio state " + ((newstate) ? "on" : "off"), "CyreZo");
                 
             }
             #region Catch Exceptions
             catch (Exception ex)
             {
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO, "Fail to change cellular radio state to " + ((newstate) ? "on" : "off") + "", "CyreZo");
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Fail to change cellular radio state to " + ((newstate) ? "on" : "off") + "", "CyreZo");
                 GUIContext.AppBugsHandler.Log(ex, "CyreZo");
             }
             #endregion

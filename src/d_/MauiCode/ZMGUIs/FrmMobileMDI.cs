@@ -6,7 +6,7 @@ using Crownwood.DotNetMagic.Menus;
 
 namespace CyreZo
 {
-    public partial class FrmMDI : MelsatiaGUILib.RoundForm, IGUIPluginController
+    public partial class FrmMDI : RoundForm, IGUIPluginController
     {
         #region EventHandlers (35)
 
@@ -65,7 +65,7 @@ namespace CyreZo
             try
             {
                 this.restoreFormState();
-                if (this.imgButtonConnect.Caption == GUIContext.ActiveLang.getString(MauiCode.Common.JCMConnectionsOptions) && this.imgButton25G.Enabled)
+                if (this.imgButtonConnect.Caption == GUIContext.ActiveLang.getString(Common.JCMConnectionsOptions) && this.imgButton25G.Enabled)
                     Connect25Gn3GNetwork();
 
             }
@@ -81,7 +81,7 @@ namespace CyreZo
             try
             {
                 this.restoreFormState();
-                if (this.imgButtonConnect.Caption == GUIContext.ActiveLang.getString(MauiCode.Common.JCMConnectionsOptions) && this.imgButtonWLAN.Enabled)
+                if (this.imgButtonConnect.Caption == GUIContext.ActiveLang.getString(Common.JCMConnectionsOptions) && this.imgButtonWLAN.Enabled)
                     ConnectWLANNetwork();
 
             }
@@ -97,7 +97,7 @@ namespace CyreZo
             try
             {
                 this.restoreFormState();
-                if (this.imgButtonConnect.Caption == GUIContext.ActiveLang.getString(MauiCode.Common.JCMConnectionsOptions) && this.imgButtonDialup.Enabled)
+                if (this.imgButtonConnect.Caption == GUIContext.ActiveLang.getString(Common.JCMConnectionsOptions) && this.imgButtonDialup.Enabled)
                     ConnectDialupNetwork();
 
             }
@@ -114,7 +114,7 @@ namespace CyreZo
             try
             {
                 this.restoreFormState();
-                if (this.imgButtonConnect.Caption == GUIContext.ActiveLang.getString(MauiCode.Common.JCMConnectionsOptions))
+                if (this.imgButtonConnect.Caption == GUIContext.ActiveLang.getString(Common.JCMConnectionsOptions))
                 {
                 }
             }
@@ -256,7 +256,7 @@ namespace CyreZo
 						if(InternetConnectDuration.TotalMinutes >= 2)
 						{
 							//Timeout condition, Diconnect VPN, display msg
-							DisplayMessage.Show(GUIContext.ActiveLang.getString(MauiCode.Common.ActivationTimeout).Replace("~N~",2.ToString()),this,0,MessageBoxIcon.Warning, 5000);
+							DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.ActivationTimeout).Replace("~N~",2.ToString()),this,0,MessageBoxIcon.Warning, 5000);
 
 							//Application DoEvent to give enough time to display the message on screen
 							Application.DoEvents();
@@ -272,7 +272,7 @@ namespace CyreZo
 						{
 							m_UnabletoActivate = true;
 							//Timeout condition, display msg
-							DisplayMessage.Show(GUIContext.ActiveLang.getString(MauiCode.Common.UnableToActivate),this,0,MessageBoxIcon.Warning, 5000);
+							DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.UnableToActivate),this,0,MessageBoxIcon.Warning, 5000);
 
 							//Application DoEvent to give enough time to display the message on screen
 							Application.DoEvents();

@@ -211,7 +211,7 @@ namespace CyreZo
 		{
 			try
 			{
-				DevicePlugin devPlugin = GUIFuncLib.GetActivePlugin( NetworkType.Wireless );
+				DevicePlugin devPlugin = GUIFuncLib.GetActivePlugin( NetworkType.WLAN );
 				if( devPlugin != null)
 				{
 					WLANNetwork crntNw = (WLANNetwork) devPlugin.Selected;					
@@ -241,11 +241,11 @@ namespace CyreZo
 
 			dataTable.Rows.Add(new object[] {"Adapter MAC",((NetworkAdapter)devPlugin.SelectedDevice).MACAddress});
 			string strBand = "";
-			if(objNetwork.SupportedNetworks.IsSupported(WLANNetworkType.Network802_11a))
+			if(objNetwork.SupportedNetworks.IsSupported(WLANNetworkType.Network_802_11a))
 				strBand+="802.11a ";
-			if(objNetwork.SupportedNetworks.IsSupported(WLANNetworkType.Network802_11b))
+			if(objNetwork.SupportedNetworks.IsSupported(WLANNetworkType.Network_802_11b))
 				strBand+="802.11b ";
-			if(objNetwork.SupportedNetworks.IsSupported(WLANNetworkType.Network802_11g))
+			if(objNetwork.SupportedNetworks.IsSupported(WLANNetworkType.Network_802_11g))
 				strBand+="802.11g ";
 			dataTable.Rows.Add(new object[] {"Band",strBand});
 			dataTable.Rows.Add(new object[] {"Supported data rates",""});

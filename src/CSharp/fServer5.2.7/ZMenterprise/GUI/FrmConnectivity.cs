@@ -229,7 +229,7 @@ namespace CyreZo
                 ((Form)GUIContext.Instance.MainForm).TopMost = GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
 
                 if (!GUIContext.Instance.MainForm.IsConnected && dgNetworks.Rows.Count > 0)
-                    setConnectButtonState(imgButtonConnectNetwork, 1, ZMConnectState.StartConnect);
+                    setConnectButtonState(imgButtonConnectNetwork, 1, ZMConnectState.NotConnected);
 
                 isLoaded = true;
                 EnableDisableVPNControls();
@@ -253,7 +253,7 @@ namespace CyreZo
             imgButtonRefresh.Enabled = true;
             if (GUIContext.Instance.MainForm.IsConnected)
             {
-                if (GUIContext.Instance.MainForm.ConnectedNetwork != NetworkType.DIAL)
+                if (GUIContext.Instance.MainForm.ConnectedNetwork != NetworkType.DIALUP)
                     imgButtonUseDialup.Enabled = true;
                 else
                     imgButtonUseDialup.Enabled = false;
@@ -277,14 +277,14 @@ namespace CyreZo
                 this.imgButtonProperties.Enabled = !bEnable;
 
                 // Dialup and Refresh are only disabled in the case of over LAN.
-                if (GUIContext.Instance.MainForm.ScannedLAN == LANStatus.NotScanned)
+                if (GUIContext.Instance.MainForm.ScannedLAN == LANStatus.Disconnected)
                 {
                     if (GUIContext.Instance.MainForm.IsConnected || GUIContext.Instance.MainForm.IsAssociated)
                     {
                         imgButtonUseDialup.Enabled = false;
 
                         // Refresh is disabled when connected via dialup
-                        if (GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIAL)
+                        if (GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIALUP)
                             imgButtonRefresh.Enabled = false;
                         else
                             imgButtonRefresh.Enabled = true;
@@ -384,8 +384,8 @@ namespace CyreZo
                     else
                     {
                         this.imgButtonConnectNetwork.Visible = true;
-                        if (!((NetworkType)dgNetworks.Rows[0].Cells["NetworkType"].OriginalValue == NetworkType.DIAL &&
-                                GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIAL))
+                        if (!((NetworkType)dgNetworks.Rows[0].Cells["NetworkType"].OriginalValue == NetworkType.DIALUP &&
+                                GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIALUP))
                             imgButtonRefresh.Enabled = true;
                     }
                     
@@ -465,8 +465,8 @@ namespace CyreZo
                     else
                     {
                         this.imgButtonConnectNetwork.Visible = true;
-                        if (!((NetworkType)dgNetworks.Rows[0].Cells["NetworkType"].OriginalValue == NetworkType.DIAL &&
-                                GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIAL))
+                        if (!((NetworkType)dgNetworks.Rows[0].Cells["NetworkType"].OriginalValue == NetworkType.DIALUP &&
+                                GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIALUP))
                             imgButtonRefresh.Enabled = true;
                     }
                     
@@ -510,7 +510,7 @@ namespace CyreZo
         {
             
             int intRowIndex = 0;
-            NetworkType netType = NetworkType.UNKNOWN;
+            NetworkType netType = NetworkType.None;
             try
             {
                 if (dgNetworks.ActiveRow != null)
@@ -542,8 +542,8 @@ namespace CyreZo
                     {
                         this.imgButtonConnectNetwork.Visible = true;
                         this.imgButtonConnectNetwork.Enabled = true;
-                        if (!(netType == NetworkType.DIAL &&
-                                GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIAL))
+                        if (!(netType == NetworkType.DIALUP &&
+                                GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIALUP))
                             imgButtonRefresh.Enabled = true;
                     }
 
@@ -588,7 +588,7 @@ namespace CyreZo
                                 {
                                     if (((string)dgNetworks.Rows[checkidel].Cells["NetworkName"].OriginalValue).Trim() == "")
                                     {
-                                        GUIContext.AppBugsHandler.Log(LogInfoLevel.ALL, "Start Nonbroadcast connect process.", "CyreZo");
+                                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Start Nonbroadcast connect process.", "CyreZo");
                                         GUIContext.Instance.MainForm.NonBroadcastCounter += 1;
                                         Application.DoEvents();
                                         this.imgButtonUseDialup.Enabled = false;
@@ -599,7 +599,7 @@ namespace CyreZo
                             }
                         }
                     }
-                    else if (netchange == NetworkType.DIAL)
+                    else if (netchange == NetworkType.DIALUP)
                     {
                         OnAfterUseDialup();
                     }
@@ -634,7 +634,7 @@ namespace CyreZo
                             imgButtonMore.Enabled = true;
                             imgButtonUseDialup.Enabled = false;
                             string tempMAC = message.Substring(message.IndexOf("<<") + 2, (message.IndexOf(">>") - (message.IndexOf("<<") + 2)));
-                            GUIContext.AppBugsHandler.Log(LogInfoLevel.ALL, "Event messages MAC " + tempMAC, "CyreZo");
+                            GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Event messages MAC " + tempMAC, "CyreZo");
                             for (int rowCount = 0; rowCount < dgNetworks.Rows.Count; rowCount++)
                             {
                                 UltraGridRow tempRowTemp = dgNetworks.Rows[rowCount];
@@ -643,7 +643,7 @@ namespace CyreZo
                                     WLANNetwork tempWLANNetworkTemp = (WLANNetwork)tempRowTemp.Cells["NetworkRef"].OriginalValue;
                                     if (tempWLANNetworkTemp.MACAddress.Trim() == tempMAC.Trim())
                                     {
-                                        GUIContext.AppBugsHandler.Log(LogInfoLevel.ALL, "WLAN Connecting with " + tempWLANNetworkTemp.SSID + " and current MAC-address " + tempWLANNetworkTemp.MACAddress, "CyreZo");
+                                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "WLAN Connecting with " + tempWLANNetworkTemp.SSID + " and current MAC-address " + tempWLANNetworkTemp.MACAddress, "CyreZo");
                                         tempRowTemp.Cells["Connected"].Value = GUIFuncLib.ActiveSkin.IMAGES_ASSOCIATED_TEXT;
                                         tempRowTemp.Cells["IsConnected"].Value = "Associated";
                                         tempRowTemp.Cells["Connected"].Refresh();
@@ -651,7 +651,7 @@ namespace CyreZo
                                     }
                                     else if ((tempRowTemp.Cells["IsConnected"].Value).ToString() != "Idle")
                                     {
-                                        GUIContext.AppBugsHandler.Log(LogInfoLevel.ALL, "WLAN changing to Idle while connecting Changed ssid is " + tempWLANNetworkTemp.SSID + " and Idle MAC-address " + tempWLANNetworkTemp.MACAddress, "CyreZo");
+                                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "WLAN changing to Idle while connecting Changed ssid is " + tempWLANNetworkTemp.SSID + " and Idle MAC-address " + tempWLANNetworkTemp.MACAddress, "CyreZo");
                                         tempRowTemp.Cells["Connected"].Value = GUIFuncLib.ActiveSkin.IMAGES_IDLE;
                                         tempRowTemp.Cells["IsConnected"].Value = "Idle";
                                         tempRowTemp.Cells["Connected"].Refresh();
@@ -665,7 +665,7 @@ namespace CyreZo
                             GUIFuncLib.ActiveBugsHandler.Log(exp, false);
                         }
                     }
-                    setConnectButtonState(imgButtonConnectNetwork, 1, ZMConnectState.StopConnect);
+                    setConnectButtonState(imgButtonConnectNetwork, 1, ZMConnectState.Connected);
                     GUIContext.Instance.MainForm.indicatorTicker.Caption = "Limited or no connectivity";
 
                     isFullSearch = false;
@@ -683,7 +683,7 @@ namespace CyreZo
                             try
                             {
                                 string tempMAC = message.Substring(message.IndexOf("<<") + 2, (message.IndexOf(">>") - (message.IndexOf("<<") + 2)));
-                                GUIContext.AppBugsHandler.Log(LogInfoLevel.ALL, "Event messages MAC " + tempMAC, "CyreZo");
+                                GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Event messages MAC " + tempMAC, "CyreZo");
                                 for (int rowCount = 0; rowCount < dgNetworks.Rows.Count; rowCount++)
                                 {
                                     UltraGridRow tempRowTemp = dgNetworks.Rows[rowCount];
@@ -692,7 +692,7 @@ namespace CyreZo
                                         WLANNetwork tempWLANNetworkTemp = (WLANNetwork)tempRowTemp.Cells["NetworkRef"].OriginalValue;
                                         if (tempWLANNetworkTemp.MACAddress == tempMAC)
                                         {
-                                            GUIContext.AppBugsHandler.Log(LogInfoLevel.ALL, "WLAN Connected with " + tempWLANNetworkTemp.SSID + " and current MAC-address " + tempWLANNetworkTemp.MACAddress, "CyreZo");
+                                            GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "WLAN Connected with " + tempWLANNetworkTemp.SSID + " and current MAC-address " + tempWLANNetworkTemp.MACAddress, "CyreZo");
                                             tempRowTemp.Cells["Connected"].Value = GUIFuncLib.ActiveSkin.IMAGES_CONNECTED_TEXT;
                                             tempRowTemp.Cells["IsConnected"].Value = "Connected";
                                             tempRowTemp.Cells["Connected"].Refresh();
@@ -700,7 +700,7 @@ namespace CyreZo
                                         }
                                         else if ((tempRowTemp.Cells["IsConnected"].Value).ToString() != "Idle")
                                         {
-                                            GUIContext.AppBugsHandler.Log(LogInfoLevel.ALL, "WLAN changing to Idle while connecting Changed ssid is " + tempWLANNetworkTemp.SSID + " and Idle MAC-address " + tempWLANNetworkTemp.MACAddress, "CyreZo");
+                                            GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "WLAN changing to Idle while connecting Changed ssid is " + tempWLANNetworkTemp.SSID + " and Idle MAC-address " + tempWLANNetworkTemp.MACAddress, "CyreZo");
                                             tempRowTemp.Cells["Connected"].Value = GUIFuncLib.ActiveSkin.IMAGES_IDLE;
                                             tempRowTemp.Cells["IsConnected"].Value = "Idle";
                                             tempRowTemp.Cells["Connected"].Refresh();
@@ -734,9 +734,9 @@ namespace CyreZo
                             }
                         }
                     }
-                    setConnectButtonState(imgButtonConnectNetwork, 1, ZMConnectState.StopConnect);
+                    setConnectButtonState(imgButtonConnectNetwork, 1, ZMConnectState.Connected);
                     GUIContext.Instance.MainForm.indicatorTicker.Caption = GUIContext.ActiveLang.getString(Common.ConnectivityOptionAfterConnection);
-                    if (networkType.Equals(NetworkType.DIAL))
+                    if (networkType.Equals(NetworkType.DIALUP))
                         EnableNetworksForDialup();
 
                     isFullSearch = false;
@@ -763,7 +763,7 @@ namespace CyreZo
                         }
                         GUIContext.Instance.MainForm.StatusMesaages = GUIContext.ActiveLang.getString(Common.ConnectivityOptionGridFill);
                     }
-                    setConnectButtonState(imgButtonConnectNetwork, 1, ZMConnectState.StartConnect);
+                    setConnectButtonState(imgButtonConnectNetwork, 1, ZMConnectState.NotConnected);
 
                     EnableNetworksForDialup();
 

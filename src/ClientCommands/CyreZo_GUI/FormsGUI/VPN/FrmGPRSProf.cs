@@ -739,9 +739,9 @@ namespace CyreZo
 			}
 			else 
 			{
-				if(m_enAction == UserAction.Default)
+				if(m_enAction == UserAction.New)
 				{
-					if(File.Exists(Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath,ProfTypes.UserDefined.ToString()),strNetworkType),txtProfName.Text.Trim() + ".xml")))
+					if(File.Exists(Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath,ProfileType.UserDefined.ToString()),strNetworkType),txtProfName.Text.Trim() + ".xml")))
 					{
 						DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.ProfileAlreadyExists), 
 							this, 
@@ -759,7 +759,7 @@ namespace CyreZo
 				{
 					if(m_strOrigProfName != txtProfName.Text.Trim())
 					{
-						if(File.Exists(Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath,ProfTypes.UserDefined.ToString()),strNetworkType),txtProfName.Text.Trim() + ".xml")))
+						if(File.Exists(Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath,ProfileType.UserDefined.ToString()),strNetworkType),txtProfName.Text.Trim() + ".xml")))
 						{
 							DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.ProfileAlreadyExists), 
 								this, 

@@ -21,6 +21,33 @@ namespace CyreZo
 		ArrayList GERList;
 		ArrayList GARList;
 		ArrayList TollFreeList;
+
+		public FrmSupportNumbers()
+		{
+			InitializeComponent();
+
+			AMRList = new ArrayList();
+			GERList = new ArrayList();
+			GARList = new ArrayList();
+			TollFreeList = new ArrayList();
+
+			// The four tables, two by two; OnPaint draws each one's image 30 pixels above it.
+			rectAMR = new Rectangle(24, 72, 300, 168);
+			rectGER = new Rectangle(350, 72, 300, 168);
+			rectGAR = new Rectangle(24, 296, 300, 168);
+			rectTollFree = new Rectangle(350, 296, 300, 168);
+
+			populateSupportNumbers();
+
+			this.Text = GUIFuncLib.ActiveLang.getString(Common.Support);
+			GUIFuncLib.initDialogImages(this, true);
+			GUIFuncLib.initImgButton28(imgButtonClose);
+			imgButtonClose.Caption = GUIFuncLib.ActiveLang.getString(Common.Close);
+			MaximizeBox = false;
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			StartPosition = FormStartPosition.CenterScreen;
+		}
+
 		private void populateSupportNumbers()
 		{
 			if(AMRList.Count == 0)

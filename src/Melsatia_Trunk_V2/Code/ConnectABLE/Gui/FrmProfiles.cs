@@ -105,7 +105,7 @@ namespace CyreZo
 			dgProfile.CaptionFont = GUIFuncLib.ActiveSkin.FONTS_HEADER_BOLD;
 
 			this.MdiClientFormShape = MDIClientFormShape.CUSTOM_FORM;
-			this.MdiCaptionProperty = MDIClientCaptionProperty.CUSTOM_CAPTION;
+			this.MdiCaptionProperty = MDIClientCaptionProperty.ImageText;
 
 			this.BackColor = GUIFuncLib.ActiveSkin.COLORS_FILL_NEW_PANEL_BACKGROUND;
 			this.ClientRegionColor = Color.White;
@@ -164,11 +164,11 @@ namespace CyreZo
 			{
 				if(GUIContext.MelsatiaEdition == ZMEdition.PROFESSIONAL && GUIContext.MelsatiaOEMCard == OEMCard.NETSURFER_V1)
 				{
-					folders = GUIFuncLib.GetDataNetworks(NetworkType.CDMA, NetworkType.NONE);
+					folders = GUIFuncLib.GetDataNetworks(NetworkType.CDMA, NetworkType.None);
 				}
 				else
 				{
-					folders = GUIFuncLib.GetDataNetworks(NetworkType.DATA_NETWORK, NetworkType.NONE);
+					folders = GUIFuncLib.GetDataNetworks(NetworkType.DATA_NETWORK, NetworkType.None);
 				}
 
 				for(i=0; i<folders.Length; i++)
@@ -319,7 +319,7 @@ namespace CyreZo
 
 				System.Data.DataRow drow;
 
-				string[] strNetworks = GUIFuncLib.GetDataNetworks(NetworkType.DATA_NETWORK, NetworkType.NONE);
+				string[] strNetworks = GUIFuncLib.GetDataNetworks(NetworkType.DATA_NETWORK, NetworkType.None);
 
 				for(int i=0; i<strNetworks.Length; i++)
 				{
@@ -407,7 +407,7 @@ namespace CyreZo
 						GUIContext.DataHandler.ProfilesMgr.deleteFromStdProfile(m_tnodeLast.Parent.Text);
 
 					//Broadcast Profile Info updated event to connection manager
-					GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.DELETE, strFileName, strFileName,null);
+					GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.Delete, strFileName, strFileName,null);
 					System.IO.File.Delete(strFileName);
 					tvwProfiles.Nodes.Remove(m_tnodeLast);
 					updateLocProfileMenus(strFileName, "", ProfileAction.DELETE);
@@ -527,15 +527,15 @@ namespace CyreZo
 				if(m_typProfile.ToString().ToUpper() == "CyreZo.Gen25NetworkProfile".ToUpper() || 
 					m_typProfile.ToString().ToUpper() == "CyreZo.Gen3NetworkProfile".ToUpper())
 					if(m_tnodeSave.Text=="CDMA")
-						frm = new FrmCDMAProf((Profile)m_objProfile,UserAction.MODIFY,GUIContext.ActiveLang.getString(Common.Edit),(m_tnodeSave.Text=="CDMA"));
+						frm = new FrmCDMAProf((Profile)m_objProfile,UserAction.Edit,GUIContext.ActiveLang.getString(Common.Edit),(m_tnodeSave.Text=="CDMA"));
 					else
-						frm = new FrmGPRSProf((Profile)m_objProfile,UserAction.MODIFY,GUIContext.ActiveLang.getString(Common.Edit),m_tnodeSave.Text);
+						frm = new FrmGPRSProf((Profile)m_objProfile,UserAction.Edit,GUIContext.ActiveLang.getString(Common.Edit),m_tnodeSave.Text);
 				else if(m_typProfile.ToString().ToUpper() == "CyreZo.LANProfile".ToUpper())
-					frm = new FrmLANProf((Profile)m_objProfile,UserAction.MODIFY,GUIContext.ActiveLang.getString(Common.Edit));
+					frm = new FrmLANProf((Profile)m_objProfile,UserAction.Edit,GUIContext.ActiveLang.getString(Common.Edit));
 				else if(m_typProfile.ToString().ToUpper() == "CyreZo.DialupProfile".ToUpper())
-					frm = new FrmDialupProf((Profile)m_objProfile,UserAction.MODIFY,GUIContext.ActiveLang.getString(Common.Edit));
+					frm = new FrmDialupProf((Profile)m_objProfile,UserAction.Edit,GUIContext.ActiveLang.getString(Common.Edit));
 				else if(m_typProfile.ToString().ToUpper() == "CyreZo.WLANProfile".ToUpper())
-					frm = new FrmWLANProf((Profile) m_objProfile,UserAction.MODIFY,GUIContext.ActiveLang.getString(Common.Edit));
+					frm = new FrmWLANProf((Profile) m_objProfile,UserAction.Edit,GUIContext.ActiveLang.getString(Common.Edit));
 				if(frm!=null)
 				{
 					if(CyreZo.GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
@@ -548,12 +548,12 @@ namespace CyreZo
 				}
 				if(dlgrs==System.Windows.Forms.DialogResult.OK)
 				{
-					saveProfile2(UserAction.MODIFY,Boolean.Parse(frm.Tag.ToString()));
+					saveProfile2(UserAction.Edit,Boolean.Parse(frm.Tag.ToString()));
 					if(objOldProfile!=null)
 					{
 						m_objProfile = objOldProfile;
 						objOldProfile =  null;
-						saveProfile2(UserAction.MODIFY,Boolean.Parse(frm.Tag.ToString()));
+						saveProfile2(UserAction.Edit,Boolean.Parse(frm.Tag.ToString()));
 					}
 				}
 				else
@@ -582,15 +582,15 @@ namespace CyreZo
 				if(m_typProfile.ToString().ToUpper() == "CyreZo.Gen25NetworkProfile".ToUpper() || 
 					m_typProfile.ToString().ToUpper() == "CyreZo.Gen3NetworkProfile".ToUpper())
 					if(m_tnodeSave.Text=="CDMA")
-						frm = new FrmCDMAProf((Profile)m_objProfile,UserAction.VIEW,GUIContext.ActiveLang.getString(Common.View),(m_tnodeSave.Text=="CDMA"));
+						frm = new FrmCDMAProf((Profile)m_objProfile,UserAction.View,GUIContext.ActiveLang.getString(Common.View),(m_tnodeSave.Text=="CDMA"));
 					else
-						frm = new FrmGPRSProf((Profile)m_objProfile,UserAction.VIEW,GUIContext.ActiveLang.getString(Common.View),m_tnodeSave.Text);
+						frm = new FrmGPRSProf((Profile)m_objProfile,UserAction.View,GUIContext.ActiveLang.getString(Common.View),m_tnodeSave.Text);
 				else if(m_typProfile.ToString().ToUpper() == "CyreZo.LANProfile".ToUpper())
-					frm = new FrmLANProf((Profile)m_objProfile,UserAction.VIEW,GUIContext.ActiveLang.getString(Common.View));
+					frm = new FrmLANProf((Profile)m_objProfile,UserAction.View,GUIContext.ActiveLang.getString(Common.View));
 				else if(m_typProfile.ToString().ToUpper() == "CyreZo.DialupProfile".ToUpper())
-					frm = new FrmDialupProf((Profile)m_objProfile,UserAction.VIEW,GUIContext.ActiveLang.getString(Common.View));
+					frm = new FrmDialupProf((Profile)m_objProfile,UserAction.View,GUIContext.ActiveLang.getString(Common.View));
 				else if(m_typProfile.ToString().ToUpper() == "CyreZo.WLANProfile".ToUpper())
-					frm = new FrmWLANProf((Profile) m_objProfile,UserAction.VIEW,GUIContext.ActiveLang.getString(Common.View));
+					frm = new FrmWLANProf((Profile) m_objProfile,UserAction.View,GUIContext.ActiveLang.getString(Common.View));
 
 				if(frm!=null)
 				{
@@ -626,15 +626,15 @@ namespace CyreZo
 					if(m_typProfile.ToString().ToUpper() == "CyreZo.Gen25NetworkProfile".ToUpper() || 
 						m_typProfile.ToString().ToUpper() == "CyreZo.Gen3NetworkProfile".ToUpper())
 						if(m_tnodeSave.Text=="CDMA")
-							frm = new FrmCDMAProf((Profile)m_objProfile,UserAction.ADD,GUIContext.ActiveLang.getString(Common.New),(m_tnodeSave.Text=="CDMA"));
+							frm = new FrmCDMAProf((Profile)m_objProfile,UserAction.New,GUIContext.ActiveLang.getString(Common.New),(m_tnodeSave.Text=="CDMA"));
 						else
-							frm = new FrmGPRSProf((Profile)m_objProfile,UserAction.ADD,GUIContext.ActiveLang.getString(Common.New),m_tnodeSave.Text);
+							frm = new FrmGPRSProf((Profile)m_objProfile,UserAction.New,GUIContext.ActiveLang.getString(Common.New),m_tnodeSave.Text);
 					else if(m_typProfile.ToString().ToUpper() == "CyreZo.LANProfile".ToUpper())
-						frm = new FrmLANProf((Profile)m_objProfile,UserAction.ADD,GUIContext.ActiveLang.getString(Common.New));
+						frm = new FrmLANProf((Profile)m_objProfile,UserAction.New,GUIContext.ActiveLang.getString(Common.New));
 					else if(m_typProfile.ToString().ToUpper() == "CyreZo.DialupProfile".ToUpper())
-						frm = new FrmDialupProf((Profile)m_objProfile,UserAction.ADD,GUIContext.ActiveLang.getString(Common.New));
+						frm = new FrmDialupProf((Profile)m_objProfile,UserAction.New,GUIContext.ActiveLang.getString(Common.New));
 					else if(m_typProfile.ToString().ToUpper() == "CyreZo.WLANProfile".ToUpper())
-						frm = new FrmWLANProf((Profile) m_objProfile,UserAction.ADD,GUIContext.ActiveLang.getString(Common.New));
+						frm = new FrmWLANProf((Profile) m_objProfile,UserAction.New,GUIContext.ActiveLang.getString(Common.New));
 					if(frm!=null)
 					{
 						if(CyreZo.GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
@@ -649,7 +649,7 @@ namespace CyreZo
 					{
 						if(m_objProfile is WLANProfile)
 							((WLANProfile)m_objProfile).ProfileOrderNo = m_intMaxOrderNo = m_intMaxOrderNo + 1;
-						saveProfile2(UserAction.ADD, Boolean.Parse(frm.Tag.ToString()));
+						saveProfile2(UserAction.New, Boolean.Parse(frm.Tag.ToString()));
 					}
 					else
 						initState();
@@ -912,9 +912,9 @@ namespace CyreZo
 				objProfile = (Profile)m_objProfile;
 				objProfData = (ProfileData)m_tnodeSave.Tag;
 
-				if(enAction==UserAction.ADD)
+				if(enAction==UserAction.New)
 					GUIContext.DataHandler.ProfilesMgr.SaveProfile(objProfData.PathOfProfile,(Profile)m_objProfile,true);
-				else if(enAction==UserAction.MODIFY)
+				else if(enAction==UserAction.Edit)
 				{
 					strFileName = System.IO.Path.Combine(objProfData.PathOfProfile,((Profile)m_objProfile).Name) + ".xml";
 					if(System.IO.File.Exists(((SpecProfileData)m_tnodeLast.Tag).OldFileName) 
@@ -928,7 +928,7 @@ namespace CyreZo
 						((SpecProfileData)m_tnodeLast.Tag).OldFileName = strFileName;
 				}
 
-				if(enAction==UserAction.ADD)
+				if(enAction==UserAction.New)
 				{
 					tnodeProfile = new System.Windows.Forms.TreeNode(objProfile.Name + "   ");
 					if(!DoesNodeExists(m_tnodeSave,tnodeProfile.Text))
@@ -942,7 +942,7 @@ namespace CyreZo
 						GUIContext.Instance.MainForm.OnProfileInfoUpdated(enAction, ((SpecProfileData)m_tnodeLast.Tag).OldFileName, ((SpecProfileData)m_tnodeLast.Tag).OldFileName, objProfile);
 					}
 				}
-				else if(enAction==UserAction.MODIFY)
+				else if(enAction==UserAction.Edit)
 				{
 					tvwProfiles.BeginUpdate();
 					if(!DoesNodeExists(m_tnodeLast,objProfile.Name))

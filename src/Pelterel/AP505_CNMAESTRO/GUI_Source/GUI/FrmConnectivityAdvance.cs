@@ -23,11 +23,11 @@ namespace CyreZo
             
             try
             {
-                if (this.m_selectedNetworkType == NetworkType.Gen25 ||
-                    this.m_selectedNetworkType == NetworkType.Wlan ||
-                    this.m_selectedNetworkType == NetworkType.Gen3 ||
-                    this.m_selectedNetworkType == NetworkType.Gprs ||
-                    this.m_selectedNetworkType == NetworkType.Dialup)
+                if (this.m_selectedNetworkType == NetworkType.EDGE ||
+                    this.m_selectedNetworkType == NetworkType.WLAN ||
+                    this.m_selectedNetworkType == NetworkType.UMTS ||
+                    this.m_selectedNetworkType == NetworkType.GPRS ||
+                    this.m_selectedNetworkType == NetworkType.DIALUP)
                 {
                     // Stop scanning while editing existing networks //
                     try
@@ -35,7 +35,7 @@ namespace CyreZo
                         GUIContext.NetworkHandler.StopScanning();
                         switch (this.m_selectedNetworkType)
                         {
-                            case NetworkType.Wlan:
+                            case NetworkType.WLAN:
                                 prof = getWLANProfile(this.m_selectedNetworkName, out ptype);
                                 if (prof != null)
                                 {
@@ -49,47 +49,47 @@ namespace CyreZo
                                     else
                                         action = UserAction.Edit;
 
-                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(action, NetworkType.Wlan, ref prof, ref standardSet, ref isAutoConnect) == true)
+                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(action, NetworkType.WLAN, ref prof, ref standardSet, ref isAutoConnect) == true)
                                     {
-                                        GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Wlan.ToString()), prof, true);
+                                        GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.WLAN.ToString()), prof, true);
                                         {
                                             if (isAutoConnect)
-                                                GUIContext.DataHandler.ProfilesMgr.setStdProfile("WLAN", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Wlan.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
+                                                GUIContext.DataHandler.ProfilesMgr.setStdProfile("WLAN", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.WLAN.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
                                             else
-                                                GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("WLAN", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Wlan.ToString()), prof.Name + ".xml"));
+                                                GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("WLAN", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.WLAN.ToString()), prof.Name + ".xml"));
                                         }
-                                        strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Wlan.ToString()), prof.Name + ".xml");
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Add, strFile, strFile, (WLANProfile)prof);
+                                        strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.WLAN.ToString()), prof.Name + ".xml");
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, strFile, strFile, (WLANProfile)prof);
                                     }
                                     else
                                         bIsSave = false;
                                 }
                                 break;
-                            case NetworkType.Dialup:
+                            case NetworkType.DIALUP:
                                 prof = this.getDIALUPProfileExist(this.m_selectedNetworkName);
                                 if (prof != null)
                                 {
                                     standardSet = false;
                                     isAutoConnect = true;
                                     bReturnStatus = true;
-                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.Dialup, ref prof, ref standardSet, ref isAutoConnect) == true)
+                                    if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.DIALUP, ref prof, ref standardSet, ref isAutoConnect) == true)
                                     {
-                                        GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Dialup.ToString()), prof, true);
+                                        GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.DIALUP.ToString()), prof, true);
                                         {
                                             if (isAutoConnect)
-                                                GUIContext.DataHandler.ProfilesMgr.setStdProfile("DIALUP", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Dialup.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
+                                                GUIContext.DataHandler.ProfilesMgr.setStdProfile("DIALUP", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.DIALUP.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
                                             else
-                                                GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("DIALUP", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Dialup.ToString()), prof.Name + ".xml"));
+                                                GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("DIALUP", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.DIALUP.ToString()), prof.Name + ".xml"));
                                         }
-                                        strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Dialup.ToString()), prof.Name + ".xml");
-                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Add, strFile, strFile, (DialupProfile)prof);
+                                        strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.DIALUP.ToString()), prof.Name + ".xml");
+                                        GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, strFile, strFile, (DialupProfile)prof);
                                     }
                                     else
                                         bIsSave = false;
                                 }
                                 break;
-                            case NetworkType.Gen25:
-                                profPath = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.Gen25.ToString(), out strProfileType);
+                            case NetworkType.EDGE:
+                                profPath = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.EDGE.ToString(), out strProfileType);
                                 if (profPath != "")
                                 {
                                     prof = GUIFuncLib.DataHandler.ProfilesMgr.LoadProfile(profPath, typeof(Gen25NetworkProfile));
@@ -104,17 +104,17 @@ namespace CyreZo
                                         else
                                             action = UserAction.Edit;
 
-                                        if (GUIContext.Instance.MainForm.CreateProfileDialog(action, NetworkType.Gen25, ref prof, ref standardSet, ref isAutoConnect) == true)
+                                        if (GUIContext.Instance.MainForm.CreateProfileDialog(action, NetworkType.EDGE, ref prof, ref standardSet, ref isAutoConnect) == true)
                                         {
-                                            GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gen25.ToString()), prof, true);
+                                            GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.EDGE.ToString()), prof, true);
 
                                             {
                                                 if (isAutoConnect)
-                                                    GUIContext.DataHandler.ProfilesMgr.setStdProfile("EDGE", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gen25.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
+                                                    GUIContext.DataHandler.ProfilesMgr.setStdProfile("EDGE", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.EDGE.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
                                                 else
-                                                    GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("EDGE", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gen25.ToString()), prof.Name + ".xml"));
+                                                    GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("EDGE", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.EDGE.ToString()), prof.Name + ".xml"));
                                             }
-                                            strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gen25.ToString()), prof.Name + ".xml");
+                                            strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.EDGE.ToString()), prof.Name + ".xml");
                                             GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Edit, strFile, strFile, prof);
                                         }
                                         else
@@ -122,8 +122,8 @@ namespace CyreZo
                                     }
                                 }
                                 break;
-                            case NetworkType.Gprs:
-                                profPath = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.Gprs.ToString(), out strProfileType);
+                            case NetworkType.GPRS:
+                                profPath = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.GPRS.ToString(), out strProfileType);
                                 if (profPath != "")
                                 {
                                     prof = (GUIFuncLib.DataHandler.ProfilesMgr.LoadProfile(profPath, typeof(Gen25NetworkProfile)));
@@ -138,16 +138,16 @@ namespace CyreZo
                                         else
                                             action = UserAction.Edit;
 
-                                        if (GUIContext.Instance.MainForm.CreateProfileDialog(action, NetworkType.Gprs, ref prof, ref standardSet, ref isAutoConnect) == true)
+                                        if (GUIContext.Instance.MainForm.CreateProfileDialog(action, NetworkType.GPRS, ref prof, ref standardSet, ref isAutoConnect) == true)
                                         {
-                                            GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gprs.ToString()), prof, true);
+                                            GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.GPRS.ToString()), prof, true);
                                             {
                                                 if (isAutoConnect)
-                                                    GUIContext.DataHandler.ProfilesMgr.setStdProfile("GPRS", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gprs.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
+                                                    GUIContext.DataHandler.ProfilesMgr.setStdProfile("GPRS", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.GPRS.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
                                                 else
-                                                    GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("GPRS", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gprs.ToString()), prof.Name + ".xml"));
+                                                    GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("GPRS", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.GPRS.ToString()), prof.Name + ".xml"));
                                             }
-                                            strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gprs.ToString()), prof.Name + ".xml");
+                                            strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.GPRS.ToString()), prof.Name + ".xml");
                                             GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Edit, strFile, strFile, (Gen25NetworkProfile)prof);
                                         }
                                         else
@@ -155,8 +155,8 @@ namespace CyreZo
                                     }
                                 }
                                 break;
-                            case NetworkType.Gen3:
-                                profPath = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.Gen3.ToString(), out strProfileType);
+                            case NetworkType.UMTS:
+                                profPath = GUIContext.DataHandler.ProfilesMgr.getStdProfile(NetworkType.UMTS.ToString(), out strProfileType);
                                 if (profPath != "")
                                 {
                                     prof = (GUIFuncLib.DataHandler.ProfilesMgr.LoadProfile(profPath, typeof(Gen3NetworkProfile)));
@@ -170,17 +170,17 @@ namespace CyreZo
                                         else
                                             action = UserAction.Edit;
 
-                                        if (GUIContext.Instance.MainForm.CreateProfileDialog(action, NetworkType.Gen3, ref prof, ref standardSet, ref isAutoConnect) == true)
+                                        if (GUIContext.Instance.MainForm.CreateProfileDialog(action, NetworkType.UMTS, ref prof, ref standardSet, ref isAutoConnect) == true)
                                         {
-                                            GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gen3.ToString()), prof, true);
+                                            GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.UMTS.ToString()), prof, true);
                                             {
                                                 if (isAutoConnect)
-                                                    GUIContext.DataHandler.ProfilesMgr.setStdProfile("UMTS", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gen3.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
+                                                    GUIContext.DataHandler.ProfilesMgr.setStdProfile("UMTS", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.UMTS.ToString()), prof.Name + ".xml"), ProfileType.UserDefined.ToString());
                                                 else
-                                                    GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("UMTS", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gen3.ToString()), prof.Name + ".xml"));
+                                                    GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("UMTS", System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.UMTS.ToString()), prof.Name + ".xml"));
                                             }
-                                            strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Gen3.ToString()), prof.Name + ".xml");
-                                            GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Add, strFile, strFile, (Gen3NetworkProfile)prof);
+                                            strFile = System.IO.Path.Combine(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.UMTS.ToString()), prof.Name + ".xml");
+                                            GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, strFile, strFile, (Gen3NetworkProfile)prof);
                                         }
                                     }
                                     else
@@ -217,24 +217,24 @@ namespace CyreZo
             string profPath = "";
             try
             {
-                if (this.m_contextNetworkType == NetworkType.Dialup|| this.m_contextNetworkType == NetworkType.Wlan)
+                if (this.m_contextNetworkType == NetworkType.DIALUP|| this.m_contextNetworkType == NetworkType.WLAN)
                 {
                     switch (this.m_contextNetworkType)
                     {
-                        case NetworkType.Wlan:
+                        case NetworkType.WLAN:
                             prof = getWLANProfile(this.m_contextNetworkName);
                             if (prof != null)
                             {
                                 ((ProfileExtension1)((WLANProfile)prof).Extension).IsBookmarkProfile = true;
-                                GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Wlan.ToString()), prof, true);
+                                GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.WLAN.ToString()), prof, true);
                             }
                             break;
-                        case NetworkType.Dialup:
+                        case NetworkType.DIALUP:
                             prof = this.getDIALUPProfileExist(this.m_contextNetworkName);
                             if (prof != null)
                             {
                                 ((ProfileExtension1)((DialupProfile)prof).Extension).IsBookmarkProfile = true;
-                                GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Dialup.ToString()), prof, true);
+                                GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.DIALUP.ToString()), prof, true);
                             }
                             else
                             {
@@ -258,24 +258,24 @@ namespace CyreZo
             string profPath = "";         
             try
             {
-                if (this.m_contextNetworkType == NetworkType.Wlan || this.m_contextNetworkType == NetworkType.Dialup)
+                if (this.m_contextNetworkType == NetworkType.WLAN || this.m_contextNetworkType == NetworkType.DIALUP)
                 {
                     switch (this.m_contextNetworkType)
                     {
-                        case NetworkType.Wlan:
+                        case NetworkType.WLAN:
                             prof = getWLANProfile(this.m_contextNetworkName);
                             if (prof != null)
                             {
                                 ((ProfileExtension1)((WLANProfile)prof).Extension).IsBookmarkProfile = false;
-                                GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Wlan.ToString()), prof, true);
+                                GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.WLAN.ToString()), prof, true);
                             }
                             break;
-                        case NetworkType.Dialup:
+                        case NetworkType.DIALUP:
                             prof = this.getDIALUPProfileExist(this.m_contextNetworkName);
                             if (prof != null)
                             {
                                 ((ProfileExtension1)((DialupProfile)prof).Extension).IsBookmarkProfile = false;
-                                GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.Dialup.ToString()), prof, true);
+                                GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(System.IO.Path.Combine(System.IO.Path.Combine(GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath, ProfileType.UserDefined.ToString()), NetworkType.DIALUP.ToString()), prof, true);
                             }
                             break;
                     }
@@ -331,14 +331,14 @@ namespace CyreZo
                 GUIFuncLib.initImgButton28(this.imgButtonUseDialup);
                 GUIFuncLib.initImgButton28(this.imgButtonMore);
 
-                if (GUIContext.Instance.MainForm.ScannedLAN == LANStatus.Unknown)
+                if (GUIContext.Instance.MainForm.ScannedLAN == LANStatus.Disconnected)
                 {
                     if (GUIContext.Instance.MainForm.IsConnected || GUIContext.Instance.MainForm.IsAssociated)
                     {
                         this.imgButtonMore.Enabled = true;
                         this.imgButtonUseDialup.Enabled = false;
 
-                        if (GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.Dialup)
+                        if (GUIContext.Instance.MainForm.ConnectedNetwork == NetworkType.DIALUP)
                             this.imgButtonRefresh.Enabled = false;
                         else
                             this.imgButtonRefresh.Enabled = true;
@@ -379,8 +379,8 @@ namespace CyreZo
         {
             try
             {
-                if (GUIContext.Instance.MainForm.IsConnected == true && GUIContext.Instance.MainForm.ConnectedNetwork != NetworkType.LanNetwork)
-                    setConnectButtonState(this.imgButtonConnectNetwork, (int)ConnectNetworkLabelIndex.ConnectNetwork, ZMConnectState.Disconnect);
+                if (GUIContext.Instance.MainForm.IsConnected == true && GUIContext.Instance.MainForm.ConnectedNetwork != NetworkType.LAN)
+                    setConnectButtonState(this.imgButtonConnectNetwork, (int)ConnectNetworkLabelIndex.ConnectNetwork, ZMConnectState.Connected);
                 else
                     setConnectButtonState(this.imgButtonConnectNetwork, (int)ConnectNetworkLabelIndex.ConnectNetwork, ZMConnectState.Disabled);
                 
@@ -442,9 +442,9 @@ namespace CyreZo
                             this.m_selectedNetwork = (Network)dr["NetworkRef"];
 
                             if ((Network)dr["NetworkRef"] is WLANNetwork)
-                                this.m_selectedNetworkType = NetworkType.Wlan;
+                                this.m_selectedNetworkType = NetworkType.WLAN;
                             else if ((Network)dr["NetworkRef"] is LANNetwork)
-                                this.m_selectedNetworkType = NetworkType.LanNetwork;
+                                this.m_selectedNetworkType = NetworkType.LAN;
                             else if ((Network)dr["NetworkRef"] is Gen25Network)
                                 m_selectedNetworkType = ((Gen25Network)dr["NetworkRef"]).TypeOfNetwork;
                             else if ((Network)dr["NetworkRef"] is Gen3Network)
@@ -467,7 +467,7 @@ namespace CyreZo
                         if (!GUIContext.Instance.MainForm.IsConnected)
                         {
                             {
-                                setConnectButtonState(this.imgButtonConnectNetwork, (int)ConnectNetworkLabelIndex.ConnectNetwork, ZMConnectState.Connect);
+                                setConnectButtonState(this.imgButtonConnectNetwork, (int)ConnectNetworkLabelIndex.ConnectNetwork, ZMConnectState.NotConnected);
                             }
                             GUIContext.Instance.MainForm.StatusMesaages = GUIContext.ActiveLang.getString(Common.ConnectivityOptionNetworkSelect);
                         }

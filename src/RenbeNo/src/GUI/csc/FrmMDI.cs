@@ -17,7 +17,7 @@ using AxSHDocVw;
 
 namespace CyreZo
 {   
-    public partial class FrmMDI : RoundForm, GUIFuncLib.IGUIPluginController
+    public partial class FrmMDI : RoundForm, IGUIPluginController
     {
         /// <summary>
         /// Triggerres when card state changes
@@ -28,7 +28,7 @@ namespace CyreZo
             {
                 if (network == NetworkType.LAN)
                 {
-                    GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Media State Changed : " + message, Constants.MESSAGEBASE);
+                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Media State Changed : " + message, Constants.MESSAGEBASE);
 
                     if (code == (int)MediaCode.ZM_NETWORKMEDIAATTACHED)
                     {
@@ -39,7 +39,7 @@ namespace CyreZo
                                 Disconnect();
                         }
 
-                        GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Disconnect successfull " + message, Constants.MESSAGEBASE);
+                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Disconnect successfull " + message, Constants.MESSAGEBASE);
                         m_enConnectedNetwork = NetworkType.LAN;
                         if (this.changeWLANRadioState(false))
                         {
@@ -49,9 +49,9 @@ namespace CyreZo
 
                         this.isinternetconnected = true;
 
-                        if (m_lanNetwork != LANStatus.LAN_LINK)
+                        if (m_lanNetwork != LANStatus.Connected)
                         {
-                            m_lanNetwork = LANStatus.LAN_LINK;
+                            m_lanNetwork = LANStatus.Connected;
 
                             Profile objLANProfile;
                             if (createLANProfile(out objLANProfile))
@@ -93,7 +93,7 @@ namespace CyreZo
 
                         GUIContext.StartService(Constants.WZCSVC_SERVICE);
                         
-                        GUIContext.AppBugsHandler.Log(LogInfoLevel.ERROR, "LAN media available with internet connectivity.", Constants.MESSAGEBASE);
+                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Error, "LAN media available with internet connectivity.", Constants.MESSAGEBASE);
                         GUIContext.NetworkHandler.ResumeScanning();
                     }
                     else if (code == (int)MediaCode.ZM_LANNETWORKMEDIADISCONNECTEDWITHNOINTERNET)
@@ -119,7 +119,7 @@ namespace CyreZo
                             {
                                 stopConTimer();
                                 EnableDisableOnConnectDisconnect();
-                                m_enConnectedNetwork = NetworkType.UNKNOWN;
+                                m_enConnectedNetwork = NetworkType.None;
                                 m_objProfile = null;
                                 this.logSessionEnd(true);
                                 this.saveSessions(true);
@@ -138,19 +138,19 @@ namespace CyreZo
                         if (m_objFrmConnectivity != null)
                             m_objFrmConnectivity.OnMediaStateChanged(network, code, message);
 
-                        m_enConnectedNetwork = NetworkType.UNKNOWN;
+                        m_enConnectedNetwork = NetworkType.None;
                         
 
                         if (m_objFrmConnectivity != null)
                             m_objFrmConnectivity.EnableDisableVPNControls();
                         changeIntelIndidcatorStatus(false);
                         GUIContext.StartService(Constants.WZCSVC_SERVICE);
-                        GUIContext.AppBugsHandler.Log(LogInfoLevel.ERROR, "LAN media available without internet connectivity.", Constants.MESSAGEBASE);
+                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Error, "LAN media available without internet connectivity.", Constants.MESSAGEBASE);
                         GUIContext.NetworkHandler.ResumeScanning();
                     }
                     else if (code == (int)MediaCode.ZM_NETWORKMEDIADETACHED)
                     {                        
-                        GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Hello World", Constants.MESSAGEBASE);
+                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Hello World", Constants.MESSAGEBASE);
                         if (this.changeWLANRadioState(true))
                         {
                             menuCommandWLANRadio.Enabled = true;
@@ -164,15 +164,15 @@ namespace CyreZo
 
                         this.isinternetconnected = false;
 
-                        if (m_lanNetwork != LANStatus.NONE)
+                        if (m_lanNetwork != LANStatus.Disconnected)
                         {
-                            GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Setting Credentials", Constants.MESSAGEBASE);
-                            m_lanNetwork = LANStatus.NONE;
+                            GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Setting Credentials", Constants.MESSAGEBASE);
+                            m_lanNetwork = LANStatus.Disconnected;
                             EnableDisableOnConnectDisconnect();
                             stopConTimer();
                             this.logSessionEnd(true);
                             this.saveSessions(true);
-                            m_enConnectedNetwork = NetworkType.UNKNOWN;
+                            m_enConnectedNetwork = NetworkType.None;
                             m_objProfile = null;
                             this.onGUIConnectionStateChanged(NetworkType.LAN, (int)ConnectionCode.ZM_INTERNETDISCONNECTED, "Disconnected.");
                         }
@@ -187,11 +187,11 @@ namespace CyreZo
                         
 
                         GUIContext.StopService(Constants.WZCSVC_SERVICE);
-                        m_enConnectedNetwork = NetworkType.UNKNOWN;
+                        m_enConnectedNetwork = NetworkType.None;
                         if (m_objFrmConnectivity != null)
                         m_objFrmConnectivity.EnableDisableVPNControls();
                         changeIntelIndidcatorStatus(false);
-                        GUIContext.AppBugsHandler.Log(LogInfoLevel.ERROR, "LAN media unavailable.", Constants.MESSAGEBASE);
+                        GUIContext.AppBugsHandler.Log(LogInfoLevel.Error, "LAN media unavailable.", Constants.MESSAGEBASE);
                         GUIContext.NetworkHandler.ResumeScanning();
                     }
                 }
@@ -236,7 +236,7 @@ namespace CyreZo
             ((LANProfile)lanProfile).TCPIPInformation.WINSInformation.AutoWINSEnabled = true;
             ((LANProfile)lanProfile).TCPIPInformation.DNSInformation.AutoDNSEnabled = true;
 
-            return lanProfile.ValidateProfile(lanProfile);
+            return Profile.ValidateProfile(lanProfile);
         }
         /// <summary>
         /// Triggers when connection state changes
@@ -260,7 +260,7 @@ namespace CyreZo
                 if (code == (int)ConnectionCode.ZM_CONN_ASSOCIATED)                
                 {
                     if (network == NetworkType.WLAN &&
-                        m_lanNetwork == LANStatus.NONE)
+                        m_lanNetwork == LANStatus.Disconnected)
                     {
                         indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                         notifyIconMDI.Icon = GUIContext.ActiveSkin.IMAGES_NOT_CONNECTED;
@@ -309,7 +309,7 @@ namespace CyreZo
                         case NetworkType.WIMAX:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKCONNECT;
                             break;
-                        case NetworkType.GSM:
+                        case NetworkType.GPRS:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKCONNECT;
                             break;
 
@@ -333,7 +333,7 @@ namespace CyreZo
                         {
                             indicatorStatus.ControlToolTip = GUIContext.ActiveLang.getString(Common.ToolTipConnected);
                         }
-                        else if (network == NetworkType.GSM)
+                        else if (network == NetworkType.GPRS)
                         {
                             indicatorStatus.ControlToolTip = GUIContext.ActiveLang.getString(Common.ToolTipConnectedSubPart) + strISP;
                         }
@@ -366,7 +366,7 @@ namespace CyreZo
                         case NetworkType.WIMAX:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                             break;
-                        case NetworkType.GSM:
+                        case NetworkType.GPRS:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                             break;
                     }
@@ -378,7 +378,7 @@ namespace CyreZo
                         indicatorStatus.showOffline();
                         indicatorStatus.ControlToolTip = GUIContext.ActiveLang.getString(Common.ToolTipDisconnected);
                     }
-                    m_enConnectedNetwork = NetworkType.UNKNOWN;
+                    m_enConnectedNetwork = NetworkType.None;
                     if (network == NetworkType.WLAN)
                         DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.WLAN_AP_Problem)/*"Access point is not in range."*/, this, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
@@ -399,7 +399,7 @@ namespace CyreZo
                 else if (code == (int)ConnectionCode.ZM_INTERNETDISCONNECTED)
                 {
                     
-                    if (m_lanNetwork == LANStatus.LAN_LINK)
+                    if (m_lanNetwork == LANStatus.Connected)
                         return;
                     switch (network)
                     {
@@ -418,7 +418,7 @@ namespace CyreZo
                         case NetworkType.WIMAX:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                             break;
-                        case NetworkType.GSM:
+                        case NetworkType.GPRS:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                             break;
                     }
@@ -437,7 +437,7 @@ namespace CyreZo
                         this.logSessionEnd(false);
                         this.saveSessions(true);
                     }
-                    m_enConnectedNetwork = NetworkType.UNKNOWN;
+                    m_enConnectedNetwork = NetworkType.None;
 
                     imgButtonConnect.Caption = GUIContext.ActiveLang.getString(Common.JCMConnectionsOptions); //"Connect";
 
@@ -476,7 +476,7 @@ namespace CyreZo
             }
 	    }
 
-        private void OnDialupStateChanged(DeviceAccess.DialupConnectionState newState, uint error)
+        private void OnDialupStateChanged(DialupConnectionState newState, uint error)
         {
             try
             {
@@ -491,13 +491,13 @@ namespace CyreZo
         /// <summary>
         /// Triggered when networks are found.
         /// </summary>
-        private void OnNetworksAutoScanned(NetworkType network, DeviceAccess.Network[] networks, int code, string message)
+        private void OnNetworksAutoScanned(NetworkType network, Network[] networks, int code, string message)
         {
             try
             {
                 if (networks != null)
                 {
-                    GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Networks found: " + networks.Length + " Code: " + code.ToString() + " Message: " + message, Constants.MESSAGEBASE);
+                    GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Networks found: " + networks.Length + " Code: " + code.ToString() + " Message: " + message, Constants.MESSAGEBASE);
                 }
                 if (code == (int)DevConstants.NetworkAvailable)
                 {
@@ -530,12 +530,12 @@ namespace CyreZo
             try
             {
                 DevicePlugin objActive;
-                DeviceAccess.Network objNetwork = null;
-                GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Network Type: " + network.ToString() + "  State code: " + (object)code, Constants.MESSAGEBASE);
+                Network objNetwork = null;
+                GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Network Type: " + network.ToString() + "  State code: " + (object)code, Constants.MESSAGEBASE);
                 switch (network)
                 { 
                     case NetworkType.CDMA:
-                    case NetworkType.GSM:
+                    case NetworkType.GPRS:
                     case NetworkType.UMTS:
                         if (code == (int)DevConstants.NetworkUpStatus)
                         {
@@ -569,7 +569,7 @@ namespace CyreZo
                                     if (m_blnshowconnectionwindow)
                                     {
                                         TimerInterval = CONNECTIVITY_TIMER_INTERVAL;
-                                        if (GUIFuncLib.DataHandler.ZMPreferences.ZafariPreferences.AlwaysOnTop)
+                                        if (GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
                                             this.TopMost = true;
                                         this.WindowState = FormWindowState.Normal;
                                         this.Show();
@@ -648,7 +648,7 @@ namespace CyreZo
                         DevicePlugin objActive = GUIFuncLib.GetActivePlugin(network);
                         if (objActive.GetType().GetInterface(typeof(INetworkSelection).Name) != null)
                         {
-                            DeviceAccess.Network objSelectedNetwork = ((INetworkSelection)objActive).Selected;
+                            Network objSelectedNetwork = ((INetworkSelection)objActive).Selected;
                             if(objSelectedNetwork != null)
                                 GUIContext.AppBugsHandler.Log("objNetwork Selected with : "+objSelectedNetwork.TypeOfNetwork.ToString());
                         }
@@ -720,10 +720,10 @@ namespace CyreZo
             }
             catch (Exception e1)
             {
-                GUIContext.AppBugsHandler.Log(e1, ZMUtilities.Constants.MESSAGEBASE);
+                GUIContext.AppBugsHandler.Log(e1, Constants.MESSAGEBASE);
             }
         }
-        private void OnSMSArrived(NetworkType network, DeviceAccess.SMSInfo[] newSMS)
+        private void OnSMSArrived(NetworkType network, SMSInfo[] newSMS)
         {
             try
             {

@@ -172,6 +172,27 @@ namespace CyreZo
                 GUIContext.AppBugsHandler.Log(ex, "CyreZo");
             }
         }
+
+        /// <summary>
+        /// Messages of the SCM service (SCMClient.ServerEvent, raised on a pool thread): offered updates go to
+        /// handleAvailableUpdates, on the window's thread once the window is up.
+        /// </summary>
+        private void onSCMServerEvent(SCMMessageCode messageCode, object messageValue)
+        {
+            try
+            {
+                if (messageCode != SCMMessageCode.scmmUpdateAvailable)
+                    return;
+                if (isMDIUP && this.IsHandleCreated)
+                    this.BeginInvoke(new WaitCallback(handleAvailableUpdates), new object[] { messageValue });
+                else
+                    handleAvailableUpdates(messageValue);
+            }
+            catch (Exception ex)
+            {
+                GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+            }
+        }
         #endregion
 
         private void SetPosOfConPictureBox(bool blnValue)
@@ -195,7 +216,7 @@ namespace CyreZo
                     if (objActivePlugin != null && objActivePlugin.IsReady == true &&
                         ((ISIM)objActivePlugin).SIMStatus.getStatus(SIMStateType.Secured))
                     {
-                        int ID = ((int)CommonInterfaces.ProgressActivityIDs.SMS_THREAD_START);
+                        int ID = ((int)ProgressActivityIDs.SMS_THREAD_START);
                         this.PerformPluginAct(ID, new object[] { "SMSTHREADSTART" });
                     }
                 }
@@ -540,6 +561,8 @@ namespace CyreZo
             hookToMediaStateEvents();
             HookToDeviceInitEvents();
             hookToRadioStateEvents();
+            SCMClient.Instance.ServerEvent -= new NotificationDelegate(onSCMServerEvent);
+            SCMClient.Instance.ServerEvent += new NotificationDelegate(onSCMServerEvent);
         }
 
         private void unhookFromMediaStateEvents()
@@ -875,7 +898,7 @@ namespace CyreZo
                     return;
                 if (!shouldexit)
                 {
-                    if (m_objFrmConnectivity.GetNATableRows() > 1 && GUIContext.Instance.ReadRegistryKey(Microsoft.Win32.Registry.CurrentUser, "Software\\CyreZo", "TopTips") == "TRUE" && blnShowIntelPreferred && m_lanNetwork == LANStatus.NotConnected)
+                    if (m_objFrmConnectivity.GetNATableRows() > 1 && GUIContext.Instance.ReadRegistryKey(Microsoft.Win32.Registry.CurrentUser, "Software\\CyreZo", "TopTips") == "TRUE" && blnShowIntelPreferred && m_lanNetwork == LANStatus.Disconnected)
                     {
                         menuItemRestore.Enabled = true;
                         frmTopTips frmIPTip = new frmTopTips();

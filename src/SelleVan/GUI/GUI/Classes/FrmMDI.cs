@@ -40,11 +40,11 @@ namespace CyreZo
    {
     if(byPassRadioStateonHiberantion)
     {
-     GUIContext.AppBugsHandler.Log(LogInfoLevel.DEBUG, "Bypassing Radio State call for hibernation / Standby", "CyreZo");
+     GUIContext.AppBugsHandler.Log(LogInfoLevel.Debug, "Bypassing Radio State call for hibernation / Standby", "CyreZo");
      byPassRadioStateonHiberantion=false;
      return;
     }
-    GUIContext.AppBugsHandler.Log(LogInfoLevel.INFORM,"Current WLAN radio state is changed from outside ["+((enNewRadioState)?"On]":"Off]"), "CyreZo");
+    GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Current WLAN radio state is changed from outside ["+((enNewRadioState)?"On]":"Off]"), "CyreZo");
     if(enNewRadioState)
      menuCommandWLANRadio.Text = GUIContext.ActiveLang.getString(CyreZo.Common.MenuMessages_WLANRadioOff);
     else
@@ -522,7 +522,7 @@ private void menuCommandNetworkConnectivity_Click(object sender, System.EventArg
   imgButtonSkype.Invalidate(); 
 
 
-  indicatorTicker.ScrollDirection = ZMScrollDirection.Lr;
+  indicatorTicker.ScrollDirection = ZMScrollDirection.Horizontal;
   indicatorTicker.Caption = "Connectivity screen selected.";
 
   openConnectivityForm();
@@ -570,12 +570,12 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
   imgButtonSkype.ForeColor = Color.Black;
   imgButtonSkype.Invalidate();
 
-  indicatorTicker.ScrollDirection = ZMScrollDirection.Lr;
+  indicatorTicker.ScrollDirection = ZMScrollDirection.Horizontal;
   indicatorTicker.Caption = "Locator screen selected.";
 
   PerformPluginAct(100, new Object[1] { "OPEN" });
   
-  if(DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
+  if(GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
     this.TopMost = true;
   
   
@@ -651,10 +651,10 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
    this.ResetToolbarButtons();
    PerformPluginAct(200, new Object[1] { "OPENSESSIONREPORT" });
 
-   if(DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
+   if(GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
     this.TopMost = true;
 
-   indicatorTicker.ScrollDirection = ZMScrollDirection.Lr;
+   indicatorTicker.ScrollDirection = ZMScrollDirection.Horizontal;
    indicatorTicker.Caption = GUIContext.ActiveLang.getString(CyreZo.Common.SessionReportAppearing);
   }
   catch (Exception)
@@ -669,10 +669,10 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
    this.ResetToolbarButtons();
    PerformPluginAct(200, new Object[1] { "OPENUSAGEREPORT" });
 
-   if(DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
+   if(GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
     this.TopMost = true;
 
-   indicatorTicker.ScrollDirection = ZMScrollDirection.Lr;
+   indicatorTicker.ScrollDirection = ZMScrollDirection.Horizontal;
    indicatorTicker.Caption = GUIContext.ActiveLang.getString(CyreZo.Common.UsageReportAppearing);
   }
   catch (Exception)
@@ -707,7 +707,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
   {
    PerformPluginAct(1000, new Object[1] { "OPENLOGS" });
 
-   if(DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
+   if(GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
     this.TopMost = true;
   }
   catch (Exception)
@@ -723,7 +723,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
    this.ResetToolbarButtons();
    PerformPluginAct(1000, new Object[1] { "OPENDIAGNOSTICS" });
 
-   if(DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
+   if(GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
     this.TopMost = true;
   }
   catch (Exception)
@@ -737,7 +737,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
   {
    PerformPluginAct(2000, new Object[1] { "OPENDEVICEMANAGER" });
 
-   if(DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
+   if(GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
     this.TopMost = true;
   }
   catch (Exception)
@@ -886,7 +886,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
   {
    if(ConnectedNetwork == NetworkType.WLAN)
    {
-    GUIContext.AppBugsHandler.Log(LogInfoLevel.INFORM, "Disconnecting current WLAN connection due to radio off.", "CyreZo");
+    GUIContext.AppBugsHandler.Log(LogInfoLevel.Info, "Disconnecting current WLAN connection due to radio off.", "CyreZo");
     Disconnect();
    }
    wlanNetworks = null;
@@ -921,7 +921,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
 
   PerformPluginAct(1000, new Object[1] { "OPENPREFERENCES" });
 
-  if(DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
+  if(GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop==true)
    this.TopMost = true;
  }
 
@@ -955,7 +955,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
   try
   {
    PerformPluginAct(800, new Object[1] { "OPENSMSSETTINGS" });
-   indicatorTicker.ScrollDirection = ZMScrollDirection.Lr;
+   indicatorTicker.ScrollDirection = ZMScrollDirection.Horizontal;
    indicatorTicker.Caption = GUIContext.ActiveLang.getString(Common.SMSManagerAppearing);
   }
   catch (Exception objEx)
@@ -973,7 +973,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
 
    if (objISIM != null)
    {
-    if (((ISIM)objISIM).SIMStatus.getStatus(SIMStateType.PinLockEnabled))
+    if (((ISIM)objISIM).SIMStatus.getStatus(SIMStateType.Locked))
      PerformPluginAct(800, new Object[1] { Common.Disable });
     else
      PerformPluginAct(800, new Object[1] { Common.Enable });

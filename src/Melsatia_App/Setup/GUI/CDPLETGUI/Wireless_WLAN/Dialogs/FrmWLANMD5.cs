@@ -255,11 +255,11 @@ namespace CyreZo
 				//get the Wireless Specific Information of the profile
 				WLANSecurityInfo objWlanSecurity = (WLANSecurityInfo) m_objProf.GetType().InvokeMember("SecurityInformation" , BindingFlags.GetProperty | BindingFlags.Instance  | BindingFlags.Public , null ,m_objProf , null );
 				
-				if(objWlanSecurity.AuthenticationDetails.CredentialsMode == Dot1XCredMode.Custom)
+				if(objWlanSecurity.AuthenticationDetails.CredentialsMode == Dot1XCredMode.Prompt)
 					this.radbtnPromptUser.Checked = true;
 
 				//if user credentials specified
-				else if(objWlanSecurity.AuthenticationDetails.CredentialsMode == Dot1XCredMode.Default)
+				else if(objWlanSecurity.AuthenticationDetails.CredentialsMode == Dot1XCredMode.UseNewCreds)
 				{
 					//enable username and password
 					this.radbtnUseSpecUser.Checked=true;
@@ -290,7 +290,7 @@ namespace CyreZo
 				//if user prompt mode prompt if 
 				if(this.radbtnPromptUser.Checked)
 				{
-					objWlanSecurity.AuthenticationDetails.CredentialsMode = Dot1XCredMode.Custom;
+					objWlanSecurity.AuthenticationDetails.CredentialsMode = Dot1XCredMode.Prompt;
 					((WLANAuthenticationMD5)objWlanSecurity.AuthenticationDetails).UserCredentials.UserName = "";
 					((WLANAuthenticationMD5)objWlanSecurity.AuthenticationDetails).UserCredentials.Password = "";
 					((WLANAuthenticationMD5)objWlanSecurity.AuthenticationDetails).UserCredentials.Domain ="";
@@ -299,7 +299,7 @@ namespace CyreZo
 					//if specified credentials then get the username and password
 					if (this.radbtnUseSpecUser.Checked)
 					{
-						objWlanSecurity.AuthenticationDetails.CredentialsMode = Dot1XCredMode.Default;
+						objWlanSecurity.AuthenticationDetails.CredentialsMode = Dot1XCredMode.UseNewCreds;
 						//get the User Creditinals....
 						((WLANAuthenticationMD5)objWlanSecurity.AuthenticationDetails).UserCredentials.UserName =  this.txtUserName.Text.Trim();
 						((WLANAuthenticationMD5)objWlanSecurity.AuthenticationDetails).UserCredentials.Password = this.txtPassword.Text.Trim();

@@ -301,13 +301,13 @@ namespace CyreZo
 
                 try
                 {
-                    if (m_enConnectedNetwork == NetworkType.LAN || m_enConnectedNetwork == NetworkType.Dialup)
+                    if (m_enConnectedNetwork == NetworkType.LAN || m_enConnectedNetwork == NetworkType.DIALUP)
                     {
                         this.lblRateCap.Text = lblReceiveRate.Text = lblSendRate.Text = "";
                         this.lblReceiveVol.Text = "0 " + GUIContext.ActiveLang.getString(Common.Packets);
                         this.lblSendVol.Text = "0 " + GUIContext.ActiveLang.getString(Common.Packets);
                     }
-                    else if (m_enConnectedNetwork == NetworkType.WiFi ||
+                    else if (m_enConnectedNetwork == NetworkType.WLAN ||
                                 m_enConnectedNetwork == NetworkType.GPRS ||
                                 m_enConnectedNetwork == NetworkType.UMTS)
                         this.lblRateCap.Text = GUIContext.ActiveLang.getString(Common.Rate);
@@ -360,7 +360,7 @@ namespace CyreZo
                 this.menuItemDisconnect.Enabled = isConnected;
 
                 // If connected network media is found to be down, Disconnect menu shold be disabled.
-                if (isConnected && this.ConnectedNetwork == NetworkType.Dialup && !this.IsVPNConnected)
+                if (isConnected && this.ConnectedNetwork == NetworkType.DIALUP && !this.IsVPNConnected)
                 {
                     // In case of dialup, network should be up, and also VPN should be created.
                     menuItemDisconnect.Enabled = false;
@@ -509,18 +509,18 @@ namespace CyreZo
             try
             {
                 // Dialup
-                DevicePlugin plugIns = GUIFuncLib.GetActivePlugin(NetworkType.Dialup);
+                DevicePlugin plugIns = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
                 if (plugIns != null)
-                    setNetworks(NetworkType.Dialup, true);
+                    setNetworks(NetworkType.DIALUP, true);
                 else
-                    setNetworks(NetworkType.Dialup, false);
+                    setNetworks(NetworkType.DIALUP, false);
 
                 // WiFi
-                plugIns = GUIFuncLib.GetActivePlugin(NetworkType.WiFi);
+                plugIns = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
                 if (plugIns != null)
-                    setNetworks(NetworkType.WiFi, true);
+                    setNetworks(NetworkType.WLAN, true);
                 else
-                    setNetworks(NetworkType.WiFi, false);
+                    setNetworks(NetworkType.WLAN, false);
             }
             catch (Exception exc)
             {
@@ -564,7 +564,7 @@ namespace CyreZo
             {
                 switch (objNetworkType)
                 {
-                    case NetworkType.WiFi:
+                    case NetworkType.WLAN:
                         m_dunNetwork = isMediaAvailable;
                         break;
                 }

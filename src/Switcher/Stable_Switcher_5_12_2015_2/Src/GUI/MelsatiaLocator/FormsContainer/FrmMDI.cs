@@ -188,7 +188,7 @@ namespace CyreZo
 		{
 			try
 			{
-				DevicePlugin currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.GSM);
+				DevicePlugin currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.GPRS);
 				if(currentDevice == null)
 					currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.CDMA);
 
@@ -211,7 +211,7 @@ namespace CyreZo
 				else
 					menuCommandImpFromSIM.Enabled = menuCommandExpToSIM.Enabled = false;
 						
-				currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.Dialup);
+				currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
 				menuCommandImpFromOutlook.Enabled = menuCommandExpToOutlook.Enabled = GUIFuncLib.OutlookExists();
 			}
 			catch (Exception ex)
@@ -232,29 +232,29 @@ namespace CyreZo
 			
 			try
 			{
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Cheking WLAN Radio","CyreZo");
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Cheking WLAN Radio","CyreZo");
 				CheckWLANRadio();
 
 				// Checks for data Radios
 				DevicePlugin currentDevice;
-				GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Get Active Plugin for Data Cards","CyreZo");
-				currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.GSM);
+				GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Get Active Plugin for Data Cards","CyreZo");
+				currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.GPRS);
 				if(currentDevice == null)
 					currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.CDMA);
 
 				if(currentDevice == null)
-					currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.DialupOrPhoneLine);
+					currentDevice = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
 					
 
 				bool blnRadio;
 				if(currentDevice != null)
 				{
 					string  strName = currentDevice.SelectedDevice.Name; // To avoid enabling of network selection when Novatel is connecting
-					GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Active Plugin Found for :" + currentDevice.ToString(),"CyreZo");
+					GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Active Plugin Found for :" + currentDevice.ToString(),"CyreZo");
 
 					if(currentDevice.GetType().GetInterface(typeof(IRadio).Name) != null)
 					{
-						GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Setting Cellular Radio","CyreZo");
+						GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Setting Cellular Radio","CyreZo");
 
 						blnRadio = ((IRadio)currentDevice).Enabled;
 						menuCommandCellularRadio.Enabled = true;
@@ -270,12 +270,12 @@ namespace CyreZo
 						menuCommandCellularRadio.Enabled = false;
 					}
 
-					GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Cheking SMS interface","CyreZo");						
+					GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Cheking SMS interface","CyreZo");						
 					
 					if(currentDevice.GetType().GetInterface(typeof(ISMS).Name) != null)
 					{
-						GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Setting Menus on getting SMS inetrface","CyreZo");
-						menuCommandSMS.Enabled = blnValue && blnRadio && currentDevice.IsReady && m_enConnectedNetwork != NetworkType.CDMA && m_enConnectedNetwork != NetworkType.GSM;
+						GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Setting Menus on getting SMS inetrface","CyreZo");
+						menuCommandSMS.Enabled = blnValue && blnRadio && currentDevice.IsReady && m_enConnectedNetwork != NetworkType.CDMA && m_enConnectedNetwork != NetworkType.GPRS;
 						
 						if(menuCommandSMS.Enabled)
 						{
@@ -284,7 +284,7 @@ namespace CyreZo
 							indicatorSMS.Visible  =  menuCommandSmsManager.Enabled = ((ISIM) currentDevice).SIMStatus.getStatus(SIMStateType.Initialized);
 							menuCommandChangeSIMPIN.Enabled = ((ISIM) currentDevice).SIMStatus.getStatus(SIMStateType.Locked) && (((ISIM) currentDevice).SIMStatus.getStatus(SIMStateType.Active)== true);
 
-							GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Getting SIM States","CyreZo");
+							GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Getting SIM States","CyreZo");
 							if (((ISIM) currentDevice).SIMStatus.getStatus(SIMStateType.Initialized)) 
 							{ //SIM is available
 								if(((ISIM) currentDevice).SIMStatus.getStatus(SIMStateType.Locked) && ((ISIM) currentDevice).SIMStatus.getStatus(SIMStateType.NoSim))
@@ -320,20 +320,20 @@ namespace CyreZo
 						
 
 					
-						GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Getting IBandSelection Inetrface","CyreZo");
+						GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Getting IBandSelection Inetrface","CyreZo");
 						if(currentDevice.GetType().GetInterface(typeof(IBandSelection).Name) != null)
 						{
-							GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"IBand Selection succesfully Fetched","CyreZo");
+							GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"IBand Selection succesfully Fetched","CyreZo");
 
-							menuCommandBandSelection.Enabled = blnValue && blnRadio && currentDevice.IsReady && m_enConnectedNetwork != NetworkType.CDMA && m_enConnectedNetwork != NetworkType.GSM && ((ISIM) currentDevice).SIMStatus.getStatus(SIMStateType.Initialized);
+							menuCommandBandSelection.Enabled = blnValue && blnRadio && currentDevice.IsReady && m_enConnectedNetwork != NetworkType.CDMA && m_enConnectedNetwork != NetworkType.GPRS && ((ISIM) currentDevice).SIMStatus.getStatus(SIMStateType.Initialized);
 						}
 						else
 							menuCommandBandSelection.Enabled = false;
 
-						GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Getting INetworkSelection Inetrface","CyreZo");
+						GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Getting INetworkSelection Inetrface","CyreZo");
 						
 						if(currentDevice.GetType().GetInterface(typeof(INetworkSelection).Name) != null)
-							menuCommandNetworkSelection.Enabled = blnValue && blnRadio && currentDevice.IsReady && m_enConnectedNetwork != NetworkType.CDMA && m_enConnectedNetwork != NetworkType.GSM;
+							menuCommandNetworkSelection.Enabled = blnValue && blnRadio && currentDevice.IsReady && m_enConnectedNetwork != NetworkType.CDMA && m_enConnectedNetwork != NetworkType.GPRS;
 						else
 							menuCommandNetworkSelection.Enabled = false;
 						
@@ -342,7 +342,7 @@ namespace CyreZo
 					else
 					{
 						
-						GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"No SMS interface found","CyreZo");
+						GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"No SMS interface found","CyreZo");
 						menuCommandSmsManager.Enabled = indicatorSMS.Visible = false;
 						menuCommandSMS.Enabled = false;
 						menuCommandEnableSIMPIN.Enabled = menuCommandChangeSIMPIN .Enabled = false;
@@ -355,7 +355,7 @@ namespace CyreZo
 				}
 				else
 				{
-					GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"No Cellular Device Plugin found","CyreZo");
+					GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"No Cellular Device Plugin found","CyreZo");
 					if(menuCommandCellularRadio != null)
 						menuCommandCellularRadio.Enabled = false;
 					if(menuCommandSMS != null)
@@ -381,7 +381,7 @@ namespace CyreZo
 			{
 				GUIContext.AppBugsHandler.Log(ex, "CyreZo");
 			}
-			GUIContext.AppBugsHandler.Log(LogInfoLevel.INFO,"Exiting the Check Settings Menu","CyreZo");
+			GUIContext.AppBugsHandler.Log(LogInfoLevel.Info,"Exiting the Check Settings Menu","CyreZo");
 		}
 
 		private void createProfileMgrMenus()
@@ -546,7 +546,7 @@ namespace CyreZo
 		{
 			try
 			{
-				setFormState(RoundFormState.Normal);
+				setFormState(RoundFormState.NORMAL);
 				hideLastMDIClient();
 				
 				PerformPluginAct(800, new object[] { "SHOWSMSFORM" });
