@@ -200,9 +200,37 @@ namespace CyreZo
 		private DeviceNotInstalledDelegate m_dlgNotInstalled;
 		private PluginsRemovedDelegate m_dlgPluginsRemoved;
 
+		/// <summary>The thread of the program's windows, where the device events are handled (the main window
+		/// creates this manager); null when there is none, then events are raised on the caller's thread.</summary>
+		private SynchronizationContext m_objUIContext;
+
 		private PluginsManager()
 		{
 			m_strPathOfPlugins = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins");
+			m_objUIContext = SynchronizationContext.Current;
+		}
+
+		/// <summary>
+		/// Raises a device or plug-in event on the thread of the program's windows, in the order raised, as the
+		/// program's handlers expect (they show windows and pump messages); each handler's failure is logged.
+		/// </summary>
+		public void RaiseOnUIThread(Delegate handler, params object[] args)
+		{
+			if (handler == null)
+				return;
+			foreach (Delegate d in handler.GetInvocationList())
+			{
+				Delegate target = d;
+				SendOrPostCallback call = delegate(object state)
+				{
+					try { target.DynamicInvoke(args); }
+					catch (Exception exc) { log(exc.InnerException != null ? exc.InnerException : exc); }
+				};
+				if (m_objUIContext == null || m_objUIContext == SynchronizationContext.Current)
+					call(null);
+				else
+					m_objUIContext.Post(call, null);
+			}
 		}
 
 		public static PluginsManager Instance
@@ -635,11 +663,8 @@ namespace CyreZo
 		{
 			string name = deviceName(plugin);
 			raiseActivity(m_dlgRemoveStarted, MessageType.DeviceRemoved, name);
-			if (plugin is ISMS && m_dlgStopSMS != null)
-			{
-				try { m_dlgStopSMS(true); }
-				catch (Exception exc) { log(exc); }
-			}
+			if (plugin is ISMS)
+				RaiseOnUIThread(m_dlgStopSMS, true);
 			try { plugin.CloseDevice(); }
 			catch (Exception exc) { log(exc); }
 			removePlugin(plugin);
@@ -657,25 +682,19 @@ namespace CyreZo
 		/// <summary>A plug-in saw a device it cannot drive (the program offers the supported devices page).</summary>
 		public void RaiseDeviceUnsupported(string message)
 		{
-			DeviceUnsupportedDelegate handler = m_dlgUnsupported;
-			if (handler != null)
-				handler(message);
+			RaiseOnUIThread(m_dlgUnsupported, message);
 		}
 
 		/// <summary>The unsupported device went away.</summary>
 		public void RaiseDeviceUnsupportedRemoved(string message)
 		{
-			DeviceUnsupportedDelegate handler = m_dlgUnsupportedRemoved;
-			if (handler != null)
-				handler(message);
+			RaiseOnUIThread(m_dlgUnsupportedRemoved, message);
 		}
 
 		/// <summary>A plug-in saw a device whose driver is not installed.</summary>
 		public void RaiseDeviceNotInstalled(string message)
 		{
-			DeviceNotInstalledDelegate handler = m_dlgNotInstalled;
-			if (handler != null)
-				handler(message);
+			RaiseOnUIThread(m_dlgNotInstalled, message);
 		}
 		#endregion
 
@@ -736,19 +755,12 @@ namespace CyreZo
 
 		private void raiseActivity(ActivityOccurredDelegate handler, int code, string message)
 		{
-			if (handler == null)
-				return;
-			try { handler(code, message); }
-			catch (Exception exc) { log(exc); }
+			RaiseOnUIThread(handler, code, message);
 		}
 
 		private void raisePluginsRemoved(string message)
 		{
-			PluginsRemovedDelegate handler = m_dlgPluginsRemoved;
-			if (handler == null)
-				return;
-			try { handler(message); }
-			catch (Exception exc) { log(exc); }
+			RaiseOnUIThread(m_dlgPluginsRemoved, message);
 		}
 		#endregion
 

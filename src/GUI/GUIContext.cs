@@ -194,9 +194,9 @@ namespace CyreZo
 		{
 			try
 			{
-                if (System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), @"Skins\Default\Images\grey_globe16.ico")))
+                if (System.IO.File.Exists(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), Path.Combine(Path.Combine(Path.Combine("Skins", "Default"), "Images"), "grey_globe16.ico"))))
                 {
-                    Icon icon = new Icon(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), @"Skins\Default\Images\grey_globe16.ico"));
+                    Icon icon = new Icon(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), Path.Combine(Path.Combine(Path.Combine("Skins", "Default"), "Images"), "grey_globe16.ico")));
                     GUIContext.notifyIcon = new NotifyIcon();
                     GUIContext.notifyIcon.Icon = icon;
                     GUIContext.notifyIcon.Visible = true;

@@ -121,13 +121,7 @@ namespace CyreZo.Devices
 
 		protected static void raise(Delegate handler, params object[] args)
 		{
-			if (handler == null)
-				return;
-			foreach (Delegate d in handler.GetInvocationList())
-			{
-				try { d.DynamicInvoke(args); }
-				catch (Exception exc) { log(exc); }
-			}
+			PluginsManager.Instance.RaiseOnUIThread(handler, args);
 		}
 
 		protected static void log(Exception exc)

@@ -101,7 +101,7 @@ namespace CyreZo
 		{
 			if(pluginsLoadedHandler != null)
 			{
-				pluginsLoadedHandler.BeginInvoke(null, EventArgs.Empty, null, null);
+				PluginsManager.Instance.RaiseOnUIThread(pluginsLoadedHandler, null, EventArgs.Empty);
 			}
 		}
 
