@@ -50,7 +50,6 @@ namespace CyreZo
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
 			base.FormBorderStyle = FormBorderStyle.None;
 			this.StartPosition = FormStartPosition.CenterScreen;
-			this.DockPadding.Top = 22;
 		}
 
 		#region Properties

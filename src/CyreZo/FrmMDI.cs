@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
-using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 
 namespace CyreZo

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using Infragistics.Win;
-using Infragistics.Win.Layout;
 using Infragistics.Win.UltraWinGrid;
 
 namespace CyreZo

@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Common;
-using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Controls;
 using Microsoft.Win32;

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.IO;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
-using Crownwood.DotNetMagic.Docking;
-using Crownwood.DotNetMagic.Forms;
 using Crownwood.DotNetMagic.Menus;
 using Microsoft.Win32;
 

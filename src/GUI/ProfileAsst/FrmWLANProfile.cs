@@ -8,7 +8,6 @@ using System.IO;
 using System.Reflection;
 
 using Crownwood.DotNetMagic.Controls;
-using Crownwood.DotNetMagic.Docking;
 
 
 namespace CyreZo

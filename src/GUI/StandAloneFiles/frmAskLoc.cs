@@ -5,7 +5,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Common;
-using Crownwood.DotNetMagic.Docking;
 
 
 	namespace CyreZo

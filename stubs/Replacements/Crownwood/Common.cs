@@ -16,25 +16,3 @@ namespace Crownwood.DotNetMagic.Common
 	}
 }
 
-// The screens import these namespaces but use none of their members: an internal marker type in each makes
-// the namespace exist, so those using lines compile.
-namespace Crownwood.DotNetMagic.Docking
-{
-	internal static class NamespaceMarker
-	{
-	}
-}
-
-namespace Crownwood.DotNetMagic.Forms
-{
-	internal static class NamespaceMarker
-	{
-	}
-}
-
-namespace Crownwood.DotNetMagic.Commands
-{
-	internal static class NamespaceMarker
-	{
-	}
-}

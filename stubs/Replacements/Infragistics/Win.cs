@@ -83,39 +83,3 @@ namespace Infragistics.Win
 	}
 }
 
-// The screens import these namespaces but use none of their members: an internal marker type in each makes
-// the namespace exist, so those using lines compile.
-namespace Infragistics.Win.Layout
-{
-	internal static class NamespaceMarker
-	{
-	}
-}
-
-namespace Infragistics.Win.Misc
-{
-	internal static class NamespaceMarker
-	{
-	}
-}
-
-namespace Infragistics.Win.UltraWinTabControl
-{
-	internal static class NamespaceMarker
-	{
-	}
-}
-
-namespace Infragistics.Win.UltraWinToolTip
-{
-	internal static class NamespaceMarker
-	{
-	}
-}
-
-namespace Infragistics.Win.UltraWinTree
-{
-	internal static class NamespaceMarker
-	{
-	}
-}

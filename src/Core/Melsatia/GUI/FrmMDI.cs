@@ -5,7 +5,6 @@ using System.ServiceProcess;
 using System.Threading;
 using System.Windows.Forms;
 
-using Infragistics.Win.Misc;
 using Infragistics.Win;
 
 namespace CyreZo

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Common;
-using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 
 namespace CyreZo

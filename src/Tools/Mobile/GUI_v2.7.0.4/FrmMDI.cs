@@ -1,10 +1,6 @@
 using Infragistics.Win.UltraWinGrid;
-using Infragistics.Win.UltraWinTabControl;
-using Infragistics.Win.UltraWinToolTip;
-using Infragistics.Win.UltraWinTree;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
-using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 
 

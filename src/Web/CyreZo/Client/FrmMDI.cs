@@ -11,7 +11,6 @@ using Microsoft.Win32;
 
 using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Controls;
-using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Common;
 using Infragistics.Win.UltraWinGrid;
 

@@ -8,7 +8,6 @@ using System.ServiceProcess;
 using System.Runtime.InteropServices.ComTypes;
 using Microsoft.Win32;
 using Crownwood.DotNetMagic.Common;
-using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Menus;
 using Crownwood.DotNetMagic.Controls;
 using Infragistics.Win.UltraWinGrid;

@@ -11,7 +11,6 @@ using System.Drawing;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Microsoft.Win32;
-using Crownwood.DotNetMagic.Forms;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Menus;
 namespace CyreZo

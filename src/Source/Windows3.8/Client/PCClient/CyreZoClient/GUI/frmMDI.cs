@@ -11,7 +11,6 @@ using Microsoft.Win32;
 using System.IO;
 using System.Runtime.Remoting.Lifetime;
 
-using Infragistics.Win.UltraWinTree;
 
 using System.Data.SqlClient;
 using System.Security.Principal;
