@@ -16,6 +16,13 @@ namespace CyreZo
 {
 	public class ZMDataGrid : DataGrid
 	{
+		// Mono's DataGrid.OnLeave ends the edit of its CurrencyManager, which is null until a DataSource is set
+		// (a screen that fills its grid later loses the focus when it is shown as an MDI client).
+		protected override void OnLeave(EventArgs e)
+		{
+			if (DataSource != null)
+				base.OnLeave(e);
+		}
 	}
 
 	public class CustomDataGrid : DataGrid

@@ -523,6 +523,7 @@ namespace CyreZo
 		
 		private void lblNewSearch_Click(object sender, System.EventArgs e)
 		{
+			GUIContext.Instance.MainForm.PerformPluginAct(100, new object[] { "OPEN" });
 		}
 
 		private void tmrResults_Tick(object sender, System.EventArgs e)

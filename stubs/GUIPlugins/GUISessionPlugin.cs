@@ -2,14 +2,15 @@
 // preferences/logs/diagnostics, device manager, cost assistant, enterprise MAUI/VPN queries), which are not here.
 // One plug-in answers every act code the main window sends (FrmMDI.PerformPluginAct): acts that open a screen of
 // the real plug-in show a plain window naming the act and its arguments; queries get an answer in the shape their
-// caller reads ("nothing found", "not connected"). The locator's act 100 "OPEN" shows the program's own
-// FrmWiFiSearchRes through the controller, as the locator does.
+// caller reads ("nothing found", "not connected"). The locator's act 100 "OPEN" shows a search screen whose Search
+// shows the program's own FrmWiFiSearchRes through the controller, as the locator does; the SMS act 800
+// "SHOWSMSFORM" shows a screen that opens the program's phone book through the controller, as the SMS plug-in does.
 // The type is named GUISessionPlugin because FrmMDI.loadGUIPlugins enables the report menus (View > Connection Info,
 // Usage Report) for a plug-in of that name; it loads only the first plug-in type of each assembly.
 using System;
 using System.Collections;
 using System.Data;
-using System.Reflection;
+using System.IO;
 using System.Windows.Forms;
 
 namespace CyreZo
@@ -116,6 +117,8 @@ namespace CyreZo
 				return performLocatorAct(request, arguments);
 			if (actCode == ACT_ENTERPRISE)
 				return performEnterpriseAct(request, arguments);
+			if (actCode == ACT_SMS_SIM && request == "SHOWSMSFORM" && showSMSScreen())
+				return null;
 
 			switch (request)
 			{
@@ -152,7 +155,7 @@ namespace CyreZo
 			switch (request)
 			{
 				case "OPEN":
-					if (!showSearchResults())
+					if (!showLocatorSearch())
 						showActWindow(ACT_LOCATOR, arguments);
 					return null;
 
@@ -212,31 +215,95 @@ namespace CyreZo
 		}
 
 		/// <summary>
-		/// Shows the program's FrmWiFiSearchRes (all locations of the WiFi database) as the main window's client.
+		/// The locator's search screen, an MDI client of the main window named "FrmLocationSearch" as the main window
+		/// knows it: country, city, ZIP code, provider and location type of the hotspot database (WLANLocator/ZM.WDB),
+		/// blank for any. Search shows the program's FrmWiFiSearchRes with those values, as the locator does.
 		/// </summary>
-		private bool showSearchResults()
+		private bool showLocatorSearch()
 		{
+			Type resultsType = controller == null ? null : controller.GetType().Assembly.GetType("CyreZo.FrmWiFiSearchRes");
+			if (resultsType == null)
+				return false;
+
+			BinaryDataTable db = null;
 			try
 			{
-				if (controller == null)
-					return false;
-
-				Type formType = controller.GetType().Assembly.GetType("CyreZo.FrmWiFiSearchRes");
-				if (formType == null)
-					return false;
-
-				Form searchResults = (Form)Activator.CreateInstance(formType);
-				MethodInfo setSearchParams = formType.GetMethod("setSearchParams");
-				if (setSearchParams != null)
-					setSearchParams.Invoke(searchResults, new object[] { "", "", "", "", "", "", "" });
-
-				controller.ShowMDIClient(searchResults);
-				return true;
+				db = BinaryDataTable.Load(Path.Combine(Path.Combine(Application.StartupPath, "WLANLocator"), "ZM.WDB"), true);
 			}
 			catch (Exception)
 			{
-				return false;
 			}
+
+			MDIClientForm screen = newScreen("FrmLocationSearch", "Find Access - search for Wi-Fi locations");
+			string[] labels = { "Country", "City", "ZIP / postal code", "Provider", "Location type" };
+			string[] columns = { "strCountry", "strCity", "strPostalCode", "strProvider", "LocType" };
+			ComboBox[] fields = new ComboBox[labels.Length];
+			for (int i = 0; i < labels.Length; i++)
+			{
+				Label label = new Label();
+				label.Text = labels[i];
+				label.SetBounds(24, 48 + i * 32, 140, 22);
+				fields[i] = new ComboBox();
+				fields[i].SetBounds(170, 46 + i * 32, 220, 22);
+				fields[i].Items.Add("");
+				if (db != null)
+				{
+					string unused1, unused2, unused3;
+					ArrayList values = new ArrayList(BinaryDataTable.getDistinctValues(db, columns[i], columns[i], "", out unused1, out unused2, out unused3).Keys);
+					values.Sort();
+					fields[i].Items.AddRange(values.ToArray());
+				}
+				screen.Controls.Add(label);
+				screen.Controls.Add(fields[i]);
+			}
+
+			addButton(screen, "&Search", 170, 48 + labels.Length * 32, delegate
+			{
+				Form results = (Form)Activator.CreateInstance(resultsType);
+				// setSearchParams(country, city, zip, location, provider, previous connection, location type)
+				resultsType.GetMethod("setSearchParams").Invoke(results, new object[] { fields[0].Text.Trim(), fields[1].Text.Trim(),
+					fields[2].Text.Trim(), "", fields[3].Text.Trim(), "", fields[4].Text.Trim() });
+				controller.ShowMDIClient(results);
+			});
+			controller.ShowMDIClient(screen);
+			return true;
+		}
+
+		/// <summary>
+		/// The SMS plug-in's screen (Tools > Text/SMS; the phone book's Close comes back here), an MDI client of the
+		/// main window: Phone Book and Phone Book Updates ask the main window for its phone book acts, as the SMS
+		/// plug-in does; the messages themselves are the main window's (saved in Messages, counted on the indicator).
+		/// </summary>
+		private bool showSMSScreen()
+		{
+			if (controller == null)
+				return false;
+
+			MDIClientForm screen = newScreen("FrmSMS", "Text/SMS");
+			addButton(screen, "&Phone Book", 24, 48, delegate { controller.PerformGUIAct(MainPluginActs.ACT_INTELLIGENT_PHONEBOOK); });
+			addButton(screen, "Phone Book &Updates", 24, 84, delegate { controller.PerformGUIAct(MainPluginActs.ACT_PHONEBOOK_UPDATE); });
+			addButton(screen, "&Close", 24, 120, delegate { controller.PerformGUIAct(MainPluginActs.ACT_CONNECTIVITY_SCREEN); });
+			controller.ShowMDIClient(screen);
+			return true;
+		}
+
+		private static MDIClientForm newScreen(string name, string caption)
+		{
+			MDIClientForm screen = new MDIClientForm();
+			screen.Name = name;
+			screen.Text = screen.CaptionText = caption;
+			screen.MdiCaptionProperty = MDIClientCaptionProperty.ImageText;
+			screen.BackColor = System.Drawing.Color.White;
+			return screen;
+		}
+
+		private static void addButton(Form screen, string text, int left, int top, EventHandler click)
+		{
+			Button button = new Button();
+			button.Text = text;
+			button.SetBounds(left, top, 160, 28);
+			button.Click += click;
+			screen.Controls.Add(button);
 		}
 
 		#endregion
