@@ -48,8 +48,11 @@ namespace CyreZo
 				return;
 			lock (clients)
 			{
-				if (!clients.Contains(client))
-					clients.Add(client);
+				// by reference: Contains would call Equals on the proxies of programs that are gone (connection refused)
+				foreach (object known in clients)
+					if (object.ReferenceEquals(known, client))
+						return;
+				clients.Add(client);
 			}
 		}
 

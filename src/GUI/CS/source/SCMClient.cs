@@ -103,6 +103,7 @@ namespace CyreZo
 								{
 									msgRef = (MessageReference) messages.Dequeue();
 								}
+								scmHandler.SendMessage(msgRef.MessageCode, msgRef.MessageValue);
 							}
 							catch(Exception exc)
 							{
@@ -163,6 +164,7 @@ namespace CyreZo
 
 					scmHandler = (ServerCommHandler)
 						Activator.GetObject(typeof(ServerCommHandler), "tcp://localhost:20000/SCMServer");
+					scmHandler.RegisterClient(new ServerCommHandler(new NotificationDelegate(OnServerEventOccurred)));
 					
 					retValue = true;
 					connected = true;
@@ -284,7 +286,7 @@ namespace CyreZo
 				try
 				{
 					GUIContext.AppBugsHandler.TraceMessage("Sending sync message to SCM. Code: " + intCodeValue.ToString());
-					objReceivedFromSCM = null;
+					objReceivedFromSCM = scmHandler.SendSyncMessage(intCodeValue, objValue);
 				}
 				catch(Exception exc)
 				{
