@@ -25,7 +25,7 @@ namespace CyreZo
 			//
 			InitializeComponent();
 
-			strHelpPath = System.Windows.Forms.Application.StartupPath + @"\Guide\";
+			strHelpPath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Guide") + System.IO.Path.DirectorySeparatorChar;
 		}
 
 		/// <summary>

@@ -16,7 +16,7 @@ namespace CyreZo
 		public FrmITSupport()
 		{
 			InitializeComponent();
-			strHelpPath = Application.StartupPath + "\\Support\\";
+			strHelpPath = System.IO.Path.Combine(Application.StartupPath, "Support") + System.IO.Path.DirectorySeparatorChar;
 		}
 
 		/// <summary>

@@ -350,7 +350,7 @@ namespace CyreZo
 
 		private void menuCommandLogViewer_Click(object sender, System.EventArgs e)
 		{
-			if(m_objLastMDIClient!=null && m_objLastMDIClient.Name!="frmSupportNew")
+			if(m_objLastMDIClient==null || m_objLastMDIClient.Name!="frmSupportNew")
 			{
 				imgButtonSupport.ImageOn=GUIContext.ActiveSkin.IMAGES_SUPPORT_ON;
 				imgButtonSupport.ImageOff=GUIContext.ActiveSkin.IMAGES_SUPPORT_ON;
@@ -881,10 +881,18 @@ namespace CyreZo
 		#region iPass Integration
 		private void imgButtoniPass_Click(object sender, System.EventArgs e)
 		{
+			if(IsIPassAccountHolder())
+				ShowiPassPage();
+			else
+				RedirectOnIPassPage();
 		}
 
 		internal void RedirectOnIPassPage()
 		{
+			FrmiPassRedirectDlg frmRedirect = new FrmiPassRedirectDlg();
+			frmRedirect.TopMost=GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
+			if(frmRedirect.ShowDialog(this)==DialogResult.OK)
+				ShowiPassPage();
 		}
 
 		internal void ShowAutoDisconnectDialog(int closeTime)

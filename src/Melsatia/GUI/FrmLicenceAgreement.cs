@@ -80,7 +80,7 @@ namespace CyreZo
             this.imgButtonClose.Caption = "";
             this.imgButtonClose.CaptionAtBottom = false;
             this.imgButtonClose.Cursor = System.Windows.Forms.Cursors.Default;
-            this.imgButtonClose.Enabled = false;
+            this.imgButtonClose.Enabled = true;
             this.imgButtonClose.ImageOff = null;
             this.imgButtonClose.ImageOn = null;
             this.imgButtonClose.Location = new System.Drawing.Point(464, 284);

@@ -19,6 +19,7 @@ namespace CyreZo
         private ZMLabel lblUserInfo;
         private ZMPictureBox pbUserInfo;
         private ImgButton imgButtonLicense;
+        private ImgButton imgButtonSystem;
         private ZMLabel lblContactInfo_Title;
         private MelsatiaPrefs zafariprefs;
         private Label lblInternet;
@@ -67,9 +68,11 @@ namespace CyreZo
 
             imgBtnOK.Caption = "&" + GUIContext.ActiveLang.getString(Common.Ok);
             imgButtonLicense.Caption = "&" + GUIContext.ActiveLang.getString(Common.License);
+            imgButtonSystem.Caption = GUIContext.ActiveLang.getString(Common.System_Info);
             
             GUIFuncLib.initImgButton28(imgBtnOK);
             GUIFuncLib.initImgButton28(imgButtonLicense);
+            GUIFuncLib.initImgButton28(imgButtonSystem);
         if ((GUIContext.DataHandler.CriticalDetails.Edition == ZMEdition.Melsatia_Lite) && (GUIContext.DataHandler.CriticalDetails.OEMFlag == OEMCard.ZENLERA))
                 lblUserInfo.Text = GUIContext.ActiveLang.getString(Common.Melsatia_Licence_Copy_Zenlera) + Convert.ToChar(13) + Convert.ToChar(10) + AppDataHandler.Instance.ReadKey("KeyRegUser") + Convert.ToChar(13) + Convert.ToChar(10) + Convert.ToChar(13) + Convert.ToChar(10) + GUIContext.ActiveLang.getString(Common.Reg_No) + Convert.ToChar(13) + Convert.ToChar(10) + AppDataHandler.Instance.CriticalDetails.ProductKey;
             else if ((GUIContext.DataHandler.CriticalDetails.Edition == ZMEdition.Melsatia_Lite) && (GUIContext.DataHandler.CriticalDetails.OEMFlag == OEMCard.GARVAVEL))
@@ -120,6 +123,7 @@ namespace CyreZo
             this.pbUserInfo = new CyreZo.ZMPictureBox();
             this.lblUserInfo = new CyreZo.ZMLabel();
             this.imgButtonLicense = new CyreZo.ImgButton();
+            this.imgButtonSystem = new CyreZo.ImgButton();
             this.imgBtnOK = new CyreZo.ImgButton();
             this.lblContactInfo_Title = new CyreZo.ZMLabel();
             this.lblInternet = new System.Windows.Forms.Label();
@@ -173,12 +177,26 @@ namespace CyreZo
             this.imgButtonLicense.CaptionAtBottom = false;
             this.imgButtonLicense.ImageOff = null;
             this.imgButtonLicense.ImageOn = null;
-            this.imgButtonLicense.Location = new System.Drawing.Point(11, 9);
+            this.imgButtonLicense.Location = new System.Drawing.Point(16, 356);
             this.imgButtonLicense.Name = "imgButtonLicense";
             this.imgButtonLicense.ShowFocusRect = false;
             this.imgButtonLicense.Size = new System.Drawing.Size(80, 24);
             this.imgButtonLicense.TabIndex = 9;
             this.imgButtonLicense.Click += new System.EventHandler(this.imgButtonLicense_Click);
+            // 
+            // imgButtonSystem
+            // 
+            this.imgButtonSystem.AutoSize = false;
+            this.imgButtonSystem.Caption = "";
+            this.imgButtonSystem.CaptionAtBottom = false;
+            this.imgButtonSystem.ImageOff = null;
+            this.imgButtonSystem.ImageOn = null;
+            this.imgButtonSystem.Location = new System.Drawing.Point(306, 356);
+            this.imgButtonSystem.Name = "imgButtonSystem";
+            this.imgButtonSystem.ShowFocusRect = false;
+            this.imgButtonSystem.Size = new System.Drawing.Size(120, 24);
+            this.imgButtonSystem.TabIndex = 21;
+            this.imgButtonSystem.Click += new System.EventHandler(this.imgButtonSystem_Click);
             // 
             // imgBtnOK
             // 
@@ -248,6 +266,8 @@ namespace CyreZo
             this.ClientSize = new System.Drawing.Size(442, 408);
             this.ControlBox = false;
             this.Controls.Add(this.imgBtnOK);
+            this.Controls.Add(this.imgButtonLicense);
+            this.Controls.Add(this.imgButtonSystem);
             this.Controls.Add(this.linkLabelEmail);
             this.Controls.Add(this.linkLabelInternet);
             this.Controls.Add(this.lblEmail);
@@ -316,7 +336,14 @@ namespace CyreZo
 
         private void linkLabelInternet_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start("iexplore.exe", (sender as LinkLabel).Text);
+            try
+            {
+                System.Diagnostics.Process.Start("iexplore.exe", (sender as LinkLabel).Text);
+            }
+            catch (Exception ex)
+            {
+                GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+            }
 
         }
 

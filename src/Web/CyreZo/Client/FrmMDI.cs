@@ -42,7 +42,9 @@ namespace CyreZo
         {
         private void showOnlineSupport()
             {
-
+            FrmSupportNumbers frmSupportNumbers = new FrmSupportNumbers();
+            frmSupportNumbers.TopMost = GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
+            frmSupportNumbers.ShowDialog(this);
             }
         #region Cls_Methods
 
@@ -401,6 +403,11 @@ namespace CyreZo
                 imgButtonSkype.MouseEnter += new EventHandler(onMouseOverHandiPassCtrl);
                 imgButtonSkype.MouseLeave += new EventHandler(onMouseOutHandiPassCtrl);
 
+                //img button for iPass
+                imgButtoniPass.Font = GUIContext.ActiveSkin.FONTS_BUTTON_BOLD;
+                imgButtoniPass.Caption = "iPass";
+                imgButtoniPass.Click += new EventHandler(imgButtoniPass_Click);
+
             
 
                 if (flexPanelToolbar.Controls.Contains(imgButtonApplications))
@@ -411,6 +418,7 @@ namespace CyreZo
                 imgButtonFindAccess.CaptionAtBottom = true;
                 imgButtonSupport.CaptionAtBottom = true;
                 imgButtonSkype.CaptionAtBottom = true;
+                imgButtoniPass.CaptionAtBottom = true;
 
 
                 flexPanelToolbar.Controls.Clear();
@@ -418,6 +426,7 @@ namespace CyreZo
                 flexPanelToolbar.Controls.Add(imgButtonFindAccess);
                 flexPanelToolbar.Controls.Add(imgButtonSkype);
                 flexPanelToolbar.Controls.Add(imgButtonSupport);
+                flexPanelToolbar.Controls.Add(imgButtoniPass);
                 flexPanelToolbar.Controls.Add(flexPanelMsgs);
 
 

@@ -420,7 +420,7 @@ namespace CyreZo
 
 				menuCommandUpdates = new MenuCommand("Updates"); 
 				menuCommandTools.MenuCommands.Add(menuCommandUpdates);
-				menuCommandUpdates.Enabled = false;
+				menuCommandUpdates.Enabled = true;
 				menuCommandDiagnostic = new MenuCommand("Diagnostic &windows"); 
 				menuCommandTools.MenuCommands.Add(menuCommandDiagnostic);
 
@@ -500,6 +500,14 @@ namespace CyreZo
 				menuCommandUserGuide = new MenuCommand("&Quick Start Guide");
 				menuCommandUserGuide.Click +=new EventHandler(menuCommandUserGuide_Click);
 				menuCommandHelp.MenuCommands.Add(menuCommandUserGuide);
+
+				MenuCommand menuCommandITSupport = new MenuCommand("&IT Support");
+				menuCommandITSupport.Click +=new EventHandler(imgButtonITSupport_Click);
+				menuCommandHelp.MenuCommands.Add(menuCommandITSupport);
+
+				MenuCommand menuCommandSupportNumbers = new MenuCommand("Support &Numbers");
+				menuCommandSupportNumbers.Click +=new EventHandler(imgButtonOnlineSupport_Click);
+				menuCommandHelp.MenuCommands.Add(menuCommandSupportNumbers);
 
 				menuCommandLogFiles = new MenuCommand("Logs");  
 				menuCommandSupportLogs = new MenuCommand("Support");
