@@ -300,6 +300,7 @@ namespace CyreZo
 
 		private void FrmUpdAvailable_Load(object sender, System.EventArgs e)
 		{
+			fillUpdateControls();
 		}
 
 		private void FrmUpdAvailable_Activated(object sender, System.EventArgs e)
