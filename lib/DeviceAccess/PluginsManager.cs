@@ -662,7 +662,7 @@ namespace CyreZo
 		private void removeDevice(DevicePlugin plugin)
 		{
 			string name = deviceName(plugin);
-			raiseActivity(m_dlgRemoveStarted, MessageType.DeviceRemoved, name);
+			raiseActivityAndWait(m_dlgRemoveStarted, MessageType.DeviceRemoved, name);
 			if (plugin is ISMS)
 				RaiseOnUIThread(m_dlgStopSMS, true);
 			try { plugin.CloseDevice(); }
@@ -756,6 +756,25 @@ namespace CyreZo
 		private void raiseActivity(ActivityOccurredDelegate handler, int code, string message)
 		{
 			RaiseOnUIThread(handler, code, message);
+		}
+
+		/// <summary>
+		/// As raiseActivity, but waits until the handlers have run: they pump messages, and the removal must not
+		/// complete (a later event) before the program has put up its removal notification.
+		/// </summary>
+		private void raiseActivityAndWait(ActivityOccurredDelegate handler, int code, string message)
+		{
+			if (handler == null || m_objUIContext == null || m_objUIContext == SynchronizationContext.Current)
+				raiseActivity(handler, code, message);
+			else
+				m_objUIContext.Send(delegate(object state)
+				{
+					foreach (Delegate d in handler.GetInvocationList())
+					{
+						try { d.DynamicInvoke(code, message); }
+						catch (Exception exc) { log(exc.InnerException != null ? exc.InnerException : exc); }
+					}
+				}, null);
 		}
 
 		private void raisePluginsRemoved(string message)

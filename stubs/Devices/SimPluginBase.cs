@@ -1,10 +1,17 @@
 // STAND-IN for the real device plug-ins (the devices cannot be had here): common part of the simulated devices.
 // Each device polls DevicesWorld.xml every 2 seconds while opened (first poll 3 seconds after OpenDevice, when the
 // program has hooked its handlers) and raises the events the real plug-ins raise. A static watcher raises the
-// PluginsManager device events listed in the world file's <DeviceEvents>.
+// PluginsManager device events listed in the world file's <DeviceEvents>, and a standby and resume (<Hibernate />) as the
+// power broadcasts Windows sends to the program's main window.
 using System;
 using System.Collections;
+using System.Reflection;
 using System.Threading;
+using Form = System.Windows.Forms.Form;
+using Control = System.Windows.Forms.Control;
+using Message = System.Windows.Forms.Message;
+using MethodInvoker = System.Windows.Forms.MethodInvoker;
+using Application = System.Windows.Forms.Application;
 
 namespace CyreZo.Devices
 {
@@ -17,6 +24,11 @@ namespace CyreZo.Devices
 		private static Timer m_tmrWatcher = null;
 		private static Hashtable m_htUnsupported = new Hashtable();
 		private static Hashtable m_htUninstalled = new Hashtable();
+		private static bool m_blnHibernated = false;
+
+		private const int WM_POWERBROADCAST = 0x0218;
+		private const int PBT_APMQUERYSUSPEND = 0x0000;
+		private const int PBT_APMRESUMEAUTOMATIC = 0x0012;
 
 		static SimPluginBase()
 		{
@@ -130,6 +142,33 @@ namespace CyreZo.Devices
 			catch { }
 		}
 
+		/// <summary>
+		/// The machine goes to standby and wakes up 5 seconds later: the program's main window gets what Windows sends
+		/// it, WM_POWERBROADCAST with PBT_APMQUERYSUSPEND, then with PBT_APMRESUMEAUTOMATIC.
+		/// </summary>
+		private static void hibernateAndResume()
+		{
+			Form main = null;
+			foreach (Form form in new ArrayList(Application.OpenForms))
+				if (form.GetType().Name == "FrmMDI")
+					main = form;
+			if (main == null)
+				return;
+			powerBroadcast(main, PBT_APMQUERYSUSPEND);
+			Thread.Sleep(5000);
+			powerBroadcast(main, PBT_APMRESUMEAUTOMATIC);
+		}
+
+		private static void powerBroadcast(Form form, int powerEvent)
+		{
+			MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance, null,
+				new Type[] { typeof(Message).MakeByRefType() }, null);
+			form.Invoke((MethodInvoker)delegate
+			{
+				wndProc.Invoke(form, new object[] { Message.Create(form.Handle, WM_POWERBROADCAST, (IntPtr)powerEvent, IntPtr.Zero) });
+			});
+		}
+
 		private static void watchDeviceEvents(object state)
 		{
 			try
@@ -160,6 +199,13 @@ namespace CyreZo.Devices
 				foreach (string name in new ArrayList(m_htUninstalled.Keys))
 					if (!world.UninstalledDevices.Contains(name))
 						m_htUninstalled.Remove(name);
+				if (world.Hibernate && !m_blnHibernated)
+				{
+					m_blnHibernated = true;
+					hibernateAndResume();
+				}
+				else if (!world.Hibernate)
+					m_blnHibernated = false;
 			}
 			catch (Exception exc)
 			{

@@ -59,6 +59,7 @@ namespace CyreZo.Devices
 		public ArrayList DialupNumbers = new ArrayList();
 		// device events
 		public ArrayList UnsupportedDevices = new ArrayList(), UninstalledDevices = new ArrayList();
+		public bool Hibernate;
 
 		private static World m_objCurrent = new World();
 		private static string m_strLoadedFile = null;
@@ -217,6 +218,7 @@ namespace CyreZo.Devices
 					w.UnsupportedDevices.Add(text(dev, "name", ""));
 				foreach (XmlElement dev in el.SelectNodes("UninstalledDevice"))
 					w.UninstalledDevices.Add(text(dev, "name", ""));
+				w.Hibernate = el.SelectSingleNode("Hibernate") != null;
 			}
 			return w;
 		}

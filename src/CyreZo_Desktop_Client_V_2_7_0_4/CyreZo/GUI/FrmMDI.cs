@@ -709,6 +709,9 @@ namespace CyreZo
 
                                     GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Resuming from Hibernation/Standby...", "CyreZo");
                                     GUIContext.AppBugsHandler.Log(LogInfoLevel.LogAlways, "Disabling Connectivity options screen...", "CyreZo");
+                                    frmMsgAfterHibernation frmAfterHibernation = new frmMsgAfterHibernation();
+                                    frmAfterHibernation.TopMost = true;
+                                    frmAfterHibernation.Show();
                                     MTUSettings.IgnoreMTUSetting = false;
                                     notifyIconMDI.Visible = true;
                                     notifyIconMDI.Text = GUIFuncLib.getZMVersion();
