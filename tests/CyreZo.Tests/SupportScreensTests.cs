@@ -1,0 +1,161 @@
+// Help, support, update and device-event screens, built as the program builds them and filled from the files the
+// program ships (put for the test where the screens look: beside the running program); none is shown modally.
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace CyreZo.Tests
+{
+	public class SupportScreensTests
+	{
+		/// <summary>Gives GUIContext the data, language and skin it reads at start-up (as ScreensTests does).</summary>
+		private static void ensureContext()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			AppDataHandler data = AppDataHandler.Instance;
+			if (data.PathOfData.Length == 0)
+				data.PathOfData = dir;
+			if (SkinResources.GetSkin() == null)
+				SkinResources.ReadSkin(Path.Combine(Path.Combine(dir, "Skins"), data.CriticalDetails.SkinName));
+			foreach (object[] field in new object[][] { new object[] { "bugHandler", BugsHandler.Instance }, new object[] { "dataHandler", data },
+				new object[] { "langMgrRef", LanguageHandler.Instance }, new object[] { "skinRef", SkinResources.GetSkin() } })
+				typeof(GUIContext).GetField((string)field[0], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, field[1]);
+		}
+
+		private static object field(object obj, string name)
+		{
+			return obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+		}
+
+		private static void invoke(object obj, string method, params object[] args)
+		{
+			obj.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
+		}
+
+		/// <summary>Puts a data file the program ships (the build copies it beside the tests) where the screens look for
+		/// it, beside the running program (here the test host), for the time of the test; gives back what was there.</summary>
+		private static IDisposable shipped(string name)
+		{
+			return new ShippedFile(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), name), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name));
+		}
+
+		private sealed class ShippedFile : IDisposable
+		{
+			private readonly string path;
+			private readonly byte[] before;
+
+			public ShippedFile(string path, string source)
+			{
+				this.path = path;
+				before = File.Exists(path) ? File.ReadAllBytes(path) : null;
+				if (Path.GetFullPath(path) != Path.GetFullPath(source))
+					File.Copy(source, path, true);
+			}
+
+			public void Dispose()
+			{
+				if (before != null)
+					File.WriteAllBytes(path, before);
+				else
+					File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void AboutShowsVersionOwnerAndRegistrationFromTheData()
+		{
+			ensureContext();
+			AppDataHandler data = AppDataHandler.Instance;
+			string owner = data.ReadKey("KeyRegUser"), key = data.CriticalDetails.ProductKey;
+			data.WriteKey("KeyRegUser", "Jane Tester");
+			data.CriticalDetails.ProductKey = "ZM-1234-5678";
+			try
+			{
+				using (FrmAboutUs frm = new FrmAboutUs())
+				{
+					string version = ((Control)field(frm, "lblVersionProdId")).Text;
+					string user = ((Control)field(frm, "lblUserInfo")).Text;
+					Assert.StartsWith(GUIFuncLib.getZMVersion(), version);
+					Assert.Contains(LanguageHandler.Instance.getString(Common.Copyright), version);
+					Assert.Contains("Jane Tester", user);
+					Assert.Contains("ZM-1234-5678", user);
+					Assert.Contains((Control)field(frm, "imgButtonLicense"), frm.Controls.Cast<Control>());
+				}
+			}
+			finally
+			{
+				data.WriteKey("KeyRegUser", owner);
+				data.CriticalDetails.ProductKey = key;
+			}
+		}
+
+		[Fact]
+		public void SupportNumbersAreReadFromTheirFile()
+		{
+			ensureContext();
+			using (shipped("SupportNumbers.txt"))
+			using (FrmSupportNumbers frm = new FrmSupportNumbers())
+			{
+				ArrayList amr = (ArrayList)field(frm, "AMRList"), ger = (ArrayList)field(frm, "GERList");
+				ArrayList gar = (ArrayList)field(frm, "GARList"), tollFree = (ArrayList)field(frm, "TollFreeList");
+				Assert.Equal(new object[] { "United States,+1 800 555 0100", "Canada,+1 800 555 0101", "Brazil,+55 11 5555 0102" }, amr.ToArray());
+				Assert.Equal(3, ger.Count);
+				Assert.Equal(2, gar.Count);
+				Assert.Equal("UK,0800 555 0198", tollFree[1]);
+			}
+		}
+
+		[Fact]
+		public void UpdateHistoryListsTheUpdatesNewestFirst()
+		{
+			ensureContext();
+			using (shipped("UpdateHistory.zbn"))
+			using (FrmUpdateHistory frm = new FrmUpdateHistory())
+			{
+				invoke(frm, "FrmUpdateHistory_Load", frm, EventArgs.Empty);
+				DataView rows = (DataView)((ZMAdvanceDataGrid)field(frm, "grdUpdates")).DataSource;
+				Assert.Equal(3, rows.Count);
+				for (int i = 1; i < rows.Count; i++)
+					Assert.True((DateTime)rows[i - 1]["Update Date"] > (DateTime)rows[i]["Update Date"]);
+				// the newest is the last one of the file: its details are those of update 3
+				Assert.Equal("3", rows[0]["Update Id"]);
+				Assert.Equal("View Updates", rows[0]["Action"]);
+			}
+		}
+
+		[Fact]
+		public void UnsupportedCardShowsTheSupportedCellularCards()
+		{
+			ensureContext();
+			// the screen makes GUIFuncLib keep the current skin, language and data (SetModuleReferences): given back after
+			string[] kept = { "m_dataHandler", "m_activeLang", "m_activeSkin", "m_bugsHandler" };
+			object[] before = new object[kept.Length];
+			for (int i = 0; i < kept.Length; i++)
+				before[i] = typeof(GUIFuncLib).GetField(kept[i], BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			try
+			{
+				using (shipped("supportDriver.xml"))
+				using (frmSupportedDevices frm = new frmSupportedDevices())
+				{
+					DataTable cards = (DataTable)field(frm, "dt");
+					string[] names = new string[cards.Rows.Count];
+					for (int i = 0; i < names.Length; i++)
+						names[i] = (string)cards.Rows[i][0];
+					Assert.Equal(new string[] { "Simulated HSDPA/UMTS/GPRS Modem", "Sierra Wireless AirCard 875", "Option GlobeTrotter GT MAX", "Novatel Merlin U630" }, names);
+					Assert.Same(GUIFuncLib.ActiveSkin.IMAGES_GREEN_YES, cards.Rows[0][1]);
+					Assert.Same(GUIFuncLib.ActiveSkin.IMAGES_RED_NO, cards.Rows[1][1]);
+				}
+			}
+			finally
+			{
+				for (int i = 0; i < kept.Length; i++)
+					typeof(GUIFuncLib).GetField(kept[i], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, before[i]);
+			}
+		}
+	}
+}
