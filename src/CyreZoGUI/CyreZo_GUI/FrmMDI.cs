@@ -216,7 +216,7 @@ namespace CyreZo
             this.imgButtoniPass.CaptionAtBottom = false;
             this.imgButtoniPass.ImageOff = null;
             this.imgButtoniPass.ImageOn = null;
-            this.imgButtoniPass.Location = new System.Drawing.Point(282, 0);
+            this.imgButtoniPass.Location = new System.Drawing.Point(376, 0);
             this.imgButtoniPass.Name = "imgButtoniPass";
             this.imgButtoniPass.ShowFocusRect = false;
             this.imgButtoniPass.Size = new System.Drawing.Size(94, 59);
