@@ -307,7 +307,14 @@ namespace CyreZo
 
 		private void lnkWebsite_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			System.Diagnostics.Process.Start("iexplore.exe", ((LinkLabel)sender).Text);
+			try
+			{
+				System.Diagnostics.Process.Start("iexplore.exe", ((LinkLabel)sender).Text);
+			}
+			catch (Exception ex)
+			{
+				GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+			}
 		}		
 	}
 

@@ -330,15 +330,36 @@ namespace CyreZo
 
         private void LinkLabel1_MouseUp(object sender, MouseEventArgs e)
         {
-            System.Diagnostics.Process.Start("iexplore.exe", ((LinkLabel)sender).Text);
+            try
+            {
+                System.Diagnostics.Process.Start("iexplore.exe", ((LinkLabel)sender).Text);
+            }
+            catch (Exception ex)
+            {
+                GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+            }
         }
         private void lnkLblInvoicing_MouseUp(object sender, MouseEventArgs e)
         {
-            System.Diagnostics.Process.Start("iexplore.exe", ((LinkLabel)sender).Text);
+            try
+            {
+                System.Diagnostics.Process.Start("iexplore.exe", ((LinkLabel)sender).Text);
+            }
+            catch (Exception ex)
+            {
+                GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+            }
         }
         private void lnkWebsite_MouseUp(object sender, MouseEventArgs e)
         {
-            System.Diagnostics.Process.Start("iexplore.exe", ((LinkLabel)sender).Text);
+            try
+            {
+                System.Diagnostics.Process.Start("iexplore.exe", ((LinkLabel)sender).Text);
+            }
+            catch (Exception ex)
+            {
+                GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+            }
         }
 
     }
