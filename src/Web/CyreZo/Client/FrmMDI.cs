@@ -41,7 +41,9 @@ namespace CyreZo
         {
         private void showOnlineSupport()
             {
-
+            FrmSupportNumbers frmSupportNumbers = new FrmSupportNumbers();
+            frmSupportNumbers.TopMost = GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
+            frmSupportNumbers.ShowDialog(this);
             }
         #region Cls_Methods
 
@@ -400,6 +402,11 @@ namespace CyreZo
                 imgButtonSkype.MouseEnter += new EventHandler(onMouseOverHandiPassCtrl);
                 imgButtonSkype.MouseLeave += new EventHandler(onMouseOutHandiPassCtrl);
 
+                //img button for iPass
+                imgButtoniPass.Font = GUIContext.ActiveSkin.FONTS_BUTTON_BOLD;
+                imgButtoniPass.Caption = "iPass";
+                imgButtoniPass.Click += new EventHandler(imgButtoniPass_Click);
+
             
 
                 if (flexPanelToolbar.Controls.Contains(imgButtonApplications))
@@ -410,6 +417,7 @@ namespace CyreZo
                 imgButtonFindAccess.CaptionAtBottom = true;
                 imgButtonSupport.CaptionAtBottom = true;
                 imgButtonSkype.CaptionAtBottom = true;
+                imgButtoniPass.CaptionAtBottom = true;
 
 
                 flexPanelToolbar.Controls.Clear();
@@ -417,6 +425,7 @@ namespace CyreZo
                 flexPanelToolbar.Controls.Add(imgButtonFindAccess);
                 flexPanelToolbar.Controls.Add(imgButtonSkype);
                 flexPanelToolbar.Controls.Add(imgButtonSupport);
+                flexPanelToolbar.Controls.Add(imgButtoniPass);
                 flexPanelToolbar.Controls.Add(flexPanelMsgs);
 
 
