@@ -1094,7 +1094,7 @@ namespace CyreZo
 		{
 			if ((Directory.Exists(strPath))&&(Directory.Exists(Path.Combine(strPath,"WLAN"))))
 			{
-				string strOldName = Path.Combine(strPath,"WLAN") + @"\" + strOldProfileName + ".xml";
+				string strOldName = Path.Combine(Path.Combine(strPath,"WLAN"), strOldProfileName + ".xml");
 				
 				if (!File.Exists(strOldName))
 					return;

@@ -34,7 +34,7 @@ namespace Crownwood.DotNetMagic.Controls
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
 			base.OnControlAdded(e);
-			if (currentPage == null)
+			if (currentPage == null && SelectedIndex < TabCount)	// (a SelectedIndex set before the pages are added)
 				currentPage = SelectedTab;	// the first page added is shown without a selection change
 		}
 

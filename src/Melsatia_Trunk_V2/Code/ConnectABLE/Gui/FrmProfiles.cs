@@ -200,7 +200,7 @@ namespace CyreZo
 					if(folders[i]!=string.Empty && (System.IO.File.GetAttributes(folders[i]) & System.IO.FileAttributes.Directory) == System.IO.FileAttributes.Directory)
 					{
 						strFileName = "";
-						strFileName = folders[i].Substring(folders[i].LastIndexOf("\\")+1).ToUpper();
+						strFileName = System.IO.Path.GetFileName(folders[i]).ToUpper();
 						Bearer = tnodeParent.Nodes.Add(strFileName);
 						typeProfile = GUIFuncLib.GetNetworkProfileType(Bearer.Text);
 						strFileName = "";
@@ -409,7 +409,7 @@ namespace CyreZo
 					//Broadcast Profile Info updated event to connection manager
 					GUIContext.Instance.MainForm.OnProfileInfoUpdated(UserAction.Delete, strFileName, strFileName,null);
 					System.IO.File.Delete(strFileName);
-					tvwProfiles.Nodes.Remove(m_tnodeLast);
+					m_tnodeLast.Remove();
 					updateLocProfileMenus(strFileName, "", ProfileAction.DELETE);
 					m_blnDeleted = true;
 				}
@@ -648,7 +648,11 @@ namespace CyreZo
 					if(dlgrs == System.Windows.Forms.DialogResult.OK)
 					{
 						if(m_objProfile is WLANProfile)
+						{
+							foreach(string strWLANFile in GUIContext.DataHandler.ProfilesMgr.getBearerProfiles("WLAN", false))
+								m_intMaxOrderNo = Math.Max(m_intMaxOrderNo, ((WLANProfile)GUIContext.DataHandler.ProfilesMgr.LoadProfile(strWLANFile, typeof(WLANProfile))).ProfileOrderNo);
 							((WLANProfile)m_objProfile).ProfileOrderNo = m_intMaxOrderNo = m_intMaxOrderNo + 1;
+						}
 						saveProfile2(UserAction.New, Boolean.Parse(frm.Tag.ToString()));
 					}
 					else
