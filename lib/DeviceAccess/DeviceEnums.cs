@@ -149,7 +149,7 @@ namespace CyreZo
 		public const int BEARER_CONNECT = (int)ConnectionCode.ZM_INTERNETCONNECTED;
 		public const int BEARER_CONNECT_FAILED = (int)ConnectionCode.ZM_CONN_ASSOCIATE_FAIL;
 		public const int BEARER_DISCONNECT = (int)ConnectionCode.ZM_INTERNETDISCONNECTED;
-		public const int IPC_SCAN_AVAILABLE = (int)DevConstants.NetworkAvailable;
+		public const int IPC_SCAN_AVAILABLE = 11003;		// the networks list of the WLAN manager filled (its constructor passes 11003)
 		public const int IPC_SCANNING = 10408;
 	}
 

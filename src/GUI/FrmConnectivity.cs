@@ -308,6 +308,14 @@ namespace CyreZo
         #region "menu and buttons connect event"
         private void imgButtonMore_MouseUp(object sender, MouseEventArgs e)
         {
+            try
+            {
+                GUIContext.Instance.MainForm.ShowMDIClient(new FrmWLANMgr());
+            }
+            catch (Exception ex)
+            {
+                GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+            }
         }
 
         private void imgButtonProperties_MouseUp(object sender, MouseEventArgs e)

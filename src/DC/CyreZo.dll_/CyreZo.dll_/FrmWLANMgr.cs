@@ -277,6 +277,7 @@ namespace CyreZo
 				Profile objProfile;
 				DataRow dr;
 
+				dgProfiles.DataSource = null;	// (Mono's grid cannot change rows any more once rows are added to its empty table)
 				m_dtProfiles.Rows.Clear();
 				m_intRowIndex = -1;
 
@@ -1293,6 +1294,7 @@ namespace CyreZo
 		{
 			try
 			{
+				dgNetworks.DataSource = null;	// (as in getProfiles)
 				m_dtNetworks.Rows.Clear();
 			
 				if(code == StatusCode.IPC_SCAN_AVAILABLE)
@@ -1463,7 +1465,14 @@ namespace CyreZo
 		}
 		private void imgButtonCurStatus_Click(object sender, System.EventArgs e)
 		{
-			
+			try
+			{
+				GUIContext.Instance.MainForm.ShowMDIDialog(new FrmCurWLANInfo());
+			}
+			catch(Exception ee)
+			{
+				GUIContext.AppBugsHandler.Log(ee, "TRX");
+			}
 		}
 		private void imgButtonConnect_Click(object sender, System.EventArgs e)
 		{
@@ -1725,7 +1734,7 @@ namespace CyreZo
 					string[] arrDirs = Directory.GetDirectories(strProfilesDir);
 					for(int i=0;i<arrDirs.Length;i++)
 					{
-						if(arrDirs[i].Substring(arrDirs[i].LastIndexOf(@"\")+1).ToUpper()=="WLAN"&&
+						if(Path.GetFileName(arrDirs[i]).ToUpper()=="WLAN"&&
 							(File.GetAttributes(arrDirs[i]) & FileAttributes.Directory)==FileAttributes.Directory)
 						{
 							arrFiles = Directory.GetFiles(arrDirs[i],"*.xml");
