@@ -1,5 +1,6 @@
 // STAND-IN for the real WLAN card plug-in: scans report the access points of DevicesWorld.xml; a connect succeeds when
-// the profile's SSID is in range and its security and key match the access point's.
+// the profile's SSID is in range and its security and key match the access point's. The profiles of the world's
+// ProSetProfiles section are handed over as those the card's own utility keeps (IProfiles, for the PROSet import).
 using System;
 using System.Collections;
 using System.Threading;
@@ -7,7 +8,7 @@ using System.Threading;
 namespace CyreZo.Devices
 {
 	public class SimWLANPlugin : SimPluginBase, IConnection, IConnectionExtension, INetworkSelection, IAutoscanNetworks,
-		INetworkState, IRadio2, IWirelessNetworkState, IHibernationStandBy
+		INetworkState, IRadio2, IWirelessNetworkState, IHibernationStandBy, IProfiles
 	{
 		private static readonly NetworkTypes m_objTypes = new NetworkTypes(NetworkType.WLAN);
 		private bool m_blnRadio = true;
@@ -292,6 +293,34 @@ namespace CyreZo.Devices
 		{
 			add { lock (this) m_dlgTraffic += value; }
 			remove { lock (this) m_dlgTraffic -= value; }
+		}
+		#endregion
+
+		#region IProfiles
+		/// <summary>The profiles of the world's ProSetProfiles section, security as for the access points.</summary>
+		public Profile[] GetProfiles()
+		{
+			ArrayList list = new ArrayList();
+			foreach (ProSetProfileData data in World.Current.ProSetProfiles)
+			{
+				WLANProfile profile = new WLANProfile();
+				profile.Name = data.Name;
+				profile.GeneralInformation.SSID = data.SSID;
+				WLANSecurityInfo sec = profile.SecurityInformation;
+				string security = data.Security.ToUpper();
+				sec.NetworkAuthentication = security == "WPA" ? WLANAuthMode.WPA : security == "WPA2" ? WLANAuthMode.WPA2 : WLANAuthMode.open;
+				sec.DataEncryption = security == "WEP" ? WLANDataEncr.WEP : security == "WPA" ? WLANDataEncr.TKIP
+					: security == "WPA2" ? WLANDataEncr.AES : WLANDataEncr.disabled;
+				WLANEncryptionInfo enc = profile.EncryptionInformation;
+				enc.Key = data.Key;
+				if (security == "WEP")
+				{
+					enc.KeyType = data.Key.Length == 10 || data.Key.Length == 26 ? WLANKeyType.hexKey : WLANKeyType.passphrase;
+					enc.KeySize = data.Key.Length > 10 ? WLANKeySize.wepKeySize_128 : WLANKeySize.wepKeySize_64;
+				}
+				list.Add(profile);
+			}
+			return (Profile[])list.ToArray(typeof(Profile));
 		}
 		#endregion
 

@@ -14,6 +14,11 @@ namespace CyreZo.Devices
 		public int Signal, Channel;
 	}
 
+	public class ProSetProfileData
+	{
+		public string Name, SSID, Security, Key;
+	}
+
 	public class OperatorData
 	{
 		public string Name, MCC, MNC, Technology, State;
@@ -45,6 +50,7 @@ namespace CyreZo.Devices
 		public bool WLANPresent;
 		public string WLANName = "Simulated 802.11a/b/g Wireless LAN Adapter", WLANMac = "00-16-6F-00-00-01";
 		public ArrayList AccessPoints = new ArrayList();
+		public ArrayList ProSetProfiles = new ArrayList();	// the profiles the card's own utility (Intel PROSet) keeps
 		// LAN adapter
 		public bool LANPresent, LANCable, LANInternet;
 		public string LANName = "Simulated Ethernet Adapter", LANMac = "00-0C-29-00-00-01", LANAddress = "192.168.1.20";
@@ -138,6 +144,15 @@ namespace CyreZo.Devices
 					data.Key = text(ap, "key", "");
 					data.Bands = text(ap, "bands", "bg");
 					w.AccessPoints.Add(data);
+				}
+				foreach (XmlElement prof in el.SelectNodes("ProSetProfiles/Profile"))
+				{
+					ProSetProfileData data = new ProSetProfileData();
+					data.Name = text(prof, "name", "");
+					data.SSID = text(prof, "ssid", "");
+					data.Security = text(prof, "security", "open");
+					data.Key = text(prof, "key", "");
+					w.ProSetProfiles.Add(data);
 				}
 			}
 

@@ -139,7 +139,7 @@ namespace CyreZo
 			this.Enter += new System.EventHandler(this.FrmMDI_Enter);
 			this.Move += new System.EventHandler(this.FrmMDI_Move);
 			
-			menuControlMDI.MenuCommands.AddRange(new MenuCommand[] {menuCommandFile,menuCommandView, menuCommandSettings,menuCommandTools,menuCommandHelp});
+			menuControlMDI.MenuCommands.AddRange(new MenuCommand[] {menuCommandFile,menuCommandView, menuCommandSettings,menuCommandTools,menuCommandToolKit,menuCommandHelp});
 
 			// While hibernation and standyby let the state machine 
 			//restore its current state and not the one given by the card's rf disable state.

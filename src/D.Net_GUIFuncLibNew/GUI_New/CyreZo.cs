@@ -282,6 +282,32 @@ namespace CyreZo
 
 		private void menuCommandLocProfMgr_Click(object sender, System.EventArgs e)
 		{
+			try
+			{
+				FrmLocProfile objFrmLocProfile = new FrmLocProfile();
+				if(GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
+					objFrmLocProfile.TopMost = true;
+				objFrmLocProfile.ShowDialog(this);
+			}
+			catch (Exception cfEx)
+			{
+				GUIContext.AppBugsHandler.Log(cfEx,"CyreZo");
+			}
+		}
+
+		private void menuCommandImpProsetProfiles_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				FrmImpExpProfile objFrmImpExpProfile = new FrmImpExpProfile();
+				if(GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop)
+					objFrmImpExpProfile.TopMost = true;
+				objFrmImpExpProfile.ShowDialog(this);
+			}
+			catch (Exception cfEx)
+			{
+				GUIContext.AppBugsHandler.Log(cfEx,"CyreZo");
+			}
 		}
 
 		private void menuCommandToolkitPreferences_Click(object sender, System.EventArgs e)
@@ -1086,6 +1112,18 @@ namespace CyreZo
 			try
 			{
 				restoreFormState();
+			}
+			catch (Exception cfEx)
+			{
+				GUIContext.AppBugsHandler.Log(cfEx,"CyreZo");
+			}
+		}
+
+		private void menuItemSwitchLoc_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				ShowMDIDialog(new FrmAskLoc());
 			}
 			catch (Exception cfEx)
 			{

@@ -668,7 +668,7 @@ namespace CyreZo
 			this.Controls.Add(this.lblBearer);
 			this.Controls.Add(this.lblMsg);
 			this.DockPadding.Top = 24;
-			this.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Millimeter, ((System.Byte)(0)));
+			this.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.Location = new System.Drawing.Point(0, 0);
 			this.Name = "FrmLocProfile";
 			this.Text = "FrmLocProfile";

@@ -761,6 +761,8 @@ namespace CyreZo
 
                 #region Create menuCommandImpProsetProfiles
                 menuCommandImpProsetProfiles = new MenuCommand("Import Proset Profiles");
+                menuCommandFile.MenuCommands.Insert(menuCommandFile.MenuCommands.IndexOf(menuCommandDisconnectAndExit), menuCommandImpProsetProfiles);
+                menuCommandImpProsetProfiles.Click += new EventHandler(menuCommandImpProsetProfiles_Click);
                 #endregion
 
                 #region Create menuCommandExpToFile

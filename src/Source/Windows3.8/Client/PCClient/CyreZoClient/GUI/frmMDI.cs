@@ -336,6 +336,7 @@ namespace CyreZo
 
                 this.menuItemRestore.Text = GUIFuncLib.ActiveLang.getString(Common.Menu_RestoreWindow);
                 this.menuItemExit.Text = GUIFuncLib.ActiveLang.getString(Common.Menu_DisconnectAndExit);
+                this.menuItemSwitchLoc.Text = GUIFuncLib.ActiveLang.getString(Common.Location_Profiles);
 
                 setNotifyIconMenusState();
 
@@ -343,6 +344,8 @@ namespace CyreZo
                 menuItemExit.Click += new EventHandler(menuItemExit_Click);
                 menuItemRestore.Click += new EventHandler(menuItemRestore_Click);
                 menuItemDisconnect.Click += new EventHandler(menuItemDisconnect_Click);
+                menuItemSwitchLoc.Click += new EventHandler(menuItemSwitchLoc_Click);
+                ctMenuNotify.MenuItems.Add(menuItemExit.Index, menuItemSwitchLoc);
                 notifyIconMDI.ContextMenu = ctMenuNotify;
             }
             catch (Exception exc)
