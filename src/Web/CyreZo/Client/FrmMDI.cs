@@ -745,14 +745,17 @@ namespace CyreZo
                 //create subMenu
                 #region Create menuCommandImpFromFile
                 menuCommandImpFromFile = new MenuCommand(GUIContext.ActiveLang.getString(Common.Contacts_From_File).Replace("F", "&F"));
+                menuCommandImpFromFile.Click += new EventHandler(menuCommandImpFromFile_Click);
                 #endregion
 
                 #region Create menuCommandImpFromSIM
                 menuCommandImpFromSIM = new MenuCommand(GUIContext.ActiveLang.getString(Common.Contacts_From_SIM_Card).Replace("S", "&S"));
+                menuCommandImpFromSIM.Click += new EventHandler(menuCommandImpFromSIM_Click);
                 #endregion
 
                 #region create MenuCommand Import From Outlook
                 menuCommandImpFromOutlook = new MenuCommand(GUIContext.ActiveLang.getString(Common.Contacts_From_Outlook).Replace("O", "&O"));
+                menuCommandImpFromOutlook.Click += new EventHandler(menuCommandImpFromOutlook_Click);
                 #endregion
 
                 #region create MenuCommand Import From Lotus
@@ -765,18 +768,30 @@ namespace CyreZo
 
                 #region Create menuCommandExpToFile
                 menuCommandExpToFile = new MenuCommand(GUIContext.ActiveLang.getString(Common.Contacts_To_File).Replace("F", "&F"));
+                menuCommandExpToFile.Click += new EventHandler(menuCommandExpToFile_Click);
                 #endregion
 
                 #region Create menuCommandExpToSIM
                 menuCommandExpToSIM = new MenuCommand(GUIContext.ActiveLang.getString(Common.Contacts_To_SIM_Card).Replace("S", "&S"));
+                menuCommandExpToSIM.Click += new EventHandler(menuCommandExpToSIM_Click);
                 #endregion
 
                 #region create MenuCommand Export To Outlook
                 menuCommandExpToOutlook = new MenuCommand(GUIContext.ActiveLang.getString(Common.Contacts_To_Outlook).Replace("O", "&O"));
+                menuCommandExpToOutlook.Click += new EventHandler(menuCommandExpToOutlook_Click);
                 #endregion
 
                 #region create MenuCommand Export To Lotus
                 menuCommandExpToLotusNotes = new MenuCommand(GUIContext.ActiveLang.getString(Common.Contacts_To_Lotus_Notes).Replace("L", "&L"));
+                #endregion
+
+                #region Add the contacts import and export submenus (the Lotus Notes items have no handler)
+                MenuCommand menuCommandImport = new MenuCommand("&Import Contacts");
+                menuCommandImport.MenuCommands.AddRange(new MenuCommand[] { menuCommandImpFromFile, menuCommandImpFromSIM, menuCommandImpFromOutlook });
+                menuCommandFile.MenuCommands.Insert(menuCommandFile.MenuCommands.IndexOf(menuCommandDisconnectAndExit), menuCommandImport);
+                MenuCommand menuCommandExport = new MenuCommand("E&xport Contacts");
+                menuCommandExport.MenuCommands.AddRange(new MenuCommand[] { menuCommandExpToFile, menuCommandExpToSIM, menuCommandExpToOutlook });
+                menuCommandFile.MenuCommands.Insert(menuCommandFile.MenuCommands.IndexOf(menuCommandDisconnectAndExit), menuCommandExport);
                 #endregion
             }
             #region Catch Exceptions

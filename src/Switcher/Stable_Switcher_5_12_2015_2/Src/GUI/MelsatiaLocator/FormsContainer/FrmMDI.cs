@@ -121,11 +121,15 @@ namespace CyreZo
 				menuCommandSMS =  new MenuCommand("&" + GUIContext.ActiveLang.getString(Common.SMS));
 				if(GUIContext.MelsatiaEdition == ZMEdition.Consumer && GUIContext.MelsatiaOEMCard == OEMCard.Novatel)
 				{ 
+					menuCommandSettings.MenuCommands.Add(menuCommandSMS);
+					menuCommandSMS.Click += new EventHandler(menuCommandSMS_Click);
 				}
 			
 				menuCommandDialAC = new MenuCommand("&" + GUIContext.ActiveLang.getString(Common.DialupACSettings)); 
 				if(GUIContext.DataHandler.CriticalDetails.Edition != ZMEdition.Consumer && GUIContext.DataHandler.CriticalDetails.OEMFlag != OEMCard.STATUSPLUGIN  )
 				{ 
+					menuCommandSettings.MenuCommands.Add(menuCommandDialAC);
+					menuCommandDialAC.Click += new EventHandler(menuCommandDialAC_Click);
 				}
 				// SMS
 				menuCommandSMSSettings.Enabled =
