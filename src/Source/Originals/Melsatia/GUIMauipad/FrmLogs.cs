@@ -78,6 +78,7 @@ namespace CyreZo
             #region ZMB ADDEDBit - 26 - 05 - 07
             
             //Event Sunscripted to view all infolevel
+            CreateHandle();     // lines logged on other threads are handed to this window's thread (AppBugsHandler_InfoLogged)
             GUIContext.AppBugsHandler.InfoLogged += new LogEvent(AppBugsHandler_InfoLogged);
 
             #endregion
@@ -376,6 +377,11 @@ namespace CyreZo
         /// <param name="textColor"></param>
         private void AppBugsHandler_InfoLogged(LogInfoLevel level, string message, Color textColor)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new LogEvent(AppBugsHandler_InfoLogged), new object[] { level, message, textColor });
+                return;
+            }
             lock (this)
             {
                 try
