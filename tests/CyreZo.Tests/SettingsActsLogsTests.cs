@@ -1,0 +1,316 @@
+// The cellular settings (Band Selection, Network Selection), the dial-up accounts of Account Credentials, the add-on
+// plug-in acts of the menus and the technical log window, driven through the program's own classes. The main
+// window is used without its frame (its constructor starts timers, device hooks and the tray): only the members
+// a handler reads are given to it. The device is the stand-in of stubs/Devices; the add-on is stubs/GUIPlugins.
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Windows.Forms;
+using Crownwood.DotNetMagic.Menus;
+using Xunit;
+
+namespace CyreZo.Tests
+{
+	public class SettingsActsLogsTests
+	{
+		private const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+		private const string ModemWorld = "<World><WLANCard present='false'/><LANAdapter present='false'/>"
+			+ "<DialupModem present='false'/><Modem present='true'><SIM present='true' pin='1234' pinEnabled='false'/>"
+			+ "<Operator name='Vodafone' mcc='262' mnc='02' technology='UMTS' state='current' signal='4'/>"
+			+ "<Operator name='T-Mobile' mcc='262' mnc='01' technology='EDGE' state='available' signal='3'/>"
+			+ "<Operator name='E-Plus' mcc='262' mnc='03' technology='GPRS' state='forbidden' signal='2'/>"
+			+ "<Band name='GSM 900/1800' selected='false'/><Band name='UMTS 2100' selected='true'/>"
+			+ "<Band name='Automatic' selected='false'/></Modem></World>";
+
+		// GUIContext's data, language, skin and logger as start-up gives them (as ScreensTests does).
+		private static void ensureContext()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			AppDataHandler data = AppDataHandler.Instance;
+			if (data.PathOfData.Length == 0)
+				data.PathOfData = dir;
+			if (SkinResources.GetSkin() == null)
+				SkinResources.ReadSkin(Path.Combine(Path.Combine(dir, "Skins"), data.CriticalDetails.SkinName));
+			setStatic("bugHandler", BugsHandler.Instance);
+			setStatic("dataHandler", data);
+			setStatic("langMgrRef", LanguageHandler.Instance);
+			setStatic("skinRef", SkinResources.GetSkin());
+		}
+
+		private static void setStatic(string name, object value)
+		{
+			typeof(GUIContext).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+		}
+
+		private static object field(object obj, string name)
+		{
+			return obj.GetType().GetField(name, Members).GetValue(obj);
+		}
+
+		private static void setField(object obj, string name, object value)
+		{
+			obj.GetType().GetField(name, Members).SetValue(obj, value);
+		}
+
+		private static object call(object obj, string name, params object[] args)
+		{
+			return obj.GetType().GetMethod(name, Members).Invoke(obj, args);
+		}
+
+		private static FrmMDI mainWindowWithoutFrame()
+		{
+			FrmMDI mdi = (FrmMDI)FormatterServices.GetUninitializedObject(typeof(FrmMDI));
+			GC.SuppressFinalize(mdi);
+			return mdi;
+		}
+
+		private static MenuCommand item(MenuCommand menu, string text)
+		{
+			foreach (MenuCommand cmd in menu.MenuCommands)
+				if (cmd.Text.Replace("&", "") == text)
+					return cmd;
+			return null;
+		}
+
+		// The plug-ins the manager knows (one instance per class of each folder it has read), kept aside while a test
+		// gives it a folder of its own, then given back.
+		private static ArrayList catalog()
+		{
+			return (ArrayList)typeof(PluginsManager).GetField("m_arrCatalog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PluginsManager.Instance);
+		}
+
+		private static ArrayList savedCatalog;
+		private static string savedPathOfPlugins;
+
+		// Loads the device stand-in with the world given, as the program loads Plugins\, and opens the modem.
+		private static DevicePlugin openModem(string world)
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "CyreZoPlugins" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string assembly = typeof(CyreZo.Devices.SimCellularPlugin).Assembly.Location;
+			File.Copy(assembly, Path.Combine(dir, Path.GetFileName(assembly)));
+			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), world);
+
+			PluginsManager manager = PluginsManager.Instance;
+			manager.UnloadPlugins();
+			savedCatalog = new ArrayList(catalog());
+			catalog().Clear();
+			savedPathOfPlugins = manager.PathOfPlugins;
+			manager.PathOfPlugins = dir;
+			manager.LoadPlugins();
+			for (int i = 0; i < 100 && manager.State != PluginsManagerActState.AsyncNOP; i++)
+				Thread.Sleep(100);
+			DevicePlugin modem = manager.GetActivePlugin(NetworkType.UMTS);
+			Assert.NotNull(modem);
+			Assert.True(modem.OpenDevice());
+			// the SIM and the operator are known from the first poll of the device
+			for (int i = 0; i < 100 && !((ISIM)modem).SIMStatus.getStatus(SIMStateType.Secured); i++)
+				Thread.Sleep(100);
+			return modem;
+		}
+
+		private static void closeModem(DevicePlugin modem)
+		{
+			modem.CloseDevice();
+			PluginsManager.Instance.UnloadPlugins();
+			catalog().Clear();
+			catalog().AddRange(savedCatalog);
+			PluginsManager.Instance.PathOfPlugins = savedPathOfPlugins;
+		}
+
+		[Fact]
+		public void BandChosenInBandSelectionMenuIsSelectedOnTheModem()
+		{
+			ensureContext();
+			DevicePlugin modem = openModem(ModemWorld);
+			try
+			{
+				FrmMDI mdi = mainWindowWithoutFrame();
+				setField(mdi, "menuCommandBandSelection", new MenuCommand("Band Selection"));
+				call(mdi, "createBandsSubmenu");
+				MenuCommand bands = (MenuCommand)field(mdi, "menuCommandBandSelection");
+
+				// the bands the modem supports, the selected one checked
+				Assert.Equal(3, bands.MenuCommands.Count);
+				Assert.Equal("GSM 900/1800", bands.MenuCommands[0].Text);
+				Assert.True(bands.MenuCommands[1].Checked);
+
+				call(mdi, "menuBand_Click", bands.MenuCommands[0], EventArgs.Empty);
+
+				foreach (Band band in ((IBandSelection)modem).SupportedBands)
+					Assert.Equal(band.Name == "GSM 900/1800", band.Selected);
+				Assert.True(bands.MenuCommands[0].Checked);
+				Assert.False(bands.MenuCommands[1].Checked);
+				Assert.False(bands.MenuCommands[2].Checked);
+			}
+			finally
+			{
+				closeModem(modem);
+			}
+		}
+
+		[Fact]
+		public void NetworkSelectionListsTheOperatorsAndGoesBackToAutomaticWhenTheModemRefuses()
+		{
+			ensureContext();
+			DevicePlugin modem = openModem(ModemWorld);
+			try
+			{
+				// as Settings > Cellular Settings > Network Selection builds it
+				using (FrmNetworkSel frm = new FrmNetworkSel())
+				{
+					call(frm, "imgButtonQuery_Click", frm, EventArgs.Empty);
+					DataTable networks = (DataTable)field(frm, "m_dtSource");
+					Assert.Equal(3, networks.Rows.Count);
+					Assert.Equal("T-Mobile", networks.Rows[1][0]);
+					Assert.Equal(NetworkStateType.Forbidden.ToString(), networks.Rows[2][2]);
+
+					// T-Mobile's row chosen, then the modem cannot take it (its radio went off):
+					// no message, the modem is put back to automatic selection
+					DataGrid grid = (DataGrid)field(frm, "dgNetworks");
+					Assert.NotEqual(IntPtr.Zero, grid.Handle);
+					grid.CurrentCell = new DataGridCell(1, 0);
+					call(frm, "dgNetworks_Click", frm, EventArgs.Empty);
+					Assert.Equal("T-Mobile", ((Gen25Network)field(frm, "m_objSelNetwork")).Name);
+					((IRadio)modem).Enabled = false;
+					call(frm, "imgButtonSelect_Click", frm, EventArgs.Empty);
+					Assert.Equal(NetworkSelectionMode.Auto, ((INetworkSelection)modem).ModeOfSelection);
+				}
+			}
+			finally
+			{
+				closeModem(modem);
+			}
+		}
+
+		[Fact]
+		public void MenuCommandsSendTheirActsToTheAddOnPlugin()
+		{
+			ensureContext();
+			FrmMDI mdi = mainWindowWithoutFrame();
+			GUISessionPlugin plugin = new GUISessionPlugin();
+			plugin.SetControllerRef(mdi);
+			setField(mdi, "guiPlugins", new ArrayList(new object[] { plugin }));
+			setField(mdi, "menuCommandFile", new MenuCommand("File"));
+			try
+			{
+				call(mdi, "createFileMenuMenus");
+				MenuCommand file = (MenuCommand)field(mdi, "menuCommandFile");
+				// the contacts submenus come before Disconnect and Exit, which stays last
+				Assert.Equal("Disconnect and Exit", file.MenuCommands[file.MenuCommands.Count - 1].Text.Replace("&", ""));
+
+				item(item(file, "Import Contacts"), "From SIM Card").OnClick(EventArgs.Empty);
+				Assert.Equal(800, GUISessionPlugin.LastActCode);
+				Assert.Equal(new object[] { "OPENIMPTOSIM" }, GUISessionPlugin.LastActArguments);
+
+				item(item(file, "Export Contacts"), "To File").OnClick(EventArgs.Empty);
+				Assert.Equal(500, GUISessionPlugin.LastActCode);
+				Assert.Equal(new object[] { "OPENEXPTOFILE" }, GUISessionPlugin.LastActArguments);
+
+				// Help > Logs > Email Technical Logs
+				call(mdi, "menuCommandLogMails_Click", null, EventArgs.Empty);
+				Assert.Equal(1000, GUISessionPlugin.LastActCode);
+				Assert.Equal(new object[] { "OPENLOGS" }, GUISessionPlugin.LastActArguments);
+			}
+			finally
+			{
+				plugin.UnloadMenus();
+			}
+		}
+
+		[Fact]
+		public void DialAccountsSavedAreReadBackByAccountCredentials()
+		{
+			ensureContext();
+			AppDataHandler data = AppDataHandler.Instance;
+			string oldPath = data.PathOfData;
+			string dir = Path.Combine(Path.GetTempPath(), "CyreZoData" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			try
+			{
+				data.PathOfData = dir;
+				// what FrmDialSettings' Save does for each provider (it then shows a modal "saved" box)
+				string[,] accounts = { { "HOME", "homeuser", "homepw", "HOMEDOM" }, { "NETWORK AGGREGATOR", "nauser", "napw", "" } };
+				for (int i = 0; i < 2; i++)
+				{
+					DialAccountsData credentials = data.CriticalDetails.DialAccountCredentials;
+					ProviderCollection provider = new ProviderCollection();
+					provider.DialUserId = accounts[i, 1];
+					provider.DialPassword = accounts[i, 2];
+					provider.DialDomain = accounts[i, 3];
+					credentials.Remove(accounts[i, 0]);
+					credentials.Add(accounts[i, 0], provider);
+					data.CriticalDetails.DialAccountCredentials = credentials;
+					data.UpdateCriticalData();
+				}
+
+				// read again from the file, as the next start does, and shown by Settings > Account Credentials
+				data.PathOfData = dir;
+				using (FrmDialSettings frm = new FrmDialSettings())
+				{
+					FlexComboBox providers = (FlexComboBox)field(frm, "flexComboBoxServiceProvider");
+					for (int i = 0; i < 2; i++)
+					{
+						providers.SelectedIndex = i + 1;
+						Assert.Equal(accounts[i, 0], providers.Text);
+						Assert.Equal(accounts[i, 1], ((Control)field(frm, "txtLoginId")).Text);
+						Assert.Equal(accounts[i, 2], ((Control)field(frm, "txtPassword")).Text);
+						Assert.Equal(accounts[i, 3], ((Control)field(frm, "txtDomain")).Text);
+					}
+					// no account chosen: empty fields
+					providers.SelectedIndex = 0;
+					Assert.Equal("", ((Control)field(frm, "txtLoginId")).Text);
+				}
+			}
+			finally
+			{
+				data.PathOfData = oldPath;
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void LoggedLinesReachTheTechnicalLogWindowNewestFirst()
+		{
+			ensureContext();
+			// as the main window's constructor creates it
+			FrmLogs logs = new FrmLogs();
+			try
+			{
+				DataTable lines = (DataTable)field(logs, "container");
+				for (int i = 1; i <= 30; i++)
+					BugsHandler.Instance.Log(LogInfoLevel.Info, "line " + i.ToString(), "Test");
+				Assert.Equal(25, lines.Rows.Count);
+				Assert.Equal("Test: line 30", lines.Rows[0]["Message"]);
+
+				// a line logged on another thread (the network scan, the devices) reaches the window on its own thread
+				int addedOn = 0;
+				lines.RowChanged += delegate(object sender, DataRowChangeEventArgs e)
+				{
+					if (e.Action == DataRowAction.Add && (string)e.Row["Message"] == "Test: from the scan")
+						addedOn = Thread.CurrentThread.ManagedThreadId;
+				};
+				Thread logger = new Thread(delegate() { BugsHandler.Instance.Log(LogInfoLevel.Info, "from the scan", "Test"); });
+				logger.Start();
+				logger.Join();
+				for (int i = 0; i < 50 && lines.Select("Message = 'Test: from the scan'").Length == 0; i++)
+				{
+					Application.DoEvents();
+					Thread.Sleep(20);
+				}
+				Assert.Single(lines.Select("Message = 'Test: from the scan'"));
+				Assert.Equal(Thread.CurrentThread.ManagedThreadId, addedOn);
+			}
+			finally
+			{
+				logs.Close();
+				logs.Dispose();
+			}
+		}
+	}
+}
