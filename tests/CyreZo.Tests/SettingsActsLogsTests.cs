@@ -224,6 +224,37 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void SimPinCommandAsksTheSimPluginToEnableOrDisableByTheSimLock()
+		{
+			ensureContext();
+			DevicePlugin modem = openModem(ModemWorld);
+			FrmMDI mdi = mainWindowWithoutFrame();
+			GUISessionPlugin plugin = new GUISessionPlugin();
+			plugin.SetControllerRef(mdi);
+			setField(mdi, "guiPlugins", new ArrayList(new object[] { plugin }));
+			try
+			{
+				call(mdi, "menuCommandEnableSIMPIN_Click", null, EventArgs.Empty);
+				Assert.Equal(800, GUISessionPlugin.LastActCode);
+				Assert.Equal(new object[] { Common.Enable }, GUISessionPlugin.LastActArguments);
+
+				// the PIN lock switched on: the same command asks to disable it
+				Assert.True(((ISIM)modem).EnablePIN("1234", true));
+				call(mdi, "menuCommandEnableSIMPIN_Click", null, EventArgs.Empty);
+				Assert.Equal(new object[] { Common.Disable }, GUISessionPlugin.LastActArguments);
+
+				call(mdi, "menuCommandChangeSIMPIN_Click", null, EventArgs.Empty);
+				Assert.Equal(800, GUISessionPlugin.LastActCode);
+				Assert.Equal(new object[] { Common.Change }, GUISessionPlugin.LastActArguments);
+			}
+			finally
+			{
+				plugin.UnloadMenus();
+				closeModem(modem);
+			}
+		}
+
+		[Fact]
 		public void DialAccountsSavedAreReadBackByAccountCredentials()
 		{
 			ensureContext();
