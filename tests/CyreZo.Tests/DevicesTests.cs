@@ -19,7 +19,9 @@ namespace CyreZo.Tests
 			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"),
 				"<World><WLANCard present='true'/><LANAdapter present='false'/><Modem present='true'><SIM present='true'/></Modem></World>");
 
+			// the manager is the program's one instance: begin from no plug-ins, whatever ran before
 			PluginsManager manager = PluginsManager.Instance;
+			manager.UnloadPlugins();
 			manager.PathOfPlugins = dir;
 			manager.LoadPlugins();
 			for (int i = 0; i < 100 && manager.State != PluginsManagerActState.AsyncNOP; i++)
@@ -35,6 +37,7 @@ namespace CyreZo.Tests
 			// a device the world does not have gets no plug-in
 			Assert.Empty(manager.NetworkPlugins[NetworkType.LAN]);
 			Assert.Null(manager.GetActivePlugin(NetworkType.LAN));
+			manager.UnloadPlugins();
 		}
 	}
 }
