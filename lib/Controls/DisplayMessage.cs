@@ -54,21 +54,12 @@ namespace CyreZo
 			return show(text, null, owner, buttons, icon, timeout > 0 ? timeout : 3000, null, false);
 		}
 
-		/// <summary>
-		/// When set, each message goes to it instead of opening the box, and its answer is the button pressed (the tests,
-		/// which may not wait on a modal window). Null (the program): the box opens.
-		/// </summary>
-		public static Func<string, DialogResult> Answer;
-
 		private delegate DialogResult ShowDelegate(string text, string caption, IWin32Window owner, MessageBoxButtons buttons,
 			MessageBoxIcon icon, int timeout, string keyword, bool withButtons);
 
 		private static DialogResult show(string text, string caption, IWin32Window owner, MessageBoxButtons buttons,
 			MessageBoxIcon icon, int timeout, string keyword, bool withButtons)
 		{
-			Func<string, DialogResult> answer = Answer;
-			if (answer != null)
-				return answer(text);
 			Control ctlOwner = owner as Control;
 			if (ctlOwner != null && (ctlOwner.IsDisposed || !ctlOwner.IsHandleCreated))
 			{

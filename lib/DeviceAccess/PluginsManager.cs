@@ -251,7 +251,14 @@ namespace CyreZo
 		public string PathOfPlugins
 		{
 			get { return m_strPathOfPlugins; }
-			set { m_strPathOfPlugins = value; }
+			set
+			{
+				// the plug-ins known are those of this folder
+				if (value != m_strPathOfPlugins)
+					lock (m_arrCatalog)
+						m_arrCatalog.Clear();
+				m_strPathOfPlugins = value;
+			}
 		}
 
 		/// <summary>AsyncLoading / AsyncUnloading while LoadPlugins / UnloadPlugins work, AsyncNOP otherwise.</summary>

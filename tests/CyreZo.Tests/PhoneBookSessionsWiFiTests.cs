@@ -11,69 +11,21 @@ using Xunit;
 
 namespace CyreZo.Tests
 {
-	internal static class JobContext
-	{
-		private static readonly object contextLock = new object();
-
-		/// <summary>GUIContext's data, language and skin as start-up sets them, from the shipped files beside the tests.</summary>
-		public static void Ensure()
-		{
-			lock (contextLock)
-			{
-				AppDataHandler data = AppDataHandler.Instance;
-				if (data.PathOfData.Length == 0)
-					data.PathOfData = AppDomain.CurrentDomain.BaseDirectory;
-				if (SkinResources.GetSkin() == null)
-					SkinResources.ReadSkin(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Skins"), data.CriticalDetails.SkinName));
-				SetStatic("bugHandler", BugsHandler.Instance);
-				SetStatic("dataHandler", data);
-				SetStatic("langMgrRef", LanguageHandler.Instance);
-				SetStatic("skinRef", SkinResources.GetSkin());
-			}
-		}
-
-		// GUIContext keeps its state in private static fields behind internal properties.
-		public static object GetStatic(string name)
-		{
-			return typeof(GUIContext).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		}
-
-		public static void SetStatic(string name, object value)
-		{
-			typeof(GUIContext).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
-		}
-
-		public static object Field(object obj, string name)
-		{
-			return obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
-		}
-
-		public static void SetField(object obj, string name, object value)
-		{
-			obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, value);
-		}
-
-		public static object Call(object obj, string name, params object[] args)
-		{
-			return obj.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
-		}
-	}
-
 	public class PhoneBookTests
 	{
-		// Save (imgButtonDone_Click) ends with a modal DisplayMessage, the refusal's or the success's, whose text it takes
-		// from GUIContext.ActiveLang. Without a language table that text can't be built: the handler stops where the box
-		// would open and its own catch logs it, so no box opens and the test sees what Save did to the store and the tree.
-		private static void save(FrmPhoneBook frm)
+		// Save (imgButtonDone_Click) ends with a message box, the refusal's or the success's: it is answered with OK as a
+		// user does, and its text is what Save said.
+		private static string text(string key)
 		{
-			JobContext.SetStatic("langMgrRef", null);
-			try
+			return LanguageHandler.Instance.getString(key);
+		}
+
+		private static string save(FrmPhoneBook frm)
+		{
+			using (MessageBoxes boxes = new MessageBoxes(DialogResult.OK))
 			{
 				JobContext.Call(frm, "imgButtonDone_Click", frm, EventArgs.Empty);
-			}
-			finally
-			{
-				JobContext.SetStatic("langMgrRef", LanguageHandler.Instance);
+				return boxes.Last;
 			}
 		}
 
@@ -117,7 +69,7 @@ namespace CyreZo.Tests
 					// Add, then Save: two new contacts
 					JobContext.Call(frm, "imgButtonExport_Click", frm, EventArgs.Empty);
 					type(frm, "alice@example.com", "", "Alice Smith", "+441234567");
-					save(frm);
+					Assert.Equal(text(Common.NewContactSuccess), save(frm));
 					JobContext.Call(frm, "imgButtonExport_Click", frm, EventArgs.Empty);
 					type(frm, "", "", "Carol White", "5550100");
 					save(frm);
@@ -127,11 +79,11 @@ namespace CyreZo.Tests
 					// refused: a phone number with letters, an e-mail without domain, no name
 					JobContext.Call(frm, "imgButtonExport_Click", frm, EventArgs.Empty);
 					type(frm, "", "", "Bob Brown", "12ab");
-					save(frm);
+					Assert.Equal(text(Common.PhoneNumber), save(frm));
 					type(frm, "bob@", "", "Bob Brown", "5550199");
-					save(frm);
+					Assert.Equal(text(Common.InvalidContactEmail), save(frm));
 					type(frm, "", "", " ", "5550199");
-					save(frm);
+					Assert.Equal(text(Common.ContactNameMust), save(frm));
 					Assert.Equal(before + 2, store.CyreZoContacts.Count);
 					Assert.False(store.CyreZoContacts.ContainsAttribute("PhoneNumber", "5550199"));
 
@@ -140,7 +92,7 @@ namespace CyreZo.Tests
 					select(frm, alice);
 					Assert.Equal("Alice Smith", ((DataTable)JobContext.Field(frm, "dtContact")).Rows[5]["Value"]);
 					type(frm, "alice@example.com", "Acme Ltd", "Alice Jones", "+441234567");
-					save(frm);
+					Assert.Equal(text(Common.ContactUpdateSuccess), save(frm));
 					Assert.Equal("Alice Jones", alice.Text);
 
 					// delete Carol (right-click > Delete Contact)

@@ -1,0 +1,102 @@
+// What the tests share: the program's context as start-up sets it (data, language, skin from the shipped files beside
+// the tests), access to the forms' private parts, and the program's message boxes answered as a user answers them.
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace CyreZo.Tests
+{
+	internal static class JobContext
+	{
+		private static readonly object contextLock = new object();
+
+		/// <summary>GUIContext's data, language and skin as start-up sets them, from the shipped files beside the tests.</summary>
+		public static void Ensure()
+		{
+			lock (contextLock)
+			{
+				AppDataHandler data = AppDataHandler.Instance;
+				if (data.PathOfData.Length == 0)
+					data.PathOfData = AppDomain.CurrentDomain.BaseDirectory;
+				if (SkinResources.GetSkin() == null)
+					SkinResources.ReadSkin(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Skins"), data.CriticalDetails.SkinName));
+				SetStatic("bugHandler", BugsHandler.Instance);
+				SetStatic("dataHandler", data);
+				SetStatic("langMgrRef", LanguageHandler.Instance);
+				SetStatic("skinRef", SkinResources.GetSkin());
+			}
+		}
+
+		// GUIContext keeps its state in private static fields behind internal properties.
+		public static object GetStatic(string name)
+		{
+			return typeof(GUIContext).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		}
+
+		public static void SetStatic(string name, object value)
+		{
+			typeof(GUIContext).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+		}
+
+		public static object Field(object obj, string name)
+		{
+			return obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+		}
+
+		public static void SetField(object obj, string name, object value)
+		{
+			obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, value);
+		}
+
+		public static object Call(object obj, string name, params object[] args)
+		{
+			return obj.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
+		}
+	}
+
+	/// <summary>
+	/// While it lives, answers each message box the program opens on this thread (a modal DisplayMessage) by pressing the
+	/// given button, as a user does, and keeps the texts shown.
+	/// </summary>
+	internal sealed class MessageBoxes : IDisposable
+	{
+		private readonly Timer m_tmrLook = new Timer();
+		private readonly DialogResult m_enAnswer;
+		public readonly ArrayList Texts = new ArrayList();
+
+		public MessageBoxes(DialogResult answer)
+		{
+			m_enAnswer = answer;
+			m_tmrLook.Interval = 20;
+			m_tmrLook.Tick += new EventHandler(look);
+			m_tmrLook.Start();
+		}
+
+		/// <summary>The text of the last box shown, or null.</summary>
+		public string Last
+		{
+			get { return Texts.Count == 0 ? null : (string)Texts[Texts.Count - 1]; }
+		}
+
+		private void look(object sender, EventArgs e)
+		{
+			foreach (Form frm in new ArrayList(Application.OpenForms))
+			{
+				DisplayMessageForm box = frm as DisplayMessageForm;
+				if (box == null || !box.Visible)
+					continue;
+				Texts.Add(box.Controls["lblMessage"].Text);
+				foreach (ImgButton btn in box.Buttons)
+					if ((DialogResult)btn.Tag == m_enAnswer)
+						btn.PerformClick();
+			}
+		}
+
+		public void Dispose()
+		{
+			m_tmrLook.Dispose();
+		}
+	}
+}
