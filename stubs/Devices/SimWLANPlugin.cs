@@ -122,8 +122,9 @@ namespace CyreZo.Devices
 				}
 				else
 				{
-					net.AuthenticationMode = (WLANAuthMode)enumValue(typeof(WLANAuthMode), "open");
-					net.DataEncryption = (WLANDataEncr)enumValue(typeof(WLANDataEncr), "disabled", "NONE", "None");
+					// an open access point: no authentication and no encryption (NONE), as FrmConnectivity.connect reads it
+					net.AuthenticationMode = (WLANAuthMode)enumValue(typeof(WLANAuthMode), "NONE", "open");
+					net.DataEncryption = (WLANDataEncr)enumValue(typeof(WLANDataEncr), "NONE", "disabled", "None");
 				}
 				foreach (char band in ap.Bands.ToLower())
 				{

@@ -1049,7 +1049,7 @@ namespace CyreZo
 
                     m_cdmaNet = GUIContext.Instance.MainForm.ScannedCDMA;
 
-                    fillNetworkTable();
+                    FrmMDI.Current.Invoke(new System.Windows.Forms.MethodInvoker(fillNetworkTable));
                 }
                 catch (System.Exception erx)
                 {

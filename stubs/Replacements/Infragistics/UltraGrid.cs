@@ -1,7 +1,8 @@
 // Replaces Infragistics.Win.UltraWinGrid.UltraGrid with a read-only grid built on the WinForms DataGridView:
 // it shows the rows and columns of the list it is bound to (DataTable, DataView, DataSet + DataMember, IList),
 // follows the list's changes, and draws captions, widths, hidden columns, appearances and cell images as the
-// DisplayLayout says. ActiveRow/ActiveCell follow the current cell and raise AfterRowActivate/AfterCellActivate;
+// DisplayLayout says. ActiveRow/ActiveCell follow the current cell, move the form's CurrencyManager of the bound
+// list to the active row and raise AfterRowActivate/AfterCellActivate;
 // InitializeRow is raised for every row shown.
 using System;
 using System.Collections;
@@ -358,6 +359,9 @@ namespace Infragistics.Win.UltraWinGrid
 			bool cellChanged = cell != activeCell;
 			activeRow = row;
 			activeCell = cell;
+			// as UltraGrid does, the active row is the current item of the form's CurrencyManager of the bound list
+			if (row != null && dataSource != null && BindingContext != null && row.Index < BindingContext[dataSource, dataMember].Count)
+				BindingContext[dataSource, dataMember].Position = row.Index;
 			if (rowChanged && AfterRowActivate != null)
 				AfterRowActivate(this, EventArgs.Empty);
 			if (cellChanged && cell != null && AfterCellActivate != null)
