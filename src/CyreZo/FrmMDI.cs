@@ -97,7 +97,7 @@ namespace CyreZo
 		private int timerInterval = 6;
 		private bool cellularCardRemoved = false;
 		private bool wlanCardRemoved = false;
-		private OutOfRangeNetworkInfo outOfraneInfo = null;
+		private OutOfRangeNetworkInfo outOfraneInfo = new OutOfRangeNetworkInfo();
 		private bool disconnectingWhenOutOfCoverage = false;
 		private bool isDeviceEvent = false;
 		internal bool blnShowIntelPreferred = false;

@@ -21,6 +21,7 @@ namespace CyreZo
 						sender.Tag = ZMConnectState.NotConnected;
 						sender.ImageOff = ActiveSkin.IMAGES_NetworkConnect;  
 						sender.ImageOn = ActiveSkin.IMAGES_NetworkConnectHover;
+						sender.Caption = GUIContext.ActiveLang.getString(Common.Connect);
 						sender.Enabled = true;
 						sender.Invalidate();
 					}
@@ -29,6 +30,7 @@ namespace CyreZo
 						sender.Tag = ZMConnectState.Connected;
 						sender.ImageOff = ActiveSkin.IMAGES_NetworkDisconnect;  
 						sender.ImageOn = ActiveSkin.IMAGES_NetworkDisconnectHover;
+						sender.Caption = GUIContext.ActiveLang.getString(Common.Disconnect);
 						sender.Enabled = true;
 						sender.Invalidate();
 					}
@@ -75,6 +77,12 @@ namespace CyreZo
 						sender.Tag = ZMConnectState.DisConnectPausedConnected;
 						sender.ImageOff = ActiveSkin.IMAGES_NetworkDisconnectDisable;  
 						sender.ImageOn = ActiveSkin.IMAGES_NetworkDisconnectDisable;
+						sender.Invalidate();
+					}
+					else if(mode >= ZMConnectState.VPN_Stat_NoTunnel)
+					{
+						sender.Tag = mode;
+						sender.Caption = GUIContext.ActiveLang.getString(mode == ZMConnectState.VPN_Stat_Connected ? Common.Disconnect : Common.Connect);
 						sender.Invalidate();
 					}
 				

@@ -137,7 +137,7 @@ namespace CyreZo
                             ((ProfileExtension1)aProfile.Extension).ServiceProvider = m_selectedNetworkName;
                         }
 
-                        if (GUIContext.Instance.MainForm.ConfigConnectDialog(networktype, ref aProfile, ref oneTimeConnection, ref saveProfile, "", false))
+                        if (GUIContext.Instance.MainForm.CreateProfileDialog(networktype, ref aProfile, ref oneTimeConnection, ref saveProfile))
                         {
                             if (!oneTimeConnection)
                             {
@@ -193,7 +193,7 @@ namespace CyreZo
                             ((ProfileExtension1)aProfile.Extension).ServiceProvider = m_selectedNetworkName;
                         }
 
-                        if (GUIContext.Instance.MainForm.ConfigConnectDialog(networktype, ref aProfile, ref oneTimeConnection, ref saveProfile, "", false))
+                        if (GUIContext.Instance.MainForm.CreateProfileDialog(networktype, ref aProfile, ref oneTimeConnection, ref saveProfile))
                         {
                             if (!oneTimeConnection)
                             {
@@ -348,9 +348,11 @@ namespace CyreZo
                                             oneTimeConnection = true;
                                             saveProfile = false;
 
-                                            GUIContext.Instance.MainForm.CreateProfileDialog(NetworkType.WLAN, ref aProfile, ref oneTimeConnection, ref saveProfile);
+                                            if (GUIContext.Instance.MainForm.CreateProfileDialog(NetworkType.WLAN, ref aProfile, ref oneTimeConnection, ref saveProfile))
+                                            {
                                             GUIFuncLib.ActiveBugsHandler.TraceMessage("ConnectViaPlugin Profile :" + aProfile.Name + " Network : " + networktype.ToString());
                                             GUIContext.Instance.MainForm.ConnectViaPlugin(networktype, aProfile);
+                                            }
                                         }
                                     }
                                 }
@@ -506,6 +508,7 @@ namespace CyreZo
 
                     GUIContext.NetworkHandler.StopScanning();
                     connect(m_selectedNetworkType);
+                    GUIContext.NetworkHandler.ResumeScanning();
                 }
                 else
                     DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.SomeHardwareProblem), GUIContext.ActiveLang.getString(Common.AvailableConnections), this, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

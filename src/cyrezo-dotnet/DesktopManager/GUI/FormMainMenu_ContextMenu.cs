@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 
@@ -62,12 +63,12 @@ namespace CyreZo
 
                                         GetMaxProfileOrderNo();
                                         ((WLANProfile)newprofile).ProfileOrderNo = ++maxProfileOrderNo;
-                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.WLAN.ToString()), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.WLAN.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                         else
-                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml";
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.WLAN.ToString()), newprofile.Name + ".xml"));
+                                        string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.WLAN.ToString()), newprofile.Name + ".xml");
                                         GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                     }
                                 }
@@ -96,12 +97,12 @@ namespace CyreZo
                                 {
                                     if (!added)
                                     {
-                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.EDGE.ToString()), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("EDGE", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("EDGE", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.EDGE.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                         else
-                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("EDGE", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml";
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("EDGE", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.EDGE.ToString()), newprofile.Name + ".xml"));
+                                        string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.EDGE.ToString()), newprofile.Name + ".xml");
                                         GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                     }
                                 }
@@ -122,12 +123,12 @@ namespace CyreZo
                                 {
                                     if (!added)
                                     {
-                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.GPRS.ToString()), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("GPRS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("GPRS", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.GPRS.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                         else
-                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("GPRS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml";
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("GPRS", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.GPRS.ToString()), newprofile.Name + ".xml"));
+                                        string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.GPRS.ToString()), newprofile.Name + ".xml");
                                         GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                     }
                                 }
@@ -148,12 +149,12 @@ namespace CyreZo
                                 {
                                     if (!added)
                                     {
-                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.UMTS.ToString()), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("UMTS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("UMTS", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.UMTS.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                         else
-                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("UMTS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml";
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("UMTS", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.UMTS.ToString()), newprofile.Name + ".xml"));
+                                        string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.UMTS.ToString()), newprofile.Name + ".xml");
                                         GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                     }
                                 }
@@ -215,12 +216,12 @@ namespace CyreZo
                                 forcestd = true;
                                 if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.WLAN, ref  newprofile, ref added, ref forcestd))
                                 {
-                                    GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString(), newprofile, true);
+                                    GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.WLAN.ToString()), newprofile, true);
                                     if (forcestd)
-                                        GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.WLAN.ToString(), Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.WLAN.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                     else
-                                        GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml");
-                                    string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.WLAN.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.WLAN.ToString(), Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.WLAN.ToString()), newprofile.Name + ".xml"));
+                                    string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.WLAN.ToString()), newprofile.Name + ".xml");
                                     GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                 }
                                 else
@@ -235,12 +236,12 @@ namespace CyreZo
                                 forcestd = true;
                                 if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.DIALUP, ref  newprofile, ref added, ref forcestd))
                                 {
-                                    GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString(), newprofile, true);
+                                    GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIALUP.ToString()), newprofile, true);
                                     if (forcestd)
-                                        GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.DIALUP .ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                        GUIContext.DataHandler.ProfilesMgr.setStdProfile(NetworkType.DIALUP .ToString(), Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIALUP.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                     else
-                                        GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.DIALUP.ToString(), GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml");
-                                    string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.DIALUP.ToString() + @"\" + newprofile.Name + ".xml";
+                                        GUIContext.DataHandler.ProfilesMgr.unsetStdProfile(NetworkType.DIALUP.ToString(), Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIALUP.ToString()), newprofile.Name + ".xml"));
+                                    string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.DIALUP.ToString()), newprofile.Name + ".xml");
                                     GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.New, profilefile, profilefile, newprofile);
                                 }
                                 else
@@ -258,12 +259,12 @@ namespace CyreZo
                                     forcestd = true;
                                     if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.EDGE, ref newprofile, ref added, ref forcestd))
                                     {
-                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.EDGE.ToString()), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("EDGE", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("EDGE", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.EDGE.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                         else
-                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("EDGE", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.EDGE.ToString() + @"\" + newprofile.Name + ".xml";
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("EDGE", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.EDGE.ToString()), newprofile.Name + ".xml"));
+                                        string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.EDGE.ToString()), newprofile.Name + ".xml");
                                         GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Edit, profilefile, profilefile, newprofile);
                                     }
                                     else
@@ -282,12 +283,12 @@ namespace CyreZo
                                     forcestd = true;
                                     if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.GPRS, ref newprofile, ref added, ref forcestd))
                                     {
-                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.GPRS.ToString()), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("GPRS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("GPRS", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.GPRS.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                         else
-                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("GPRS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.GPRS.ToString() + @"\" + newprofile.Name + ".xml";
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("GPRS", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.GPRS.ToString()), newprofile.Name + ".xml"));
+                                        string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.GPRS.ToString()), newprofile.Name + ".xml");
                                         GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Edit, profilefile, profilefile, newprofile);
                                     }
                                     else
@@ -304,12 +305,12 @@ namespace CyreZo
                                 {
                                     if (GUIContext.Instance.MainForm.CreateProfileDialog(UserAction.Edit, NetworkType.UMTS, ref newprofile, ref added, ref forcestd))
                                     {
-                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString(), newprofile, true);
+                                        GUIContext.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.UMTS.ToString()), newprofile, true);
                                         if (forcestd)
-                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("UMTS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml", "UserDefined");
+                                            GUIContext.DataHandler.ProfilesMgr.setStdProfile("UMTS", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.UMTS.ToString()), newprofile.Name + ".xml"), "UserDefined");
                                         else
-                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("UMTS", GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml");
-                                        string profilefile = GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath + @"\UserDefined\" + NetworkType.UMTS.ToString() + @"\" + newprofile.Name + ".xml";
+                                            GUIContext.DataHandler.ProfilesMgr.unsetStdProfile("UMTS", Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.UMTS.ToString()), newprofile.Name + ".xml"));
+                                        string profilefile = Path.Combine(Path.Combine(Path.Combine(GUIContext.DataHandler.ProfilesMgr.ProfilesRootPath, "UserDefined"), NetworkType.UMTS.ToString()), newprofile.Name + ".xml");
                                         GUIContext.Instance.MainForm.NotifyProfileInfoUpdated(UserAction.Edit, profilefile, profilefile, newprofile);
                                     }
                                 }

@@ -547,7 +547,14 @@ namespace CyreZo
 
 		private void openWebInZM(string url)
 		{
-			System.Diagnostics.Process.Start("iexplore.exe");
+			try
+			{
+				System.Diagnostics.Process.Start("iexplore.exe");
+			}
+			catch (Exception ex)
+			{
+				GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+			}
 		}
 
 		private void openSMSManager()
