@@ -208,7 +208,7 @@ namespace CyreZo
         {
             try
             {
-            if (txtTunnelName.Text.Trim() == "")
+            if (txtTunnelName.Text.Trim() == "" || !isVPNLicenceAccepted())
                 return;
 
             this.Cursor = Cursors.WaitCursor;

@@ -5,6 +5,8 @@
 // caller reads ("nothing found", "not connected"). The locator's act 100 "OPEN" shows a search screen whose Search
 // shows the program's own FrmWiFiSearchRes through the controller, as the locator does; the SMS act 800
 // "SHOWSMSFORM" shows a screen that opens the program's phone book through the controller, as the SMS plug-in does.
+// The locator's dial-up wizard answers the dial-up numbers of the device stand-in's world; the enterprise query for
+// the VPN tunnel answers the tunnel CriticalData.xml's VPNDetails configure.
 // The type is named GUISessionPlugin because FrmMDI.loadGUIPlugins enables the report menus (View > Connection Info,
 // Usage Report) for a plug-in of that name; it loads only the first plug-in type of each assembly.
 using System;
@@ -160,10 +162,12 @@ namespace CyreZo
 					return null;
 
 				case "OPENLANWIZARD":
-				case "OPENDIALWIZARD":
 					// the wizards answer the networks they found (NetworkManager casts the answer to Network[])
 					showActWindow(ACT_LOCATOR, arguments);
 					return new Network[0];
+
+				case "OPENDIALWIZARD":
+					return dialupNumbers();
 
 				case "GETGISACCESSPOINT":
 					// NetworkManager looks the SSIDs up in Tables[0].strSSID of the DataSet in answer[0]
@@ -192,9 +196,9 @@ namespace CyreZo
 				return null;
 			}
 
-			// no enterprise network and no MAUI card here
+			// no MAUI card here; the enterprise network's VPN tunnel is the one the program's data configure
 			if (request == VPNQueryEnums.VPN_IL_EXIST.ToString())
-				return new object[0];
+				return enterpriseTunnel();
 			if (request == MauiQuerryEnums.MAUIIsLocatorCard.ToString()
 				|| request == MauiQuerryEnums.ConnectDialup.ToString())
 				return new object[] { false };
@@ -212,6 +216,53 @@ namespace CyreZo
 
 			// VPN disconnect / auto connect, MUQ_DisconnectDialog, the LAN connection notifications
 			return null;
+		}
+
+		/// <summary>
+		/// The dial-up wizard's answer, the access numbers it found: the numbers of the dial-up modem in the device
+		/// stand-in's world (Plugins/DevicesWorld.xml), each a DialupNetwork as NetworkManager reads it.
+		/// </summary>
+		private static Network[] dialupNumbers()
+		{
+			ArrayList found = new ArrayList();
+			try
+			{
+				System.Xml.XmlDocument world = new System.Xml.XmlDocument();
+				world.Load(Path.Combine(Path.Combine(Application.StartupPath, "Plugins"), "DevicesWorld.xml"));
+				foreach (System.Xml.XmlElement number in world.SelectNodes("/World/DialupModem/Number"))
+				{
+					NetworkExtension1 extension = new NetworkExtension1();
+					extension.NetworkName = number.GetAttribute("phone");
+					DialupNetwork network = new DialupNetwork();
+					network.Name = extension.NetworkName;
+					network.Extension = extension;
+					found.Add(network);
+				}
+			}
+			catch (Exception)
+			{
+			}
+			return (Network[])found.ToArray(typeof(Network));
+		}
+
+		/// <summary>
+		/// The enterprise network's VPN tunnel (VPN_IL_EXIST), as the MAUI plug-in hands it to the connectivity window:
+		/// the one the program's CriticalData.xml VPNDetails configure (address, account, tunnel type and the custom VPN
+		/// program to start); none when no VPN address is configured.
+		/// </summary>
+		private static object[] enterpriseTunnel()
+		{
+			var vpn = AppDataHandler.Instance.CriticalDetails.VPNDetails;
+			if (vpn.VPNAddress.Trim().Length == 0)
+				return new object[0];
+			RasConnData tunnel = new RasConnData();
+			tunnel.ConnectionName = vpn.VPNAddress;
+			tunnel.conType = vpn.DefaultVPN;
+			tunnel.DeviceName = vpn.CustomVPNExe;
+			tunnel.UserName = vpn.VPNUserName;
+			tunnel.Password = vpn.VPNPwd;
+			tunnel.Domain = vpn.DomainName;
+			return new object[] { tunnel };
 		}
 
 		/// <summary>

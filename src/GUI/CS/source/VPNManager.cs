@@ -61,7 +61,7 @@ namespace CyreZo
 					m_blnConnected=false;
 					onConnectionStateChanged(10204, "VPN Disconnected.");
 				}
-				else if(m_objVPN==VPNConnectionType.CUSTOMADAPTER)
+				else
 				{
 					m_objNewProcess.Kill();
 					m_blnConnected=false;

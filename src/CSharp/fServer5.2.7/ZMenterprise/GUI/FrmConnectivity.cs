@@ -678,6 +678,7 @@ namespace CyreZo
                     if (dgNetworks.Rows.Count > 0)
                     {
                         setBestConnection();
+                        EnableDisableVPNControls();
                         if (networkType.Equals(NetworkType.WLAN))
                         {
                             try
