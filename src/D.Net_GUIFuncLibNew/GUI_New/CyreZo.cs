@@ -899,7 +899,7 @@ namespace CyreZo
 			{
 				FrmAutoDisconnect frmAutoDisconnect=new FrmAutoDisconnect(closeTime);
 				frmAutoDisconnect.TopMost=GUIFuncLib.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop;
-				if(frmAutoDisconnect.ShowDialog(this)==DialogResult.Cancel)
+				if(frmAutoDisconnect.ShowDialog(this)==DialogResult.No)
 				{
 					ConnectionHelper.Instance.StopConnectionTimer();
 					Disconnect();

@@ -204,7 +204,7 @@ namespace CyreZo
 							objState.TimerOriginator.Change(Timeout.Infinite, Timeout.Infinite);
 							objState.TimerOriginator.Dispose();
 							if(objState.TimerForm != null)
-								((Form)objState.TimerForm).Close();
+								((Form)objState.TimerForm).Invoke(new MethodInvoker(((Form)objState.TimerForm).Close));
 						}
 						else
 						{
