@@ -1,0 +1,363 @@
+// Jobs 2, 3, 4 and 16 (available connections, connect and disconnect, VPN, auto-disconnect) through the program's own
+// classes as it joins them: the main window (FrmMDI) and its connectivity window (FrmConnectivity), the NetworkManager
+// that fills the list, and the device stand-in loaded from a world the test writes. The dialogs the program opens are
+// answered by a timer of the test's thread (it ticks in the dialog's own message loop), so none waits for a user.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
+using Microsoft.Win32;
+using Xunit;
+
+namespace CyreZo.Tests
+{
+	public class ConnectivityTests : IDisposable
+	{
+		private const string WORLD = "<World><WLANCard present='true'>"
+			+ "<AccessPoint ssid='Office' mac='00-AA-00-00-00-01' signal='5' security='WPA2' key='office-key' bands='g'/>"
+			+ "<AccessPoint ssid='Cafe' mac='00-AA-00-00-00-02' signal='3' security='open' bands='g'/>"
+			+ "<AccessPoint ssid='Library' mac='00-AA-00-00-00-03' signal='2' security='WEP' key='1234567890' bands='b'/>"
+			+ "</WLANCard><LANAdapter present='false'/><Modem present='false'/><DialupModem present='false'/></World>";
+
+		private readonly string dir = Path.Combine(Path.GetTempPath(), "CyreZoConnectivity" + Guid.NewGuid().ToString("N"));
+		private readonly string oldPlugins = PluginsManager.Instance.PathOfPlugins;
+		private readonly string oldProfiles;
+		private readonly object oldUIContext;
+		private readonly ArrayList oldCatalog;
+		private readonly Hashtable oldAssemblies;
+		private readonly object oldNetworkManager;
+		private readonly FrmMDI mdi;
+		private readonly FrmConnectivity frm;
+		private readonly DevicePlugin wlan;
+		// files the main window writes beside the program (its window handle, the session log)
+		private readonly string[] programFiles = { "Handle.txt", "Sessions.zbn" };
+		private readonly byte[][] savedFiles = new byte[2][];
+
+		// The program as it stands once started: devices loaded from the plug-ins folder, the main window with its
+		// connectivity window, a saved WLAN profile for "Office".
+		public ConnectivityTests()
+		{
+			JobContext.Ensure();
+			for (int i = 0; i < programFiles.Length; i++)
+				savedFiles[i] = File.Exists(programFile(i)) ? File.ReadAllBytes(programFile(i)) : null;
+			Directory.CreateDirectory(dir);
+			// the plug-ins manager keeps every plug-in it ever found: it gets back the ones it had when the test ends
+			oldCatalog = new ArrayList((ArrayList)getField(PluginsManager.Instance, "m_arrCatalog"));
+			oldAssemblies = new Hashtable((Hashtable)getField(PluginsManager.Instance, "m_htLoadedAssemblies"));
+			string devices = typeof(CyreZo.Devices.SimWLANPlugin).Assembly.Location;
+			File.Copy(devices, Path.Combine(dir, Path.GetFileName(devices)));
+			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD);
+			PluginsManager.Instance.PathOfPlugins = dir;
+			PluginsManager.Instance.LoadPlugins();
+			for (int i = 0; i < 100 && PluginsManager.Instance.State != PluginsManagerActState.AsyncNOP; i++)
+				Thread.Sleep(100);
+			// device events are raised on the test's thread, as on the program's window thread
+			oldUIContext = getField(PluginsManager.Instance, "m_objUIContext");
+			setField(PluginsManager.Instance, "m_objUIContext", null);
+
+			oldProfiles = GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath;
+			GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath = Path.Combine(dir, "Profiles");
+			WLANProfile office = new WLANProfile();
+			office.Name = "Office WLAN";
+			office.Extension = new ProfileExtension1();
+			((ProfileExtension1)office.Extension).ServiceProvider = "Corp";
+			office.GeneralInformation.SSID = "Office";
+			office.SecurityInformation.NetworkAuthentication = WLANAuthMode.WPA2;
+			office.SecurityInformation.DataEncryption = WLANDataEncr.AES;
+			office.SecurityInformation.WPASecurityInformation.KeyValue = "office-key";
+			GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(Path.Combine(Path.Combine(dir, "Profiles"), Path.Combine("UserDefined", "WLAN")), office, true);
+
+			GUIContext context = (GUIContext)FormatterServices.GetUninitializedObject(typeof(GUIContext));
+			JobContext.SetStatic("instance", context);
+			oldNetworkManager = JobContext.GetStatic("networkManager");
+			JobContext.SetStatic("networkManager", networks);
+			GUIContext.notifyIcon = new NotifyIcon();
+			mdi = new FrmMDI();
+			setField(context, "mdiForm", mdi);
+			frm = new FrmConnectivity();
+			call(frm, "FrmConnectivity_Load", frm, EventArgs.Empty);
+			setField(mdi, "m_objFrmConnectivity", frm);
+
+			wlan = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
+			Assert.True(wlan.OpenDevice());
+			((IConnection)wlan).ConnectionStateChanged += (StateChangedDelegate)Delegate.CreateDelegate(typeof(StateChangedDelegate), mdi, "OnConnectionStateChanged");
+		}
+
+		public void Dispose()
+		{
+			networks.StopScanning();
+			((ConnectionHelper)typeof(ConnectionHelper).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).StopConnectionTimer();
+			wlan.CloseDevice();
+			((System.Threading.Timer)getField(mdi, "m_tmrSendSMS")).Change(Timeout.Infinite, Timeout.Infinite);
+			frm.Dispose();
+			mdi.Dispose();
+			JobContext.SetStatic("instance", null);
+			JobContext.SetStatic("networkManager", oldNetworkManager);
+			GUIContext.notifyIcon.Dispose();
+			GUIContext.notifyIcon = null;
+			GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath = oldProfiles;
+			setField(PluginsManager.Instance, "m_objUIContext", oldUIContext);
+			PluginsManager.Instance.UnloadPlugins();
+			PluginsManager.Instance.PathOfPlugins = oldPlugins;
+			setField(PluginsManager.Instance, "m_arrCatalog", oldCatalog);
+			setField(PluginsManager.Instance, "m_htLoadedAssemblies", oldAssemblies);
+			try { Directory.Delete(dir, true); } catch (IOException) { }
+			for (int i = 0; i < programFiles.Length; i++)
+				if (savedFiles[i] != null)
+					File.WriteAllBytes(programFile(i), savedFiles[i]);
+				else if (File.Exists(programFile(i)))
+					File.Delete(programFile(i));
+		}
+
+		private string programFile(int i)
+		{
+			return Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), programFiles[i]);
+		}
+
+		private static NetworkManager networks
+		{
+			get { return (NetworkManager)typeof(NetworkManager).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
+		}
+
+		private static object getField(object obj, string name)
+		{
+			return obj.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+		}
+
+		private static void setField(object obj, string name, object value)
+		{
+			obj.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, value);
+		}
+
+		private static object call(object obj, string name, params object[] args)
+		{
+			return obj.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
+		}
+
+		private UltraGrid grid
+		{
+			get { return (UltraGrid)getField(frm, "dgNetworks"); }
+		}
+
+		private ImgButton connectButton
+		{
+			get { return (ImgButton)getField(frm, "imgButtonConnectNetwork"); }
+		}
+
+		private UltraGridRow row(string network)
+		{
+			return grid.Rows.Cast<UltraGridRow>().First(r => (string)r.Cells["NetworkName"].Value == network);
+		}
+
+		// The card's scan reaches the main window, then the user presses Refresh List.
+		private void scanAndRefresh()
+		{
+			call(mdi, "OnNetworksAutoScanned", NetworkType.WLAN, ((INetworkSelection)wlan).ScanForNetworks(), (int)DevConstants.NetworkAvailable, "found");
+			call(frm, "imgButtonRefresh_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			networks.StopScanning();
+		}
+
+		// The user picks a row and presses Connect (Disconnect when connected).
+		private void pressConnect(string network)
+		{
+			grid.ActiveRow = row(network);
+			call(frm, "dgNetworks_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			call(frm, "imgButtonConnectNetwork_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			networks.StopScanning();
+		}
+
+		private static void press(Form dialog, string handler)
+		{
+			call(dialog, handler, dialog, EventArgs.Empty);
+		}
+
+		[Fact]
+		public void TheListShowsOneRowPerNetworkOfTheWorldWithItsProfileAndFollowsTheWorld()
+		{
+			scanAndRefresh();
+
+			Assert.Equal(new[] { "Cafe", "Library", "Office" }, grid.Rows.Cast<UltraGridRow>().Select(r => (string)r.Cells["NetworkName"].Value).OrderBy(n => n));
+			Assert.Equal("Corp", row("Office").Cells["ServiceProvider"].Value);
+			Assert.Equal(ProfileType.UserDefined, (ProfileType)row("Office").Cells["ProfileType"].Value);
+			Assert.Equal("", row("Cafe").Cells["ServiceProvider"].Value);
+			Assert.True(((WLANNetwork)row("Library").Cells["NetworkRef"].Value).IsSecured);
+			Assert.False(((WLANNetwork)row("Cafe").Cells["NetworkRef"].Value).IsSecured);
+			Assert.Equal(SignalStrengthType.Strongest, ((WLANNetwork)row("Office").Cells["NetworkRef"].Value).SignalStrength);
+
+			// the café's access point goes out of range
+			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD.Replace("signal='3'", "signal='0'"));
+			File.SetLastWriteTime(Path.Combine(dir, "DevicesWorld.xml"), DateTime.Now.AddSeconds(5));
+			scanAndRefresh();
+			Assert.Equal(2, grid.Rows.Count);
+			Assert.DoesNotContain(grid.Rows.Cast<UltraGridRow>(), r => (string)r.Cells["NetworkName"].Value == "Cafe");
+		}
+
+		[Fact]
+		public void ConnectWithTheSavedProfileThenDisconnect()
+		{
+			scanAndRefresh();
+			call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
+			networks.StopScanning();
+
+			pressConnect("Office");
+			Assert.True(mdi.IsConnected);
+			Assert.Equal(NetworkType.WLAN, mdi.ConnectedNetwork);
+			Assert.Equal("Office", ((WLANNetwork)((INetworkSelection)wlan).Selected).SSID);
+			Assert.Equal("Office WLAN", mdi.CurrentProfile.Name);
+			Assert.Equal(ZMConnectState.Connected, connectButton.Tag);
+			Assert.Equal(LanguageHandler.Instance.getString(Common.Disconnect), connectButton.Caption);
+			Assert.Equal("Connected", row("Office").Cells["IsConnected"].Value);
+
+			pressConnect("Office");
+			Assert.False(mdi.IsConnected);
+			Assert.Null(((INetworkSelection)wlan).Selected);
+			Assert.Equal(ZMConnectState.NotConnected, connectButton.Tag);
+			Assert.Equal(LanguageHandler.Instance.getString(Common.Connect), connectButton.Caption);
+		}
+
+		[Fact]
+		public void AWrongWEPKeyIsRefusedByTheDeviceAndTheErrorShown()
+		{
+			scanAndRefresh();
+			call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
+			networks.StopScanning();
+
+			using (User user = new User().Answers("FrmWepKey", d => { ((Control)getField(d, "txtEncKey")).Text = "0000000000"; press(d, "imgButtonOk_Click"); }))
+			{
+				pressConnect("Library");
+				Assert.Equal(new[] { "FrmWepKey", LanguageHandler.Instance.getString(Common.WLAN_AP_Problem) }, user.Seen);
+			}
+			Assert.False(mdi.IsConnected);
+			Assert.Null(((INetworkSelection)wlan).Selected);
+			Assert.Equal(ZMConnectState.NotConnected, connectButton.Tag);
+		}
+
+		// HKCU\Software\CyreZo LicensePending, read and written the way the program does (a key opened for each use)
+		private static object licensePending
+		{
+			get
+			{
+				using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\CyreZo"))
+					return key.GetValue("LicensePending");
+			}
+			set
+			{
+				using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\CyreZo"))
+					if (value == null)
+						key.DeleteValue("LicensePending", false);
+					else
+						key.SetValue("LicensePending", value);
+			}
+		}
+
+		[Fact]
+		public void TheVPNButtonShowsTheTermsWhileTheLicenceIsPending()
+		{
+			object pending = licensePending;
+			try
+			{
+				licensePending = "TRUE";
+				((TextBox)getField(frm, "txtTunnelName")).Text = "vpn.example.com";
+				MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+
+				using (User user = new User().Answers("FrmTerms", d => press(d, "imgButtonReject_Click")))
+				{
+					call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
+					Assert.Equal(new[] { "FrmTerms" }, user.Seen);
+				}
+				Assert.Equal("TRUE", licensePending);
+
+				using (User user = new User().Answers("FrmTerms", d => press(d, "imgButtonAccept_Click")))
+				{
+					call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
+					Assert.Equal(new[] { "FrmTerms" }, user.Seen);
+				}
+				Assert.Equal("FALSE", licensePending);
+
+				// accepted once: the button goes on without the terms
+				using (User user = new User())
+				{
+					call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
+					Assert.Empty(user.Seen);
+				}
+			}
+			finally
+			{
+				licensePending = pending;
+			}
+		}
+
+		[Fact]
+		public void AutoDisconnectYesKeepsTheConnectionNoEndsIt()
+		{
+			scanAndRefresh();
+			call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
+			networks.StopScanning();
+			pressConnect("Office");
+			Assert.True(mdi.IsConnected);
+
+			// the connection timer's call, as ConnectionHelper makes it when the AutoDisconnect.xml duration is over
+			using (User user = new User().Answers("FrmAutoDisconnect", d => press(d, "imgButtonOk_Click")))
+				call(mdi, "ShowAutoDisconnectDialog", 1);
+			Assert.True(mdi.IsConnected);
+
+			using (User user = new User().Answers("FrmAutoDisconnect", d => press(d, "imgButtonCancel_Click")))
+			{
+				call(mdi, "ShowAutoDisconnectDialog", 1);
+				Assert.Equal(new[] { "FrmAutoDisconnect" }, user.Seen);
+			}
+			Assert.False(mdi.IsConnected);
+			Assert.Null(((INetworkSelection)wlan).Selected);
+		}
+
+		// The user at the program's dialogs: notes each dialog that opens (a message box by its text) and presses the
+		// button the test chose for it, or closes it.
+		private sealed class User : IDisposable
+		{
+			private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			private readonly Dictionary<string, Action<Form>> answers = new Dictionary<string, Action<Form>>();
+			private readonly List<Form> answered = new List<Form>();
+			public readonly List<string> Seen = new List<string>();
+
+			public User()
+			{
+				timer.Interval = 100;
+				timer.Tick += delegate { answer(); };
+				timer.Start();
+			}
+
+			public User Answers(string dialog, Action<Form> press)
+			{
+				answers[dialog] = press;
+				return this;
+			}
+
+			private void answer()
+			{
+				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !answered.Contains(f)).ToList())
+				{
+					answered.Add(dialog);
+					string name = dialog.GetType().Name;
+					Control message = dialog.Controls["lblMessage"];
+					Seen.Add(dialog is DisplayMessageForm && message != null ? message.Text : name);
+					if (answers.ContainsKey(name))
+						answers[name](dialog);
+					else
+						dialog.Close();
+				}
+			}
+
+			public void Dispose()
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
+		}
+	}
+}
