@@ -2,6 +2,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace CyreZo.Tests
@@ -24,14 +25,25 @@ namespace CyreZo.Tests
 			return proc;
 		}
 
-		// Waits for a window of the program with that title to show, as xdotool sees the screen.
-		private static bool windowShows(string title, int seconds)
+		// The id of a shown window with that title, as xdotool sees the screen, looked for until the time is up (the
+		// tests' own windows come and go on the same screen, which can fail one search).
+		private static string windowShown(string title, int seconds)
 		{
-			Process find = Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^" + title + "$\"") { UseShellExecute = false, RedirectStandardOutput = true });
-			bool found = find.WaitForExit(seconds * 1000) && find.ExitCode == 0;
-			if (!find.HasExited)
-				find.Kill();
-			return found;
+			DateTime end = DateTime.Now.AddSeconds(seconds);
+			while (DateTime.Now < end)
+			{
+				ProcessStartInfo info = new ProcessStartInfo("xdotool", "search --onlyvisible --name \"^" + title + "$\"");
+				info.UseShellExecute = false;
+				info.RedirectStandardOutput = true;
+				info.RedirectStandardError = true;
+				Process find = Process.Start(info);
+				string ids = find.StandardOutput.ReadToEnd().Trim();
+				find.WaitForExit();
+				if (find.ExitCode == 0 && ids.Length > 0)
+					return ids.Split('\n')[0];
+				Thread.Sleep(500);
+			}
+			return null;
 		}
 
 		[Fact]
@@ -41,8 +53,8 @@ namespace CyreZo.Tests
 			try
 			{
 				// The main window comes with the devices' first network event, after their detection.
-				Assert.True(windowShows("CyreZo 2.7.0.4", 150));
-				Assert.True(windowShows("Available Connections", 30));
+				Assert.NotNull(windowShown("CyreZo 2.7.0.4", 150));
+				Assert.NotNull(windowShown("Available Connections", 30));
 				Assert.False(proc.HasExited);
 			}
 			finally
@@ -59,8 +71,9 @@ namespace CyreZo.Tests
 			try
 			{
 				// The message box the user sees, answered with OK as a user does; then the program ends.
-				Process find = Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^CyreZo$\" windowfocus --sync %1 key Return") { UseShellExecute = false });
-				Assert.True(find.WaitForExit(30000));
+				string box = windowShown("CyreZo", 30);
+				Assert.NotNull(box);
+				Process.Start(new ProcessStartInfo("xdotool", "windowfocus --sync " + box + " key Return") { UseShellExecute = false }).WaitForExit();
 				Assert.True(proc.WaitForExit(30000));
 				Assert.Equal(0, proc.ExitCode);
 			}
