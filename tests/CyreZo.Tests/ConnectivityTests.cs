@@ -36,20 +36,18 @@ namespace CyreZo.Tests
 		private readonly FrmConnectivity frm;
 		private readonly DevicePlugin wlan;
 		// files the main window writes beside the program (its window handle, the session log)
-		private readonly string[] programFiles = { "Handle.txt", "Sessions.zbn" };
-		private readonly byte[][] savedFiles = new byte[2][];
+		private readonly ProgramFile[] programFiles;
 
 		// The program as it stands once started: devices loaded from the plug-ins folder, the main window with its
 		// connectivity window, a saved WLAN profile for "Office".
 		public ConnectivityTests()
 		{
 			JobContext.Ensure();
-			for (int i = 0; i < programFiles.Length; i++)
-				savedFiles[i] = File.Exists(programFile(i)) ? File.ReadAllBytes(programFile(i)) : null;
+			programFiles = new ProgramFile[] { new ProgramFile("Handle.txt"), new ProgramFile("Sessions.zbn") };
 			Directory.CreateDirectory(dir);
 			// the plug-ins manager keeps every plug-in it ever found: it gets back the ones it had when the test ends
-			oldCatalog = new ArrayList((ArrayList)getField(PluginsManager.Instance, "m_arrCatalog"));
-			oldAssemblies = new Hashtable((Hashtable)getField(PluginsManager.Instance, "m_htLoadedAssemblies"));
+			oldCatalog = new ArrayList((ArrayList)JobContext.Field(PluginsManager.Instance, "m_arrCatalog"));
+			oldAssemblies = new Hashtable((Hashtable)JobContext.Field(PluginsManager.Instance, "m_htLoadedAssemblies"));
 			string devices = typeof(CyreZo.Devices.SimWLANPlugin).Assembly.Location;
 			File.Copy(devices, Path.Combine(dir, Path.GetFileName(devices)));
 			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD);
@@ -58,8 +56,8 @@ namespace CyreZo.Tests
 			for (int i = 0; i < 100 && PluginsManager.Instance.State != PluginsManagerActState.AsyncNOP; i++)
 				Thread.Sleep(100);
 			// device events are raised on the test's thread, as on the program's window thread
-			oldUIContext = getField(PluginsManager.Instance, "m_objUIContext");
-			setField(PluginsManager.Instance, "m_objUIContext", null);
+			oldUIContext = JobContext.Field(PluginsManager.Instance, "m_objUIContext");
+			JobContext.SetField(PluginsManager.Instance, "m_objUIContext", null);
 
 			oldProfiles = GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath;
 			GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath = Path.Combine(dir, "Profiles");
@@ -79,10 +77,10 @@ namespace CyreZo.Tests
 			JobContext.SetStatic("networkManager", networks);
 			GUIContext.notifyIcon = new NotifyIcon();
 			mdi = new FrmMDI();
-			setField(context, "mdiForm", mdi);
+			JobContext.SetField(context, "mdiForm", mdi);
 			frm = new FrmConnectivity();
-			call(frm, "FrmConnectivity_Load", frm, EventArgs.Empty);
-			setField(mdi, "m_objFrmConnectivity", frm);
+			JobContext.Call(frm, "FrmConnectivity_Load", frm, EventArgs.Empty);
+			JobContext.SetField(mdi, "m_objFrmConnectivity", frm);
 
 			wlan = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
 			Assert.True(wlan.OpenDevice());
@@ -94,7 +92,7 @@ namespace CyreZo.Tests
 			networks.StopScanning();
 			((ConnectionHelper)typeof(ConnectionHelper).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).StopConnectionTimer();
 			wlan.CloseDevice();
-			((System.Threading.Timer)getField(mdi, "m_tmrSendSMS")).Change(Timeout.Infinite, Timeout.Infinite);
+			((System.Threading.Timer)JobContext.Field(mdi, "m_tmrSendSMS")).Change(Timeout.Infinite, Timeout.Infinite);
 			frm.Dispose();
 			mdi.Dispose();
 			JobContext.SetStatic("instance", null);
@@ -102,22 +100,14 @@ namespace CyreZo.Tests
 			GUIContext.notifyIcon.Dispose();
 			GUIContext.notifyIcon = null;
 			GUIFuncLib.DataHandler.ProfilesMgr.ProfilesRootPath = oldProfiles;
-			setField(PluginsManager.Instance, "m_objUIContext", oldUIContext);
+			JobContext.SetField(PluginsManager.Instance, "m_objUIContext", oldUIContext);
 			PluginsManager.Instance.UnloadPlugins();
 			PluginsManager.Instance.PathOfPlugins = oldPlugins;
-			setField(PluginsManager.Instance, "m_arrCatalog", oldCatalog);
-			setField(PluginsManager.Instance, "m_htLoadedAssemblies", oldAssemblies);
+			JobContext.SetField(PluginsManager.Instance, "m_arrCatalog", oldCatalog);
+			JobContext.SetField(PluginsManager.Instance, "m_htLoadedAssemblies", oldAssemblies);
 			try { Directory.Delete(dir, true); } catch (IOException) { }
-			for (int i = 0; i < programFiles.Length; i++)
-				if (savedFiles[i] != null)
-					File.WriteAllBytes(programFile(i), savedFiles[i]);
-				else if (File.Exists(programFile(i)))
-					File.Delete(programFile(i));
-		}
-
-		private string programFile(int i)
-		{
-			return Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), programFiles[i]);
+			foreach (ProgramFile file in programFiles)
+				file.Dispose();
 		}
 
 		private static NetworkManager networks
@@ -125,29 +115,14 @@ namespace CyreZo.Tests
 			get { return (NetworkManager)typeof(NetworkManager).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
 		}
 
-		private static object getField(object obj, string name)
-		{
-			return obj.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
-		}
-
-		private static void setField(object obj, string name, object value)
-		{
-			obj.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, value);
-		}
-
-		private static object call(object obj, string name, params object[] args)
-		{
-			return obj.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
-		}
-
 		private UltraGrid grid
 		{
-			get { return (UltraGrid)getField(frm, "dgNetworks"); }
+			get { return (UltraGrid)JobContext.Field(frm, "dgNetworks"); }
 		}
 
 		private ImgButton connectButton
 		{
-			get { return (ImgButton)getField(frm, "imgButtonConnectNetwork"); }
+			get { return (ImgButton)JobContext.Field(frm, "imgButtonConnectNetwork"); }
 		}
 
 		private UltraGridRow row(string network)
@@ -158,8 +133,8 @@ namespace CyreZo.Tests
 		// The card's scan reaches the main window, then the user presses Refresh List.
 		private void scanAndRefresh()
 		{
-			call(mdi, "OnNetworksAutoScanned", NetworkType.WLAN, ((INetworkSelection)wlan).ScanForNetworks(), (int)DevConstants.NetworkAvailable, "found");
-			call(frm, "imgButtonRefresh_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			JobContext.Call(mdi, "OnNetworksAutoScanned", NetworkType.WLAN, ((INetworkSelection)wlan).ScanForNetworks(), (int)DevConstants.NetworkAvailable, "found");
+			JobContext.Call(frm, "imgButtonRefresh_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 			networks.StopScanning();
 		}
 
@@ -167,14 +142,14 @@ namespace CyreZo.Tests
 		private void pressConnect(string network)
 		{
 			grid.ActiveRow = row(network);
-			call(frm, "dgNetworks_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-			call(frm, "imgButtonConnectNetwork_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			JobContext.Call(frm, "dgNetworks_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			JobContext.Call(frm, "imgButtonConnectNetwork_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 			networks.StopScanning();
 		}
 
 		private static void press(Form dialog, string handler)
 		{
-			call(dialog, handler, dialog, EventArgs.Empty);
+			JobContext.Call(dialog, handler, dialog, EventArgs.Empty);
 		}
 
 		[Fact]
@@ -202,7 +177,7 @@ namespace CyreZo.Tests
 		public void ConnectWithTheSavedProfileThenDisconnect()
 		{
 			scanAndRefresh();
-			call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
+			JobContext.Call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
 			networks.StopScanning();
 
 			pressConnect("Office");
@@ -211,27 +186,27 @@ namespace CyreZo.Tests
 			Assert.Equal("Office", ((WLANNetwork)((INetworkSelection)wlan).Selected).SSID);
 			Assert.Equal("Office WLAN", mdi.CurrentProfile.Name);
 			Assert.Equal(ZMConnectState.Connected, connectButton.Tag);
-			Assert.Equal(LanguageHandler.Instance.getString(Common.Disconnect), connectButton.Caption);
+			Assert.Equal(JobContext.Text(Common.Disconnect), connectButton.Caption);
 			Assert.Equal("Connected", row("Office").Cells["IsConnected"].Value);
 
 			pressConnect("Office");
 			Assert.False(mdi.IsConnected);
 			Assert.Null(((INetworkSelection)wlan).Selected);
 			Assert.Equal(ZMConnectState.NotConnected, connectButton.Tag);
-			Assert.Equal(LanguageHandler.Instance.getString(Common.Connect), connectButton.Caption);
+			Assert.Equal(JobContext.Text(Common.Connect), connectButton.Caption);
 		}
 
 		[Fact]
 		public void AWrongWEPKeyIsRefusedByTheDeviceAndTheErrorShown()
 		{
 			scanAndRefresh();
-			call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
+			JobContext.Call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
 			networks.StopScanning();
 
-			using (User user = new User().Answers("FrmWepKey", d => { ((Control)getField(d, "txtEncKey")).Text = "0000000000"; press(d, "imgButtonOk_Click"); }))
+			using (User user = new User().Answers("FrmWepKey", d => { ((Control)JobContext.Field(d, "txtEncKey")).Text = "0000000000"; press(d, "imgButtonOk_Click"); }))
 			{
 				pressConnect("Library");
-				Assert.Equal(new[] { "FrmWepKey", LanguageHandler.Instance.getString(Common.WLAN_AP_Problem) }, user.Seen);
+				Assert.Equal(new[] { "FrmWepKey", JobContext.Text(Common.WLAN_AP_Problem) }, user.Seen);
 			}
 			Assert.False(mdi.IsConnected);
 			Assert.Null(((INetworkSelection)wlan).Selected);
@@ -263,19 +238,19 @@ namespace CyreZo.Tests
 			try
 			{
 				licensePending = "TRUE";
-				((TextBox)getField(frm, "txtTunnelName")).Text = "vpn.example.com";
+				((TextBox)JobContext.Field(frm, "txtTunnelName")).Text = "vpn.example.com";
 				MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
 
 				using (User user = new User().Answers("FrmTerms", d => press(d, "imgButtonReject_Click")))
 				{
-					call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
+					JobContext.Call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
 					Assert.Equal(new[] { "FrmTerms" }, user.Seen);
 				}
 				Assert.Equal("TRUE", licensePending);
 
 				using (User user = new User().Answers("FrmTerms", d => press(d, "imgButtonAccept_Click")))
 				{
-					call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
+					JobContext.Call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
 					Assert.Equal(new[] { "FrmTerms" }, user.Seen);
 				}
 				Assert.Equal("FALSE", licensePending);
@@ -283,7 +258,7 @@ namespace CyreZo.Tests
 				// accepted once: the button goes on without the terms
 				using (User user = new User())
 				{
-					call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
+					JobContext.Call(frm, "imgButtonConnectVPN_MouseUp", frm, click);
 					Assert.Empty(user.Seen);
 				}
 			}
@@ -297,19 +272,19 @@ namespace CyreZo.Tests
 		public void AutoDisconnectYesKeepsTheConnectionNoEndsIt()
 		{
 			scanAndRefresh();
-			call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
+			JobContext.Call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
 			networks.StopScanning();
 			pressConnect("Office");
 			Assert.True(mdi.IsConnected);
 
 			// the connection timer's call, as ConnectionHelper makes it when the AutoDisconnect.xml duration is over
 			using (User user = new User().Answers("FrmAutoDisconnect", d => press(d, "imgButtonOk_Click")))
-				call(mdi, "ShowAutoDisconnectDialog", 1);
+				JobContext.Call(mdi, "ShowAutoDisconnectDialog", 1);
 			Assert.True(mdi.IsConnected);
 
 			using (User user = new User().Answers("FrmAutoDisconnect", d => press(d, "imgButtonCancel_Click")))
 			{
-				call(mdi, "ShowAutoDisconnectDialog", 1);
+				JobContext.Call(mdi, "ShowAutoDisconnectDialog", 1);
 				Assert.Equal(new[] { "FrmAutoDisconnect" }, user.Seen);
 			}
 			Assert.False(mdi.IsConnected);

@@ -3,8 +3,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -15,11 +13,6 @@ namespace CyreZo.Tests
 	{
 		// Save (imgButtonDone_Click) ends with a message box, the refusal's or the success's: it is answered with OK as a
 		// user does, and its text is what Save said.
-		private static string text(string key)
-		{
-			return LanguageHandler.Instance.getString(key);
-		}
-
 		private static string save(FrmPhoneBook frm)
 		{
 			using (MessageBoxes boxes = new MessageBoxes(DialogResult.OK))
@@ -69,7 +62,7 @@ namespace CyreZo.Tests
 					// Add, then Save: two new contacts
 					JobContext.Call(frm, "imgButtonExport_Click", frm, EventArgs.Empty);
 					type(frm, "alice@example.com", "", "Alice Smith", "+441234567");
-					Assert.Equal(text(Common.NewContactSuccess), save(frm));
+					Assert.Equal(JobContext.Text(Common.NewContactSuccess), save(frm));
 					JobContext.Call(frm, "imgButtonExport_Click", frm, EventArgs.Empty);
 					type(frm, "", "", "Carol White", "5550100");
 					save(frm);
@@ -79,11 +72,11 @@ namespace CyreZo.Tests
 					// refused: a phone number with letters, an e-mail without domain, no name
 					JobContext.Call(frm, "imgButtonExport_Click", frm, EventArgs.Empty);
 					type(frm, "", "", "Bob Brown", "12ab");
-					Assert.Equal(text(Common.PhoneNumber), save(frm));
+					Assert.Equal(JobContext.Text(Common.PhoneNumber), save(frm));
 					type(frm, "bob@", "", "Bob Brown", "5550199");
-					Assert.Equal(text(Common.InvalidContactEmail), save(frm));
+					Assert.Equal(JobContext.Text(Common.InvalidContactEmail), save(frm));
 					type(frm, "", "", " ", "5550199");
-					Assert.Equal(text(Common.ContactNameMust), save(frm));
+					Assert.Equal(JobContext.Text(Common.ContactNameMust), save(frm));
 					Assert.Equal(before + 2, store.CyreZoContacts.Count);
 					Assert.False(store.CyreZoContacts.ContainsAttribute("PhoneNumber", "5550199"));
 
@@ -92,7 +85,7 @@ namespace CyreZo.Tests
 					select(frm, alice);
 					Assert.Equal("Alice Smith", ((DataTable)JobContext.Field(frm, "dtContact")).Rows[5]["Value"]);
 					type(frm, "alice@example.com", "Acme Ltd", "Alice Jones", "+441234567");
-					Assert.Equal(text(Common.ContactUpdateSuccess), save(frm));
+					Assert.Equal(JobContext.Text(Common.ContactUpdateSuccess), save(frm));
 					Assert.Equal("Alice Jones", alice.Text);
 
 					// delete Carol (right-click > Delete Contact)
@@ -129,8 +122,8 @@ namespace CyreZo.Tests
 		{
 			JobContext.Ensure();
 			Assert.True(AppDataHandler.Instance.ZMToolkitPreferences.EnableUsageStats);
-			string sessionsFile = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Sessions.zbn");
-			byte[] savedSessions = File.Exists(sessionsFile) ? File.ReadAllBytes(sessionsFile) : null;
+			ProgramFile savedSessions = new ProgramFile("Sessions.zbn");
+			string sessionsFile = savedSessions.FullName;
 			object savedLog = JobContext.GetStatic("m_objSessions");
 
 			// the sessions file an earlier run leaves: a log per data network, here the LAN one, no session yet
@@ -140,8 +133,7 @@ namespace CyreZo.Tests
 			earlier[NetworkType.LAN].VolumeUnit = "Packets";
 
 			// the main window's session state, without its windows (its constructor builds the whole frame)
-			FrmMDI mdi = (FrmMDI)FormatterServices.GetUninitializedObject(typeof(FrmMDI));
-			GC.SuppressFinalize(mdi);
+			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
 			JobContext.SetField(mdi, "sessionLoadControl", new object());
 			JobContext.SetField(mdi, "m_NetworkName", "");
 			try
@@ -177,10 +169,7 @@ namespace CyreZo.Tests
 				JobContext.SetField(mdi, "m_enConnectedNetwork", NetworkType.None);
 				Thread.Sleep(1000);	// logSessionBeginning's look for unsent logs runs on; it stops when disconnected
 				JobContext.SetStatic("m_objSessions", savedLog);
-				if (savedSessions != null)
-					File.WriteAllBytes(sessionsFile, savedSessions);
-				else if (File.Exists(sessionsFile))
-					File.Delete(sessionsFile);
+				savedSessions.Dispose();
 			}
 		}
 	}
@@ -227,7 +216,7 @@ namespace CyreZo.Tests
 		{
 			// a screen shown as an MDI client takes the focus from its grid before the grid has its rows
 			using (ZMDataGrid grid = new ZMDataGrid())
-				grid.GetType().GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
+				JobContext.Call(grid, "OnLeave", EventArgs.Empty);
 		}
 	}
 }

@@ -26,26 +26,16 @@ namespace CyreZo.Tests
 
 		public ProfileJobsTests()
 		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			AppDataHandler data = AppDataHandler.Instance;
-			if (data.PathOfData.Length == 0)
-				data.PathOfData = dir;
-			if (SkinResources.GetSkin() == null)
-				SkinResources.ReadSkin(Path.Combine(Path.Combine(dir, "Skins"), data.CriticalDetails.SkinName));
-			typeof(GUIContext).GetField("bugHandler", ALL).SetValue(null, BugsHandler.Instance);
-			typeof(GUIContext).GetField("dataHandler", ALL).SetValue(null, data);
-			typeof(GUIContext).GetField("langMgrRef", ALL).SetValue(null, LanguageHandler.Instance);
-			typeof(GUIContext).GetField("skinRef", ALL).SetValue(null, SkinResources.GetSkin());
+			JobContext.Ensure();
 
 			// the main window the screens talk to
 			GUIContext context = (GUIContext)FormatterServices.GetUninitializedObject(typeof(GUIContext));
-			m_objMain = (FrmMDI)FormatterServices.GetUninitializedObject(typeof(FrmMDI));
+			m_objMain = JobContext.MainWindowWithoutFrame();
 			GC.SuppressFinalize(context);
-			GC.SuppressFinalize(m_objMain);
-			typeof(GUIContext).GetField("mdiForm", ALL).SetValue(context, m_objMain);
-			typeof(GUIContext).GetField("instance", ALL).SetValue(null, context);
+			JobContext.SetField(context, "mdiForm", m_objMain);
+			JobContext.SetStatic("instance", context);
 
-			m_objMgr = data.ProfilesMgr;
+			m_objMgr = AppDataHandler.Instance.ProfilesMgr;
 			m_strOldRoot = m_objMgr.ProfilesRootPath;
 			m_strRoot = Path.Combine(Path.GetTempPath(), "CyreZoJobs" + Guid.NewGuid().ToString("N"));
 			m_objMgr.ProfilesRootPath = m_strRoot;
@@ -55,46 +45,26 @@ namespace CyreZo.Tests
 		public void Dispose()
 		{
 			m_objBoxes.Dispose();
-			typeof(GUIContext).GetField("instance", ALL).SetValue(null, null);
+			JobContext.SetStatic("instance", null);
 			m_objMgr.ProfilesRootPath = m_strOldRoot;
 			if (Directory.Exists(m_strRoot))
 				Directory.Delete(m_strRoot, true);
 		}
 
 		#region Helpers
-		private static object field(object obj, string name)
-		{
-			return obj.GetType().GetField(name, ALL).GetValue(obj);
-		}
-
-		private static void setField(object obj, string name, object value)
-		{
-			obj.GetType().GetField(name, ALL).SetValue(obj, value);
-		}
-
-		private static object call(object obj, string name, params object[] args)
-		{
-			return obj.GetType().GetMethod(name, ALL).Invoke(obj, args);
-		}
-
 		// An event handler of the screen, as a click calls it.
 		private static void click(object obj, string handler)
 		{
-			call(obj, handler, obj, EventArgs.Empty);
+			JobContext.Call(obj, handler, obj, EventArgs.Empty);
 		}
 
 		// Types into a field and leaves it, so its data binding writes the value to the profile.
 		private static void type(Form frm, string control, string text)
 		{
-			Control ctl = (Control)field(frm, control);
+			Control ctl = (Control)JobContext.Field(frm, control);
 			ctl.Text = text;
 			foreach (Binding binding in ctl.DataBindings)
 				binding.WriteValue();
-		}
-
-		private static string text(string key)
-		{
-			return LanguageHandler.Instance.getString(key);
 		}
 
 		// The message of the last refusal, cleared.
@@ -152,14 +122,14 @@ namespace CyreZo.Tests
 			// the default profile of each data network, as frmConnectionProfileManager shows it at first start
 			using (frmConnectionProfileManager first = new frmConnectionProfileManager())
 			{
-				System.Data.DataTable defaults = (System.Data.DataTable)((DataGrid)field(first, "dgConnProfile")).DataSource;
+				System.Data.DataTable defaults = (System.Data.DataTable)((DataGrid)JobContext.Field(first, "dgConnProfile")).DataSource;
 				Assert.Equal("Mobile", defaults.Select("Network = 'GPRS'")[0]["Profile"]);
 			}
 
 			using (FrmProfiles frm = new FrmProfiles())
 			{
 				click(frm, "tmrGetDetails_Tick");
-				TreeView tvw = (TreeView)field(frm, "tvwProfiles");
+				TreeView tvw = (TreeView)JobContext.Field(frm, "tvwProfiles");
 				TreeNode user = node(tvw.Nodes[0].Nodes, "User-Defined");
 				foreach (string bearer in ProfilesManager.BEARERS)
 					Assert.NotNull(node(user.Nodes, bearer));
@@ -168,12 +138,12 @@ namespace CyreZo.Tests
 				TreeNode nodeOwn = node(node(user.Nodes, "GPRS").Nodes, "Own");
 				Assert.False(bold(nodeOwn));
 
-				setField(frm, "m_tnodeLast", nodeOwn);
+				JobContext.SetField(frm, "m_tnodeLast", nodeOwn);
 				click(frm, "menuItemSetDefault_Click");
 				Assert.Equal(strOwn, m_objMgr.getStdProfile("GPRS"));
 				Assert.True(bold(nodeOwn));
 
-				setField(frm, "m_tnodeLast", nodeOwn);
+				JobContext.SetField(frm, "m_tnodeLast", nodeOwn);
 				click(frm, "menuItemDelete_Click");
 				Assert.False(File.Exists(strOwn));
 				Assert.Null(node(node(user.Nodes, "GPRS").Nodes, "Own"));
@@ -188,28 +158,28 @@ namespace CyreZo.Tests
 			using (FrmProfiles frm = new FrmProfiles())
 			{
 				click(frm, "tmrGetDetails_Tick");
-				TreeNode bearer = node(node(((TreeView)field(frm, "tvwProfiles")).Nodes[0].Nodes, "User-Defined").Nodes, "WLAN");
+				TreeNode bearer = node(node(((TreeView)JobContext.Field(frm, "tvwProfiles")).Nodes[0].Nodes, "User-Defined").Nodes, "WLAN");
 				WLANProfile prof = new WLANProfile();
-				using (FrmWLANProf ed = new FrmWLANProf(prof, UserAction.New, text(Common.New)))
+				using (FrmWLANProf ed = new FrmWLANProf(prof, UserAction.New, JobContext.Text(Common.New)))
 				{
 					ed.Show();	// not modal: the test is its user
 					click(ed, "imgButtonOk_Click");
-					Assert.Equal(text(Common.PleaseEnterProfName), refusal());
+					Assert.Equal(JobContext.Text(Common.PleaseEnterProfName), refusal());
 					type(ed, "txtProfName", "Cafe/2");
 					click(ed, "imgButtonOk_Click");
-					Assert.Equal(text(Common.Profile_Error), refusal());
+					Assert.Equal(JobContext.Text(Common.Profile_Error), refusal());
 					type(ed, "txtProfName", "Existing");
 					click(ed, "imgButtonOk_Click");
-					Assert.Equal(text(Common.ProfileAlreadyExists), refusal());
+					Assert.Equal(JobContext.Text(Common.ProfileAlreadyExists), refusal());
 					type(ed, "txtProfName", "Cafe");
 					click(ed, "imgButtonOk_Click");
-					Assert.Equal(text(Common.EnterMandatoryProfDet), refusal());
+					Assert.Equal(JobContext.Text(Common.EnterMandatoryProfDet), refusal());
 
 					type(ed, "txtSSID", "CoffeeShop");
-					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)field(ed, "flexComboBoxEncryption"), WLANDataEncr.WEP.ToString(), true);
+					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)JobContext.Field(ed, "flexComboBoxEncryption"), WLANDataEncr.WEP.ToString(), true);
 					type(ed, "txtEncKey", "abc");
 					click(ed, "imgButtonOk_Click");
-					Assert.Equal(text(Common.WEPKeyASCII64), refusal());
+					Assert.Equal(JobContext.Text(Common.WEPKeyASCII64), refusal());
 					Assert.NotEqual(DialogResult.OK, ed.DialogResult);
 
 					type(ed, "txtEncKey", "abcde");
@@ -218,10 +188,10 @@ namespace CyreZo.Tests
 					Assert.Equal(DialogResult.OK, ed.DialogResult);
 
 					// what FrmProfiles.newProfile does with an accepted profile
-					setField(frm, "m_objProfile", prof);
-					setField(frm, "m_tnodeSave", bearer);
-					setField(frm, "m_typProfile", typeof(WLANProfile));
-					call(frm, "saveProfile2", UserAction.New, bool.Parse(ed.Tag.ToString()));
+					JobContext.SetField(frm, "m_objProfile", prof);
+					JobContext.SetField(frm, "m_tnodeSave", bearer);
+					JobContext.SetField(frm, "m_typProfile", typeof(WLANProfile));
+					JobContext.Call(frm, "saveProfile2", UserAction.New, bool.Parse(ed.Tag.ToString()));
 				}
 				WLANProfile saved = (WLANProfile)m_objMgr.LoadProfile(Path.Combine(folder("UserDefined", "WLAN"), "Cafe.xml"), typeof(WLANProfile));
 				Assert.Equal("CoffeeShop", saved.GeneralInformation.SSID);
@@ -253,10 +223,10 @@ namespace CyreZo.Tests
 				using (Form dlg = (Form)Activator.CreateInstance((Type)d[2], prof, UserAction.New))
 				{
 					dlg.Show();
-					field(dlg, (string)d[3]).GetType().GetProperty("Checked").SetValue(field(dlg, (string)d[3]), true, null);
+					JobContext.Field(dlg, (string)d[3]).GetType().GetProperty("Checked").SetValue(JobContext.Field(dlg, (string)d[3]), true, null);
 					type(dlg, user, "");
 					click(dlg, "imgButtonOk_Click");
-					Assert.Equal(text(Common.EnterMandatoryProfDet), refusal());
+					Assert.Equal(JobContext.Text(Common.EnterMandatoryProfDet), refusal());
 					type(dlg, user, "jdoe");
 					if (dlg.GetType().GetField("txtPassword", ALL) != null)
 						type(dlg, "txtPassword", "secret");
@@ -279,19 +249,19 @@ namespace CyreZo.Tests
 			existing.Name = "Office";
 			save(existing, "UserDefined", "LAN");
 			LANProfile lan = new LANProfile();
-			using (FrmLANProf ed = new FrmLANProf(lan, UserAction.New, text(Common.New)))
+			using (FrmLANProf ed = new FrmLANProf(lan, UserAction.New, JobContext.Text(Common.New)))
 			{
 				ed.Show();
 				type(ed, "txtProfName", "Office");
 				click(ed, "imgButtonOk_Click");
-				Assert.Equal(text(Common.ProfileAlreadyExists), refusal());
+				Assert.Equal(JobContext.Text(Common.ProfileAlreadyExists), refusal());
 				type(ed, "txtProfName", "Lab#1");
 				click(ed, "imgButtonOk_Click");
-				Assert.Equal(text(Common.Profile_Error), refusal());
+				Assert.Equal(JobContext.Text(Common.Profile_Error), refusal());
 				type(ed, "txtProfName", "Lab");
-				((CheckBox)field(ed, "chkDHCP")).Checked = false;
+				((CheckBox)JobContext.Field(ed, "chkDHCP")).Checked = false;
 				click(ed, "imgButtonOk_Click");
-				Assert.Equal(text(Common.EnterMandatoryProfDet), refusal());
+				Assert.Equal(JobContext.Text(Common.EnterMandatoryProfDet), refusal());
 				type(ed, "txtIPAddr", "10.0.0.5");
 				type(ed, "txtSubnet", "255.255.255.0");
 				type(ed, "txtGateway", "10.0.0.1");
@@ -303,15 +273,15 @@ namespace CyreZo.Tests
 			Assert.Equal("10.0.0.5", lan.TCPIPInformation.IPInformation.IPAddress);
 
 			Gen25NetworkProfile gprs = new Gen25NetworkProfile();
-			using (FrmGPRSProf ed = new FrmGPRSProf(gprs, UserAction.New, text(Common.New), "GPRS"))
+			using (FrmGPRSProf ed = new FrmGPRSProf(gprs, UserAction.New, JobContext.Text(Common.New), "GPRS"))
 			{
 				ed.Show();
 				type(ed, "txtProfName", "Vodafone web");
 				click(ed, "imgButtonOk_Click");
-				Assert.Equal(text(Common.EnterMandatoryProfDet), refusal());
+				Assert.Equal(JobContext.Text(Common.EnterMandatoryProfDet), refusal());
 				type(ed, "txtPhone", "*99#");
 				click(ed, "imgButtonOk_Click");
-				Assert.Equal(text(Common.EnterMandatoryProfDet), refusal());
+				Assert.Equal(JobContext.Text(Common.EnterMandatoryProfDet), refusal());
 				type(ed, "txtAPN", "web.vodafone.de");
 				click(ed, "imgButtonOk_Click");
 				Assert.Null(refusal());
@@ -326,10 +296,10 @@ namespace CyreZo.Tests
 			{
 				dlg.Show();
 				click(dlg, "imgButtonOk_Click");
-				Assert.Equal(text(Common.EnterDialSequence), refusal());
+				Assert.Equal(JobContext.Text(Common.EnterDialSequence), refusal());
 				type(dlg, "txtDialSeqence", "18005550100");
 				click(dlg, "imgButtonOk_Click");
-				Assert.Equal(text(Common.EnterPin), refusal());
+				Assert.Equal(JobContext.Text(Common.EnterPin), refusal());
 				type(dlg, "txtPIN", "4321");
 				click(dlg, "imgButtonOk_Click");
 				Assert.Null(refusal());
@@ -349,7 +319,7 @@ namespace CyreZo.Tests
 				+ "<AccessPoint ssid='CoffeeShop' mac='00-11-22-33-44-01' signal='4' security='open' /></WLANCard></World>");
 			DevicePlugin card = PluginsManager.Instance.GetActivePlugin(NetworkType.WLAN);
 			// what the card last reported to the main window
-			setField(m_objMain, "wlanNetworks", ((INetworkSelection)card).ScanForNetworks());
+			JobContext.SetField(m_objMain, "wlanNetworks", ((INetworkSelection)card).ScanForNetworks());
 
 			try
 			{
@@ -357,8 +327,8 @@ namespace CyreZo.Tests
 				{
 					mgr.Show();
 					click(mgr, "tmrWLANMgr_Tick");
-					System.Data.DataTable profiles = (System.Data.DataTable)field(mgr, "m_dtProfiles");
-					DataGrid grid = (DataGrid)field(mgr, "dgProfiles");
+					System.Data.DataTable profiles = (System.Data.DataTable)JobContext.Field(mgr, "m_dtProfiles");
+					DataGrid grid = (DataGrid)JobContext.Field(mgr, "dgProfiles");
 					Assert.Equal(new string[] { "Bravo", "Alpha", "Charlie" }, names(profiles));
 
 					grid.CurrentRowIndex = 2;
@@ -373,7 +343,7 @@ namespace CyreZo.Tests
 					Assert.Equal(1, ((WLANProfile)m_objMgr.LoadProfile(strCharlie, typeof(WLANProfile))).ProfileOrderNo);
 
 					click(mgr, "tmrAutoScan_Tick");
-					System.Data.DataTable networks = (System.Data.DataTable)field(mgr, "m_dtNetworks");
+					System.Data.DataTable networks = (System.Data.DataTable)JobContext.Field(mgr, "m_dtNetworks");
 					Assert.Equal(2, networks.Rows.Count);
 					Assert.Equal("HomeNet", networks.Rows[0]["SSID"]);
 
@@ -384,12 +354,12 @@ namespace CyreZo.Tests
 					home.EncryptionInformation.Key = "secret123";
 					card.OpenDevice();
 					Assert.True(card.Connect(home));
-					setField(m_objMain, "m_objProfile", home);
+					JobContext.SetField(m_objMain, "m_objProfile", home);
 					using (FrmCurWLANInfo info = new FrmCurWLANInfo())
 					{
-						Assert.Equal("Home", ((Control)field(info, "lblProfileV")).Text);
-						Assert.Equal("HomeNet", ((Control)field(info, "lblNetworkV")).Text);
-						System.Data.DataTable details = (System.Data.DataTable)((DataGrid)field(info, "dgDetails")).DataSource;
+						Assert.Equal("Home", ((Control)JobContext.Field(info, "lblProfileV")).Text);
+						Assert.Equal("HomeNet", ((Control)JobContext.Field(info, "lblNetworkV")).Text);
+						System.Data.DataTable details = (System.Data.DataTable)((DataGrid)JobContext.Field(info, "dgDetails")).DataSource;
 						Assert.Equal("00-11-22-33-44-02", details.Rows[details.Rows.Count - 1]["Value"]);
 					}
 					card.Disconnect();
@@ -424,13 +394,13 @@ namespace CyreZo.Tests
 				using (FrmLocProfile frm = new FrmLocProfile())
 				{
 					frm.Show();
-					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)field(frm, "flexComboBoxOB1"), "WLAN", true);
-					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)field(frm, "flexComboBoxOP1"), strHome, true);
-					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)field(frm, "flexComboBoxOB2"), "WLAN", true);
-					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)field(frm, "flexComboBoxOP2"), strHome, true);
+					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)JobContext.Field(frm, "flexComboBoxOB1"), "WLAN", true);
+					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)JobContext.Field(frm, "flexComboBoxOP1"), strHome, true);
+					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)JobContext.Field(frm, "flexComboBoxOB2"), "WLAN", true);
+					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)JobContext.Field(frm, "flexComboBoxOP2"), strHome, true);
 					click(frm, "imgButtonOk_Click");
-					Assert.Equal(text(Common.Loc_ProfileAlreadySelected), refusal());
-					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)field(frm, "flexComboBoxOP2"), strOffice, true);
+					Assert.Equal(JobContext.Text(Common.Loc_ProfileAlreadySelected), refusal());
+					GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)JobContext.Field(frm, "flexComboBoxOP2"), strOffice, true);
 					click(frm, "imgButtonOk_Click");
 					Assert.Null(refusal());
 				}
@@ -443,17 +413,17 @@ namespace CyreZo.Tests
 				using (FrmLocProfile frm = new FrmLocProfile())
 				{
 					frm.Show();
-					Assert.Equal(strHome, ((FlexListItem)((FlexComboBox)field(frm, "flexComboBoxOP1")).SelectedItem).ItemValue);
+					Assert.Equal(strHome, ((FlexListItem)((FlexComboBox)JobContext.Field(frm, "flexComboBoxOP1")).SelectedItem).ItemValue);
 				}
 
 				// the tray's Location Profiles: Office, then its profile
 				using (FrmAskLoc ask = new FrmAskLoc())
 				{
 					ask.Show();
-					Crownwood.DotNetMagic.Menus.PopupMenu office = (Crownwood.DotNetMagic.Menus.PopupMenu)field(ask, "popmnuOffice");
-					Assert.True(((Control)field(ask, "imgButtonOffice")).Enabled);
-					Assert.False(((Control)field(ask, "imgButtonRoaming")).Enabled);
-					call(ask, "menuCommandProf_Click", office.MenuCommands[0], EventArgs.Empty);
+					Crownwood.DotNetMagic.Menus.PopupMenu office = (Crownwood.DotNetMagic.Menus.PopupMenu)JobContext.Field(ask, "popmnuOffice");
+					Assert.True(((Control)JobContext.Field(ask, "imgButtonOffice")).Enabled);
+					Assert.False(((Control)JobContext.Field(ask, "imgButtonRoaming")).Enabled);
+					JobContext.Call(ask, "menuCommandProf_Click", office.MenuCommands[0], EventArgs.Empty);
 				}
 				Assert.Equal("OFFICE", AppDataHandler.Instance.ReadKey("KeyLastLocation"));
 				Assert.Equal(strHome, AppDataHandler.Instance.ReadKey("KeyLastProfile"));
@@ -507,7 +477,7 @@ namespace CyreZo.Tests
 				// File > Import Proset Profiles, then its Import button
 				using (FrmImpExpProfile frm = new FrmImpExpProfile())
 					click(frm, "imgButtonCancel_Click");
-				Assert.Equal("2" + text(Common.ProfilesImported), refusal());
+				Assert.Equal("2" + JobContext.Text(Common.ProfilesImported), refusal());
 			}
 			finally
 			{

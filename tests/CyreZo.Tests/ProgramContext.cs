@@ -1,9 +1,11 @@
 // What the tests share: the program's context as start-up sets it (data, language, skin from the shipped files beside
-// the tests), access to the forms' private parts, and the program's message boxes answered as a user answers them.
+// the tests), access to the forms' private parts, the program's message boxes answered as a user answers them, and
+// the files beside the running program given back as they were.
 using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 
 namespace CyreZo.Tests
@@ -40,19 +42,60 @@ namespace CyreZo.Tests
 			typeof(GUIContext).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
 		}
 
+		// A form's members, private or not (a few of FrmMDI's fields are public).
+		private const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
 		public static object Field(object obj, string name)
 		{
-			return obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+			return obj.GetType().GetField(name, Members).GetValue(obj);
 		}
 
 		public static void SetField(object obj, string name, object value)
 		{
-			obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, value);
+			obj.GetType().GetField(name, Members).SetValue(obj, value);
 		}
 
 		public static object Call(object obj, string name, params object[] args)
 		{
-			return obj.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
+			return obj.GetType().GetMethod(name, Members).Invoke(obj, args);
+		}
+
+		/// <summary>The text of the active language for this key.</summary>
+		public static string Text(string key)
+		{
+			return LanguageHandler.Instance.getString(key);
+		}
+
+		/// <summary>The main window without its frame: its constructor does not run (no timers, device hooks, tray).</summary>
+		public static FrmMDI MainWindowWithoutFrame()
+		{
+			FrmMDI mdi = (FrmMDI)FormatterServices.GetUninitializedObject(typeof(FrmMDI));
+			GC.SuppressFinalize(mdi);
+			return mdi;
+		}
+	}
+
+	/// <summary>
+	/// A file beside the running program (here the test host), where the program writes its files and looks for those it
+	/// ships: what was there is kept and given back (or the file removed) when disposed.
+	/// </summary>
+	internal sealed class ProgramFile : IDisposable
+	{
+		public readonly string FullName;
+		private readonly byte[] m_bytBefore;
+
+		public ProgramFile(string name)
+		{
+			FullName = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), name);
+			m_bytBefore = File.Exists(FullName) ? File.ReadAllBytes(FullName) : null;
+		}
+
+		public void Dispose()
+		{
+			if (m_bytBefore != null)
+				File.WriteAllBytes(FullName, m_bytBefore);
+			else if (File.Exists(FullName))
+				File.Delete(FullName);
 		}
 	}
 

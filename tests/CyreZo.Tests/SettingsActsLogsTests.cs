@@ -6,8 +6,6 @@ using System;
 using System.Collections;
 using System.Data;
 using System.IO;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Menus;
@@ -17,8 +15,6 @@ namespace CyreZo.Tests
 {
 	public class SettingsActsLogsTests
 	{
-		private const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
 		private const string ModemWorld = "<World><WLANCard present='false'/><LANAdapter present='false'/>"
 			+ "<DialupModem present='false'/><Modem present='true'><SIM present='true' pin='1234' pinEnabled='false'/>"
 			+ "<Operator name='Vodafone' mcc='262' mnc='02' technology='UMTS' state='current' signal='4'/>"
@@ -26,48 +22,6 @@ namespace CyreZo.Tests
 			+ "<Operator name='E-Plus' mcc='262' mnc='03' technology='GPRS' state='forbidden' signal='2'/>"
 			+ "<Band name='GSM 900/1800' selected='false'/><Band name='UMTS 2100' selected='true'/>"
 			+ "<Band name='Automatic' selected='false'/></Modem></World>";
-
-		// GUIContext's data, language, skin and logger as start-up gives them (as ScreensTests does).
-		private static void ensureContext()
-		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			AppDataHandler data = AppDataHandler.Instance;
-			if (data.PathOfData.Length == 0)
-				data.PathOfData = dir;
-			if (SkinResources.GetSkin() == null)
-				SkinResources.ReadSkin(Path.Combine(Path.Combine(dir, "Skins"), data.CriticalDetails.SkinName));
-			setStatic("bugHandler", BugsHandler.Instance);
-			setStatic("dataHandler", data);
-			setStatic("langMgrRef", LanguageHandler.Instance);
-			setStatic("skinRef", SkinResources.GetSkin());
-		}
-
-		private static void setStatic(string name, object value)
-		{
-			typeof(GUIContext).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
-		}
-
-		private static object field(object obj, string name)
-		{
-			return obj.GetType().GetField(name, Members).GetValue(obj);
-		}
-
-		private static void setField(object obj, string name, object value)
-		{
-			obj.GetType().GetField(name, Members).SetValue(obj, value);
-		}
-
-		private static object call(object obj, string name, params object[] args)
-		{
-			return obj.GetType().GetMethod(name, Members).Invoke(obj, args);
-		}
-
-		private static FrmMDI mainWindowWithoutFrame()
-		{
-			FrmMDI mdi = (FrmMDI)FormatterServices.GetUninitializedObject(typeof(FrmMDI));
-			GC.SuppressFinalize(mdi);
-			return mdi;
-		}
 
 		private static MenuCommand item(MenuCommand menu, string text)
 		{
@@ -81,7 +35,7 @@ namespace CyreZo.Tests
 		// gives it a folder of its own, then given back.
 		private static ArrayList catalog()
 		{
-			return (ArrayList)typeof(PluginsManager).GetField("m_arrCatalog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PluginsManager.Instance);
+			return (ArrayList)JobContext.Field(PluginsManager.Instance, "m_arrCatalog");
 		}
 
 		private static ArrayList savedCatalog;
@@ -126,21 +80,21 @@ namespace CyreZo.Tests
 		[Fact]
 		public void BandChosenInBandSelectionMenuIsSelectedOnTheModem()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			DevicePlugin modem = openModem(ModemWorld);
 			try
 			{
-				FrmMDI mdi = mainWindowWithoutFrame();
-				setField(mdi, "menuCommandBandSelection", new MenuCommand("Band Selection"));
-				call(mdi, "createBandsSubmenu");
-				MenuCommand bands = (MenuCommand)field(mdi, "menuCommandBandSelection");
+				FrmMDI mdi = JobContext.MainWindowWithoutFrame();
+				JobContext.SetField(mdi, "menuCommandBandSelection", new MenuCommand("Band Selection"));
+				JobContext.Call(mdi, "createBandsSubmenu");
+				MenuCommand bands = (MenuCommand)JobContext.Field(mdi, "menuCommandBandSelection");
 
 				// the bands the modem supports, the selected one checked
 				Assert.Equal(3, bands.MenuCommands.Count);
 				Assert.Equal("GSM 900/1800", bands.MenuCommands[0].Text);
 				Assert.True(bands.MenuCommands[1].Checked);
 
-				call(mdi, "menuBand_Click", bands.MenuCommands[0], EventArgs.Empty);
+				JobContext.Call(mdi, "menuBand_Click", bands.MenuCommands[0], EventArgs.Empty);
 
 				foreach (Band band in ((IBandSelection)modem).SupportedBands)
 					Assert.Equal(band.Name == "GSM 900/1800", band.Selected);
@@ -157,28 +111,28 @@ namespace CyreZo.Tests
 		[Fact]
 		public void NetworkSelectionListsTheOperatorsAndGoesBackToAutomaticWhenTheModemRefuses()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			DevicePlugin modem = openModem(ModemWorld);
 			try
 			{
 				// as Settings > Cellular Settings > Network Selection builds it
 				using (FrmNetworkSel frm = new FrmNetworkSel())
 				{
-					call(frm, "imgButtonQuery_Click", frm, EventArgs.Empty);
-					DataTable networks = (DataTable)field(frm, "m_dtSource");
+					JobContext.Call(frm, "imgButtonQuery_Click", frm, EventArgs.Empty);
+					DataTable networks = (DataTable)JobContext.Field(frm, "m_dtSource");
 					Assert.Equal(3, networks.Rows.Count);
 					Assert.Equal("T-Mobile", networks.Rows[1][0]);
 					Assert.Equal(NetworkStateType.Forbidden.ToString(), networks.Rows[2][2]);
 
 					// T-Mobile's row chosen, then the modem cannot take it (its radio went off):
 					// no message, the modem is put back to automatic selection
-					DataGrid grid = (DataGrid)field(frm, "dgNetworks");
+					DataGrid grid = (DataGrid)JobContext.Field(frm, "dgNetworks");
 					Assert.NotEqual(IntPtr.Zero, grid.Handle);
 					grid.CurrentCell = new DataGridCell(1, 0);
-					call(frm, "dgNetworks_Click", frm, EventArgs.Empty);
-					Assert.Equal("T-Mobile", ((Gen25Network)field(frm, "m_objSelNetwork")).Name);
+					JobContext.Call(frm, "dgNetworks_Click", frm, EventArgs.Empty);
+					Assert.Equal("T-Mobile", ((Gen25Network)JobContext.Field(frm, "m_objSelNetwork")).Name);
 					((IRadio)modem).Enabled = false;
-					call(frm, "imgButtonSelect_Click", frm, EventArgs.Empty);
+					JobContext.Call(frm, "imgButtonSelect_Click", frm, EventArgs.Empty);
 					Assert.Equal(NetworkSelectionMode.Auto, ((INetworkSelection)modem).ModeOfSelection);
 				}
 			}
@@ -191,16 +145,16 @@ namespace CyreZo.Tests
 		[Fact]
 		public void MenuCommandsSendTheirActsToTheAddOnPlugin()
 		{
-			ensureContext();
-			FrmMDI mdi = mainWindowWithoutFrame();
+			JobContext.Ensure();
+			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
 			GUISessionPlugin plugin = new GUISessionPlugin();
 			plugin.SetControllerRef(mdi);
-			setField(mdi, "guiPlugins", new ArrayList(new object[] { plugin }));
-			setField(mdi, "menuCommandFile", new MenuCommand("File"));
+			JobContext.SetField(mdi, "guiPlugins", new ArrayList(new object[] { plugin }));
+			JobContext.SetField(mdi, "menuCommandFile", new MenuCommand("File"));
 			try
 			{
-				call(mdi, "createFileMenuMenus");
-				MenuCommand file = (MenuCommand)field(mdi, "menuCommandFile");
+				JobContext.Call(mdi, "createFileMenuMenus");
+				MenuCommand file = (MenuCommand)JobContext.Field(mdi, "menuCommandFile");
 				// the contacts submenus come before Disconnect and Exit, which stays last
 				Assert.Equal("Disconnect and Exit", file.MenuCommands[file.MenuCommands.Count - 1].Text.Replace("&", ""));
 
@@ -213,7 +167,7 @@ namespace CyreZo.Tests
 				Assert.Equal(new object[] { "OPENEXPTOFILE" }, GUISessionPlugin.LastActArguments);
 
 				// Help > Logs > Email Technical Logs
-				call(mdi, "menuCommandLogMails_Click", null, EventArgs.Empty);
+				JobContext.Call(mdi, "menuCommandLogMails_Click", null, EventArgs.Empty);
 				Assert.Equal(1000, GUISessionPlugin.LastActCode);
 				Assert.Equal(new object[] { "OPENLOGS" }, GUISessionPlugin.LastActArguments);
 			}
@@ -226,24 +180,24 @@ namespace CyreZo.Tests
 		[Fact]
 		public void SimPinCommandAsksTheSimPluginToEnableOrDisableByTheSimLock()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			DevicePlugin modem = openModem(ModemWorld);
-			FrmMDI mdi = mainWindowWithoutFrame();
+			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
 			GUISessionPlugin plugin = new GUISessionPlugin();
 			plugin.SetControllerRef(mdi);
-			setField(mdi, "guiPlugins", new ArrayList(new object[] { plugin }));
+			JobContext.SetField(mdi, "guiPlugins", new ArrayList(new object[] { plugin }));
 			try
 			{
-				call(mdi, "menuCommandEnableSIMPIN_Click", null, EventArgs.Empty);
+				JobContext.Call(mdi, "menuCommandEnableSIMPIN_Click", null, EventArgs.Empty);
 				Assert.Equal(800, GUISessionPlugin.LastActCode);
 				Assert.Equal(new object[] { Common.Enable }, GUISessionPlugin.LastActArguments);
 
 				// the PIN lock switched on: the same command asks to disable it
 				Assert.True(((ISIM)modem).EnablePIN("1234", true));
-				call(mdi, "menuCommandEnableSIMPIN_Click", null, EventArgs.Empty);
+				JobContext.Call(mdi, "menuCommandEnableSIMPIN_Click", null, EventArgs.Empty);
 				Assert.Equal(new object[] { Common.Disable }, GUISessionPlugin.LastActArguments);
 
-				call(mdi, "menuCommandChangeSIMPIN_Click", null, EventArgs.Empty);
+				JobContext.Call(mdi, "menuCommandChangeSIMPIN_Click", null, EventArgs.Empty);
 				Assert.Equal(800, GUISessionPlugin.LastActCode);
 				Assert.Equal(new object[] { Common.Change }, GUISessionPlugin.LastActArguments);
 			}
@@ -257,7 +211,7 @@ namespace CyreZo.Tests
 		[Fact]
 		public void DialAccountsSavedAreReadBackByAccountCredentials()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			AppDataHandler data = AppDataHandler.Instance;
 			string oldPath = data.PathOfData;
 			string dir = Path.Combine(Path.GetTempPath(), "CyreZoData" + Guid.NewGuid().ToString("N"));
@@ -284,18 +238,18 @@ namespace CyreZo.Tests
 				data.PathOfData = dir;
 				using (FrmDialSettings frm = new FrmDialSettings())
 				{
-					FlexComboBox providers = (FlexComboBox)field(frm, "flexComboBoxServiceProvider");
+					FlexComboBox providers = (FlexComboBox)JobContext.Field(frm, "flexComboBoxServiceProvider");
 					for (int i = 0; i < 2; i++)
 					{
 						providers.SelectedIndex = i + 1;
 						Assert.Equal(accounts[i, 0], providers.Text);
-						Assert.Equal(accounts[i, 1], ((Control)field(frm, "txtLoginId")).Text);
-						Assert.Equal(accounts[i, 2], ((Control)field(frm, "txtPassword")).Text);
-						Assert.Equal(accounts[i, 3], ((Control)field(frm, "txtDomain")).Text);
+						Assert.Equal(accounts[i, 1], ((Control)JobContext.Field(frm, "txtLoginId")).Text);
+						Assert.Equal(accounts[i, 2], ((Control)JobContext.Field(frm, "txtPassword")).Text);
+						Assert.Equal(accounts[i, 3], ((Control)JobContext.Field(frm, "txtDomain")).Text);
 					}
 					// no account chosen: empty fields
 					providers.SelectedIndex = 0;
-					Assert.Equal("", ((Control)field(frm, "txtLoginId")).Text);
+					Assert.Equal("", ((Control)JobContext.Field(frm, "txtLoginId")).Text);
 				}
 			}
 			finally
@@ -308,12 +262,12 @@ namespace CyreZo.Tests
 		[Fact]
 		public void LoggedLinesReachTheTechnicalLogWindowNewestFirst()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			// as the main window's constructor creates it
 			FrmLogs logs = new FrmLogs();
 			try
 			{
-				DataTable lines = (DataTable)field(logs, "container");
+				DataTable lines = (DataTable)JobContext.Field(logs, "container");
 				for (int i = 1; i <= 30; i++)
 					BugsHandler.Instance.Log(LogInfoLevel.Info, "line " + i.ToString(), "Test");
 				Assert.Equal(25, lines.Rows.Count);

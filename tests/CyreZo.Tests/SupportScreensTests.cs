@@ -13,63 +13,21 @@ namespace CyreZo.Tests
 {
 	public class SupportScreensTests
 	{
-		/// <summary>Gives GUIContext the data, language and skin it reads at start-up (as ScreensTests does).</summary>
-		private static void ensureContext()
-		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			AppDataHandler data = AppDataHandler.Instance;
-			if (data.PathOfData.Length == 0)
-				data.PathOfData = dir;
-			if (SkinResources.GetSkin() == null)
-				SkinResources.ReadSkin(Path.Combine(Path.Combine(dir, "Skins"), data.CriticalDetails.SkinName));
-			foreach (object[] field in new object[][] { new object[] { "bugHandler", BugsHandler.Instance }, new object[] { "dataHandler", data },
-				new object[] { "langMgrRef", LanguageHandler.Instance }, new object[] { "skinRef", SkinResources.GetSkin() } })
-				typeof(GUIContext).GetField((string)field[0], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, field[1]);
-		}
-
-		private static object field(object obj, string name)
-		{
-			return obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
-		}
-
-		private static void invoke(object obj, string method, params object[] args)
-		{
-			obj.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
-		}
-
 		/// <summary>Puts a data file the program ships (the build copies it beside the tests) where the screens look for
 		/// it, beside the running program (here the test host), for the time of the test; gives back what was there.</summary>
 		private static IDisposable shipped(string name)
 		{
-			return new ShippedFile(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), name), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name));
-		}
-
-		private sealed class ShippedFile : IDisposable
-		{
-			private readonly string path;
-			private readonly byte[] before;
-
-			public ShippedFile(string path, string source)
-			{
-				this.path = path;
-				before = File.Exists(path) ? File.ReadAllBytes(path) : null;
-				if (Path.GetFullPath(path) != Path.GetFullPath(source))
-					File.Copy(source, path, true);
-			}
-
-			public void Dispose()
-			{
-				if (before != null)
-					File.WriteAllBytes(path, before);
-				else
-					File.Delete(path);
-			}
+			ProgramFile file = new ProgramFile(name);
+			string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+			if (Path.GetFullPath(file.FullName) != Path.GetFullPath(source))
+				File.Copy(source, file.FullName, true);
+			return file;
 		}
 
 		[Fact]
 		public void AboutShowsVersionOwnerAndRegistrationFromTheData()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			AppDataHandler data = AppDataHandler.Instance;
 			string owner = data.ReadKey("KeyRegUser"), key = data.CriticalDetails.ProductKey;
 			data.WriteKey("KeyRegUser", "Jane Tester");
@@ -78,13 +36,13 @@ namespace CyreZo.Tests
 			{
 				using (FrmAboutUs frm = new FrmAboutUs())
 				{
-					string version = ((Control)field(frm, "lblVersionProdId")).Text;
-					string user = ((Control)field(frm, "lblUserInfo")).Text;
+					string version = ((Control)JobContext.Field(frm, "lblVersionProdId")).Text;
+					string user = ((Control)JobContext.Field(frm, "lblUserInfo")).Text;
 					Assert.StartsWith(GUIFuncLib.getZMVersion(), version);
-					Assert.Contains(LanguageHandler.Instance.getString(Common.Copyright), version);
+					Assert.Contains(JobContext.Text(Common.Copyright), version);
 					Assert.Contains("Jane Tester", user);
 					Assert.Contains("ZM-1234-5678", user);
-					Assert.Contains((Control)field(frm, "imgButtonLicense"), frm.Controls.Cast<Control>());
+					Assert.Contains((Control)JobContext.Field(frm, "imgButtonLicense"), frm.Controls.Cast<Control>());
 				}
 			}
 			finally
@@ -97,12 +55,12 @@ namespace CyreZo.Tests
 		[Fact]
 		public void SupportNumbersAreReadFromTheirFile()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			using (shipped("SupportNumbers.txt"))
 			using (FrmSupportNumbers frm = new FrmSupportNumbers())
 			{
-				ArrayList amr = (ArrayList)field(frm, "AMRList"), ger = (ArrayList)field(frm, "GERList");
-				ArrayList gar = (ArrayList)field(frm, "GARList"), tollFree = (ArrayList)field(frm, "TollFreeList");
+				ArrayList amr = (ArrayList)JobContext.Field(frm, "AMRList"), ger = (ArrayList)JobContext.Field(frm, "GERList");
+				ArrayList gar = (ArrayList)JobContext.Field(frm, "GARList"), tollFree = (ArrayList)JobContext.Field(frm, "TollFreeList");
 				Assert.Equal(new object[] { "United States,+1 800 555 0100", "Canada,+1 800 555 0101", "Brazil,+55 11 5555 0102" }, amr.ToArray());
 				Assert.Equal(3, ger.Count);
 				Assert.Equal(2, gar.Count);
@@ -113,12 +71,12 @@ namespace CyreZo.Tests
 		[Fact]
 		public void UpdateHistoryListsTheUpdatesNewestFirst()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			using (shipped("UpdateHistory.zbn"))
 			using (FrmUpdateHistory frm = new FrmUpdateHistory())
 			{
-				invoke(frm, "FrmUpdateHistory_Load", frm, EventArgs.Empty);
-				DataView rows = (DataView)((ZMAdvanceDataGrid)field(frm, "grdUpdates")).DataSource;
+				JobContext.Call(frm, "FrmUpdateHistory_Load", frm, EventArgs.Empty);
+				DataView rows = (DataView)((ZMAdvanceDataGrid)JobContext.Field(frm, "grdUpdates")).DataSource;
 				Assert.Equal(3, rows.Count);
 				for (int i = 1; i < rows.Count; i++)
 					Assert.True((DateTime)rows[i - 1]["Update Date"] > (DateTime)rows[i]["Update Date"]);
@@ -131,7 +89,7 @@ namespace CyreZo.Tests
 		[Fact]
 		public void UnsupportedCardShowsTheSupportedCellularCards()
 		{
-			ensureContext();
+			JobContext.Ensure();
 			// the screen makes GUIFuncLib keep the current skin, language and data (SetModuleReferences): given back after
 			string[] kept = { "m_dataHandler", "m_activeLang", "m_activeSkin", "m_bugsHandler" };
 			object[] before = new object[kept.Length];
@@ -142,7 +100,7 @@ namespace CyreZo.Tests
 				using (shipped("supportDriver.xml"))
 				using (frmSupportedDevices frm = new frmSupportedDevices())
 				{
-					DataTable cards = (DataTable)field(frm, "dt");
+					DataTable cards = (DataTable)JobContext.Field(frm, "dt");
 					string[] names = new string[cards.Rows.Count];
 					for (int i = 0; i < names.Length; i++)
 						names[i] = (string)cards.Rows[i][0];
