@@ -69,7 +69,8 @@ namespace CyreZo.Devices
 			lock (m_objSync)
 			{
 				DialupProfile dialup = profile as DialupProfile;
-				if (dialup == null || !DeviceOpened)
+				// dialled through RAS: the program opens the 3G, LAN and WLAN devices but never the dial-up modem
+				if (dialup == null || !IsDevicePresent)
 					return false;
 				if (m_blnConnected)
 					Disconnect();
