@@ -294,7 +294,7 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
-		public void AutoDisconnectYesKeepsTheConnectionNoEndsIt()
+		public void AutoDisconnectYesKeepsTheConnectionNoOrTheTimeOutEndsIt()
 		{
 			scanAndRefresh();
 			call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
@@ -314,6 +314,13 @@ namespace CyreZo.Tests
 			}
 			Assert.False(mdi.IsConnected);
 			Assert.Null(((INetworkSelection)wlan).Selected);
+
+			// unanswered, the dialog's countdown timer ends it from its own thread when the minutes are over
+			pressConnect("Office");
+			Assert.True(mdi.IsConnected);
+			using (User user = new User().Answers("FrmAutoDisconnect", d => ThreadPool.QueueUserWorkItem(delegate { call(d, "CloseTimeBasedDialog", getField(d, "objState")); })))
+				call(mdi, "ShowAutoDisconnectDialog", 1);
+			Assert.False(mdi.IsConnected);
 		}
 
 		// The user at the program's dialogs: notes each dialog that opens (a message box by its text) and presses the
