@@ -213,12 +213,16 @@ namespace CyreZo.Tests
 			Assert.Equal(ZMConnectState.Connected, connectButton.Tag);
 			Assert.Equal(LanguageHandler.Instance.getString(Common.Disconnect), connectButton.Caption);
 			Assert.Equal("Connected", row("Office").Cells["IsConnected"].Value);
+			// the tray: its text and its Disconnect item
+			Assert.Equal(LanguageHandler.Instance.getString(Common.WLAN_Connected), ((NotifyIcon)getField(mdi, "notifyIconMDI")).Text);
+			Assert.True(((MenuItem)getField(mdi, "menuItemDisconnect")).Enabled);
 
 			pressConnect("Office");
 			Assert.False(mdi.IsConnected);
 			Assert.Null(((INetworkSelection)wlan).Selected);
 			Assert.Equal(ZMConnectState.NotConnected, connectButton.Tag);
 			Assert.Equal(LanguageHandler.Instance.getString(Common.Connect), connectButton.Caption);
+			Assert.False(((MenuItem)getField(mdi, "menuItemDisconnect")).Enabled);
 		}
 
 		[Fact]
