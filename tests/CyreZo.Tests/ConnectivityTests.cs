@@ -188,12 +188,16 @@ namespace CyreZo.Tests
 			Assert.Equal(ZMConnectState.Connected, connectButton.Tag);
 			Assert.Equal(JobContext.Text(Common.Disconnect), connectButton.Caption);
 			Assert.Equal("Connected", row("Office").Cells["IsConnected"].Value);
+			// the tray: its text and its Disconnect item
+			Assert.Equal(JobContext.Text(Common.WLAN_Connected), ((NotifyIcon)JobContext.Field(mdi, "notifyIconMDI")).Text);
+			Assert.True(((MenuItem)JobContext.Field(mdi, "menuItemDisconnect")).Enabled);
 
 			pressConnect("Office");
 			Assert.False(mdi.IsConnected);
 			Assert.Null(((INetworkSelection)wlan).Selected);
 			Assert.Equal(ZMConnectState.NotConnected, connectButton.Tag);
 			Assert.Equal(JobContext.Text(Common.Connect), connectButton.Caption);
+			Assert.False(((MenuItem)JobContext.Field(mdi, "menuItemDisconnect")).Enabled);
 		}
 
 		[Fact]
@@ -269,7 +273,7 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
-		public void AutoDisconnectYesKeepsTheConnectionNoEndsIt()
+		public void AutoDisconnectYesKeepsTheConnectionNoOrTheTimeOutEndsIt()
 		{
 			scanAndRefresh();
 			JobContext.Call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
@@ -289,6 +293,13 @@ namespace CyreZo.Tests
 			}
 			Assert.False(mdi.IsConnected);
 			Assert.Null(((INetworkSelection)wlan).Selected);
+
+			// unanswered, the dialog's countdown timer ends it from its own thread when the minutes are over
+			pressConnect("Office");
+			Assert.True(mdi.IsConnected);
+			using (User user = new User().Answers("FrmAutoDisconnect", d => ThreadPool.QueueUserWorkItem(delegate { JobContext.Call(d, "CloseTimeBasedDialog", JobContext.Field(d, "objState")); })))
+				JobContext.Call(mdi, "ShowAutoDisconnectDialog", 1);
+			Assert.False(mdi.IsConnected);
 		}
 
 		// The user at the program's dialogs: notes each dialog that opens (a message box by its text) and presses the
