@@ -273,7 +273,6 @@ namespace CyreZo
             {
                 DevicePlugin objSelectedPlugin = GUIFuncLib.GetActivePlugin(m_enConnectedNetwork);
                 if (this.m_enConnectedNetwork == NetworkType.EDGE ||
-                    this.m_enConnectedNetwork == NetworkType.DIALUP ||
                     this.m_enConnectedNetwork == NetworkType.UMTS ||
                     this.m_enConnectedNetwork == NetworkType.HSDPA 
                     )
