@@ -301,49 +301,5 @@ namespace CyreZo.Tests
 				JobContext.Call(mdi, "ShowAutoDisconnectDialog", 1);
 			Assert.False(mdi.IsConnected);
 		}
-
-		// The user at the program's dialogs: notes each dialog that opens (a message box by its text) and presses the
-		// button the test chose for it, or closes it.
-		private sealed class User : IDisposable
-		{
-			private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			private readonly Dictionary<string, Action<Form>> answers = new Dictionary<string, Action<Form>>();
-			private readonly List<Form> answered = new List<Form>();
-			public readonly List<string> Seen = new List<string>();
-
-			public User()
-			{
-				timer.Interval = 100;
-				timer.Tick += delegate { answer(); };
-				timer.Start();
-			}
-
-			public User Answers(string dialog, Action<Form> press)
-			{
-				answers[dialog] = press;
-				return this;
-			}
-
-			private void answer()
-			{
-				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !answered.Contains(f)).ToList())
-				{
-					answered.Add(dialog);
-					string name = dialog.GetType().Name;
-					Control message = dialog.Controls["lblMessage"];
-					Seen.Add(dialog is DisplayMessageForm && message != null ? message.Text : name);
-					if (answers.ContainsKey(name))
-						answers[name](dialog);
-					else
-						dialog.Close();
-				}
-			}
-
-			public void Dispose()
-			{
-				timer.Stop();
-				timer.Dispose();
-			}
-		}
 	}
 }

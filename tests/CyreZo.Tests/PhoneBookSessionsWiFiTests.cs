@@ -15,10 +15,10 @@ namespace CyreZo.Tests
 		// user does, and its text is what Save said.
 		private static string save(FrmPhoneBook frm)
 		{
-			using (MessageBoxes boxes = new MessageBoxes(DialogResult.OK))
+			using (User user = new User().AnswersMessages(DialogResult.OK))
 			{
 				JobContext.Call(frm, "imgButtonDone_Click", frm, EventArgs.Empty);
-				return boxes.Last;
+				return user.Last;
 			}
 		}
 

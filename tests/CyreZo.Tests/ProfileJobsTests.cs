@@ -1,5 +1,5 @@
 // Jobs 5-8 through their screens, built as their callers build them: the connection profile manager and the profile
-// editors (their refusals are answered through MessageBoxes, as a user answers them), the WLAN manager, the location
+// editors (their refusals are answered through User, as a user answers them), the WLAN manager, the location
 // profiles and the PROSet import from the device stand-in. Each test works in its own profiles folder and a main window
 // that holds no connection (an FrmMDI whose constructor does not run: no timers, no device hooks).
 using System;
@@ -18,7 +18,7 @@ namespace CyreZo.Tests
 		private const BindingFlags ALL = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
 		private readonly string m_strRoot;
 		private readonly string m_strOldRoot;
-		private readonly MessageBoxes m_objBoxes;
+		private readonly User m_objUser;
 		private readonly ProfilesManager m_objMgr;
 		private readonly FrmMDI m_objMain;
 		private string m_strOldPlugins;
@@ -39,12 +39,12 @@ namespace CyreZo.Tests
 			m_strOldRoot = m_objMgr.ProfilesRootPath;
 			m_strRoot = Path.Combine(Path.GetTempPath(), "CyreZoJobs" + Guid.NewGuid().ToString("N"));
 			m_objMgr.ProfilesRootPath = m_strRoot;
-			m_objBoxes = new MessageBoxes(DialogResult.OK);
+			m_objUser = new User().AnswersMessages(DialogResult.OK);
 		}
 
 		public void Dispose()
 		{
-			m_objBoxes.Dispose();
+			m_objUser.Dispose();
 			JobContext.SetStatic("instance", null);
 			m_objMgr.ProfilesRootPath = m_strOldRoot;
 			if (Directory.Exists(m_strRoot))
@@ -70,8 +70,8 @@ namespace CyreZo.Tests
 		// The message of the last refusal, cleared.
 		private string refusal()
 		{
-			string msg = m_objBoxes.Last;
-			m_objBoxes.Texts.Clear();
+			string msg = m_objUser.Last;
+			m_objUser.Seen.Clear();
 			return msg;
 		}
 

@@ -3,6 +3,8 @@
 // the files beside the running program given back as they were.
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -100,46 +102,65 @@ namespace CyreZo.Tests
 	}
 
 	/// <summary>
-	/// While it lives, answers each message box the program opens on this thread (a modal DisplayMessage) by pressing the
-	/// given button, as a user does, and keeps the texts shown.
+	/// The user at the program's dialogs while it lives: notes each modal dialog that opens on this thread (a message box
+	/// by its text) and answers it as the test chose for its class, or closes it.
 	/// </summary>
-	internal sealed class MessageBoxes : IDisposable
+	internal sealed class User : IDisposable
 	{
-		private readonly Timer m_tmrLook = new Timer();
-		private readonly DialogResult m_enAnswer;
-		public readonly ArrayList Texts = new ArrayList();
+		private readonly Timer timer = new Timer();
+		private readonly Dictionary<string, Action<Form>> answers = new Dictionary<string, Action<Form>>();
+		private readonly List<Form> answered = new List<Form>();
+		public readonly List<string> Seen = new List<string>();
 
-		public MessageBoxes(DialogResult answer)
+		public User()
 		{
-			m_enAnswer = answer;
-			m_tmrLook.Interval = 20;
-			m_tmrLook.Tick += new EventHandler(look);
-			m_tmrLook.Start();
+			timer.Interval = 100;
+			timer.Tick += delegate { answer(); };
+			timer.Start();
 		}
 
-		/// <summary>The text of the last box shown, or null.</summary>
+		public User Answers(string dialog, Action<Form> press)
+		{
+			answers[dialog] = press;
+			return this;
+		}
+
+		/// <summary>Message boxes are answered with the button of that result.</summary>
+		public User AnswersMessages(DialogResult result)
+		{
+			return Answers(typeof(DisplayMessageForm).Name, delegate(Form box)
+			{
+				foreach (ImgButton btn in ((DisplayMessageForm)box).Buttons)
+					if ((DialogResult)btn.Tag == result)
+						btn.PerformClick();
+			});
+		}
+
+		/// <summary>What the user saw last (a message's text or a dialog's class name), or null.</summary>
 		public string Last
 		{
-			get { return Texts.Count == 0 ? null : (string)Texts[Texts.Count - 1]; }
+			get { return Seen.Count == 0 ? null : Seen[Seen.Count - 1]; }
 		}
 
-		private void look(object sender, EventArgs e)
+		private void answer()
 		{
-			foreach (Form frm in new ArrayList(Application.OpenForms))
+			foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !answered.Contains(f)).ToList())
 			{
-				DisplayMessageForm box = frm as DisplayMessageForm;
-				if (box == null || !box.Visible)
-					continue;
-				Texts.Add(box.Controls["lblMessage"].Text);
-				foreach (ImgButton btn in box.Buttons)
-					if ((DialogResult)btn.Tag == m_enAnswer)
-						btn.PerformClick();
+				answered.Add(dialog);
+				string name = dialog.GetType().Name;
+				Control message = dialog.Controls["lblMessage"];
+				Seen.Add(dialog is DisplayMessageForm && message != null ? message.Text : name);
+				if (answers.ContainsKey(name))
+					answers[name](dialog);
+				else
+					dialog.Close();
 			}
 		}
 
 		public void Dispose()
 		{
-			m_tmrLook.Dispose();
+			timer.Stop();
+			timer.Dispose();
 		}
 	}
 }
