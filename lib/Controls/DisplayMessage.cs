@@ -189,12 +189,6 @@ namespace CyreZo
 			get { return m_enResult; }
 		}
 
-		/// <summary>The buttons, in the order shown.</summary>
-		public ImgButton[] Buttons
-		{
-			get { return (ImgButton[])m_alButtons.ToArray(typeof(ImgButton)); }
-		}
-
 		/// <summary>Milliseconds after which the box closes by itself (0: never).</summary>
 		public int Timeout
 		{

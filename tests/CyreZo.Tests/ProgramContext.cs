@@ -130,7 +130,7 @@ namespace CyreZo.Tests
 		{
 			return Answers(typeof(DisplayMessageForm).Name, delegate(Form box)
 			{
-				foreach (ImgButton btn in ((DisplayMessageForm)box).Buttons)
+				foreach (ImgButton btn in box.Controls.OfType<ImgButton>())
 					if ((DialogResult)btn.Tag == result)
 						btn.PerformClick();
 			});
