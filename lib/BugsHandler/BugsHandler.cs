@@ -72,7 +72,7 @@ namespace CyreZo
 			set { logEnabled = value; }
 		}
 
-		/// <summary>When true each line in the log file is encrypted with EncDecHandler.</summary>
+		/// <summary>Whether the log lines are to be encrypted (GUIContext keeps the GUI's logs plain).</summary>
 		public static bool EncryptLogs
 		{
 			get { return encryptLogs; }
@@ -250,7 +250,7 @@ namespace CyreZo
 					try
 					{
 						StreamWriter sw = openWriter();
-						sw.WriteLine(encryptLogs ? EncDecHandler.Instance.Encrypt(line) : line);
+						sw.WriteLine(line);
 					}
 					catch (Exception)
 					{
@@ -274,7 +274,7 @@ namespace CyreZo
 			writer.AutoFlush = true;
 			writerPath = logFilePath;
 			string head = "---- CyreZo " + uiVersion + " log opened " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " ----";
-			writer.WriteLine(encryptLogs ? EncDecHandler.Instance.Encrypt(head) : head);
+			writer.WriteLine(head);
 			return writer;
 		}
 

@@ -273,12 +273,6 @@ namespace CyreZo
 			set { m_blnShowBorderRect = value; Invalidate(); }
 		}
 
-		public Color BorderRectColor
-		{
-			get { return m_clrBorderRect; }
-			set { m_clrBorderRect = value; Invalidate(); }
-		}
-
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);

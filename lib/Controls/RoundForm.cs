@@ -22,8 +22,6 @@ namespace CyreZo
 		private Color m_clrClientRegion = Color.White;
 		private Font m_fntCaption = null;
 		private Image m_imgCaption = null;
-		private Image m_imgClose = null;
-		private Image m_imgMinimize = null;
 		private string m_strHeaderText = "";
 		private int m_intClientRegionTop = 0;
 		private int m_intClientRegionHeight = 0;
@@ -85,20 +83,6 @@ namespace CyreZo
 		{
 			get { return m_imgCaption; }
 			set { m_imgCaption = value; Invalidate(); }
-		}
-
-		/// <summary>Image of the close button (a drawn cross when null).</summary>
-		public Image CloseImage
-		{
-			get { return m_imgClose; }
-			set { m_imgClose = value; Invalidate(); }
-		}
-
-		/// <summary>Image of the minimize button (a drawn bar when null).</summary>
-		public Image MinimizeImage
-		{
-			get { return m_imgMinimize; }
-			set { m_imgMinimize = value; Invalidate(); }
 		}
 
 		/// <summary>Bold text drawn above the client region.</summary>
@@ -418,12 +402,6 @@ namespace CyreZo
 		private void drawButton(Graphics g, int index)
 		{
 			Rectangle rc = buttonRect(index);
-			Image img = index == 0 ? m_imgClose : (index == 1 ? m_imgMinimize : null);
-			if (img != null)
-			{
-				g.DrawImage(img, rc);
-				return;
-			}
 			if (index == m_intHotButton)
 				using (SolidBrush br = new SolidBrush(ControlPaint.Light(m_clrBorderFill)))
 					g.FillRectangle(br, rc);

@@ -227,17 +227,6 @@ namespace CyreZo
 				return (m_enState & state) == state;
 		}
 
-		public void setStatus(SIMStateType state, bool on)
-		{
-			lock (this)
-			{
-				if (on)
-					m_enState |= state;
-				else
-					m_enState &= ~state;
-			}
-		}
-
 		public SIMStateType State
 		{
 			get { lock (this) return m_enState; }

@@ -134,26 +134,6 @@ namespace CyreZo
 			m_entries = entries;
 		}
 
-		public void SavePluginsMap(string pluginsPath, PersistentPluginsMapEntries entries)
-		{
-			XmlDocument doc = new XmlDocument();
-			XmlElement root = doc.CreateElement("PluginsMap");
-			doc.AppendChild(root);
-			foreach (PersistentPluginsMapEntry entry in entries)
-			{
-				XmlElement el = doc.CreateElement("Entry");
-				el.SetAttribute("NetworkType", entry.NetworkTypeOfPlugin.ToString());
-				el.SetAttribute("DeviceID1", entry.DeviceID1);
-				el.SetAttribute("DeviceID2", entry.DeviceID2);
-				el.SetAttribute("PluginDll", entry.PluginDll);
-				el.SetAttribute("Category", entry.Category);
-				el.SetAttribute("Priority", entry.Priority.ToString());
-				root.AppendChild(el);
-			}
-			doc.Save(Path.Combine(pluginsPath, MAP_FILE));
-			m_entries = entries;
-		}
-
 		/// <summary>Map priority of a plug-in for a network type (by its dll and device name), or -1 when not mapped.</summary>
 		internal int PriorityOf(DevicePlugin plugin, NetworkType type)
 		{
@@ -287,20 +267,6 @@ namespace CyreZo
 		public DevicePlugin[] Plugins
 		{
 			get { lock (m_arrLoaded) return (DevicePlugin[])m_arrLoaded.ToArray(typeof(DevicePlugin)); }
-		}
-
-		/// <summary>Wait of a new monitor thread before its first pass (lets the main window finish starting), in ms.</summary>
-		public int DeviceMonitorStartDelay
-		{
-			get { return m_intMonitorStartDelay; }
-			set { m_intMonitorStartDelay = value; }
-		}
-
-		/// <summary>Poll period of the device monitor, in ms.</summary>
-		public int DeviceMonitorInterval
-		{
-			get { return m_intMonitorInterval; }
-			set { m_intMonitorInterval = value; }
 		}
 		#endregion
 

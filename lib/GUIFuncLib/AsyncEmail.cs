@@ -1,6 +1,6 @@
-// AsyncEmail: stand-in for the original's mail through Outlook (no Outlook here). Opens a mailto: link
-// with the system's mail program; when none can be started it throws an exception whose message says
-// that a mail client must be installed (the About box shows that message).
+// AsyncEmail: the program's mail from the About box. sendMailViaOutlook opens a mailto: link with the
+// system's mail program; when none can be started it throws an exception whose message says that a mail
+// client must be installed (the About box shows that message).
 using System;
 using System.Diagnostics;
 
