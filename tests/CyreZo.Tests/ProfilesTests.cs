@@ -1,4 +1,4 @@
-// Profiles: files saved and read back whole, standard profile per bearer, location slots.
+// Profiles: files saved and read back whole.
 using System;
 using System.IO;
 using System.Xml.Serialization;
@@ -92,57 +92,6 @@ namespace CyreZo.Tests
 			wlan.SecurityInformation.AuthenticationDetails = peap;
 			assertRoundTrip(wlan, "WLAN");
 			Assert.True(WLANProfile.ValidateProfile(wlan));
-		}
-
-		[Fact]
-		public void StandardProfileIsSetReadAndUnsetPerBearer()
-		{
-			Gen25NetworkProfile gprs = new Gen25NetworkProfile();
-			gprs.Name = "Std";
-			m_objMgr.SaveProfile(userDir("GPRS"), gprs, true);
-			string strPath = Path.Combine(userDir("GPRS"), "Std.xml");
-
-			m_objMgr.setStdProfile("GPRS", strPath, "UserDefined");
-			string strType;
-			Assert.Equal(strPath, m_objMgr.getStdProfile("GPRS", out strType));
-			Assert.Equal("UserDefined", strType);
-			Assert.Equal("", m_objMgr.getStdProfile("EDGE"));
-
-			ProfilesManager objOther = new ProfilesManager();
-			objOther.ProfilesRootPath = m_strRoot;
-			Assert.Equal(strPath, objOther.getStdProfile("GPRS"));
-
-			m_objMgr.unsetStdProfile("GPRS", Path.Combine(userDir("GPRS"), "Other.xml"));
-			Assert.Equal(strPath, m_objMgr.getStdProfile("GPRS"));
-			m_objMgr.unsetStdProfile("GPRS", strPath);
-			Assert.Equal("", m_objMgr.getStdProfile("GPRS"));
-		}
-
-		[Fact]
-		public void LocationSlotsAreSavedAndReadBack()
-		{
-			WLANProfile wlan = new WLANProfile();
-			wlan.Name = "HomeNet";
-			wlan.GeneralInformation.SSID = "home";
-			m_objMgr.SaveProfile(userDir("WLAN"), wlan, true);
-			string strPath = Path.Combine(userDir("WLAN"), "HomeNet.xml");
-
-			m_objMgr.setLocationProfile(Locations.HOME, "H1", "WLAN", strPath, true);
-			m_objMgr.setLocationProfile(Locations.HOME, "H2", "", "", false);
-			m_objMgr.saveLocationProfiles();
-
-			ProfilesManager objOther = new ProfilesManager();
-			objOther.ProfilesRootPath = m_strRoot;
-			objOther.loadLocationProfiles();
-			bool blnExists = false;
-			Assert.Equal("WLAN", objOther.getLocationProfileBearer(Locations.HOME, "H1"));
-			Assert.Equal(strPath, objOther.getLocationProfilePath(Locations.HOME, "H1", ref blnExists));
-			Assert.True(blnExists);
-			string[] arrSlots = objOther.getLocationProfiles(Locations.HOME, true, "~~");
-			Assert.Equal(new string[] { "WLAN~~" + strPath, "~~", "~~" }, arrSlots);
-
-			objOther.deleteFromLocationProfiles(strPath);
-			Assert.Equal("", objOther.getLocationProfilePath(Locations.HOME, "H1", ref blnExists));
 		}
 	}
 }

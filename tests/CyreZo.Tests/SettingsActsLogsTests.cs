@@ -219,20 +219,18 @@ namespace CyreZo.Tests
 			try
 			{
 				data.PathOfData = dir;
-				// what FrmDialSettings' Save does for each provider (it then shows a modal "saved" box)
+				// each account saved through Settings > Account Credentials' Save (its "saved" box answered)
 				string[,] accounts = { { "HOME", "homeuser", "homepw", "HOMEDOM" }, { "NETWORK AGGREGATOR", "nauser", "napw", "" } };
-				for (int i = 0; i < 2; i++)
-				{
-					DialAccountsData credentials = data.CriticalDetails.DialAccountCredentials;
-					ProviderCollection provider = new ProviderCollection();
-					provider.DialUserId = accounts[i, 1];
-					provider.DialPassword = accounts[i, 2];
-					provider.DialDomain = accounts[i, 3];
-					credentials.Remove(accounts[i, 0]);
-					credentials.Add(accounts[i, 0], provider);
-					data.CriticalDetails.DialAccountCredentials = credentials;
-					data.UpdateCriticalData();
-				}
+				using (new User())
+				using (FrmDialSettings frm = new FrmDialSettings())
+					for (int i = 0; i < 2; i++)
+					{
+						((FlexComboBox)JobContext.Field(frm, "flexComboBoxServiceProvider")).SelectedIndex = i + 1;
+						((Control)JobContext.Field(frm, "txtLoginId")).Text = accounts[i, 1];
+						((Control)JobContext.Field(frm, "txtPassword")).Text = accounts[i, 2];
+						((Control)JobContext.Field(frm, "txtDomain")).Text = accounts[i, 3];
+						JobContext.Call(frm, "imgButtonOk_Click", null, EventArgs.Empty);
+					}
 
 				// read again from the file, as the next start does, and shown by Settings > Account Credentials
 				data.PathOfData = dir;

@@ -1,4 +1,5 @@
-// Job 1, start: the program's start path as Main runs it for "zmstart", and the refusal of any other argument.
+// Job 1, start and exit: the program's start path as Main runs it for "zmstart", File > Disconnect and Exit, and the
+// refusal of any other argument.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -25,6 +26,19 @@ namespace CyreZo.Tests
 			return proc;
 		}
 
+		// What a command prints on its standard output, and whether it ended well.
+		private static bool run(string file, string arguments, out string output)
+		{
+			ProcessStartInfo info = new ProcessStartInfo(file, arguments);
+			info.UseShellExecute = false;
+			info.RedirectStandardOutput = true;
+			info.RedirectStandardError = true;
+			Process proc = Process.Start(info);
+			output = proc.StandardOutput.ReadToEnd().Trim();
+			proc.WaitForExit();
+			return proc.ExitCode == 0;
+		}
+
 		// The id of a shown window with that title, as xdotool sees the screen, looked for until the time is up (the
 		// tests' own windows come and go on the same screen, which can fail one search).
 		private static string windowShown(string title, int seconds)
@@ -32,14 +46,8 @@ namespace CyreZo.Tests
 			DateTime end = DateTime.Now.AddSeconds(seconds);
 			while (DateTime.Now < end)
 			{
-				ProcessStartInfo info = new ProcessStartInfo("xdotool", "search --onlyvisible --name \"^" + title + "$\"");
-				info.UseShellExecute = false;
-				info.RedirectStandardOutput = true;
-				info.RedirectStandardError = true;
-				Process find = Process.Start(info);
-				string ids = find.StandardOutput.ReadToEnd().Trim();
-				find.WaitForExit();
-				if (find.ExitCode == 0 && ids.Length > 0)
+				string ids;
+				if (run("xdotool", "search --onlyvisible --name \"^" + title + "$\"", out ids) && ids.Length > 0)
 					return ids.Split('\n')[0];
 				Thread.Sleep(500);
 			}
@@ -47,15 +55,21 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
-		public void ZmstartShowsTheMainWindowAndItsConnectivityWindowFromTheShippedFiles()
+		public void ZmstartShowsTheMainWindowAndItsConnectivityWindowAndDisconnectAndExitEndsIt()
 		{
 			Process proc = startProgram("zmstart");
 			try
 			{
 				// The main window comes with the devices' first network event, after their detection.
-				Assert.NotNull(windowShown("CyreZo 2.7.0.4", 150));
+				string main = windowShown("CyreZo 2.7.0.4", 150), output;
+				Assert.NotNull(main);
 				Assert.NotNull(windowShown("Available Connections", 30));
 				Assert.False(proc.HasExited);
+
+				// File (the first menu of the bar) > Disconnect and Exit (its last item): the program ends cleanly.
+				run("xdotool", "mousemove --window " + main + " 27 14 click 1 sleep 1 key Up Return", out output);
+				Assert.True(proc.WaitForExit(60000));
+				Assert.Equal(0, proc.ExitCode);
 			}
 			finally
 			{
@@ -70,10 +84,13 @@ namespace CyreZo.Tests
 			Process proc = startProgram("start");
 			try
 			{
-				// The message box the user sees, answered with OK as a user does; then the program ends.
-				string box = windowShown("CyreZo", 30);
+				// The message box the user sees, its text copied (Ctrl+C) as a user can, answered with OK; then the program ends.
+				string box = windowShown("CyreZo", 30), text;
 				Assert.NotNull(box);
-				Process.Start(new ProcessStartInfo("xdotool", "windowfocus --sync " + box + " key Return") { UseShellExecute = false }).WaitForExit();
+				run("xdotool", "windowfocus --sync " + box + " key ctrl+c sleep 1", out text);
+				Assert.True(run("xclip", "-o -selection clipboard", out text));
+				Assert.Contains("You are trying to execute invalid program.", text);
+				run("xdotool", "windowfocus --sync " + box + " key Return", out text);
 				Assert.True(proc.WaitForExit(30000));
 				Assert.Equal(0, proc.ExitCode);
 			}
