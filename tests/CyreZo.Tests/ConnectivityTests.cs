@@ -217,6 +217,30 @@ namespace CyreZo.Tests
 			Assert.Equal(ZMConnectState.NotConnected, connectButton.Tag);
 		}
 
+		[Fact]
+		public void PropertiesOfANetworkWithAPredefinedProfileSavesWhatTheEditorAcceptsAsAUserDefinedProfile()
+		{
+			WLANProfile hotspot = new WLANProfile();
+			hotspot.Name = "Cafe Hotspot";
+			hotspot.GeneralInformation.SSID = "Cafe";
+			string predefined = Path.Combine(Path.Combine(dir, "Profiles"), Path.Combine("PreDefined", "WLAN"));
+			GUIFuncLib.DataHandler.ProfilesMgr.SaveProfile(predefined, hotspot, true);
+			byte[] shipped = File.ReadAllBytes(Path.Combine(predefined, "Cafe Hotspot.xml"));
+			scanAndRefresh();
+
+			grid.ActiveRow = row("Cafe");
+			JobContext.Call(frm, "dgNetworks_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			using (User user = new User().Answers("FrmWLANProf", d => press(d, "imgButtonOk_Click")))
+			{
+				JobContext.Call(frm, "imgButtonProperties_MouseUp", frm, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+				networks.StopScanning();
+				Assert.Equal(new[] { "FrmWLANProf" }, user.Seen);
+			}
+			string saved = Path.Combine(Path.Combine(Path.Combine(dir, "Profiles"), Path.Combine("UserDefined", "WLAN")), "Cafe Hotspot.xml");
+			Assert.Equal("Cafe", ((WLANProfile)GUIFuncLib.DataHandler.ProfilesMgr.LoadProfile(saved, typeof(WLANProfile))).GeneralInformation.SSID);
+			Assert.Equal(shipped, File.ReadAllBytes(Path.Combine(predefined, "Cafe Hotspot.xml")));
+		}
+
 		// HKCU\Software\CyreZo LicensePending, read and written the way the program does (a key opened for each use)
 		private static object licensePending
 		{

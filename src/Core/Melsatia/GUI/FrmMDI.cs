@@ -114,7 +114,7 @@ namespace CyreZo
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 
 					}
-					else if( action == UserAction.Edit )
+					else if( action == UserAction.Edit || action == UserAction.UserDefineFromPredefined )
 					{
 						Form frmProf = new FrmWLANProf(profile, UserAction.Edit, GUIContext.ActiveLang.getString( Common.Edit ) );
 						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
@@ -165,7 +165,7 @@ namespace CyreZo
 						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
 						result = frmProf.ShowDialog( GUIContext.Instance.MainForm );
 					}
-					else if( action == UserAction.Edit )
+					else if( action == UserAction.Edit || action == UserAction.UserDefineFromPredefined )
 					{
 						Form frmProf = new FrmGPRSProf( profile, UserAction.Edit, GUIContext.ActiveLang.getString( Common.Edit ), typeOfNetwork.ToString() );
 						if( GUIContext.DataHandler.ZMPreferences.MelsatiaPreferences.AlwaysOnTop ) frmProf.TopMost = true;
