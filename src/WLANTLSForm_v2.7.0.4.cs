@@ -104,7 +104,7 @@ namespace CyreZo
 
 			// enable settings
 			imgButtonSel.Enabled = radbtnMatchExact.Enabled = radbtnDomainEnd.Enabled = txtSpecCert.Enabled = false;
-			if (m_enAction == UserAction.Edit)
+			if (m_enAction == UserAction.View)
 			{
 				radbtnSmartCard.Enabled = radbtnClientCert.Enabled = false;
 				txtUserName.Enabled = flexComboBoxCertIssuer.Enabled = flexComboBoxCerificate.Enabled = false;

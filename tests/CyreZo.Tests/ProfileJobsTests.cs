@@ -243,6 +243,39 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void TheTLSDialogOfAnExistingProfileTakesChangesAndViewLeavesItReadOnly()
+		{
+			WLANProfile prof = wlan("Corp", "CorpNet", 1);
+			prof.SecurityInformation.Is8021xEnabled = true;
+			prof.SecurityInformation.AuthenticationType = WLANAuthType.TLS;
+			prof.SecurityInformation.AuthenticationDetails = new WLANAuthenticationTLS();
+			// the user switches to a client certificate for his name, where the dialog lets him
+			m_objUser.Answers("FrmWLANTLS", delegate(Form dlg)
+			{
+				RadioButton cert = (RadioButton)JobContext.Field(dlg, "radbtnClientCert");
+				if (cert.Enabled)
+					cert.Checked = true;
+				Control user = (Control)JobContext.Field(dlg, "txtUserName");
+				if (user.Enabled)
+					user.Text = "jdoe";
+				click(dlg, "imgButtonOk_Click");
+			});
+			using (FrmWLANProf ed = new FrmWLANProf(prof, UserAction.Edit, JobContext.Text(Common.Edit)))
+			{
+				ed.Show();
+				GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)JobContext.Field(ed, "flexComboBoxAuthType"), WLANAuthType.TLS.ToString(), true);
+				click(ed, "imgButtonMore_Click");
+			}
+			Assert.Equal("jdoe", ((WLANAuthenticationTLS)prof.SecurityInformation.AuthenticationDetails).UserCredentials.UserName);
+
+			using (FrmWLANTLS view = new FrmWLANTLS(prof, UserAction.View))
+			{
+				view.Show();
+				Assert.False(((Control)JobContext.Field(view, "radbtnClientCert")).Enabled);
+			}
+		}
+
+		[Fact]
 		public void LANGPRSAndCallingCardEditorsRefuseWhatTheirChecksRefuse()
 		{
 			LANProfile existing = new LANProfile();
