@@ -152,6 +152,25 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void TheProfileManagerOpenedFromTheFirstStartDialogClosesBackToTheProgram()
+		{
+			bool left = false;
+			JobContext.SetField(m_objMain, "indicatorTicker", new ZMTicker());	// the main window's status line
+			m_objUser.Answers("FrmProfiles", delegate(Form profiles)
+			{
+				click(profiles, "imgButtonOK_Click");
+				left = !profiles.Visible;
+				if (!left)
+					profiles.Close();	// the test does not stay caught in it
+			});
+			// the first start's frmConnectionProfileManager, its Configure button
+			using (frmConnectionProfileManager first = new frmConnectionProfileManager())
+				click(first, "btnConfigure_Click");
+			Assert.Equal("FrmProfiles", m_objUser.Last);
+			Assert.True(left);
+		}
+
+		[Fact]
 		public void WLANEditorRefusesBadNamesMissingSSIDAndShortWEPKeyAndTheManagerSavesWhatItAccepts()
 		{
 			save(wlan("Existing", "Elsewhere", 1), "UserDefined", "WLAN");

@@ -1607,7 +1607,10 @@ namespace CyreZo
 
 		private void callConnectionManager()
 		{
-			GUIContext.Instance.MainForm.openConnectivityForm();
+			if(this.Modal)
+				this.Close();
+			else
+				GUIContext.Instance.MainForm.openConnectivityForm();
 		}
 		#endregion
 
