@@ -241,6 +241,44 @@ namespace CyreZo.Tests
 			Assert.Equal(shipped, File.ReadAllBytes(Path.Combine(predefined, "Cafe Hotspot.xml")));
 		}
 
+		// A click on the list at that row's first cell, as the mouse gives it to the grid.
+		private static void clickRow(DataGrid list, int index)
+		{
+			System.Drawing.Rectangle cell = list.GetCellBounds(index, 0);
+			MouseEventArgs at = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0);
+			JobContext.Call(list, "OnMouseDown", at);
+			JobContext.Call(list, "OnMouseUp", at);
+			JobContext.Call(list, "OnClick", EventArgs.Empty);
+		}
+
+		[Fact]
+		public void TheWLANManagerListsTheProfilesItAddsAndRemovesAndItsListTakesAClickAfterEach()
+		{
+			// a fresh install: no profile of the user's yet
+			string folder = Path.Combine(Path.Combine(dir, "Profiles"), Path.Combine("UserDefined", "WLAN"));
+			File.Delete(Path.Combine(folder, "Office WLAN.xml"));
+			using (FrmWLANMgr mgr = new FrmWLANMgr())
+			{
+				mgr.Show();
+				press(mgr, "tmrWLANMgr_Tick");
+				DataGrid list = (DataGrid)JobContext.Field(mgr, "dgProfiles");
+				Queue<string> names = new Queue<string>(new[] { "Home", "Cafe" });
+				using (User user = new User().Answers("FrmWLANProf", d => { string name = names.Dequeue(); ProfileJobsTests.type(d, "txtProfName", name); ProfileJobsTests.type(d, "txtSSID", name + "Net"); press(d, "imgButtonOk_Click"); }))
+				{
+					press(mgr, "imgButtonAddProf_Click");
+					press(mgr, "imgButtonAddProf_Click");
+				}
+				clickRow(list, 1);
+				Assert.Equal(Path.Combine(folder, "Cafe.xml"), JobContext.Field(mgr, "m_strCurProfilePath"));
+
+				press(mgr, "imgButtonRemoveProf_Click");
+				Assert.False(File.Exists(Path.Combine(folder, "Cafe.xml")));
+				clickRow(list, 0);
+				Assert.Equal(Path.Combine(folder, "Home.xml"), JobContext.Field(mgr, "m_strCurProfilePath"));
+				mgr.Close();
+			}
+		}
+
 		// HKCU\Software\CyreZo LicensePending, read and written the way the program does (a key opened for each use)
 		private static object licensePending
 		{

@@ -59,7 +59,7 @@ namespace CyreZo.Tests
 		}
 
 		// Types into a field and leaves it, so its data binding writes the value to the profile.
-		private static void type(Form frm, string control, string text)
+		internal static void type(Form frm, string control, string text)
 		{
 			Control ctl = (Control)JobContext.Field(frm, control);
 			ctl.Text = text;

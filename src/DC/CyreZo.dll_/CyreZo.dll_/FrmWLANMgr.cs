@@ -277,6 +277,8 @@ namespace CyreZo
 				Profile objProfile;
 				DataRow dr;
 
+				if(m_intRowIndex > -1)
+					dgProfiles.UnSelect(m_intRowIndex);	// (Mono's grid keeps its selected rows through a new binding)
 				dgProfiles.DataSource = null;	// (Mono's grid cannot change rows any more once rows are added to its empty table)
 				m_dtProfiles.Rows.Clear();
 				m_intRowIndex = -1;
@@ -512,8 +514,9 @@ namespace CyreZo
 					dr["Network"] = (objWLANProfile as WLANProfile).GeneralInformation.SSID;
 					dr["ProfilePath"] = Path.Combine(strDataDir,objWLANProfile.Name+".xml");
 					dr["ProfileOrder"] = (objWLANProfile as WLANProfile).ProfileOrderNo;
+					dgProfiles.DataSource = null;	// (as in getProfiles)
 					m_dtProfiles.Rows.Add(dr);
-					dgProfiles.Refresh();
+					dgProfiles.SetDataBinding(m_dtProfiles.DefaultView, "");
 				}
 			}
 			catch(Exception ee)
