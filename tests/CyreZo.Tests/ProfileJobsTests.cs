@@ -425,6 +425,31 @@ namespace CyreZo.Tests
 			}
 		}
 
+		[Fact]
+		public void WhileAWLANIsConnectedTheWLANManagerRemovesAnyProfileButTheConnectedOne()
+		{
+			string strHome = save(wlan("Home", "HomeNet", 1), "UserDefined", "WLAN");
+			string strCafe = save(wlan("Cafe", "CoffeeShop", 2), "UserDefined", "WLAN");
+			// connected with Cafe
+			JobContext.SetField(m_objMain, "m_objProfile", m_objMgr.LoadProfile(strCafe, typeof(WLANProfile)));
+			using (FrmWLANMgr mgr = new FrmWLANMgr())
+			{
+				mgr.Show();
+				click(mgr, "tmrWLANMgr_Tick");
+				DataGrid grid = (DataGrid)JobContext.Field(mgr, "dgProfiles");
+				grid.CurrentRowIndex = 1;
+				click(mgr, "imgButtonRemoveProf_Click");
+				Assert.Equal(JobContext.Text(Common.CantDeleteConProfile), refusal());
+				Assert.True(File.Exists(strCafe));
+
+				grid.CurrentRowIndex = 0;
+				click(mgr, "imgButtonRemoveProf_Click");
+				Assert.Null(refusal());
+				Assert.False(File.Exists(strHome));
+				mgr.Close();
+			}
+		}
+
 		private static string[] names(System.Data.DataTable profiles)
 		{
 			ArrayList list = new ArrayList();

@@ -606,7 +606,7 @@ namespace CyreZo
 				Profile objConnectedProfile = GUIContext.Instance.MainForm.CurrentProfile;
 				if(objConnectedProfile!=null && objConnectedProfile is WLANProfile)
 				{
-					string strConnectedProfilePath = this.m_strCurProfilePath;
+					string strConnectedProfilePath = Path.Combine((string)dgProfiles.Tag, objConnectedProfile.Name + ".xml");
 					if(strConnectedProfilePath == path)
 					{
 						DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.CantDeleteConProfile), this, MessageBoxButtons.OK, MessageBoxIcon.Information);
