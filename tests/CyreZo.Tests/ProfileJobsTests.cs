@@ -59,7 +59,7 @@ namespace CyreZo.Tests
 		}
 
 		// Types into a field and leaves it, so its data binding writes the value to the profile.
-		private static void type(Form frm, string control, string text)
+		internal static void type(Form frm, string control, string text)
 		{
 			Control ctl = (Control)JobContext.Field(frm, control);
 			ctl.Text = text;
@@ -152,6 +152,25 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void TheProfileManagerOpenedFromTheFirstStartDialogClosesBackToTheProgram()
+		{
+			bool left = false;
+			JobContext.SetField(m_objMain, "indicatorTicker", new ZMTicker());	// the main window's status line
+			m_objUser.Answers("FrmProfiles", delegate(Form profiles)
+			{
+				click(profiles, "imgButtonOK_Click");
+				left = !profiles.Visible;
+				if (!left)
+					profiles.Close();	// the test does not stay caught in it
+			});
+			// the first start's frmConnectionProfileManager, its Configure button
+			using (frmConnectionProfileManager first = new frmConnectionProfileManager())
+				click(first, "btnConfigure_Click");
+			Assert.Equal("FrmProfiles", m_objUser.Last);
+			Assert.True(left);
+		}
+
+		[Fact]
 		public void WLANEditorRefusesBadNamesMissingSSIDAndShortWEPKeyAndTheManagerSavesWhatItAccepts()
 		{
 			save(wlan("Existing", "Elsewhere", 1), "UserDefined", "WLAN");
@@ -239,6 +258,39 @@ namespace CyreZo.Tests
 					Assert.Equal("jdoe", ((WLANAuthenticationEAPSIM)details).UserIdentity);
 				else
 					Assert.Equal("jdoe", ((UserSecurityInfo)details.GetType().GetProperty("UserCredentials").GetValue(details, null)).UserName);
+			}
+		}
+
+		[Fact]
+		public void TheTLSDialogOfAnExistingProfileTakesChangesAndViewLeavesItReadOnly()
+		{
+			WLANProfile prof = wlan("Corp", "CorpNet", 1);
+			prof.SecurityInformation.Is8021xEnabled = true;
+			prof.SecurityInformation.AuthenticationType = WLANAuthType.TLS;
+			prof.SecurityInformation.AuthenticationDetails = new WLANAuthenticationTLS();
+			// the user switches to a client certificate for his name, where the dialog lets him
+			m_objUser.Answers("FrmWLANTLS", delegate(Form dlg)
+			{
+				RadioButton cert = (RadioButton)JobContext.Field(dlg, "radbtnClientCert");
+				if (cert.Enabled)
+					cert.Checked = true;
+				Control user = (Control)JobContext.Field(dlg, "txtUserName");
+				if (user.Enabled)
+					user.Text = "jdoe";
+				click(dlg, "imgButtonOk_Click");
+			});
+			using (FrmWLANProf ed = new FrmWLANProf(prof, UserAction.Edit, JobContext.Text(Common.Edit)))
+			{
+				ed.Show();
+				GUIFuncLib.FindByValueInFlexCombo((FlexComboBox)JobContext.Field(ed, "flexComboBoxAuthType"), WLANAuthType.TLS.ToString(), true);
+				click(ed, "imgButtonMore_Click");
+			}
+			Assert.Equal("jdoe", ((WLANAuthenticationTLS)prof.SecurityInformation.AuthenticationDetails).UserCredentials.UserName);
+
+			using (FrmWLANTLS view = new FrmWLANTLS(prof, UserAction.View))
+			{
+				view.Show();
+				Assert.False(((Control)JobContext.Field(view, "radbtnClientCert")).Enabled);
 			}
 		}
 
@@ -370,6 +422,31 @@ namespace CyreZo.Tests
 			finally
 			{
 				restore();
+			}
+		}
+
+		[Fact]
+		public void WhileAWLANIsConnectedTheWLANManagerRemovesAnyProfileButTheConnectedOne()
+		{
+			string strHome = save(wlan("Home", "HomeNet", 1), "UserDefined", "WLAN");
+			string strCafe = save(wlan("Cafe", "CoffeeShop", 2), "UserDefined", "WLAN");
+			// connected with Cafe
+			JobContext.SetField(m_objMain, "m_objProfile", m_objMgr.LoadProfile(strCafe, typeof(WLANProfile)));
+			using (FrmWLANMgr mgr = new FrmWLANMgr())
+			{
+				mgr.Show();
+				click(mgr, "tmrWLANMgr_Tick");
+				DataGrid grid = (DataGrid)JobContext.Field(mgr, "dgProfiles");
+				grid.CurrentRowIndex = 1;
+				click(mgr, "imgButtonRemoveProf_Click");
+				Assert.Equal(JobContext.Text(Common.CantDeleteConProfile), refusal());
+				Assert.True(File.Exists(strCafe));
+
+				grid.CurrentRowIndex = 0;
+				click(mgr, "imgButtonRemoveProf_Click");
+				Assert.Null(refusal());
+				Assert.False(File.Exists(strHome));
+				mgr.Close();
 			}
 		}
 
