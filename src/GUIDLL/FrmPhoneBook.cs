@@ -17,7 +17,7 @@ namespace CyreZo
 		const string DATATABLECAPTION				= "ContactsList";
 		#endregion
 		#region Controls
-			private System.Windows.Forms.DataGrid dgExportContacts;
+			private ZMDataGrid dgExportContacts;
 			private FlexPanel PanelExportContact;
 			private ImgButton imgButtonExport;
 			public static ContactSourceType Category = default(ContactSourceType);
@@ -84,7 +84,7 @@ namespace CyreZo
 		private void InitializeComponent()
 		{
 			this.PanelExportContact = new FlexPanel();
-			this.dgExportContacts = new System.Windows.Forms.DataGrid();
+			this.dgExportContacts = new ZMDataGrid();
 			this.imgButtonExport = new ImgButton();
 			this.imgButtonCancel = new ImgButton();
 			this.PanelContactTree = new FlexPanel();

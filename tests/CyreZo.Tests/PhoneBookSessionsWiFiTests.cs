@@ -113,6 +113,21 @@ namespace CyreZo.Tests
 				store.Load(file);
 			}
 		}
+
+		[Fact]
+		public void EmptyContactsGridLeftForTheTreeDoesNotFail()
+		{
+			JobContext.Ensure();
+			using (FrmPhoneBook frm = new FrmPhoneBook())
+			{
+				frm.Show();
+				// the user clicks the empty contacts grid, then the contacts tree
+				((Control)JobContext.Field(frm, "dgExportContacts")).Focus();
+				TreeView tree = (TreeView)JobContext.Field(frm, "tvwContacts");
+				tree.Focus();
+				Assert.True(tree.Focused);
+			}
+		}
 	}
 
 	public class SessionsTests
@@ -209,14 +224,6 @@ namespace CyreZo.Tests
 			{
 				JobContext.SetStatic("m_objBDT", savedDB);
 			}
-		}
-
-		[Fact]
-		public void EmptyGridLosingFocusDoesNotFail()
-		{
-			// a screen shown as an MDI client takes the focus from its grid before the grid has its rows
-			using (ZMDataGrid grid = new ZMDataGrid())
-				JobContext.Call(grid, "OnLeave", EventArgs.Empty);
 		}
 	}
 }
