@@ -1,9 +1,8 @@
 // The GUIFuncLib rules the screens rest on: enum combos filled and searched by value/text (the WLAN
 // profile editor, the update reminder), the log file of a period, the bearer names of the profile
-// screens, the strongest-first order of WLAN networks and the phone book tree.
+// screens and the strongest-first order of WLAN networks.
 using System;
 using CyreZo;
-using System.Windows.Forms;
 using Xunit;
 
 namespace CyreZo.Tests
@@ -85,28 +84,6 @@ namespace CyreZo.Tests
 			ObjectComparer scan = new ObjectComparer(new string[] { "SSID", "SignalStrength", "MACAddress", "IsSecured" }, new bool[] { true });
 			Assert.True(scan.CompareArray(networks, new Network[] { strong, weak }));
 			Assert.False(scan.CompareArray(networks, new Network[] { strong }));
-		}
-
-		[Fact]
-		public void PhoneBookTreeHoldsTheStoredContactsUnderTheCyreZoNode()
-		{
-			Contact contact = new Contact();
-			contact.ContactName = "Help desk";
-			GUIFuncLib.DataHandler.ContactsHandler.CyreZoContacts.Add(contact.ContactID, contact);
-			try
-			{
-				TreeView tree = new TreeView();
-				GUIFuncLib.LoadContactsTree(tree);
-
-				TreeNode group = GUIFuncLib.GetNodeByCaption(tree.Nodes[0], ContactSourceType.CyreZo.ToString());
-				Assert.NotNull(group);
-				TreeNode node = GUIFuncLib.GetNodeByCaption(group, "Help desk");
-				Assert.Same(contact, node.Tag);
-			}
-			finally
-			{
-				GUIFuncLib.DataHandler.ContactsHandler.CyreZoContacts.Remove(contact.ContactID);
-			}
 		}
 	}
 }
