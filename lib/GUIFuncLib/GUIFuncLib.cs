@@ -389,6 +389,8 @@ namespace CyreZo
 			ProcessStartInfo start;
 			if (app == ExternalApplications.HELP && Environment.OSVersion.Platform == PlatformID.Win32NT)
 				start = new ProcessStartInfo("hh.exe", "\"" + path + "\"");
+			else if (Environment.OSVersion.Platform == PlatformID.Unix)
+				start = new ProcessStartInfo("xdg-open", "\"" + path + "\"");	// the desktop's opener: Mono would run the file itself
 			else
 				start = new ProcessStartInfo(path);
 			start.UseShellExecute = true;

@@ -3,9 +3,11 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -18,6 +20,7 @@ namespace CyreZo.Tests
 		private static IDisposable shipped(string name)
 		{
 			ProgramFile file = new ProgramFile(name);
+			Directory.CreateDirectory(Path.GetDirectoryName(file.FullName));
 			string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
 			if (Path.GetFullPath(file.FullName) != Path.GetFullPath(source))
 				File.Copy(source, file.FullName, true);
@@ -65,6 +68,29 @@ namespace CyreZo.Tests
 				Assert.Equal(3, ger.Count);
 				Assert.Equal(2, gar.Count);
 				Assert.Equal("UK,0800 555 0198", tollFree[1]);
+			}
+		}
+
+		[Fact]
+		public void ClientHelpOpensTheHelpFileInTheDesktopsViewer()
+		{
+			JobContext.Ensure();
+			string name = Path.Combine("Help", AppDataHandler.Instance.CriticalDetails.GUILanguage + "ZM_Help.chm");
+			using (ProgramFile help = (ProgramFile)shipped(name))
+			{
+				// Help > Client Help
+				JobContext.Call(JobContext.MainWindowWithoutFrame(), "menuCommandHelpTopics_Click", null, EventArgs.Empty);
+				// the viewer the desktop's opener starts for the file: a process (not the opener) with the file in its command line
+				int[] viewers = new int[0];
+				for (int i = 0; i < 100 && viewers.Length == 0; i++, Thread.Sleep(100))
+					viewers = Process.GetProcesses().Select(p => p.Id).Where(delegate(int pid)
+					{
+						try { string[] args = File.ReadAllText("/proc/" + pid + "/cmdline").Split('\0'); return args.Contains(help.FullName) && !args.Any(a => a.EndsWith("xdg-open")); }
+						catch (IOException) { return false; }
+					}).ToArray();
+				Assert.NotEmpty(viewers);
+				foreach (int pid in viewers)
+					Process.GetProcessById(pid).Kill();
 			}
 		}
 
