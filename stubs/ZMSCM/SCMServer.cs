@@ -21,6 +21,7 @@ namespace CyreZo
 		{
 			Idle,		// nothing outstanding: the next MDIAreadyUp (or a due reminder) offers the update
 			Offered,	// sent, no answer yet
+			Reminding,	// the user chose Remind: offered again at remindAt, not before
 			Answered	// the user chose: download or no thanks
 		}
 
@@ -149,7 +150,7 @@ namespace CyreZo
 						if (messageValue is DateTime)
 						{
 							remindAt = (DateTime)messageValue;
-							offerState = OfferState.Idle;
+							offerState = OfferState.Reminding;
 							Log("The update will be offered again at " + remindAt.ToString("yyyy-MM-dd HH:mm:ss"));
 						}
 						else
@@ -183,7 +184,11 @@ namespace CyreZo
 		{
 			bool due;
 			lock (stateLock)
-				due = offerState == OfferState.Idle && DateTime.Now >= remindAt;
+			{
+				due = offerState == OfferState.Reminding && DateTime.Now >= remindAt;
+				if (due)
+					offerState = OfferState.Idle;
+			}
 			if (due)
 				offerUpdate();
 		}
