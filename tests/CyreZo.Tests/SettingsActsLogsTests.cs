@@ -1,7 +1,7 @@
 // The cellular settings (Band Selection, Network Selection), the dial-up accounts of Account Credentials, the add-on
 // plug-in acts of the menus and the technical log window, driven through the program's own classes. The main
 // window is used without its frame (its constructor starts timers, device hooks and the tray): only the members
-// a handler reads are given to it. The device is the stand-in of stubs/Devices; the add-on is stubs/GUIPlugins.
+// a handler reads are given to it. The device is the stand-in of stubs/Devices; the add-ons are those of stubs/GUIPlugins.
 using System;
 using System.Collections;
 using System.Data;
@@ -142,38 +142,61 @@ namespace CyreZo.Tests
 			}
 		}
 
+		// The add-on plug-ins given, loaded as the program loads them: copied into <app>\GUIPlugins, then
+		// FrmMDI.loadGUIPlugins. unloadAddOns closes their windows and removes the copies.
+		private static ProgramFile[] loadAddOns(FrmMDI mdi, params Type[] plugins)
+		{
+			ProgramFile[] copies = new ProgramFile[plugins.Length];
+			Directory.CreateDirectory(Path.Combine(Application.StartupPath, "GUIPlugins"));
+			for (int i = 0; i < plugins.Length; i++)
+			{
+				copies[i] = new ProgramFile(Path.Combine("GUIPlugins", Path.GetFileName(plugins[i].Assembly.Location)));
+				File.Copy(plugins[i].Assembly.Location, copies[i].FullName, true);
+			}
+			JobContext.SetField(mdi, "guiPlugins", new ArrayList());
+			JobContext.Call(mdi, "loadGUIPlugins");
+			return copies;
+		}
+
+		private static void unloadAddOns(FrmMDI mdi, ProgramFile[] copies)
+		{
+			JobContext.Call(mdi, "unloadGUIPlugins");
+			foreach (ProgramFile copy in copies)
+				copy.Dispose();
+		}
+
 		[Fact]
-		public void MenuCommandsSendTheirActsToTheAddOnPlugin()
+		public void AddOnPluginsEnableTheirMenusAndGetTheirActs()
 		{
 			JobContext.Ensure();
 			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
-			GUISessionPlugin plugin = new GUISessionPlugin();
-			plugin.SetControllerRef(mdi);
-			JobContext.SetField(mdi, "guiPlugins", new ArrayList(new object[] { plugin }));
-			JobContext.SetField(mdi, "menuCommandFile", new MenuCommand("File"));
+			foreach (string menu in new string[] { "menuCommandFile", "menuCommandSettings", "menuCommandTools" })
+				JobContext.SetField(mdi, menu, new MenuCommand(menu));
+			JobContext.Call(mdi, "createFileMenuMenus");
+			JobContext.Call(mdi, "createSettingsMenus");
+			JobContext.Call(mdi, "createProfileMgrMenus");
+			MenuCommand file = (MenuCommand)JobContext.Field(mdi, "menuCommandFile");
+			// the contacts submenus come before Disconnect and Exit, which stays last; off until their plug-in is there
+			Assert.Equal("Disconnect and Exit", file.MenuCommands[file.MenuCommands.Count - 1].Text.Replace("&", ""));
+			Assert.False(item(item(file, "Import Contacts"), "From File").Enabled);
+
+			ProgramFile[] addOns = loadAddOns(mdi, typeof(GUIImpExpContactsPlugin), typeof(GUIElementPlugin));
 			try
 			{
-				JobContext.Call(mdi, "createFileMenuMenus");
-				MenuCommand file = (MenuCommand)JobContext.Field(mdi, "menuCommandFile");
-				// the contacts submenus come before Disconnect and Exit, which stays last
-				Assert.Equal("Disconnect and Exit", file.MenuCommands[file.MenuCommands.Count - 1].Text.Replace("&", ""));
-
-				item(item(file, "Import Contacts"), "From SIM Card").OnClick(EventArgs.Empty);
-				Assert.Equal(800, GUISessionPlugin.LastActCode);
-				Assert.Equal(new object[] { "OPENIMPTOSIM" }, GUISessionPlugin.LastActArguments);
-
+				Assert.True(item(item(file, "Import Contacts"), "From File").Enabled);
+				Assert.True(item(item(file, "Export Contacts"), "To File").Enabled);
 				item(item(file, "Export Contacts"), "To File").OnClick(EventArgs.Empty);
-				Assert.Equal(500, GUISessionPlugin.LastActCode);
-				Assert.Equal(new object[] { "OPENEXPTOFILE" }, GUISessionPlugin.LastActArguments);
+				Assert.Equal(500, GUIImpExpContactsPlugin.LastActCode);
+				Assert.Equal(new object[] { "OPENEXPTOFILE" }, GUIImpExpContactsPlugin.LastActArguments);
 
 				// Help > Logs > Email Technical Logs
 				JobContext.Call(mdi, "menuCommandLogMails_Click", null, EventArgs.Empty);
-				Assert.Equal(1000, GUISessionPlugin.LastActCode);
-				Assert.Equal(new object[] { "OPENLOGS" }, GUISessionPlugin.LastActArguments);
+				Assert.Equal(1000, GUIElementPlugin.LastActCode);
+				Assert.Equal(new object[] { "OPENLOGS" }, GUIElementPlugin.LastActArguments);
 			}
 			finally
 			{
-				plugin.UnloadMenus();
+				unloadAddOns(mdi, addOns);
 			}
 		}
 
@@ -183,23 +206,23 @@ namespace CyreZo.Tests
 			JobContext.Ensure();
 			DevicePlugin modem = openModem(ModemWorld);
 			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
-			GUISessionPlugin plugin = new GUISessionPlugin();
+			SimPlugin plugin = new SimPlugin();
 			plugin.SetControllerRef(mdi);
 			JobContext.SetField(mdi, "guiPlugins", new ArrayList(new object[] { plugin }));
 			try
 			{
 				JobContext.Call(mdi, "menuCommandEnableSIMPIN_Click", null, EventArgs.Empty);
-				Assert.Equal(800, GUISessionPlugin.LastActCode);
-				Assert.Equal(new object[] { Common.Enable }, GUISessionPlugin.LastActArguments);
+				Assert.Equal(800, SimPlugin.LastActCode);
+				Assert.Equal(new object[] { Common.Enable }, SimPlugin.LastActArguments);
 
 				// the PIN lock switched on: the same command asks to disable it
 				Assert.True(((ISIM)modem).EnablePIN("1234", true));
 				JobContext.Call(mdi, "menuCommandEnableSIMPIN_Click", null, EventArgs.Empty);
-				Assert.Equal(new object[] { Common.Disable }, GUISessionPlugin.LastActArguments);
+				Assert.Equal(new object[] { Common.Disable }, SimPlugin.LastActArguments);
 
 				JobContext.Call(mdi, "menuCommandChangeSIMPIN_Click", null, EventArgs.Empty);
-				Assert.Equal(800, GUISessionPlugin.LastActCode);
-				Assert.Equal(new object[] { Common.Change }, GUISessionPlugin.LastActArguments);
+				Assert.Equal(800, SimPlugin.LastActCode);
+				Assert.Equal(new object[] { Common.Change }, SimPlugin.LastActArguments);
 			}
 			finally
 			{
