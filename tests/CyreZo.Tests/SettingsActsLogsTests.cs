@@ -201,6 +201,27 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void ChangeDeviceOpensTheDeviceManager()
+		{
+			JobContext.Ensure();
+			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
+			JobContext.SetField(mdi, "menuCommandSettings", new MenuCommand("Settings"));
+			JobContext.Call(mdi, "createSettingsMenus");
+			ProgramFile[] addOns = loadAddOns(mdi, typeof(GUIDevMgrPlugin));
+			try
+			{
+				MenuCommand settings = (MenuCommand)JobContext.Field(mdi, "menuCommandSettings");
+				item(item(settings, "Cellular Settings"), "Change Device").OnClick(EventArgs.Empty);
+				Assert.Equal(2000, GUIDevMgrPlugin.LastActCode);
+				Assert.Equal(new object[] { "OPENDEVICEMANAGER" }, GUIDevMgrPlugin.LastActArguments);
+			}
+			finally
+			{
+				unloadAddOns(mdi, addOns);
+			}
+		}
+
+		[Fact]
 		public void SimPinCommandAsksTheSimPluginToEnableOrDisableByTheSimLock()
 		{
 			JobContext.Ensure();

@@ -836,7 +836,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
 
  private void menuCommandChangeDevice_Click(object sender, System.EventArgs e)
  {
-  PerformPluginAct( INT_SMS_CHECK_DURATION, new object[1] { "OPENDEVICEMANAGER" });
+  PerformPluginAct( 2000, new object[1] { "OPENDEVICEMANAGER" });
  }
 
  private void menuCommandConfigureWlanCard_Click(object sender, System.EventArgs e)
