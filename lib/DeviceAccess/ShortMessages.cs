@@ -1,6 +1,5 @@
 // Device access layer: short messages (SMS) delivered by a cellular modem, and their store under <app>\Messages.
 using System;
-using System.Collections;
 using System.IO;
 using System.Xml;
 
@@ -79,7 +78,7 @@ namespace CyreZo
 		}
 	}
 
-	/// <summary>Saves and reads short messages: one XML file per folder (INBOX.xml, OUTBOX.xml...) in SMSFolderPath.</summary>
+	/// <summary>Saves short messages: one XML file per folder (INBOX.xml, OUTBOX.xml...) in SMSFolderPath.</summary>
 	public class SMSManager
 	{
 		private string m_strFolderPath = string.Empty;
@@ -144,30 +143,6 @@ namespace CyreZo
 				}
 				doc.Save(FolderFile);
 			}
-		}
-
-		/// <summary>Reads the messages of the current folder.</summary>
-		public ShortMessage[] LoadMessages()
-		{
-			ArrayList list = new ArrayList();
-			lock (typeof(SMSManager))
-			{
-				if (File.Exists(FolderFile))
-				{
-					XmlDocument doc = new XmlDocument();
-					doc.Load(FolderFile);
-					foreach (XmlElement el in doc.DocumentElement.SelectNodes("Message"))
-					{
-						ShortMessage msg = new ShortMessage(el.GetAttribute("PhoneNo"), el.GetAttribute("ContactName"),
-							DateTime.Parse(el.GetAttribute("DateTime")),
-							(int)Enum.Parse(typeof(SMSStatusType), el.GetAttribute("Status"), true),
-							el.InnerText, el.GetAttribute("ServiceCenter"), el.GetAttribute("FirstOctet"),
-							int.Parse("0" + el.GetAttribute("DataEncoding")), el.GetAttribute("Reference"), m_enFolder.ToString());
-						list.Add(msg);
-					}
-				}
-			}
-			return (ShortMessage[])list.ToArray(typeof(ShortMessage));
 		}
 	}
 }
