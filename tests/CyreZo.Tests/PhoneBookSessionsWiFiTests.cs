@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using Xunit;
 
 namespace CyreZo.Tests
@@ -111,6 +112,29 @@ namespace CyreZo.Tests
 			{
 				File.WriteAllText(file, shipped);
 				store.Load(file);
+			}
+		}
+
+		[Fact]
+		public void SmsArrivingFromTheModemIsSavedInTheInbox()
+		{
+			JobContext.Ensure();
+			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
+			Indicator unread = new Indicator();
+			unread.Caption = "0";
+			JobContext.SetField(mdi, "indicatorSMS", unread);
+			using (ProgramFile inbox = new ProgramFile(Path.Combine("Messages", "INBOX.xml")))
+			{
+				// the modem's SMSArrived event, to which FrmMDI.hookToSMSEvents subscribes OnSMSArrived
+				SMSInfo sms = new SMSInfo("+491720000000", new DateTime(2024, 1, 15, 10, 30, 0), "Your data plan is active.");
+				JobContext.Call(mdi, "OnSMSArrived", NetworkType.UMTS, new SMSInfo[] { sms });
+				XmlDocument saved = new XmlDocument();
+				saved.Load(inbox.FullName);
+				XmlElement last = (XmlElement)saved.DocumentElement.LastChild;
+				Assert.Equal("+491720000000", last.GetAttribute("PhoneNo"));
+				Assert.Equal("2024-01-15T10:30:00", last.GetAttribute("DateTime"));
+				Assert.Equal("Your data plan is active.", last.InnerText);
+				Assert.Equal("1", unread.Caption);
 			}
 		}
 
