@@ -7,6 +7,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -109,6 +112,49 @@ namespace CyreZo.Tests
 				// the newest is the last one of the file: its details are those of update 3
 				Assert.Equal("3", rows[0]["Update Id"]);
 				Assert.Equal("View Updates", rows[0]["Action"]);
+			}
+		}
+
+		[Fact]
+		public void RemindAnswerToAnOfferedUpdateReachesTheService()
+		{
+			JobContext.Ensure();
+			// the service's end where SCMClient looks for it (tcp://localhost:20000/SCMServer), noting what it gets
+			ArrayList got = ArrayList.Synchronized(new ArrayList());
+			ServerCommHandler service = new ServerCommHandler(delegate(SCMMessageCode code, object value) { got.Add(new object[] { code, value }); });
+			Hashtable props = new Hashtable();
+			props["name"] = "ZMSCM";
+			props["port"] = 20000;
+			props["bindTo"] = "127.0.0.1";
+			BinaryServerFormatterSinkProvider formatter = new BinaryServerFormatterSinkProvider();
+			formatter.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+			TcpChannel channel = new TcpChannel(props, null, formatter);
+			ChannelServices.RegisterChannel(channel, false);
+			RemotingServices.Marshal(service, "SCMServer", typeof(ServerCommHandler));
+			try
+			{
+				Assert.True(SCMClient.Instance.Connect());
+				UpdateStruct update = new UpdateStruct();
+				update.UpdateId = 1;
+				update.UpdateName = "CyreZo client";
+				using (FrmUpdAvailable frm = new FrmUpdAvailable(new ArrayList(new object[] { new AUServerData(), update })))
+				{
+					// Remind, One week
+					GUIFuncLib.FindByTextInFlexCombo((FlexComboBox)JobContext.Field(frm, "flexComboBoxReminder"), JobContext.Text(Common.OneWeek), true);
+					DateTime asked = DateTime.Now;
+					JobContext.Call(frm, "imgButtonRemind_Click", frm, EventArgs.Empty);
+					for (int i = 0; i < 50 && got.Count == 0; i++)
+						Thread.Sleep(100);
+					object[] answer = (object[])Assert.Single(got);
+					Assert.Equal(SCMMessageCode.scmmUpdateFormResponse, answer[0]);
+					Assert.InRange((DateTime)answer[1], asked.AddDays(7), DateTime.Now.AddDays(7));
+				}
+			}
+			finally
+			{
+				SCMClient.Instance.Disconnect();
+				RemotingServices.Disconnect(service);
+				ChannelServices.UnregisterChannel(channel);
 			}
 		}
 
