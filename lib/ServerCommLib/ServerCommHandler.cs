@@ -74,8 +74,11 @@ namespace CyreZo
 				}
 				catch (Exception)
 				{
+					// by reference, as in RegisterClient: Remove would call Equals on the proxy of the program that is gone
 					lock (clients)
-						clients.Remove(client);
+						for (int i = clients.Count - 1; i >= 0; i--)
+							if (object.ReferenceEquals(clients[i], client))
+								clients.RemoveAt(i);
 				}
 			}
 			return delivered;
