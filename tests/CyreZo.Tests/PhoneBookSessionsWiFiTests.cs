@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using Xunit;
 
 namespace CyreZo.Tests
@@ -113,6 +114,44 @@ namespace CyreZo.Tests
 				store.Load(file);
 			}
 		}
+
+		[Fact]
+		public void SmsArrivingFromTheModemIsSavedInTheInbox()
+		{
+			JobContext.Ensure();
+			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
+			Indicator unread = new Indicator();
+			unread.Caption = "0";
+			JobContext.SetField(mdi, "indicatorSMS", unread);
+			using (ProgramFile inbox = new ProgramFile(Path.Combine("Messages", "INBOX.xml")))
+			{
+				// the modem's SMSArrived event, to which FrmMDI.hookToSMSEvents subscribes OnSMSArrived
+				SMSInfo sms = new SMSInfo("+491720000000", new DateTime(2024, 1, 15, 10, 30, 0), "Your data plan is active.");
+				JobContext.Call(mdi, "OnSMSArrived", NetworkType.UMTS, new SMSInfo[] { sms });
+				XmlDocument saved = new XmlDocument();
+				saved.Load(inbox.FullName);
+				XmlElement last = (XmlElement)saved.DocumentElement.LastChild;
+				Assert.Equal("+491720000000", last.GetAttribute("PhoneNo"));
+				Assert.Equal("2024-01-15T10:30:00", last.GetAttribute("DateTime"));
+				Assert.Equal("Your data plan is active.", last.InnerText);
+				Assert.Equal("1", unread.Caption);
+			}
+		}
+
+		[Fact]
+		public void EmptyContactsGridLeftForTheTreeDoesNotFail()
+		{
+			JobContext.Ensure();
+			using (FrmPhoneBook frm = new FrmPhoneBook())
+			{
+				frm.Show();
+				// the user clicks the empty contacts grid, then the contacts tree
+				((Control)JobContext.Field(frm, "dgExportContacts")).Focus();
+				TreeView tree = (TreeView)JobContext.Field(frm, "tvwContacts");
+				tree.Focus();
+				Assert.True(tree.Focused);
+			}
+		}
 	}
 
 	public class SessionsTests
@@ -209,14 +248,6 @@ namespace CyreZo.Tests
 			{
 				JobContext.SetStatic("m_objBDT", savedDB);
 			}
-		}
-
-		[Fact]
-		public void EmptyGridLosingFocusDoesNotFail()
-		{
-			// a screen shown as an MDI client takes the focus from its grid before the grid has its rows
-			using (ZMDataGrid grid = new ZMDataGrid())
-				JobContext.Call(grid, "OnLeave", EventArgs.Empty);
 		}
 	}
 }

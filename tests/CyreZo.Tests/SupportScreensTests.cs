@@ -3,9 +3,14 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -18,6 +23,7 @@ namespace CyreZo.Tests
 		private static IDisposable shipped(string name)
 		{
 			ProgramFile file = new ProgramFile(name);
+			Directory.CreateDirectory(Path.GetDirectoryName(file.FullName));
 			string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
 			if (Path.GetFullPath(file.FullName) != Path.GetFullPath(source))
 				File.Copy(source, file.FullName, true);
@@ -69,6 +75,29 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void ClientHelpOpensTheHelpFileInTheDesktopsViewer()
+		{
+			JobContext.Ensure();
+			string name = Path.Combine("Help", AppDataHandler.Instance.CriticalDetails.GUILanguage + "ZM_Help.chm");
+			using (ProgramFile help = (ProgramFile)shipped(name))
+			{
+				// Help > Client Help
+				JobContext.Call(JobContext.MainWindowWithoutFrame(), "menuCommandHelpTopics_Click", null, EventArgs.Empty);
+				// the viewer the desktop's opener starts for the file: a process (not the opener) with the file in its command line
+				int[] viewers = new int[0];
+				for (int i = 0; i < 100 && viewers.Length == 0; i++, Thread.Sleep(100))
+					viewers = Process.GetProcesses().Select(p => p.Id).Where(delegate(int pid)
+					{
+						try { string[] args = File.ReadAllText("/proc/" + pid + "/cmdline").Split('\0'); return args.Contains(help.FullName) && !args.Any(a => a.EndsWith("xdg-open")); }
+						catch (IOException) { return false; }
+					}).ToArray();
+				Assert.NotEmpty(viewers);
+				foreach (int pid in viewers)
+					Process.GetProcessById(pid).Kill();
+			}
+		}
+
+		[Fact]
 		public void UpdateHistoryListsTheUpdatesNewestFirst()
 		{
 			JobContext.Ensure();
@@ -83,6 +112,49 @@ namespace CyreZo.Tests
 				// the newest is the last one of the file: its details are those of update 3
 				Assert.Equal("3", rows[0]["Update Id"]);
 				Assert.Equal("View Updates", rows[0]["Action"]);
+			}
+		}
+
+		[Fact]
+		public void RemindAnswerToAnOfferedUpdateReachesTheService()
+		{
+			JobContext.Ensure();
+			// the service's end where SCMClient looks for it (tcp://localhost:20000/SCMServer), noting what it gets
+			ArrayList got = ArrayList.Synchronized(new ArrayList());
+			ServerCommHandler service = new ServerCommHandler(delegate(SCMMessageCode code, object value) { got.Add(new object[] { code, value }); });
+			Hashtable props = new Hashtable();
+			props["name"] = "ZMSCM";
+			props["port"] = 20000;
+			props["bindTo"] = "127.0.0.1";
+			BinaryServerFormatterSinkProvider formatter = new BinaryServerFormatterSinkProvider();
+			formatter.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+			TcpChannel channel = new TcpChannel(props, null, formatter);
+			ChannelServices.RegisterChannel(channel, false);
+			RemotingServices.Marshal(service, "SCMServer", typeof(ServerCommHandler));
+			try
+			{
+				Assert.True(SCMClient.Instance.Connect());
+				UpdateStruct update = new UpdateStruct();
+				update.UpdateId = 1;
+				update.UpdateName = "CyreZo client";
+				using (FrmUpdAvailable frm = new FrmUpdAvailable(new ArrayList(new object[] { new AUServerData(), update })))
+				{
+					// Remind, One week
+					GUIFuncLib.FindByTextInFlexCombo((FlexComboBox)JobContext.Field(frm, "flexComboBoxReminder"), JobContext.Text(Common.OneWeek), true);
+					DateTime asked = DateTime.Now;
+					JobContext.Call(frm, "imgButtonRemind_Click", frm, EventArgs.Empty);
+					for (int i = 0; i < 50 && got.Count == 0; i++)
+						Thread.Sleep(100);
+					object[] answer = (object[])Assert.Single(got);
+					Assert.Equal(SCMMessageCode.scmmUpdateFormResponse, answer[0]);
+					Assert.InRange((DateTime)answer[1], asked.AddDays(7), DateTime.Now.AddDays(7));
+				}
+			}
+			finally
+			{
+				SCMClient.Instance.Disconnect();
+				RemotingServices.Disconnect(service);
+				ChannelServices.UnregisterChannel(channel);
 			}
 		}
 
