@@ -273,6 +273,36 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void DisconnectingTheNetworkEndsTheVPNTunnel()
+		{
+			scanAndRefresh();
+			JobContext.Call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
+			networks.StopScanning();
+			pressConnect("Office");
+			// the tunnel as FrmConnectivity.connectVPNViaProfile starts it, the VPN client stand-in as its program
+			RasConnData tunnel = new RasConnData();
+			tunnel.conType = VPNConnectionType.CiscoIPSec;
+			tunnel.DeviceName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ciscovpn");
+			mdi.CurrentVPNManager = new VPNManager(tunnel.conType);
+			mdi.CurrentVPNManager.VPNStateChanged += new StateChangedDelegate(mdi.onVPNStateChanged);
+			mdi.CurrentVPNManager.Connect(tunnel);
+			Assert.True(mdi.IsVPNConnected);
+			System.Diagnostics.Process client = (System.Diagnostics.Process)JobContext.Field(mdi.CurrentVPNManager, "m_objNewProcess");
+			try
+			{
+				pressConnect("Office");
+				Assert.False(mdi.IsConnected);
+				Assert.True(client.WaitForExit(5000));
+				Assert.False(mdi.IsVPNConnected);
+			}
+			finally
+			{
+				if (!client.HasExited)
+					client.Kill();
+			}
+		}
+
+		[Fact]
 		public void AutoDisconnectYesKeepsTheConnectionNoOrTheTimeOutEndsIt()
 		{
 			scanAndRefresh();

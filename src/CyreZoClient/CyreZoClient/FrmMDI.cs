@@ -509,6 +509,9 @@ namespace CyreZo
         {
             try
             {
+                // the tunnel the VPN button started (FrmConnectivity.connectVPNViaProfile) ends with the network
+                if (m_objVpnManager != null && m_objVpnManager.IsConnected)
+                    m_objVpnManager.Disconnect();
 
                 if (this.isVPNConnected)
                 {
