@@ -2,6 +2,7 @@
 // classes as it joins them: the main window (FrmMDI) and its connectivity window (FrmConnectivity), the NetworkManager
 // that fills the list, and the device stand-in loaded from a world the test writes. The dialogs the program opens are
 // answered by a timer of the test's thread (it ticks in the dialog's own message loop), so none waits for a user.
+// Job 15 (device events: a card removed) goes through the same main window.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -171,6 +172,32 @@ namespace CyreZo.Tests
 			scanAndRefresh();
 			Assert.Equal(2, grid.Rows.Count);
 			Assert.DoesNotContain(grid.Rows.Cast<UltraGridRow>(), r => (string)r.Cells["NetworkName"].Value == "Cafe");
+		}
+
+		[Fact]
+		public void ARemovedCardShowsTheRemovalNotificationAndTakesItsAccessPointsWithIt()
+		{
+			scanAndRefresh();
+
+			// the card is taken out: the device monitor's next pass (here on the test's thread) finds it gone, while the
+			// user watches the screen and the log (the 3 s scans resume while the removed device is notified)
+			PluginsManager.Instance.DeInitializeDeviceMonitor();
+			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD.Replace("<WLANCard present='true'>", "<WLANCard present='false'>"));
+			File.SetLastWriteTime(Path.Combine(dir, "DevicesWorld.xml"), DateTime.Now.AddSeconds(5));
+			List<string> shown = new List<string>(), errors = new List<string>();
+			LogEvent logged = delegate(LogInfoLevel level, string message, System.Drawing.Color color) { if (level == LogInfoLevel.Error) errors.Add(message); };
+			BugsHandler.Instance.InfoLogged += logged;
+			using (System.Windows.Forms.Timer screen = new System.Windows.Forms.Timer())
+			{
+				screen.Interval = 100;
+				screen.Tick += delegate { shown.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name)); };
+				screen.Start();
+				JobContext.Call(PluginsManager.Instance, "checkDevices");
+			}
+			BugsHandler.Instance.InfoLogged -= logged;
+			Assert.Contains("DeviceRemovalNotification", shown);
+			Assert.Empty(errors);
+			Assert.Equal(0, grid.Rows.Count);
 		}
 
 		[Fact]

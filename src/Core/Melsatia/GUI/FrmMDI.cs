@@ -561,6 +561,9 @@ namespace CyreZo
 
 				lock (this)
 				{
+					//the access points of a removed WLAN card go with it
+					if( GUIFuncLib.GetActivePlugin(NetworkType.WLAN) == null )
+						wlanNetworks = null;
 					if( m_objFrmConnectivity != null )
 					{
 						m_objFrmConnectivity.EnableConnctivityOption(true);
