@@ -24,7 +24,8 @@ namespace CyreZo.Tests
 			+ "<AccessPoint ssid='Office' mac='00-AA-00-00-00-01' signal='5' security='WPA2' key='office-key' bands='g'/>"
 			+ "<AccessPoint ssid='Cafe' mac='00-AA-00-00-00-02' signal='3' security='open' bands='g'/>"
 			+ "<AccessPoint ssid='Library' mac='00-AA-00-00-00-03' signal='2' security='WEP' key='1234567890' bands='b'/>"
-			+ "</WLANCard><LANAdapter present='false'/><Modem present='false'/><DialupModem present='false'/></World>";
+			+ "</WLANCard><LANAdapter present='false'/><Modem present='false'/>"
+			+ "<DialupModem present='true'><Number phone='0800 123 456'/></DialupModem></World>";
 
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "CyreZoConnectivity" + Guid.NewGuid().ToString("N"));
 		private readonly string oldPlugins = PluginsManager.Instance.PathOfPlugins;
@@ -32,6 +33,7 @@ namespace CyreZo.Tests
 		private readonly object oldUIContext;
 		private readonly ArrayList oldCatalog;
 		private readonly Hashtable oldAssemblies;
+		private readonly Dictionary<FieldInfo, object> oldHandlers;
 		private readonly object oldNetworkManager;
 		private readonly FrmMDI mdi;
 		private readonly FrmConnectivity frm;
@@ -49,6 +51,8 @@ namespace CyreZo.Tests
 			// the plug-ins manager keeps every plug-in it ever found: it gets back the ones it had when the test ends
 			oldCatalog = new ArrayList((ArrayList)JobContext.Field(PluginsManager.Instance, "m_arrCatalog"));
 			oldAssemblies = new Hashtable((Hashtable)JobContext.Field(PluginsManager.Instance, "m_htLoadedAssemblies"));
+			// and the main window hooks to its device events: they get back the handlers they had
+			oldHandlers = typeof(PluginsManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)).ToDictionary(f => f, f => f.GetValue(PluginsManager.Instance));
 			string devices = typeof(CyreZo.Devices.SimWLANPlugin).Assembly.Location;
 			File.Copy(devices, Path.Combine(dir, Path.GetFileName(devices)));
 			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD);
@@ -106,6 +110,8 @@ namespace CyreZo.Tests
 			PluginsManager.Instance.PathOfPlugins = oldPlugins;
 			JobContext.SetField(PluginsManager.Instance, "m_arrCatalog", oldCatalog);
 			JobContext.SetField(PluginsManager.Instance, "m_htLoadedAssemblies", oldAssemblies);
+			foreach (KeyValuePair<FieldInfo, object> handler in oldHandlers)
+				handler.Key.SetValue(PluginsManager.Instance, handler.Value);
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 			foreach (ProgramFile file in programFiles)
 				file.Dispose();
@@ -225,6 +231,23 @@ namespace CyreZo.Tests
 			Assert.Equal(ZMConnectState.NotConnected, connectButton.Tag);
 			Assert.Equal(JobContext.Text(Common.Connect), connectButton.Caption);
 			Assert.False(((MenuItem)JobContext.Field(mdi, "menuItemDisconnect")).Enabled);
+		}
+
+		[Fact]
+		public void ADialUpConnectionShowsOnlineThenOffline()
+		{
+			DevicePlugin dialup = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
+			((IConnection)dialup).ConnectionStateChanged += (StateChangedDelegate)Delegate.CreateDelegate(typeof(StateChangedDelegate), mdi, "OnConnectionStateChanged");
+			DialupProfile profile = new DialupProfile();
+			profile.Name = "Free call";
+			profile.DialupInformation.Phone = "0800 123 456";
+			Indicator status = (Indicator)JobContext.Field(mdi, "indicatorConnStatus");
+
+			Assert.True(mdi.ConnectViaPlugin(NetworkType.DIALUP, profile));
+			Assert.Same(GUIFuncLib.ActiveSkin.IMAGES_STATUS_NETWORKCONNECT, status.CaptionImage);
+			mdi.DisconnectViaPlugin();
+			Assert.False(mdi.IsConnected);
+			Assert.Same(GUIFuncLib.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT, status.CaptionImage);
 		}
 
 		[Fact]

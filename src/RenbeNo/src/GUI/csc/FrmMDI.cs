@@ -308,6 +308,8 @@ namespace CyreZo
                         case NetworkType.WIMAX:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKCONNECT;
                             break;
+                        case NetworkType.DIALUP:
+                        case NetworkType.EDGE:
                         case NetworkType.GPRS:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKCONNECT;
                             break;
@@ -365,6 +367,8 @@ namespace CyreZo
                         case NetworkType.WIMAX:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                             break;
+                        case NetworkType.DIALUP:
+                        case NetworkType.EDGE:
                         case NetworkType.GPRS:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                             break;
@@ -417,6 +421,8 @@ namespace CyreZo
                         case NetworkType.WIMAX:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                             break;
+                        case NetworkType.DIALUP:
+                        case NetworkType.EDGE:
                         case NetworkType.GPRS:
                             indicatorConnStatus.CaptionImage = GUIContext.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT;
                             break;
