@@ -174,6 +174,8 @@ namespace CyreZo.Devices
 				if (previous != null && typeOfNetwork(previous) != typeOf(chosen))
 				{
 					dropConnection("The network changed.");
+					// the network of the other type is left: it goes down before the new one comes up
+					raise(m_dlgState, typeOfNetwork(previous), (int)DevConstants.NetworkDownStatus, previous.Name + " left.", NetworkStateType.Closed);
 					raise(m_dlgSwitched, typeOf(chosen), (int)(m_enMode == NetworkSelectionMode.Auto ? DevConstants.NetworkSelectionAutomatic : DevConstants.NetworkSelectionManual),
 						"Switched to " + chosen.Technology);
 				}

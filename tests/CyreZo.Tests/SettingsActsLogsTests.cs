@@ -143,6 +143,41 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void ANetworkChosenInNetworkSelectionReplacesTheOldOperatorInTheList()
+		{
+			JobContext.Ensure();
+			DevicePlugin modem = openModem(ModemWorld);
+			FrmMDI mdi = JobContext.MainWindowWithoutFrame();
+			NetworkStateChangedDelegate state = (NetworkStateChangedDelegate)Delegate.CreateDelegate(typeof(NetworkStateChangedDelegate), mdi, "OnNetworkStateChanged");
+			((INetworkState)modem).NetworkStateChanged += state;
+			try
+			{
+				// the modem's registration on Vodafone, as the main window got it
+				state(NetworkType.UMTS, (int)DevConstants.NetworkUpStatus, "Vodafone", NetworkStateType.InRange);
+				Assert.Equal("Vodafone", ((Gen25Network)JobContext.Field(mdi, "m_umtsNetwork")).Name);
+
+				using (User user = new User())
+				using (FrmNetworkSel frm = new FrmNetworkSel())
+				{
+					JobContext.Call(frm, "imgButtonQuery_Click", frm, EventArgs.Empty);
+					DataGrid grid = (DataGrid)JobContext.Field(frm, "dgNetworks");
+					Assert.NotEqual(IntPtr.Zero, grid.Handle);
+					grid.CurrentCell = new DataGridCell(1, 0);
+					JobContext.Call(frm, "dgNetworks_Click", frm, EventArgs.Empty);
+					JobContext.Call(frm, "imgButtonSelect_Click", frm, EventArgs.Empty);
+				}
+				// the list's cellular networks: T-Mobile only
+				Assert.Null(JobContext.Field(mdi, "m_umtsNetwork"));
+				Assert.Equal("T-Mobile", ((Gen25Network)JobContext.Field(mdi, "m_gprsNetwork")).Name);
+			}
+			finally
+			{
+				((INetworkState)modem).NetworkStateChanged -= state;
+				closeModem(modem);
+			}
+		}
+
+		[Fact]
 		public void MenuCommandsSendTheirActsToTheAddOnPlugin()
 		{
 			JobContext.Ensure();
