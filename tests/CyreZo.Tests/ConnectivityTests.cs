@@ -207,6 +207,35 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void ScansWithNoNetworkOrOnlyWeakOnesShowTheTipsWhoseCancelResumesScanning()
+		{
+			string world = Path.Combine(dir, "DevicesWorld.xml");
+			mdi.isMDIUP = true;
+			List<string> tips = new List<string>();
+			using (User user = new User().Answers("frmTopTipsDial", d => { tips.Add(FrmMDI.supportInvoker); press(d, "imgButtonCancel_Click"); }))
+			{
+				// every access point out of range: the seventh scan without a network shows the tip
+				File.WriteAllText(world, WORLD.Replace("signal='5'", "signal='0'").Replace("signal='3'", "signal='0'").Replace("signal='2'", "signal='0'"));
+				File.SetLastWriteTime(world, DateTime.Now.AddSeconds(5));
+				scanAndRefresh();
+				for (int i = 0; i < 7; i++)
+					JobContext.Call(networks, "OnScanEvent", null, null);
+				Assert.Equal(new[] { "NoSignal" }, tips);
+				Assert.True(((System.Timers.Timer)JobContext.Field(networks, "tmrNetworkScan")).Enabled);
+				networks.StopScanning();
+
+				// only access points below full strength: the second scan shows the low-signal tip
+				File.WriteAllText(world, WORLD.Replace("signal='5'", "signal='1'"));
+				File.SetLastWriteTime(world, DateTime.Now.AddSeconds(10));
+				scanAndRefresh();
+				for (int i = 0; i < 2; i++)
+					JobContext.Call(networks, "OnScanEvent", null, null);
+				Assert.Equal(new[] { "NoSignal", "LowSignal" }, tips);
+				networks.StopScanning();
+			}
+		}
+
+		[Fact]
 		public void ConnectWithTheSavedProfileThenDisconnect()
 		{
 			scanAndRefresh();

@@ -794,6 +794,16 @@ namespace CyreZo
 					}
 					else
 						GUIContext.Instance.MainForm.ConnectivityOptions.Cursor = Cursors.Default;
+
+					//the support tips, after scans that find no network or only networks of low signal
+					if (m_dtNetworks.Rows.Count != 0)
+						m_CountNoNetwork = 0;
+					else if (++m_CountNoNetwork >= MAX_NONETWORK_TRY)
+						OnNoNetworkSupportRedirect();
+					if (m_dtNetworks.Rows.Count == 0 || !m_isAllSignalStrengthVeryLow || m_isOnSignalStrengthRedirect)
+						m_CountLowSignel = 0;
+					else if (++m_CountLowSignel >= MAX_LOWSIGNEL_TRY)
+						OnLowSignelSupportRedirect();
 				}
 				else
 				{
@@ -916,6 +926,7 @@ namespace CyreZo
 				{					
 					m_CountLowSignel = 0;
 					m_isSupportDialogOccure	= true;
+					m_isOnSignalStrengthRedirect = true;
 					StopScanning();
 					FrmMDI.supportInvoker = "LowSignal";
 					FrmMDI.Current.Invoke(new System.Windows.Forms.MethodInvoker(FrmMDI.Current.ShowTopTips));			
