@@ -24,7 +24,8 @@ namespace CyreZo.Tests
 			+ "<AccessPoint ssid='Office' mac='00-AA-00-00-00-01' signal='5' security='WPA2' key='office-key' bands='g'/>"
 			+ "<AccessPoint ssid='Cafe' mac='00-AA-00-00-00-02' signal='3' security='open' bands='g'/>"
 			+ "<AccessPoint ssid='Library' mac='00-AA-00-00-00-03' signal='2' security='WEP' key='1234567890' bands='b'/>"
-			+ "</WLANCard><LANAdapter present='false'/><Modem present='false'/>"
+			+ "</WLANCard><LANAdapter present='false'/><Modem present='true'><SIM present='true'/>"
+			+ "<Operator name='Vodafone' mcc='262' mnc='02' technology='UMTS' state='current' signal='4'/></Modem>"
 			+ "<DialupModem present='true'><Number phone='0800 123 456'/></DialupModem></World>";
 
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "CyreZoConnectivity" + Guid.NewGuid().ToString("N"));
@@ -204,6 +205,30 @@ namespace CyreZo.Tests
 			Assert.Contains("DeviceRemovalNotification", shown);
 			Assert.Empty(errors);
 			Assert.Equal(0, grid.Rows.Count);
+		}
+
+		[Fact]
+		public void WLANRadioOffRightAfterTheScansStartEmptiesTheWLANRows()
+		{
+			// the modem registers on Vodafone and the main window gets it, the card reports its access points
+			DevicePlugin modem = GUIFuncLib.GetActivePlugin(NetworkType.UMTS);
+			Assert.True(modem.OpenDevice());
+			for (int i = 0; i < 100 && ((INetworkSelection)modem).Selected == null; i++)
+				Thread.Sleep(100);
+			JobContext.Call(mdi, "OnNetworkStateChanged", NetworkType.UMTS, (int)DevConstants.NetworkUpStatus, "Vodafone", NetworkStateType.InRange);
+			JobContext.Call(mdi, "OnNetworksAutoScanned", NetworkType.WLAN, ((INetworkSelection)wlan).ScanForNetworks(), (int)DevConstants.NetworkAvailable, "found");
+			// the scans start: the first shows Vodafone and the access points
+			networks.StartScanning();
+			networks.StopScanning();
+			JobContext.Call(networks, "OnScanEvent", null, null);
+			Assert.Equal(4, grid.Rows.Count);
+
+			// Settings > Radio > Switch WLAN Radio Off (the menu follows the card's radio, as once the devices are opened)
+			JobContext.Call(mdi, "CheckWLANRadio");
+			JobContext.Call(mdi, "menuCommandWLANRadio_Click", null, EventArgs.Empty);
+			JobContext.Call(networks, "OnScanEvent", null, null);
+			Assert.Equal(new[] { "Vodafone" }, grid.Rows.Cast<UltraGridRow>().Select(r => (string)r.Cells["NetworkName"].Value));
+			modem.CloseDevice();
 		}
 
 		[Fact]

@@ -794,6 +794,8 @@ namespace CyreZo
 					}
 					else
 						GUIContext.Instance.MainForm.ConnectivityOptions.Cursor = Cursors.Default;
+					//whichever branch repainted, the list shows the WLAN rows of m_wlanNet
+					m_wlanCurrNet = m_wlanNet;
 
 					//the support tips, after scans that find no network or only networks of low signal
 					if (m_dtNetworks.Rows.Count != 0)
