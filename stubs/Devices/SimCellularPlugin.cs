@@ -3,6 +3,7 @@
 // each listed SMS once, and connects when the profile's APN (and its user/password when listed) and number are known.
 // Connect failures carry dial-up error codes: 633 radio off, 651 SIM not usable, 679 no network, 619 unknown APN,
 // 691 wrong APN user/password, 678 unknown number.
+// Connected, it has the address of DevicesWorld.xml's <Modem>.
 using System;
 using System.Collections;
 using System.Threading;
@@ -46,7 +47,7 @@ namespace CyreZo.Devices
 		public override bool IsDevicePresent { get { return World.Current.ModemPresent; } }
 		public override bool IsReady { get { return base.IsReady && m_blnRadio; } }
 		public override Network Selected { get { return m_objRegistered; } }
-		public override string IPAddress { get { return m_blnConnected ? "10.152.33.9" : string.Empty; } }
+		public override string IPAddress { get { return m_blnConnected ? World.Current.ModemAddress : string.Empty; } }
 
 		protected override void onOpen(World world)
 		{

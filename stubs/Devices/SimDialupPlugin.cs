@@ -1,6 +1,7 @@
 // STAND-IN for the real dial-up modem plug-in: a connect succeeds when the profile's number is one of
 // DevicesWorld.xml's <DialupModem><Number> (and its user name / password match when the number lists them);
 // otherwise it fails with the dial-up error code (680 no dial tone, 678 no answer, 676 busy, 691 access denied).
+// Connected, it has the address of DevicesWorld.xml's <DialupModem>.
 using System;
 using System.Threading;
 
@@ -24,7 +25,7 @@ namespace CyreZo.Devices
 
 		public override NetworkTypes SupportedNetworks { get { return m_objTypes; } }
 		public override bool IsDevicePresent { get { return World.Current.DialupPresent; } }
-		public override string IPAddress { get { return m_blnConnected ? "10.64.12.7" : string.Empty; } }
+		public override string IPAddress { get { return m_blnConnected ? World.Current.DialupAddress : string.Empty; } }
 
 		public override Network Selected
 		{

@@ -56,12 +56,12 @@ namespace CyreZo.Devices
 		public string LANName = "Simulated Ethernet Adapter", LANMac = "00-0C-29-00-00-01", LANAddress = "192.168.1.20";
 		// cellular modem
 		public bool ModemPresent, SIMPresent, SIMPinEnabled;
-		public string ModemName = "Simulated HSDPA/UMTS/GPRS Modem", SIMPin = "", SIMPuk = "";
+		public string ModemName = "Simulated HSDPA/UMTS/GPRS Modem", ModemAddress = "", SIMPin = "", SIMPuk = "";
 		public ArrayList Operators = new ArrayList(), APNs = new ArrayList(), ModemNumbers = new ArrayList(),
 			SMS = new ArrayList(), Bands = new ArrayList();
 		// dial-up modem
 		public bool DialupPresent, DialTone;
-		public string DialupName = "Simulated 56K Data Fax Modem";
+		public string DialupName = "Simulated 56K Data Fax Modem", DialupAddress = "";
 		public ArrayList DialupNumbers = new ArrayList();
 		// device events
 		public ArrayList UnsupportedDevices = new ArrayList(), UninstalledDevices = new ArrayList();
@@ -173,6 +173,7 @@ namespace CyreZo.Devices
 			{
 				w.ModemPresent = flag(el, "present", true);
 				w.ModemName = text(el, "name", w.ModemName);
+				w.ModemAddress = text(el, "address", w.ModemAddress);
 				XmlElement sim = (XmlElement)el.SelectSingleNode("SIM");
 				if (sim != null)
 				{
@@ -221,6 +222,7 @@ namespace CyreZo.Devices
 			{
 				w.DialupPresent = flag(el, "present", true);
 				w.DialupName = text(el, "name", w.DialupName);
+				w.DialupAddress = text(el, "address", w.DialupAddress);
 				w.DialTone = flag(el, "dialTone", true);
 				foreach (XmlElement num in el.SelectNodes("Number"))
 					w.DialupNumbers.Add(number(num));
