@@ -2,7 +2,7 @@
 // classes as it joins them: the main window (FrmMDI) and its connectivity window (FrmConnectivity), the NetworkManager
 // that fills the list, and the device stand-in loaded from a world the test writes. The dialogs the program opens are
 // answered by a timer of the test's thread (it ticks in the dialog's own message loop), so none waits for a user.
-// Job 15 (device events: a card removed) goes through the same main window.
+// Job 15 (device events: a card removed, a resume from hibernation) goes through the same main window.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,8 +24,7 @@ namespace CyreZo.Tests
 			+ "<AccessPoint ssid='Office' mac='00-AA-00-00-00-01' signal='5' security='WPA2' key='office-key' bands='g'/>"
 			+ "<AccessPoint ssid='Cafe' mac='00-AA-00-00-00-02' signal='3' security='open' bands='g'/>"
 			+ "<AccessPoint ssid='Library' mac='00-AA-00-00-00-03' signal='2' security='WEP' key='1234567890' bands='b'/>"
-			+ "</WLANCard><LANAdapter present='false'/><Modem present='true'><SIM present='true'/>"
-			+ "<Operator name='Vodafone' mcc='262' mnc='02' technology='UMTS' state='current' signal='4'/></Modem>"
+			+ "</WLANCard><LANAdapter present='false'/><Modem present='false'/>"
 			+ "<DialupModem present='true'><Number phone='0800 123 456'/></DialupModem></World>";
 
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "CyreZoConnectivity" + Guid.NewGuid().ToString("N"));
@@ -208,9 +207,47 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void AfterHibernationTheProgramAsksAboutTheConnectionAndScansAgainOnceTheDevicesAreBack()
+		{
+			// what the plug-ins raise reaches the test's thread, as the program's window thread
+			JobContext.SetField(PluginsManager.Instance, "m_objUIContext", new WindowsFormsSynchronizationContext());
+			System.Timers.Timer scanning = (System.Timers.Timer)JobContext.Field(networks, "tmrNetworkScan");
+			List<string> shown = new List<string>();
+			using (System.Windows.Forms.Timer screen = new System.Windows.Forms.Timer())
+			{
+				screen.Interval = 100;
+				screen.Tick += delegate { shown.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name)); };
+				screen.Start();
+				// the machine goes to standby and wakes up: the power broadcasts Windows sends the main window
+				foreach (int power in new int[] { 0x0000, 0x0012 })
+					JobContext.Call(mdi, "WndProc", Message.Create(mdi.Handle, 0x0218, (IntPtr)power, IntPtr.Zero));
+				Assert.False(scanning.Enabled);
+				// the devices are loaded again once the ZMSCM service lets them
+				((PluginsThread)JobContext.GetStatic("plgThread")).CanLoadPlugins = true;
+				for (int i = 0; i < 100 && !scanning.Enabled; i++)
+				{
+					Application.DoEvents();
+					Thread.Sleep(100);
+				}
+			}
+			bool resumed = scanning.Enabled;
+			networks.StopScanning();
+			Assert.Contains("frmMsgAfterHibernation", shown);
+			Assert.True(resumed);
+			Form question = Application.OpenForms.OfType<frmMsgAfterHibernation>().Single();
+			press(question, "imgButtonOk_Click");
+		}
+
+		[Fact]
 		public void WLANRadioOffRightAfterTheScansStartEmptiesTheWLANRows()
 		{
-			// the modem registers on Vodafone and the main window gets it, the card reports its access points
+			// a modem is put in and registers on Vodafone, the main window gets it; the card reports its access points
+			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD.Replace("<Modem present='false'/>", "<Modem present='true'><SIM present='true'/>"
+				+ "<Operator name='Vodafone' mcc='262' mnc='02' technology='UMTS' state='current' signal='4'/></Modem>"));
+			File.SetLastWriteTime(Path.Combine(dir, "DevicesWorld.xml"), DateTime.Now.AddSeconds(5));
+			PluginsManager.Instance.LoadPlugins();
+			for (int i = 0; i < 100 && PluginsManager.Instance.State != PluginsManagerActState.AsyncNOP; i++)
+				Thread.Sleep(100);
 			DevicePlugin modem = GUIFuncLib.GetActivePlugin(NetworkType.UMTS);
 			Assert.True(modem.OpenDevice());
 			for (int i = 0; i < 100 && ((INetworkSelection)modem).Selected == null; i++)
