@@ -2,6 +2,7 @@
 // classes as it joins them: the main window (FrmMDI) and its connectivity window (FrmConnectivity), the NetworkManager
 // that fills the list, and the device stand-in loaded from a world the test writes. The dialogs the program opens are
 // answered by a timer of the test's thread (it ticks in the dialog's own message loop), so none waits for a user.
+// Job 15 (device events: a card removed, a resume from hibernation) goes through the same main window.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +24,8 @@ namespace CyreZo.Tests
 			+ "<AccessPoint ssid='Office' mac='00-AA-00-00-00-01' signal='5' security='WPA2' key='office-key' bands='g'/>"
 			+ "<AccessPoint ssid='Cafe' mac='00-AA-00-00-00-02' signal='3' security='open' bands='g'/>"
 			+ "<AccessPoint ssid='Library' mac='00-AA-00-00-00-03' signal='2' security='WEP' key='1234567890' bands='b'/>"
-			+ "</WLANCard><LANAdapter present='false'/><Modem present='false'/><DialupModem present='false'/></World>";
+			+ "</WLANCard><LANAdapter present='false'/><Modem present='false'/>"
+			+ "<DialupModem present='true'><Number phone='0800 123 456'/></DialupModem></World>";
 
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "CyreZoConnectivity" + Guid.NewGuid().ToString("N"));
 		private readonly string oldPlugins = PluginsManager.Instance.PathOfPlugins;
@@ -31,6 +33,7 @@ namespace CyreZo.Tests
 		private readonly object oldUIContext;
 		private readonly ArrayList oldCatalog;
 		private readonly Hashtable oldAssemblies;
+		private readonly Dictionary<FieldInfo, object> oldHandlers;
 		private readonly object oldNetworkManager;
 		private readonly FrmMDI mdi;
 		private readonly FrmConnectivity frm;
@@ -48,6 +51,8 @@ namespace CyreZo.Tests
 			// the plug-ins manager keeps every plug-in it ever found: it gets back the ones it had when the test ends
 			oldCatalog = new ArrayList((ArrayList)JobContext.Field(PluginsManager.Instance, "m_arrCatalog"));
 			oldAssemblies = new Hashtable((Hashtable)JobContext.Field(PluginsManager.Instance, "m_htLoadedAssemblies"));
+			// and the main window hooks to its device events: they get back the handlers they had
+			oldHandlers = typeof(PluginsManager).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)).ToDictionary(f => f, f => f.GetValue(PluginsManager.Instance));
 			string devices = typeof(CyreZo.Devices.SimWLANPlugin).Assembly.Location;
 			File.Copy(devices, Path.Combine(dir, Path.GetFileName(devices)));
 			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD);
@@ -105,6 +110,8 @@ namespace CyreZo.Tests
 			PluginsManager.Instance.PathOfPlugins = oldPlugins;
 			JobContext.SetField(PluginsManager.Instance, "m_arrCatalog", oldCatalog);
 			JobContext.SetField(PluginsManager.Instance, "m_htLoadedAssemblies", oldAssemblies);
+			foreach (KeyValuePair<FieldInfo, object> handler in oldHandlers)
+				handler.Key.SetValue(PluginsManager.Instance, handler.Value);
 			try { Directory.Delete(dir, true); } catch (IOException) { }
 			foreach (ProgramFile file in programFiles)
 				file.Dispose();
@@ -174,6 +181,123 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void ARemovedCardShowsTheRemovalNotificationAndTakesItsAccessPointsWithIt()
+		{
+			scanAndRefresh();
+
+			// the card is taken out: the device monitor's next pass (here on the test's thread) finds it gone, while the
+			// user watches the screen and the log (the 3 s scans resume while the removed device is notified)
+			PluginsManager.Instance.DeInitializeDeviceMonitor();
+			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD.Replace("<WLANCard present='true'>", "<WLANCard present='false'>"));
+			File.SetLastWriteTime(Path.Combine(dir, "DevicesWorld.xml"), DateTime.Now.AddSeconds(5));
+			List<string> shown = new List<string>(), errors = new List<string>();
+			LogEvent logged = delegate(LogInfoLevel level, string message, System.Drawing.Color color) { if (level == LogInfoLevel.Error) errors.Add(message); };
+			BugsHandler.Instance.InfoLogged += logged;
+			using (System.Windows.Forms.Timer screen = new System.Windows.Forms.Timer())
+			{
+				screen.Interval = 100;
+				screen.Tick += delegate { shown.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name)); };
+				screen.Start();
+				JobContext.Call(PluginsManager.Instance, "checkDevices");
+			}
+			BugsHandler.Instance.InfoLogged -= logged;
+			Assert.Contains("DeviceRemovalNotification", shown);
+			Assert.Empty(errors);
+			Assert.Equal(0, grid.Rows.Count);
+		}
+
+		[Fact]
+		public void AfterHibernationTheProgramAsksAboutTheConnectionAndScansAgainOnceTheDevicesAreBack()
+		{
+			// what the plug-ins raise reaches the test's thread, as the program's window thread
+			JobContext.SetField(PluginsManager.Instance, "m_objUIContext", new WindowsFormsSynchronizationContext());
+			System.Timers.Timer scanning = (System.Timers.Timer)JobContext.Field(networks, "tmrNetworkScan");
+			List<string> shown = new List<string>();
+			using (System.Windows.Forms.Timer screen = new System.Windows.Forms.Timer())
+			{
+				screen.Interval = 100;
+				screen.Tick += delegate { shown.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name)); };
+				screen.Start();
+				// the machine goes to standby and wakes up: the power broadcasts Windows sends the main window
+				foreach (int power in new int[] { 0x0000, 0x0012 })
+					JobContext.Call(mdi, "WndProc", Message.Create(mdi.Handle, 0x0218, (IntPtr)power, IntPtr.Zero));
+				Assert.False(scanning.Enabled);
+				// the devices are loaded again once the ZMSCM service lets them
+				((PluginsThread)JobContext.GetStatic("plgThread")).CanLoadPlugins = true;
+				for (int i = 0; i < 100 && !scanning.Enabled; i++)
+				{
+					Application.DoEvents();
+					Thread.Sleep(100);
+				}
+			}
+			bool resumed = scanning.Enabled;
+			networks.StopScanning();
+			Assert.Contains("frmMsgAfterHibernation", shown);
+			Assert.True(resumed);
+			Form question = Application.OpenForms.OfType<frmMsgAfterHibernation>().Single();
+			press(question, "imgButtonOk_Click");
+		}
+
+		[Fact]
+		public void WLANRadioOffRightAfterTheScansStartEmptiesTheWLANRows()
+		{
+			// a modem is put in and registers on Vodafone, the main window gets it; the card reports its access points
+			File.WriteAllText(Path.Combine(dir, "DevicesWorld.xml"), WORLD.Replace("<Modem present='false'/>", "<Modem present='true'><SIM present='true'/>"
+				+ "<Operator name='Vodafone' mcc='262' mnc='02' technology='UMTS' state='current' signal='4'/></Modem>"));
+			File.SetLastWriteTime(Path.Combine(dir, "DevicesWorld.xml"), DateTime.Now.AddSeconds(5));
+			PluginsManager.Instance.LoadPlugins();
+			for (int i = 0; i < 100 && PluginsManager.Instance.State != PluginsManagerActState.AsyncNOP; i++)
+				Thread.Sleep(100);
+			DevicePlugin modem = GUIFuncLib.GetActivePlugin(NetworkType.UMTS);
+			Assert.True(modem.OpenDevice());
+			for (int i = 0; i < 100 && ((INetworkSelection)modem).Selected == null; i++)
+				Thread.Sleep(100);
+			JobContext.Call(mdi, "OnNetworkStateChanged", NetworkType.UMTS, (int)DevConstants.NetworkUpStatus, "Vodafone", NetworkStateType.InRange);
+			JobContext.Call(mdi, "OnNetworksAutoScanned", NetworkType.WLAN, ((INetworkSelection)wlan).ScanForNetworks(), (int)DevConstants.NetworkAvailable, "found");
+			// the scans start: the first shows Vodafone and the access points
+			networks.StartScanning();
+			networks.StopScanning();
+			JobContext.Call(networks, "OnScanEvent", null, null);
+			Assert.Equal(4, grid.Rows.Count);
+
+			// Settings > Radio > Switch WLAN Radio Off (the menu follows the card's radio, as once the devices are opened)
+			JobContext.Call(mdi, "CheckWLANRadio");
+			JobContext.Call(mdi, "menuCommandWLANRadio_Click", null, EventArgs.Empty);
+			JobContext.Call(networks, "OnScanEvent", null, null);
+			Assert.Equal(new[] { "Vodafone" }, grid.Rows.Cast<UltraGridRow>().Select(r => (string)r.Cells["NetworkName"].Value));
+			modem.CloseDevice();
+		}
+
+		[Fact]
+		public void ScansWithNoNetworkOrOnlyWeakOnesShowTheTipsWhoseCancelResumesScanning()
+		{
+			string world = Path.Combine(dir, "DevicesWorld.xml");
+			mdi.isMDIUP = true;
+			List<string> tips = new List<string>();
+			using (User user = new User().Answers("frmTopTipsDial", d => { tips.Add(FrmMDI.supportInvoker); press(d, "imgButtonCancel_Click"); }))
+			{
+				// every access point out of range: the seventh scan without a network shows the tip
+				File.WriteAllText(world, WORLD.Replace("signal='5'", "signal='0'").Replace("signal='3'", "signal='0'").Replace("signal='2'", "signal='0'"));
+				File.SetLastWriteTime(world, DateTime.Now.AddSeconds(5));
+				scanAndRefresh();
+				for (int i = 0; i < 7; i++)
+					JobContext.Call(networks, "OnScanEvent", null, null);
+				Assert.Equal(new[] { "NoSignal" }, tips);
+				Assert.True(((System.Timers.Timer)JobContext.Field(networks, "tmrNetworkScan")).Enabled);
+				networks.StopScanning();
+
+				// only access points below full strength: the second scan shows the low-signal tip
+				File.WriteAllText(world, WORLD.Replace("signal='5'", "signal='1'"));
+				File.SetLastWriteTime(world, DateTime.Now.AddSeconds(10));
+				scanAndRefresh();
+				for (int i = 0; i < 2; i++)
+					JobContext.Call(networks, "OnScanEvent", null, null);
+				Assert.Equal(new[] { "NoSignal", "LowSignal" }, tips);
+				networks.StopScanning();
+			}
+		}
+
+		[Fact]
 		public void ConnectWithTheSavedProfileThenDisconnect()
 		{
 			scanAndRefresh();
@@ -198,6 +322,23 @@ namespace CyreZo.Tests
 			Assert.Equal(ZMConnectState.NotConnected, connectButton.Tag);
 			Assert.Equal(JobContext.Text(Common.Connect), connectButton.Caption);
 			Assert.False(((MenuItem)JobContext.Field(mdi, "menuItemDisconnect")).Enabled);
+		}
+
+		[Fact]
+		public void ADialUpConnectionShowsOnlineThenOffline()
+		{
+			DevicePlugin dialup = GUIFuncLib.GetActivePlugin(NetworkType.DIALUP);
+			((IConnection)dialup).ConnectionStateChanged += (StateChangedDelegate)Delegate.CreateDelegate(typeof(StateChangedDelegate), mdi, "OnConnectionStateChanged");
+			DialupProfile profile = new DialupProfile();
+			profile.Name = "Free call";
+			profile.DialupInformation.Phone = "0800 123 456";
+			Indicator status = (Indicator)JobContext.Field(mdi, "indicatorConnStatus");
+
+			Assert.True(mdi.ConnectViaPlugin(NetworkType.DIALUP, profile));
+			Assert.Same(GUIFuncLib.ActiveSkin.IMAGES_STATUS_NETWORKCONNECT, status.CaptionImage);
+			mdi.DisconnectViaPlugin();
+			Assert.False(mdi.IsConnected);
+			Assert.Same(GUIFuncLib.ActiveSkin.IMAGES_STATUS_NETWORKDISCONNECT, status.CaptionImage);
 		}
 
 		[Fact]
@@ -331,6 +472,36 @@ namespace CyreZo.Tests
 			finally
 			{
 				licensePending = pending;
+			}
+		}
+
+		[Fact]
+		public void DisconnectingTheNetworkEndsTheVPNTunnel()
+		{
+			scanAndRefresh();
+			JobContext.Call(frm, "FrmConnectivity_Activated", frm, EventArgs.Empty);
+			networks.StopScanning();
+			pressConnect("Office");
+			// the tunnel as FrmConnectivity.connectVPNViaProfile starts it, the VPN client stand-in as its program
+			RasConnData tunnel = new RasConnData();
+			tunnel.conType = VPNConnectionType.CiscoIPSec;
+			tunnel.DeviceName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ciscovpn");
+			mdi.CurrentVPNManager = new VPNManager(tunnel.conType);
+			mdi.CurrentVPNManager.VPNStateChanged += new StateChangedDelegate(mdi.onVPNStateChanged);
+			mdi.CurrentVPNManager.Connect(tunnel);
+			Assert.True(mdi.IsVPNConnected);
+			System.Diagnostics.Process client = (System.Diagnostics.Process)JobContext.Field(mdi.CurrentVPNManager, "m_objNewProcess");
+			try
+			{
+				pressConnect("Office");
+				Assert.False(mdi.IsConnected);
+				Assert.True(client.WaitForExit(5000));
+				Assert.False(mdi.IsVPNConnected);
+			}
+			finally
+			{
+				if (!client.HasExited)
+					client.Kill();
 			}
 		}
 
