@@ -180,6 +180,16 @@ namespace CyreZo.Tests
 			Assert.DoesNotContain(grid.Rows.Cast<UltraGridRow>(), r => (string)r.Cells["NetworkName"].Value == "Cafe");
 		}
 
+		// The windows the user sees while the test goes on, noted every 100 ms.
+		private static System.Windows.Forms.Timer watch(List<string> shown)
+		{
+			System.Windows.Forms.Timer screen = new System.Windows.Forms.Timer();
+			screen.Interval = 100;
+			screen.Tick += delegate { shown.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name)); };
+			screen.Start();
+			return screen;
+		}
+
 		[Fact]
 		public void ARemovedCardShowsTheRemovalNotificationAndTakesItsAccessPointsWithIt()
 		{
@@ -193,11 +203,8 @@ namespace CyreZo.Tests
 			List<string> shown = new List<string>(), errors = new List<string>();
 			LogEvent logged = delegate(LogInfoLevel level, string message, System.Drawing.Color color) { if (level == LogInfoLevel.Error) errors.Add(message); };
 			BugsHandler.Instance.InfoLogged += logged;
-			using (System.Windows.Forms.Timer screen = new System.Windows.Forms.Timer())
+			using (watch(shown))
 			{
-				screen.Interval = 100;
-				screen.Tick += delegate { shown.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name)); };
-				screen.Start();
 				JobContext.Call(PluginsManager.Instance, "checkDevices");
 			}
 			BugsHandler.Instance.InfoLogged -= logged;
@@ -213,11 +220,8 @@ namespace CyreZo.Tests
 			JobContext.SetField(PluginsManager.Instance, "m_objUIContext", new WindowsFormsSynchronizationContext());
 			System.Timers.Timer scanning = (System.Timers.Timer)JobContext.Field(networks, "tmrNetworkScan");
 			List<string> shown = new List<string>();
-			using (System.Windows.Forms.Timer screen = new System.Windows.Forms.Timer())
+			using (watch(shown))
 			{
-				screen.Interval = 100;
-				screen.Tick += delegate { shown.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.GetType().Name)); };
-				screen.Start();
 				// the machine goes to standby and wakes up: the power broadcasts Windows sends the main window
 				foreach (int power in new int[] { 0x0000, 0x0012 })
 					JobContext.Call(mdi, "WndProc", Message.Create(mdi.Handle, 0x0218, (IntPtr)power, IntPtr.Zero));
