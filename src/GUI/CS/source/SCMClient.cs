@@ -81,7 +81,6 @@ namespace CyreZo
 		{
 			try
 			{
-				Application.DoEvents();
 				while(shutdownClient.WaitOne(250, false) == false)
 				{
 					try
@@ -91,8 +90,6 @@ namespace CyreZo
 							break;
 						}
 
-						Application.DoEvents();
-                    
 						//v1.0.2 -- Implemented Queue mechanism for managing multiple messages.
 						if(messages != null && messages.Count > 0)
 						{
