@@ -83,14 +83,15 @@ namespace CyreZo.Tests
 			{
 				// Help > Client Help
 				JobContext.Call(JobContext.MainWindowWithoutFrame(), "menuCommandHelpTopics_Click", null, EventArgs.Empty);
-				// the viewer the desktop's opener starts for the file: a process (not the opener) with the file in its command line
+				// the viewer the desktop's opener starts for the file: a process (not the opener, nor its passing helpers such as
+				// xdg-mime) with the file in its command line, still up a second after it started
 				int[] viewers = new int[0];
 				for (int i = 0; i < 100 && viewers.Length == 0; i++, Thread.Sleep(100))
-					viewers = Process.GetProcesses().Select(p => p.Id).Where(delegate(int pid)
+					viewers = Process.GetProcesses().Where(delegate(Process p)
 					{
-						try { string[] args = File.ReadAllText("/proc/" + pid + "/cmdline").Split('\0'); return args.Contains(help.FullName) && !args.Any(a => a.EndsWith("xdg-open")); }
-						catch (IOException) { return false; }
-					}).ToArray();
+						try { string[] args = File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0'); return args.Contains(help.FullName) && !args.Any(a => a.EndsWith("xdg-open")) && DateTime.Now - p.StartTime > TimeSpan.FromSeconds(1); }
+						catch (Exception) { return false; }
+					}).Select(p => p.Id).ToArray();
 				Assert.NotEmpty(viewers);
 				foreach (int pid in viewers)
 					Process.GetProcessById(pid).Kill();
