@@ -1,8 +1,7 @@
-// EncDecHandler: the key of the program's encryption. Until Open finds a key file the built-in program key is
-// used, so data written before Open (the data layer loads before GUIContext calls Open) stays readable afterwards.
+// EncDecHandler: the program's key file (GUIContext opens it on the program's folder at start). Nothing in the
+// program encrypts with it: Open only checks that a key file, when there is one, holds a readable key.
 using System;
 using System.IO;
-using System.Text;
 
 namespace CyreZo
 {
@@ -13,11 +12,6 @@ namespace CyreZo
 
 		private static EncDecHandler instance;
 		private static readonly object syncRoot = new object();
-
-		// Built-in program key (32 bytes, AES-256).
-		private static readonly byte[] defaultKey = Encoding.ASCII.GetBytes("CyreZo-ZM-EncDec-Key-2007-v2.7.0");
-
-		private byte[] key = defaultKey;
 
 		private EncDecHandler()
 		{
@@ -37,8 +31,8 @@ namespace CyreZo
 		}
 
 		/// <summary>
-		/// Opens the handler on a folder: uses the key in its key file (ZMKey.dat) when there is one,
-		/// else keeps the built-in key. Returns false when the key file cannot be read.
+		/// Opens the handler on a folder: false when its key file (ZMKey.dat) is there but holds no readable
+		/// 32-byte key; true otherwise.
 		/// </summary>
 		public bool Open(string folder, bool createKey)
 		{
@@ -48,12 +42,7 @@ namespace CyreZo
 				{
 					string path = Path.Combine(folder, KEY_FILE_NAME);
 					if (File.Exists(path))
-					{
-						byte[] stored = Convert.FromBase64String(File.ReadAllText(path).Trim());
-						if (stored.Length != 32)
-							return false;
-						key = stored;
-					}
+						return Convert.FromBase64String(File.ReadAllText(path).Trim()).Length == 32;
 					return true;
 				}
 				catch (Exception)
