@@ -27,7 +27,7 @@ namespace CyreZo.Tests
 		}
 
 		// What a command prints on its standard output, and whether it ended well.
-		private static bool run(string file, string arguments, out string output)
+		internal static bool run(string file, string arguments, out string output)
 		{
 			ProcessStartInfo info = new ProcessStartInfo(file, arguments);
 			info.UseShellExecute = false;

@@ -83,13 +83,13 @@ namespace CyreZo.Tests
 			{
 				// Help > Client Help
 				JobContext.Call(JobContext.MainWindowWithoutFrame(), "menuCommandHelpTopics_Click", null, EventArgs.Empty);
-				// the viewer the desktop's opener starts for the file: a process (not the opener, nor its passing helpers such as
-				// xdg-mime) with the file in its command line, still up a second after it started
+				// the viewer the desktop's opener starts for the file: a process with the file in its command line and a window
+				// on the screen (not the opener, nor the helpers such as xdg-mime that it runs on the file first)
 				int[] viewers = new int[0];
 				for (int i = 0; i < 100 && viewers.Length == 0; i++, Thread.Sleep(100))
 					viewers = Process.GetProcesses().Where(delegate(Process p)
 					{
-						try { string[] args = File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0'); return args.Contains(help.FullName) && !args.Any(a => a.EndsWith("xdg-open")) && DateTime.Now - p.StartTime > TimeSpan.FromSeconds(1); }
+						try { string windows; return File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0').Contains(help.FullName) && StartTests.run("xdotool", "search --pid " + p.Id, out windows); }
 						catch (Exception) { return false; }
 					}).Select(p => p.Id).ToArray();
 				Assert.NotEmpty(viewers);
