@@ -87,11 +87,11 @@ namespace CyreZo.Tests
 				// on the screen (not the opener, nor the helpers such as xdg-mime that it runs on the file first)
 				int[] viewers = new int[0];
 				for (int i = 0; i < 100 && viewers.Length == 0; i++, Thread.Sleep(100))
-					viewers = Process.GetProcesses().Where(delegate(Process p)
+					viewers = Process.GetProcesses().Select(p => p.Id).Where(delegate(int pid)
 					{
-						try { string windows; return File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0').Contains(help.FullName) && StartTests.run("xdotool", "search --pid " + p.Id, out windows); }
-						catch (Exception) { return false; }
-					}).Select(p => p.Id).ToArray();
+						try { string windows; return File.ReadAllText("/proc/" + pid + "/cmdline").Split('\0').Contains(help.FullName) && StartTests.run("xdotool", "search --pid " + pid, out windows); }
+						catch (IOException) { return false; }
+					}).ToArray();
 				Assert.NotEmpty(viewers);
 				foreach (int pid in viewers)
 					Process.GetProcessById(pid).Kill();
