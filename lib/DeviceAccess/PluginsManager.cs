@@ -364,6 +364,8 @@ namespace CyreZo
 						raiseActivity(m_dlgAddCompleted, MessageType.DeviceArrived, deviceName(plugin));
 					}
 				}
+				// arrivals this pass did not load may be announced again
+				m_arrArrived.Clear();
 			}
 		}
 
@@ -494,7 +496,7 @@ namespace CyreZo
 
 				foreach (Type type in types)
 				{
-					if (!type.IsClass || type.IsAbstract || !typeof(DevicePlugin).IsAssignableFrom(type))
+					if (!type.IsClass || type.IsAbstract || !typeof(DevicePlugin).IsAssignableFrom(type) || inCatalog(type))
 						continue;
 					try
 					{
@@ -507,6 +509,17 @@ namespace CyreZo
 						log(exc);
 					}
 				}
+			}
+		}
+
+		private bool inCatalog(Type type)
+		{
+			lock (m_arrCatalog)
+			{
+				foreach (DevicePlugin plugin in m_arrCatalog)
+					if (plugin.GetType() == type)
+						return true;
+				return false;
 			}
 		}
 

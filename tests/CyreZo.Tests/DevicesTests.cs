@@ -37,6 +37,13 @@ namespace CyreZo.Tests
 			// a device the world does not have gets no plug-in
 			Assert.Empty(manager.NetworkPlugins[NetworkType.LAN]);
 			Assert.Null(manager.GetActivePlugin(NetworkType.LAN));
+
+			// after a resume the folder is read again: a device already loaded keeps its one plug-in
+			manager.StartRegisterWindowThread();
+			manager.LoadPlugins();
+			for (int i = 0; i < 100 && manager.State != PluginsManagerActState.AsyncNOP; i++)
+				Thread.Sleep(100);
+			Assert.Single(manager.NetworkPlugins[NetworkType.WLAN]);
 			manager.UnloadPlugins();
 		}
 	}
