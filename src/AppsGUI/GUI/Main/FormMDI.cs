@@ -929,11 +929,11 @@ namespace CyreZo
 
                     case MainPluginActs.ACT_OUTSIDE_MODE:
 
-                        isIntelCampus = true;
-                        menuItemInsideIntelMode.Checked = true;
-                        menuCommandIntelInside.Checked = true;
-                        menuItemOutsideIntelMode.Checked = false;
-                        menuCommandIntelOutside.Checked = false;
+                        isIntelCampus = false;
+                        menuItemInsideIntelMode.Checked = false;
+                        menuCommandIntelInside.Checked = false;
+                        menuItemOutsideIntelMode.Checked = true;
+                        menuCommandIntelOutside.Checked = true;
                         
                         // If Import VPN Profiles is True.
                         if (Boolean.Parse(data[0].ToString()))
