@@ -345,7 +345,7 @@ namespace CyreZo
 				return (m_enConnectedNetwork != NetworkType.None &&
 							m_enConnectedNetwork != NetworkType.None &&
 							m_enConnectedNetwork != NetworkType.None &&
-							m_enConnectedNetwork != NetworkType.Connected);                        
+							m_enConnectedNetwork != NetworkType.None);                        
 			}
 		}
         
