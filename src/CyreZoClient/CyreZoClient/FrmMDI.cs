@@ -564,7 +564,6 @@ namespace CyreZo
             }
             catch (Exception ex)
             {
-                GUIContext.NetworkHandler = null;
                 GUIContext.AppBugsHandler.Log(ex, "CyreZo");
             }
             return false;
