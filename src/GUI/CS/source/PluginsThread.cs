@@ -238,10 +238,11 @@ namespace CyreZo
 		{
 			try
 			{
-				if(thrdPlugins == null)
+				if(thrdPlugins == null || !thrdPlugins.IsAlive)
 				{
-					VoidMethodDelegate2 methodDelegate = new VoidMethodDelegate2(loadPlugins);
-					methodDelegate.BeginInvoke(null, null);
+					thrdPlugins = new Thread(new ThreadStart(loadPlugins));
+					thrdPlugins.IsBackground = true;
+					thrdPlugins.Start();
 				}
 			}
 			catch(Exception exc)
