@@ -129,7 +129,8 @@ namespace CyreZo
 			{
 				GUIContext.AppBugsHandler.TraceMessage("Message received from SCM. Code: " + intRequestCode.ToString());
                 if(serverEventHandler != null)
-                    serverEventHandler.BeginInvoke(intRequestCode, objValue, null, null);
+                    foreach(NotificationDelegate handler in serverEventHandler.GetInvocationList())
+                        handler.BeginInvoke(intRequestCode, objValue, null, null);
             }
 			catch(Exception exc)
 			{
@@ -156,12 +157,16 @@ namespace CyreZo
 					props["typeFilterLevel"] = "Full";
 					props["port"] = 0;
 					props["useIpAddress"] = false;
-					chan = new TcpChannel(props, clientProv, serverProv);
-					ChannelServices.RegisterChannel(chan);
+					if(chan == null)
+					{
+						chan = new TcpChannel(props, clientProv, serverProv);
+						ChannelServices.RegisterChannel(chan);
+					}
 
-					scmHandler = (ServerCommHandler)
+					ServerCommHandler newHandler = (ServerCommHandler)
 						Activator.GetObject(typeof(ServerCommHandler), "tcp://localhost:20000/SCMServer");
-					scmHandler.RegisterClient(new ServerCommHandler(new NotificationDelegate(OnServerEventOccurred)));
+					newHandler.RegisterClient(new ServerCommHandler(new NotificationDelegate(OnServerEventOccurred)));
+					scmHandler = newHandler;
 					
 					retValue = true;
 					connected = true;
@@ -235,6 +240,13 @@ namespace CyreZo
 
 					if(shutdownClient != null)
 						shutdownClient.Close();
+					shutdownClient = new ManualResetEvent(false);
+					isDisconnectCalled = false;
+					if(chan != null)
+					{
+						ChannelServices.UnregisterChannel(chan);
+						chan = null;
+					}
 					scmHandler = null;
 				}
 				catch(Exception exc)
