@@ -501,6 +501,20 @@ namespace CyreZo.Tests
 				Assert.False(mdi.IsConnected);
 				Assert.True(client.WaitForExit(5000));
 				Assert.False(mdi.IsVPNConnected);
+
+				// a VPN client that ends by itself takes the tunnel with it
+				mdi.CurrentVPNManager = new VPNManager(tunnel.conType);
+				mdi.CurrentVPNManager.VPNStateChanged += new StateChangedDelegate(mdi.onVPNStateChanged);
+				mdi.CurrentVPNManager.Connect(tunnel);
+				Assert.True(mdi.IsVPNConnected);
+				client = (System.Diagnostics.Process)JobContext.Field(mdi.CurrentVPNManager, "m_objNewProcess");
+				client.Kill();
+				for (int i = 0; i < 50 && mdi.IsVPNConnected; i++)
+				{
+					Application.DoEvents();
+					Thread.Sleep(100);
+				}
+				Assert.False(mdi.IsVPNConnected);
 			}
 			finally
 			{

@@ -108,6 +108,7 @@ namespace CyreZo
 					{
 						if(m_objNewProcess == null)
 							m_objNewProcess=new Process();
+						m_objNewProcess.EnableRaisingEvents=true;
 						m_objNewProcess.StartInfo.FileName=str;
 						m_objNewProcess.Start();
 						m_objNewProcess.Exited +=new EventHandler(m_objNewProcess_Exited);
@@ -153,6 +154,7 @@ namespace CyreZo
 					{
 						if(m_objNewProcess == null)
 							m_objNewProcess=new Process();
+						m_objNewProcess.EnableRaisingEvents=true;
 						m_objNewProcess.StartInfo.FileName=str;
 						m_objNewProcess.Start();
 						m_objNewProcess.Exited +=new EventHandler(m_objNewProcess_Exited);
