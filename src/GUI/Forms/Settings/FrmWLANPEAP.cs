@@ -521,7 +521,7 @@ namespace CyreZo
 		#region Functions
 		private int FindCA(System.Security.Cryptography.X509Certificates.X509Certificate objCert, bool blnSelAlso)
 		{
-			int intSel = 0;
+			int intSel = this.flexComboBoxCertIssuer.Items.Count;
 
 			FlexComboBox ctlCombo = this.flexComboBoxCertIssuer;
 
@@ -614,7 +614,8 @@ namespace CyreZo
 
 					}
 					System.Security.Cryptography.X509Certificates.X509Certificate objCert = ZMCryptoAPI.FindInCertificatesHash(baHash, "ROOT", 65537);
-					FindCA(objCert, true);
+					if(objCert != null)
+						FindCA(objCert, true);
 				}
 
 				this.chkAllowIntCert.Checked = ((WLANAuthenticationPEAP)objInfo.AuthenticationDetails).IntermediateCertsAllowed;
@@ -784,6 +785,7 @@ namespace CyreZo
 			catch(Exception Exc)
 			{
 				GUIContext.AppBugsHandler.Log(Exc, "CyreZo");
+				throw;
 			}
 		}
 
@@ -884,7 +886,7 @@ namespace CyreZo
 
 		private void checkControls()
 		{
-			bool blnEnable = this.radbtnUseSpecUser.Checked;
+			bool blnEnable = this.radbtnUseSpecUser.Checked && m_enAction != UserAction.View;
 			this.txtUserName.Enabled = this.txtPassword.Enabled = this.txtDomain.Enabled = blnEnable;
 
 			if(radbtnPromptUser.Checked)
@@ -958,7 +960,7 @@ namespace CyreZo
 		private void chkSpecCert_CheckedChanged(object sender, System.EventArgs e)
 		{
 			bool blnEnable;
-			this.txtSpecCert.Enabled = this.radbtnDomainEnd.Enabled = this.radbtnMatchExact.Enabled = blnEnable = this.chkSpecCert.Checked;
+			this.txtSpecCert.Enabled = this.radbtnDomainEnd.Enabled = this.radbtnMatchExact.Enabled = blnEnable = this.chkSpecCert.Checked && m_enAction != UserAction.View;
 			if(this.chkSpecCert.Checked && !this.radbtnMatchExact.Checked && !this.radbtnDomainEnd.Checked)
 				this.radbtnMatchExact.Checked = true;
 			if(!this.chkSpecCert.Checked)
