@@ -466,12 +466,14 @@ namespace CyreZo
 
         private void connectVPNViaProfile(VPNConnectionType enVPNType)
         {
-            SetVPNStateConnecting();
-
             try
             {
 
-            this.Cursor = Cursors.Hand;
+            this.Invoke((MethodInvoker)delegate
+            {
+                SetVPNStateConnecting();
+                this.Cursor = Cursors.Hand;
+            });
 
             if (enVPNType != VPNConnectionType.NotSupported)
             {
@@ -492,9 +494,9 @@ namespace CyreZo
             }
             catch (Exception ex)
             {
-                this.Cursor = Cursors.Default;
-                GUIContext.Instance.MainForm.drawConStateChange("");
                 GUIContext.AppBugsHandler.Log(ex, "CyreZo");
+                this.Invoke((MethodInvoker)delegate { this.Cursor = Cursors.Default; });
+                GUIContext.Instance.MainForm.drawConStateChange("");
 
             }
         }
