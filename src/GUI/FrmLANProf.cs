@@ -224,6 +224,7 @@ namespace CyreZo
             this.chkAutoDNS.Size = new System.Drawing.Size(328, 16);
             this.chkAutoDNS.TabIndex = 12;
             this.chkAutoDNS.Text = GUIContext.ActiveLang.getString(CyreZo.Common.Label_AutoDNSEnabled);
+            this.chkAutoDNS.CheckedChanged += new System.EventHandler(this.chkAutoDNS_CheckedChanged);
             // 
             // txtSecondaryDNS
             // 
@@ -315,6 +316,7 @@ namespace CyreZo
             this.chkDHCP.Size = new System.Drawing.Size(328, 16);
             this.chkDHCP.TabIndex = 12;
             this.chkDHCP.Text = GUIContext.ActiveLang.getString(CyreZo.Common.DHCPEnabled);
+            this.chkDHCP.CheckedChanged += new System.EventHandler(this.chkDHCP_CheckedChanged);
             // 
             // txtGateway
             // 
