@@ -299,7 +299,7 @@ namespace CyreZo
                 {
                     if (m_dtSource.Rows.Count > 0)
                     {
-                        DataRow dtrRow = m_dtSource.Rows[dgNetworks.CurrentCell.RowNumber];
+                        DataRow dtrRow = m_dtSource.DefaultView[dgNetworks.CurrentCell.RowNumber].Row;
 
                         m_objSelNetwork = (CyreZo.Network)dtrRow.ItemArray[5];
 

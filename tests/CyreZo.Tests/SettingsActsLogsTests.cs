@@ -131,6 +131,14 @@ namespace CyreZo.Tests
 					grid.CurrentCell = new DataGridCell(1, 0);
 					JobContext.Call(frm, "dgNetworks_Click", frm, EventArgs.Empty);
 					Assert.Equal("T-Mobile", ((Gen25Network)JobContext.Field(frm, "m_objSelNetwork")).Name);
+
+					// sorted by name (a click on the header), the first row chosen is the operator it shows
+					networks.DefaultView.Sort = networks.Columns[0].ColumnName;
+					grid.CurrentCell = new DataGridCell(0, 0);
+					JobContext.Call(frm, "dgNetworks_Click", frm, EventArgs.Empty);
+					Assert.Equal("E-Plus", ((Gen25Network)JobContext.Field(frm, "m_objSelNetwork")).Name);
+					grid.CurrentCell = new DataGridCell(1, 0);
+					JobContext.Call(frm, "dgNetworks_Click", frm, EventArgs.Empty);
 					((IRadio)modem).Enabled = false;
 					JobContext.Call(frm, "imgButtonSelect_Click", frm, EventArgs.Empty);
 					Assert.Equal(NetworkSelectionMode.Auto, ((INetworkSelection)modem).ModeOfSelection);
