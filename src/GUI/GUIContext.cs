@@ -490,7 +490,7 @@ namespace CyreZo
 				RegistryKey sk1 = rk.OpenSubKey(subkey, true); 
 				if ( sk1 == null ) 
 				{ 
-					rk.CreateSubKey( "Software\\CyreZo" ); 
+					rk.CreateSubKey( subkey ); 
 					sk1 = rk.OpenSubKey(subkey, true); 
 				} 
 				sk1.SetValue(key, Val); 
@@ -672,7 +672,6 @@ namespace CyreZo
 				Process proc = Process.Start(start);
 				if (!isAsyn)
 					proc.WaitForExit();
-				proc.Start();
 			}
 			catch(Exception e)
 			{
@@ -836,7 +835,8 @@ namespace CyreZo
 				else if(GetRunningGUI( ) == null)
 				{
 					InitalizeApplication();
-					Application.Run(Instance);
+					if (Instance != null)
+						Application.Run(Instance);
 				}
 				else
 					System.Environment.Exit(0);
