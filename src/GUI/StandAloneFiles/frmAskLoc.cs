@@ -218,7 +218,7 @@ using Crownwood.DotNetMagic.Common;
 							popmnuDest.MenuCommands.Add(objMnuCmd);
 						}
 
-						if(strarrProfs[2].Trim() != STR_SEP && Regex.Matches(strProfsList, STR_SEP + Regex.Split(strarrProfs[2], STR_SEP)[0]).Count > 0) 
+						if(strarrProfs[2].Trim() != STR_SEP && Regex.Matches(strProfsList, STR_SEP + Regex.Escape(Regex.Split(strarrProfs[2], STR_SEP)[0])).Count > 0) 
 						{
 							objMnuCmd = new MenuCommand(Regex.Split(strarrProfs[2], STR_SEP)[0].ToString() + 
 														" - " + 
