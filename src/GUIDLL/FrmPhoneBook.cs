@@ -564,6 +564,7 @@ namespace CyreZo
 							TreeNode tndGroup			= new TreeNode(objContact.ContactName);
 							tndGroup.Tag				= objContact;
 							tndOutlook.Nodes.Add(tndGroup);
+							tvwContacts.SelectedNode	= tndGroup;
 							DisplayMessage.Show(GUIContext.ActiveLang.getString(Common.NewContactSuccess), this);
 						}
 					}
@@ -638,6 +639,8 @@ namespace CyreZo
 			menuCommandDelete.Enabled				= false;
 			try
 			{
+				if(e.Button == System.Windows.Forms.MouseButtons.Right && tvwContacts.GetNodeAt(e.X, e.Y) != null)
+					tvwContacts.SelectedNode		= tvwContacts.GetNodeAt(e.X, e.Y);
 				if(e.Button == System.Windows.Forms.MouseButtons.Right && tvwContacts.SelectedNode != null && tvwContacts.SelectedNode.Tag!= null)
 				{
 					if(tvwContacts.SelectedNode.Tag is Contact)

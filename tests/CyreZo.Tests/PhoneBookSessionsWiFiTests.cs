@@ -106,6 +106,16 @@ namespace CyreZo.Tests
 					Assert.Equal("alice@example.com", kept.Email);
 					Assert.Equal("+441234567", kept.PhoneNumber);
 					Assert.False(store.CyreZoContacts.ContainsAttribute("ContactName", "Carol White"));
+
+					// a contact added while Alice is selected, then saved again: the second Save changes the new contact
+					select(frm, group(frm).Nodes[before]);
+					JobContext.Call(frm, "imgButtonExport_Click", frm, EventArgs.Empty);
+					type(frm, "", "", "Dave Green", "5550111");
+					save(frm);
+					type(frm, "", "", "Dave Green", "5550112");
+					Assert.Equal(JobContext.Text(Common.ContactUpdateSuccess), save(frm));
+					Assert.Equal("Alice Jones", kept.ContactName);
+					Assert.True(store.CyreZoContacts.ContainsAttribute("PhoneNumber", "5550112"));
 				}
 			}
 			finally
