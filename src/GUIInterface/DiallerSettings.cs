@@ -252,6 +252,8 @@ namespace CyreZo
 			DialAccountsData dialAccountCredentials = GUIContext.DataHandler.CriticalDetails.DialAccountCredentials;
 			try
 			{
+				if (flexComboBoxServiceProvider.SelectedIndex <= 0)
+					return;
 				ProviderCollection dialProvider;
 				if (!dialAccountCredentials.Contains(flexComboBoxServiceProvider.Text) )
 					dialProvider = new ProviderCollection();
