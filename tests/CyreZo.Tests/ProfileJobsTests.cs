@@ -143,11 +143,14 @@ namespace CyreZo.Tests
 				Assert.Equal(strOwn, m_objMgr.getStdProfile("GPRS"));
 				Assert.True(bold(nodeOwn));
 
+				// the last profile used (FrmAskLoc keeps it) goes with its file
+				AppDataHandler.Instance.WriteKey("KeyLastProfile", strOwn);
 				JobContext.SetField(frm, "m_tnodeLast", nodeOwn);
 				click(frm, "menuItemDelete_Click");
 				Assert.False(File.Exists(strOwn));
 				Assert.Null(node(node(user.Nodes, "GPRS").Nodes, "Own"));
 				Assert.Equal("", m_objMgr.getStdProfile("GPRS"));
+				Assert.Equal("", AppDataHandler.Instance.ReadKey("KeyLastProfile"));
 			}
 		}
 

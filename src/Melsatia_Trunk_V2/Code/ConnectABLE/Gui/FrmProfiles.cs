@@ -397,9 +397,9 @@ namespace CyreZo
 
 					if(GUIContext.DataHandler.ReadKey("KeyLastProfile")==strFileName)
 					{
-						GUIContext.DataHandler.WriteKey("LastBearer","");
-						GUIContext.DataHandler.WriteKey("LastLocation","");
-						GUIContext.DataHandler.WriteKey("LastProfile","");
+						GUIContext.DataHandler.WriteKey("KeyLastBearer","");
+						GUIContext.DataHandler.WriteKey("KeyLastLocation","");
+						GUIContext.DataHandler.WriteKey("KeyLastProfile","");
 						GUIContext.DataHandler.UpdateGUIDataFile();
 					}
 
