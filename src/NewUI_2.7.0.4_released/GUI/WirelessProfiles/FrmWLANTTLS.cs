@@ -595,7 +595,7 @@ namespace CyreZo
 		private int FindCA(X509Certificate objCert, bool blnSelAlso)
 		{
 			int	i, j;
-			int	intInd = 0;
+			int	intInd = flexComboBoxCertIssuer.Items.Count;
 			FlexListItem	objFlex;
 			byte[]	objB;
 			byte[]	objBTemp = objCert.GetCertHash();
@@ -693,7 +693,8 @@ namespace CyreZo
 					}
 					X509Certificate	objRootCert = 
 						ZMCryptoAPI.FindInCertificatesHash(arrByte,"ROOT",65537u);
-					FindCA(objRootCert, true);
+					if (objRootCert != null)
+						FindCA(objRootCert, true);
 				}
 				chkAllowIntCert.Checked = 
 					((WLANAuthenticationTLS)((WLANAuthenticationTTLS)objwlsi.AuthenticationDetails)).IntermediateCertsAllowed;
