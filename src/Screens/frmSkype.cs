@@ -148,7 +148,7 @@ namespace CyreZo
 				if (txtCallTo.Text.Trim().Length == 0)
 					Process.Start(strSkype);
 				else
-					Process.Start(strSkype, "/callto:" + txtCallTo.Text.Trim());
+					Process.Start(strSkype, "\"/callto:" + txtCallTo.Text.Trim() + "\"");
 			}
 			catch (Exception err)
 			{
