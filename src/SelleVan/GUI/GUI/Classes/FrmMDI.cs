@@ -842,6 +842,7 @@ private void menuCommandNetworkLocator_Click(object sender, System.EventArgs e)
  private void menuCommandConfigureWlanCard_Click(object sender, System.EventArgs e)
  {
   DevicePlugin objCTDCtrl = GUIFuncLib.GetActivePlugin(NetworkType.WLAN);
+  if (objCTDCtrl == null) return;
   HardwareDevice ctdSel = objCTDCtrl.SelectedDevice;
   string strPNP = null;
 
