@@ -392,7 +392,7 @@ namespace CyreZo
                     zmAdvanceDataGrid1.Invalidate();
 
                     drContainer = container.NewRow();
-                    drContainer["Date"] = DateTime.Now.ToString();
+                    drContainer["Date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
                     drContainer["Message"] = message;
                     container.Rows.InsertAt(drContainer, 0); //InsertAt(0) used to display the latest log message first
                     
