@@ -566,7 +566,7 @@ namespace CyreZo
             {
                 switch (objNetworkType)
                 {
-                    case NetworkType.WLAN:
+                    case NetworkType.DIALUP:
                         m_dunNetwork = isMediaAvailable;
                         break;
                 }
