@@ -553,7 +553,7 @@ namespace CyreZo
 		{
 			try
 			{
-				System.Diagnostics.Process.Start("iexplore.exe");
+				System.Diagnostics.Process.Start("iexplore.exe", url);
 			}
 			catch (Exception ex)
 			{
