@@ -539,7 +539,7 @@ namespace CyreZo
 		public X509Certificate FindCA(string objCertName, bool blnSelAlso)
 		{
 			X509Certificate objCert = null;
-			int iTemp =0;
+			int iTemp =-1;
 			try 
 			{
 				for (int i=0; i < flexComboBoxCertIssuer.Items.Count; i++)
@@ -552,7 +552,7 @@ namespace CyreZo
 						break;
 					}
 				}
-				if(iTemp < flexComboBoxCertIssuer.Items.Count)
+				if(iTemp >= 0 && iTemp < flexComboBoxCertIssuer.Items.Count)
 				{
 					if(blnSelAlso)
 						flexComboBoxCertIssuer.SelectedIndex = iTemp;
@@ -567,7 +567,7 @@ namespace CyreZo
 
 		public int FindCA(X509Certificate objCert, bool blnSelAlso)
 		{
-			int iRetVal = 0;
+			int iRetVal = -1;
 			try
 			{
 				byte[] objHash1;
@@ -590,7 +590,7 @@ namespace CyreZo
 						break;
 					}
 				}
-				if(iRetVal < flexComboBoxCertIssuer.Items.Count)
+				if(iRetVal >= 0 && iRetVal < flexComboBoxCertIssuer.Items.Count)
 				{
 					if(blnSelAlso)
 						flexComboBoxCertIssuer.SelectedIndex = iRetVal;
@@ -620,7 +620,7 @@ namespace CyreZo
 					// we have used EKU
 					radbtnClientCert.Checked =true;
 					radbtnSmartCard.Checked =false;
-					txtUserName.Enabled= flexComboBoxCerificate.Enabled = true;
+					txtUserName.Enabled= flexComboBoxCerificate.Enabled = (m_enAction != UserAction.View);
 
 					// see user mode
 					if(objWLANSec.AuthenticationDetails.CredentialsMode == Dot1XCredMode.UseNewCreds)
@@ -647,7 +647,7 @@ namespace CyreZo
 					// we have used thumbprint
 					radbtnClientCert.Checked =true;
 					radbtnSmartCard.Checked =false;
-					txtUserName.Enabled= flexComboBoxCerificate.Enabled = true;
+					txtUserName.Enabled= flexComboBoxCerificate.Enabled = (m_enAction != UserAction.View);
 					
 					// see user mode
 					if(objWLANSec.AuthenticationDetails.CredentialsMode == Dot1XCredMode.UseNewCreds)
@@ -1020,7 +1020,7 @@ namespace CyreZo
 
 		private void radbtnClientCert_CheckedChanged(object sender, System.EventArgs e)
 		{
-			imgButtonSel.Enabled = txtUserName.Enabled = flexComboBoxCerificate.Enabled = radbtnClientCert.Checked;
+			imgButtonSel.Enabled = txtUserName.Enabled = flexComboBoxCerificate.Enabled = radbtnClientCert.Checked && m_enAction != UserAction.View;
 			txtUserName.Clear();
 		}
 
@@ -1057,7 +1057,7 @@ namespace CyreZo
 
 		private void radbtnSmartCard_CheckedChanged(object sender, System.EventArgs e)
 		{
-			flexComboBoxCerificate.Enabled = txtUserName.Enabled = !radbtnSmartCard.Checked;
+			flexComboBoxCerificate.Enabled = txtUserName.Enabled = !radbtnSmartCard.Checked && m_enAction != UserAction.View;
 			if (radbtnSmartCard.Checked)
 				txtUserName.Clear();
 		}
