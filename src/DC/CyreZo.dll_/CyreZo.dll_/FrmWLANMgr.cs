@@ -618,9 +618,9 @@ namespace CyreZo
 				objProfMgr.deleteFromLocationProfiles(path);
 				if(GUIContext.DataHandler.ReadKey("KeyLastProfile") == path)
 				{
-					GUIContext.DataHandler.WriteKey("LastBearer","");
-					GUIContext.DataHandler.WriteKey("LastLocation","");
-					GUIContext.DataHandler.WriteKey("LastProfile","");
+					GUIContext.DataHandler.WriteKey("KeyLastBearer","");
+					GUIContext.DataHandler.WriteKey("KeyLastLocation","");
+					GUIContext.DataHandler.WriteKey("KeyLastProfile","");
 					GUIContext.DataHandler.UpdateGUIDataFile();
 				}
 				if(objProfMgr.getStdProfile("WLAN")==path)
