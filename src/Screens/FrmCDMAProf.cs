@@ -70,7 +70,7 @@ namespace CyreZo
 			{
 				string strStdPath = GUIFuncLib.DataHandler.ProfilesMgr.getStdProfile(m_strNetworkType);
 				chkSetAsDefault.Checked = m_objProf.Name != null && strStdPath != null &&
-					strStdPath.ToLower().EndsWith(m_objProf.Name.ToLower() + ".xml");
+					string.Compare(Path.GetFileName(strStdPath), m_objProf.Name + ".xml", true) == 0;
 			}
 			Tag = chkSetAsDefault.Checked;
 

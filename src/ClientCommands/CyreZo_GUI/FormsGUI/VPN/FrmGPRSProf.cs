@@ -75,7 +75,7 @@ namespace CyreZo
 			strPath = GUIFuncLib.DataHandler.ProfilesMgr.getStdProfile(strNetworkType.ToString());
 			chkSetAsDefault.Checked = true;
 			if(enAction == UserAction.Edit || enAction == UserAction.RestoreDefault)
-				if (strPath.ToLower().IndexOf(m_objProf.Name.ToLower() + ".xml") > 0)
+				if (string.Compare(Path.GetFileName(strPath), m_objProf.Name + ".xml", true) == 0)
 					chkSetAsDefault.Checked = true;
 				else
 					chkSetAsDefault.Checked = false;
