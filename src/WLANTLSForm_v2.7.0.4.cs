@@ -1028,7 +1028,7 @@ namespace CyreZo
 		
 		private void chkSpecCert_CheckedChanged(object sender, System.EventArgs e)
 		{
-			radbtnMatchExact.Enabled = radbtnDomainEnd.Enabled =  txtSpecCert.Enabled = chkSpecCert.Checked;
+			radbtnMatchExact.Enabled = radbtnDomainEnd.Enabled =  txtSpecCert.Enabled = chkSpecCert.Checked && m_enAction != UserAction.View;
 			if(chkSpecCert.Checked && !radbtnMatchExact.Checked && !radbtnDomainEnd.Checked)
 				radbtnMatchExact.Checked = true;
 			if (!chkSpecCert.Checked)

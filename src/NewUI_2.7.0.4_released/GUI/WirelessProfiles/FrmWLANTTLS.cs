@@ -1045,7 +1045,7 @@ namespace CyreZo
 		{
 			txtSpecCert.Enabled = 
 				radbtnDomainEnd.Enabled = 
-				radbtnMatchExact.Enabled = chkSpecCert.Checked;
+				radbtnMatchExact.Enabled = chkSpecCert.Checked && m_enAction != UserAction.View;
 			/// check
 			/// if cahecked is checked and radio button is not checked then
 			/// set default to match exact
