@@ -452,6 +452,11 @@ namespace CyreZo
 		/* connect/Disconnect/Connection Failed case for VPN */
 		public void onVPNStateChanged(NetworkType enType,int code,string message)
 		{
+			if(InvokeRequired)
+			{
+				BeginInvoke(new StateChangedDelegate(onVPNStateChanged), new object[] { enType, code, message });
+				return;
+			}
 			try
 			{
 				Cursor = Cursors.Default;
@@ -530,6 +535,11 @@ namespace CyreZo
 		/* This function displays the connction state on lblConState*/
 		public void drawConStateChange(string strState)
 		{
+			if(InvokeRequired)
+			{
+				BeginInvoke(new MethodInvoker(delegate { drawConStateChange(strState); }));
+				return;
+			}
 			try
 			{
 				if(!((int)GUIContext.DataHandler.CriticalDetails.Edition == (int)ZMEdition.Lite
