@@ -1,8 +1,8 @@
-// Jobs 2, 3, 4 and 16 (available connections, connect and disconnect, VPN, auto-disconnect) through the program's own
+// Available connections, connect and disconnect, VPN and auto-disconnect through the program's own
 // classes as it joins them: the main window (FrmMDI) and its connectivity window (FrmConnectivity), the NetworkManager
 // that fills the list, and the device stand-in loaded from a world the test writes. The dialogs the program opens are
 // answered by a timer of the test's thread (it ticks in the dialog's own message loop), so none waits for a user.
-// Job 15 (device events: a card removed, a resume from hibernation) goes through the same main window.
+// The device events (a card removed, a resume from hibernation) go through the same main window.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,8 @@
-// Jobs 5-8 through their screens, built as their callers build them: the connection profile manager and the profile
-// editors (their refusals are answered through User, as a user answers them), the WLAN manager, the location
-// profiles and the PROSet import from the device stand-in. Each test works in its own profiles folder and a main window
-// that holds no connection (an FrmMDI whose constructor does not run: no timers, no device hooks).
+// Profiles, the WLAN manager, location profiles and the PROSet import through their screens, built as their callers
+// build them: the connection profile manager and the profile editors (their refusals are answered through User, as a
+// user answers them), the WLAN manager, the location profiles and the PROSet import from the device stand-in. Each test
+// works in its own profiles folder and a main window that holds no connection (an FrmMDI whose constructor does not
+// run: no timers, no device hooks).
 using System;
 using System.Collections;
 using System.IO;

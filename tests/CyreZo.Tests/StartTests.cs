@@ -1,4 +1,4 @@
-// Job 1, start and exit: the program's start path as Main runs it for "zmstart", File > Disconnect and Exit, and the
+// Start and exit: the program's start path as Main runs it for "zmstart", File > Disconnect and Exit, and the
 // refusal of any other argument.
 using System;
 using System.Diagnostics;
