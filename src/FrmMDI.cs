@@ -342,10 +342,7 @@ namespace CyreZo
 		{
 			get
 			{
-				return (m_enConnectedNetwork != NetworkType.None &&
-							m_enConnectedNetwork != NetworkType.None &&
-							m_enConnectedNetwork != NetworkType.None &&
-							m_enConnectedNetwork != NetworkType.None);                        
+				return (m_enConnectedNetwork != NetworkType.None);
 			}
 		}
         
