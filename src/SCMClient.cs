@@ -149,13 +149,16 @@ namespace CyreZo
 				{
 					serverProv = new BinaryServerFormatterSinkProvider();
 					serverProv.TypeFilterLevel = 
-						System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+						System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
 
 					clientProv = new BinaryClientFormatterSinkProvider();
 
 					System.Collections.IDictionary props = new System.Collections.Hashtable();
-					props["typeFilterLevel"] = "Full";
+					props["typeFilterLevel"] = "Low";
 					props["port"] = 0;
+					// the service calls back from this machine: listen on loopback only, under the name that reaches it
+					props["bindTo"] = "127.0.0.1";
+					props["machineName"] = "localhost";
 					props["useIpAddress"] = false;
 					if(chan == null)
 					{

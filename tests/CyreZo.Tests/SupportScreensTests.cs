@@ -6,6 +6,9 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
@@ -135,6 +138,12 @@ namespace CyreZo.Tests
 			try
 			{
 				Assert.True(SCMClient.Instance.Connect());
+				// the channel the service calls back on takes no connection from another address of this machine
+				int port = new Uri(((ChannelDataStore)((TcpChannel)JobContext.Field(SCMClient.Instance, "chan")).ChannelData).ChannelUris[0]).Port;
+				foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+					foreach (UnicastIPAddressInformation address in nic.GetIPProperties().UnicastAddresses)
+						if (address.Address.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(address.Address))
+							Assert.Throws<SocketException>(() => new TcpClient().Connect(address.Address, port));
 				UpdateStruct update = new UpdateStruct();
 				update.UpdateId = 1;
 				update.UpdateName = "CyreZo client";
