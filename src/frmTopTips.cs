@@ -145,7 +145,7 @@ namespace CyreZo
 			this.label2.Name = "label2";
 			this.label2.Size = new System.Drawing.Size(195, 16);
 			this.label2.TabIndex = 17;
-			this.label2.Text = GUIContext.ActiveLang.getString(Common.Label_LowestCost);
+			this.label2.Text = GUIContext.ActiveLang.getString(Common.Label_HighestCost);
 			// 
 			// frmTopTips
 			// 

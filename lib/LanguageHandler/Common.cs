@@ -216,6 +216,7 @@ namespace CyreZo
 		public const string Label_EncryptionLevel = "Label_EncryptionLevel";
 		public const string Label_GetAnIPassAccount = "Label_GetAnIPassAccount";
 		public const string Label_GlobalAccess = "Label_GlobalAccess";
+		public const string Label_HighestCost = "Label_HighestCost";
 		public const string Label_InitializingDevice = "Label_InitializingDevice";
 		public const string Label_InstallDriverOfCard = "Label_InstallDriverOfCard";
 		public const string Label_IntelNegotiatedRates = "Label_IntelNegotiatedRates";

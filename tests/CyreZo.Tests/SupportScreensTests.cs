@@ -169,6 +169,17 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void TopTipsLegendGivesFiveStarsTheLowestCostAndOneStarTheHighest()
+		{
+			JobContext.Ensure();
+			using (frmTopTips frm = new frmTopTips())
+			{
+				Assert.Equal(JobContext.Text(Common.Label_LowestCost), ((Label)JobContext.Field(frm, "label1")).Text);
+				Assert.Equal(JobContext.Text(Common.Label_HighestCost), ((Label)JobContext.Field(frm, "label2")).Text);
+			}
+		}
+
+		[Fact]
 		public void UnsupportedCardShowsTheSupportedCellularCards()
 		{
 			JobContext.Ensure();
