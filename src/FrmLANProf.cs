@@ -61,6 +61,7 @@ namespace CyreZo
 
             chkSetAsDefault.Font = chkBookmark.Font = GUIContext.ActiveSkin.FONTS_DATA;
             chkSetAsDefault.Text = GUIContext.ActiveLang.getString(CyreZo.Common.SetAsDefault);
+            chkBookmark.Text = GUIContext.ActiveLang.getString(CyreZo.Common.Bookmark);
             if (m_enAction == UserAction.View)
                 chkSetAsDefault.Checked = false;
             else
@@ -72,7 +73,7 @@ namespace CyreZo
             if (!chkSetAsDefault.Visible)
             {
                 chkBookmark.Left = chkSetAsDefault.Left;
-                chkBookmark.Top = chkBookmark.Top;
+                chkBookmark.Top = chkSetAsDefault.Top;
             }
 
             if (findCallingClass().IndexOf("FrmLocationSearch") > -1)
@@ -194,6 +195,7 @@ namespace CyreZo
             // 
             this.panel1.Controls.Add(this.grpbxDNS);
             this.panel1.Controls.Add(this.chkSetAsDefault);
+            this.panel1.Controls.Add(this.chkBookmark);
             this.panel1.Controls.Add(this.txtProfName);
             this.panel1.Controls.Add(this.lblProfName);
             this.panel1.Controls.Add(this.grpbxIPAddr);

@@ -321,12 +321,19 @@ namespace CyreZo.Tests
 				type(ed, "txtIPAddr", "10.0.0.5");
 				type(ed, "txtSubnet", "255.255.255.0");
 				type(ed, "txtGateway", "10.0.0.1");
+				// the bookmark box is on the dialog and its tick reaches the profile
+				CheckBox bookmark = (CheckBox)JobContext.Field(ed, "chkBookmark");
+				Assert.Same(ed, bookmark.FindForm());
+				bookmark.Checked = true;
+				foreach (Binding binding in bookmark.DataBindings)
+					binding.WriteValue();
 				click(ed, "imgButtonOk_Click");
 				Assert.Null(refusal());
 				Assert.Equal(DialogResult.OK, ed.DialogResult);
 			}
 			Assert.Equal("Lab", lan.Name);
 			Assert.Equal("10.0.0.5", lan.TCPIPInformation.IPInformation.IPAddress);
+			Assert.True(lan.Extension.IsBookmarkProfile);
 
 			Gen25NetworkProfile gprs = new Gen25NetworkProfile();
 			using (FrmGPRSProf ed = new FrmGPRSProf(gprs, UserAction.New, JobContext.Text(Common.New), "GPRS"))
