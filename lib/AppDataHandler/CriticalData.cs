@@ -1,8 +1,11 @@
 // The product's critical data (CriticalData.xml beside the program): edition, OEM flag, language, skin,
 // product key, activation, dial-up account credentials, VPN settings and server (activation) details.
+// The passwords are kept in the file encrypted for the user who saves them (DPAPI); see Protect.
 // Activated is false unless the activation sets it: every shipped file and the default leave it false.
 using System;
 using System.Collections;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Serialization;
 
 namespace CyreZo
@@ -62,7 +65,11 @@ namespace CyreZo
 		[XmlAttribute]
 		public string Provider { get { return m_strProvider; } set { m_strProvider = value == null ? "" : value; } }
 		public string DialUserId { get { return m_strDialUserId; } set { m_strDialUserId = value == null ? "" : value; } }
+		[XmlIgnore]
 		public string DialPassword { get { return m_strDialPassword; } set { m_strDialPassword = value == null ? "" : value; } }
+		/// <summary>DialPassword as the file keeps it (CriticalData.Protect).</summary>
+		[XmlElement("DialPassword")]
+		public string StoredDialPassword { get { return CriticalData.Protect(m_strDialPassword); } set { DialPassword = CriticalData.Unprotect(value); } }
 		public string DialDomain { get { return m_strDialDomain; } set { m_strDialDomain = value == null ? "" : value; } }
 	}
 
@@ -165,7 +172,11 @@ namespace CyreZo
 
 			public VPNConnectionType DefaultVPN { get { return m_enDefaultVPN; } set { m_enDefaultVPN = value; } }
 			public string VPNUserName { get { return m_strVPNUserName; } set { m_strVPNUserName = value == null ? "" : value; } }
+			[XmlIgnore]
 			public string VPNPwd { get { return m_strVPNPwd; } set { m_strVPNPwd = value == null ? "" : value; } }
+			/// <summary>VPNPwd as the file keeps it (CriticalData.Protect).</summary>
+			[XmlElement("VPNPwd")]
+			public string StoredVPNPwd { get { return CriticalData.Protect(m_strVPNPwd); } set { VPNPwd = CriticalData.Unprotect(value); } }
 			public string VPNAddress { get { return m_strVPNAddress; } set { m_strVPNAddress = value == null ? "" : value; } }
 			public string DomainName { get { return m_strDomainName; } set { m_strDomainName = value == null ? "" : value; } }
 			public string CustomVPNExe { get { return m_strCustomVPNExe; } set { m_strCustomVPNExe = value == null ? "" : value; } }
@@ -207,5 +218,33 @@ namespace CyreZo
 		public DialAccountsData DialAccountCredentials { get { return m_objDialAccountCredentials; } set { m_objDialAccountCredentials = value; } }
 		public VPNDetail VPNDetails { get { return m_objVPNDetails; } set { m_objVPNDetails = value; } }
 		public ServerDetail ServerDetails { get { return m_objServerDetails; } set { m_objServerDetails = value; } }
+
+		/// <summary>A password as the file keeps it: encrypted for the current user (DPAPI), in base64; "" stays "".</summary>
+		internal static string Protect(string strPassword)
+		{
+			if (strPassword == null || strPassword.Length == 0)
+				return "";
+			return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(strPassword), null, DataProtectionScope.CurrentUser));
+		}
+
+		/// <summary>A password read from the file. One kept in clear (a file written before the passwords were
+		/// encrypted, or a VPN password written by hand) is taken as it is, and encrypted when the file is saved.</summary>
+		internal static string Unprotect(string strStored)
+		{
+			if (strStored == null || strStored.Length == 0)
+				return "";
+			try
+			{
+				return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(strStored), null, DataProtectionScope.CurrentUser));
+			}
+			catch (FormatException)
+			{
+				return strStored;
+			}
+			catch (CryptographicException)
+			{
+				return strStored;
+			}
+		}
 	}
 }

@@ -319,6 +319,12 @@ namespace CyreZo.Tests
 						JobContext.Call(frm, "imgButtonOk_Click", null, EventArgs.Empty);
 					}
 
+				// the file keeps no password in clear; one kept in clear by an older file is still read
+				string file = Path.Combine(dir, AppDataHandler.CRITICAL_DATA_FILE), text = File.ReadAllText(file);
+				Assert.DoesNotContain(">homepw<", text);
+				int last = text.LastIndexOf("<DialPassword>");
+				File.WriteAllText(file, text.Substring(0, last) + "<DialPassword>napw" + text.Substring(text.IndexOf("</DialPassword>", last)));
+
 				// read again from the file, as the next start does, and shown by Settings > Account Credentials
 				data.PathOfData = dir;
 				using (FrmDialSettings frm = new FrmDialSettings())
