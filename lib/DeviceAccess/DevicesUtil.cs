@@ -240,7 +240,8 @@ namespace CyreZo
 			int code;
 			try
 			{
-				string args = "\"" + entryName + "\" \"" + credentials.UserName + "\" \"" + credentials.Password + "\"";
+				// "*": rasdial asks for the password, which goes to its input and not onto its command line
+				string args = "\"" + entryName + "\" \"" + credentials.UserName + "\" *";
 				if (dialupInfo.Domain != null && dialupInfo.Domain.Length > 0)
 					args += " /domain:" + dialupInfo.Domain;
 				if (dialupInfo.Phone != null && dialupInfo.Phone.Length > 0)
@@ -249,7 +250,10 @@ namespace CyreZo
 				info.UseShellExecute = false;
 				info.CreateNoWindow = true;
 				info.RedirectStandardOutput = true;
+				info.RedirectStandardInput = true;
 				m_objDialing = Process.Start(info);
+				m_objDialing.StandardInput.WriteLine(credentials.Password);
+				m_objDialing.StandardInput.Close();
 				m_objDialing.StandardOutput.ReadToEnd();
 				m_objDialing.WaitForExit();
 				code = m_objDialing.ExitCode;

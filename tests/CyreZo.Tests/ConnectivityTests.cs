@@ -524,6 +524,36 @@ namespace CyreZo.Tests
 		}
 
 		[Fact]
+		public void TheVPNAdapterTunnelGivesRasdialThePasswordOnItsInputNotOnItsCommandLine()
+		{
+			// rasdial as the tunnel runs it, noting its arguments and the line it reads
+			string dir = Path.Combine(Path.GetTempPath(), "rasdial" + Guid.NewGuid().ToString("N")), rasdial = Path.Combine(dir, "rasdial");
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(rasdial, "#!/bin/sh\necho \"$@\" > \"$0.args\"\ntimeout 5 head -n 1 > \"$0.input\"\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + rasdial).WaitForExit();
+			try
+			{
+				Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+				RasConnData tunnel = new RasConnData();
+				tunnel.conType = VPNConnectionType.VPNADAPTER;
+				tunnel.ConnectionName = "Office VPN";
+				tunnel.UserName = "jdoe";
+				tunnel.Password = "secret";
+				VPNManager vpn = new VPNManager(tunnel.conType);
+				vpn.Connect(tunnel);
+				Assert.True(vpn.IsConnected);
+				Assert.Equal("Office VPN jdoe *", File.ReadAllText(rasdial + ".args").Trim());
+				Assert.Equal("secret", File.ReadAllText(rasdial + ".input").Trim());
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
 		public void AutoDisconnectYesKeepsTheConnectionNoOrTheTimeOutEndsIt()
 		{
 			scanAndRefresh();
